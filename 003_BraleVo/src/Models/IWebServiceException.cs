@@ -1,0 +1,8 @@
+namespace BraleVo.Models
+{
+    public interface IWebServiceException
+    {
+        int ErrorCode { get; }
+        string Message { get; }
+    }
+}

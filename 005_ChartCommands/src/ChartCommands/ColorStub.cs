@@ -1,0 +1,8 @@
+using System.Drawing.Design;
+namespace ChartCommands
+{
+    internal class ColorStub
+    {
+       
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using SyvonixCommon;
+
+namespace BrivaRix
+{
+  public class Global : System.Web.HttpApplication
+  {
+    protected void Application_Start(Object sender, EventArgs e)
+    {
+      AppContext.LoadDefaultContext("BrivaRix");
+      AppContext.EnableCookieSession();
+    }
+  }
+}
