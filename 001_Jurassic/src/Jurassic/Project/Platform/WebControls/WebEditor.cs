@@ -15,6 +15,8 @@ namespace Jurassic.Project.Platform.WebControls
 		//利用此参数建立二层的WebEdit编辑表
 		UserTable _Table;
 		System.Xml.XmlDocument _XmlDoc = new XmlDocument();
+		//已保存过的回传数据, 同一份只保存一次
+		XmlDocument _SavedDoc;
 
 		/// <summary>
 		/// 构造函数
@@ -79,6 +81,9 @@ namespace Jurassic.Project.Platform.WebControls
 		/// </summary>
 		public virtual void Save()
 		{
+			if (_SavedDoc == _XmlDoc)
+				return;
+			_SavedDoc = _XmlDoc;
 			//处理新增加的
 
 			System.Xml.XmlNodeList rows = _XmlDoc.SelectNodes("root/data/row[@state='Add']");
