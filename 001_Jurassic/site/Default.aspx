@@ -13,7 +13,15 @@
 			UserTable table = Editor.Tables.Add(tables[i][0]);
 			table.TableID = i.ToString();
 			for (int j = 1; j < tables[i].Length; j++)
-				table.Fields.Add(tables[i][j]).UserTableID = table.TableID;
+			{
+				// The field grid shows every EditTag property, so none is left null.
+				UserField field = table.Fields.Add(tables[i][j]);
+				field.UserTableID = table.TableID;
+				field.FieldCode = field.FieldAlias = tables[i][j];
+				field.FieldDataSoue = field.FieldDefaultValue = "";
+				field.FieldIsPK = j == 1 ? "1" : "0";
+				field.FieldIsNotNull = field.FieldIsDepiction = "0";
+			}
 		}
 	}
 
