@@ -34,7 +34,7 @@ public partial class Form1 : Form
 
     private Button _btnInitSurvey;
 
-    private ASKIAVISTACTRLLib.Analyse m_MyAVSCTRL;
+    private SYVONIXVISTACTRLLib.Analyse m_MyAVSCTRL;
 
     private System.Collections.ArrayList m_arrQuestionIds;
 

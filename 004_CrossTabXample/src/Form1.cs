@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Windows.Forms;
-using ASKIAVISTACTRLLib;
+using SYVONIXVISTACTRLLib;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 
@@ -187,7 +187,7 @@ public partial class Form1 : Form
             object[] array2 = null;
             ProfileQuestion profileQuestion = new ProfileQuestionClass();
             profileQuestion.nQuestion = Conversions.ToInteger(m_arrQuestionIds[Cmb.SelectedIndex]);
-            profileQuestion.strCaption = Cmb.SelectedText;
+            profileQuestion.strCaption = Cmb.SelectedItem.ToString();
             int num2 = default(int);
             object item = null;
             object responses = null;
