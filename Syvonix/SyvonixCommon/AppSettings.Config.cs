@@ -21,7 +21,7 @@ namespace SyvonixCommon
 
 		/// <summary>
 		/// Writes the values into the appSettings of the program's .config, so that the next start
-		/// reads them, and reads the settings again.
+		/// reads them, and keeps them as the current settings.
 		/// </summary>
 		public void Save(NameValueCollection Values)
 		{
@@ -30,9 +30,9 @@ namespace SyvonixCommon
 			{
 				config.AppSettings.Settings.Remove(key);
 				config.AppSettings.Settings.Add(key, Values[key]);
+				m_Values[key] = Values[key];
 			}
 			config.Save(ConfigurationSaveMode.Modified);
-			Reload();
 		}
 	}
 }

@@ -36,7 +36,7 @@ namespace SyvonixDAL
 
 		public string ConnectionString
 		{
-			get { return new SqliteConnectionStringBuilder { DataSource = txtFile.Text }.ConnectionString; }
+			get { return "Data Source=" + txtFile.Text; }
 		}
 
 		private void InitializeComponent()

@@ -130,6 +130,8 @@ namespace RenteVia
 			// SyvonixVistaConfig
 			// 
 			this.AcceptButton = this.btnSave;
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(540, 217);
 			this.Controls.Add(this.pbCtrlPath);
 			this.Controls.Add(this.pbBasePath);
