@@ -10,10 +10,7 @@ namespace Microsoft.Win32.Security
 {
 	public enum SECURITY_INFORMATION : uint
 	{
-		OWNER_SECURITY_INFORMATION = 0x1,
-		GROUP_SECURITY_INFORMATION = 0x2,
-		DACL_SECURITY_INFORMATION = 0x4,
-		SACL_SECURITY_INFORMATION = 0x8
+		DACL_SECURITY_INFORMATION = 0x4
 	}
 
 	[Flags]
@@ -31,17 +28,13 @@ namespace Microsoft.Win32.Security
 	{
 		OBJECT_INHERIT_ACE = 0x1,
 		CONTAINER_INHERIT_ACE = 0x2,
-		NO_PROPAGATE_INHERIT_ACE = 0x4,
-		INHERIT_ONLY_ACE = 0x8,
 		INHERITED_ACE = 0x10
 	}
 
 	// Win32Structs.cs uses only the sizes of these: a byte, a byte, a DWORD, a 16-bit word.
-	public enum AclRevision : byte { ACL_REVISION = 2, ACL_REVISION_DS = 4 }
-	public enum AceType : byte { ACCESS_ALLOWED_ACE_TYPE = 0, ACCESS_DENIED_ACE_TYPE = 1 }
-	[Flags]
+	public enum AclRevision : byte { }
+	public enum AceType : byte { }
 	public enum AccessMask : uint { }
-	[Flags]
 	public enum SecurityDescriptorControlFlags : ushort { }
 
 	/// <summary>An account, by name (names ignore case, as on Windows).</summary>
