@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Web.SessionState;
 using SyvonixCommon;
+using AppContext = SyvonixCommon.AppContext;
 
 namespace BraleVo {
     public class Global : System.Web.HttpApplication {

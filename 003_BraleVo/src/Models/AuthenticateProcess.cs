@@ -65,7 +65,7 @@ namespace BraleVo.Models
             /// <returns></returns>
             private bool InitAuthenticateMode()
             {
-                if (m_AppSettings[AppSettings.eSSOKey.SSOAuthenticationMode] == null)
+                if (m_AppSettings[AppSettings.eSSOKey.SSOAuthenticationMode] == string.Empty)
                 {
                     SetException(WebServiceExceptionFactory.GetUndefinedAuthenticationMode());
                     return false;

@@ -67,7 +67,7 @@ namespace BraleVo.Models
         private const string LOGIN_DISABLED_MESSAGE = "The login is disabled";
         private const int LOGIN_LOCKED = -200005;
         private const string LOGIN_LOCKED_MESSAGE = "The login is lock";
-        private const int LOGIN_LICENSE_EXPIRED = -200005;
+        private const int LOGIN_LICENSE_EXPIRED = -200006;
         private const string LOGIN_LICENSE_EXPIRED_MESSAGE = "The license of login was expired";
         private const int APP_LICENSE_EXPIRED = -999998;
         private const string APP_LICENSE_EXPIRED_MESSAGE = "Unknown error";
@@ -219,7 +219,7 @@ namespace BraleVo.Models
         {
             if (_LoginLicenseExpired == null)
             {
-                _LoginLicenseExpired = new WebServiceException(LOGIN_LOCKED, LOGIN_LICENSE_EXPIRED_MESSAGE);
+                _LoginLicenseExpired = new WebServiceException(LOGIN_LICENSE_EXPIRED, LOGIN_LICENSE_EXPIRED_MESSAGE);
             }
             return _LoginLicenseExpired;
         }

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="Authentication.asmx.cs" Class="BraleVo.Authentication" %>
