@@ -48,7 +48,7 @@ namespace vote {
 					total+= Convert.ToInt32(votenum2[i]);
 				}
 				// These fixed IDs are the keys Button1_Click reads from Request.Form ("radio1",
-				// "check1:i"), so the control must be rebuilt on each postback before the click is
+				// "check1$i"), so the control must be rebuilt on each postback before the click is
 				// handled.
 				radio.ID = "radio1";
 				PlaceHolder1.Controls.Add(radio);
@@ -100,7 +100,7 @@ namespace vote {
 			
 			if(votetype==1)
 			for( int i=0;i<votenum2.Length;i++)
-				if(Request.Form["check1:"+i+""]=="on")
+				if(Request.Form["check1$"+i+""]=="on")
 					votenum2_1[i]="1";
 				else
 					votenum2_1[i]="0";

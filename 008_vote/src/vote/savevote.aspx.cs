@@ -74,7 +74,7 @@ namespace vote {
 		}
 
 		private void Button2_Click(object sender, System.EventArgs e) {
-			Response.Redirect("vote.aspx");
+			Response.Redirect("index.aspx");
 		}
 
 		#region Web Form Designer generated code
