@@ -100,7 +100,7 @@ namespace vote {
 			
 			if(votetype==1)
 			for( int i=0;i<votenum2.Length;i++)
-				if(Request.Form["check1$"+i+""]=="on")
+				if(Request.Form["check1$"+i+""]!=null)
 					votenum2_1[i]="1";
 				else
 					votenum2_1[i]="0";
