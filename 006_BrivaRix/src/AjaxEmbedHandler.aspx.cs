@@ -21,6 +21,7 @@ namespace BrivaRix
             Response.Clear();
             Response.AddHeader("Access-Control-Allow-Origin", "*");
             oEmbedObj.Execute();
+            Response.ContentType = oEmbedObj.ContentType;
             Response.Write(oEmbedObj.Output);
             Response.End();
         }

@@ -1,5 +1,6 @@
 using System;
 using SyvonixCommon;
+using AppContext = SyvonixCommon.AppContext;
 
 namespace BrivaRix
 {

@@ -2,7 +2,7 @@ using System.Globalization;
 
 namespace SyvonixCommon
 {
-	public static class MathUsefull
+	public static partial class MathUsefull
 	{
 		/// <summary>True when the text is a number.</summary>
 		public static bool IsNumber(string Value)

@@ -6,23 +6,25 @@ using System.Text.RegularExpressions;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using AskiaCommon;
-using AskiaDAL;
-using AskiaUsers;
-using AskiaSurvey;
-using AskiaStyleSheet;
-using AskiaChart;
+using SyvonixCommon;
+using SyvonixDAL;
+using SyvonixUsers;
+using SyvonixSurvey;
+using SyvonixStyleSheet;
+using SyvonixChart;
 using Analysis.XTab;
 using Analysis.UserData;
 using Analysis.Interviews;
-using AskiaSearch;
-using AskiaSecurity.Cryptography;
+using SyvonixSearch;
+using SyvonixSecurity.Cryptography;
+using AppContext = SyvonixCommon.AppContext;
+using Group = SyvonixUsers.Group;
 
 namespace BrivaRix.Models
 {
     public class XTabAjaxEmbed : IExceptionnable
     {
-        private AskiaSurvey.ISurvey _survey = null;
+        private SyvonixSurvey.ISurvey _survey = null;
         private User _currentUser = null;
         private Exception _lastException = null;
         private HttpRequest _Request = null;
@@ -2113,7 +2115,7 @@ namespace BrivaRix.Models
                 levelName = IdOrName;
             }
 
-            ILoopLevelCollection levels = AskiaSurvey.LoopLevelFactory.GetCollection(_survey.Id, _survey.DefaultLanguageId);
+            ILoopLevelCollection levels = SyvonixSurvey.LoopLevelFactory.GetCollection(_survey.Id, _survey.DefaultLanguageId);
 
             if (levels == null) return null;
 
@@ -2217,7 +2219,7 @@ namespace BrivaRix.Models
 
         private bool ExecuteGetSurveys()
         {
-            ISurveyCollection surveys = AskiaSurvey.SurveyFactory.GetCollection(CurrentUser);
+            ISurveyCollection surveys = SyvonixSurvey.SurveyFactory.GetCollection(CurrentUser);
 
             if (surveys == null)
             {
@@ -2301,7 +2303,7 @@ namespace BrivaRix.Models
                 parentNode = Convert.ToInt32(_Request.Params[PARAM_PARENT_NODE]);
             }
 
-            IQuestionCollection questions = AskiaSurvey.SurveyStructure.GetQuestionsBranch(_survey.Id, -1, parentNode, recursive);
+            IQuestionCollection questions = SyvonixSurvey.SurveyStructure.GetQuestionsBranch(_survey.Id, -1, parentNode, recursive);
 
             JSONBuilder json = new JSONBuilder();
 
@@ -2457,7 +2459,7 @@ namespace BrivaRix.Models
 
         private bool ExecuteGetUniverses()
         {
-            IUniverseCollection universes = AskiaSurvey.UniverseFactoty.GetCollection(_survey.Id, CurrentUser);
+            IUniverseCollection universes = SyvonixSurvey.UniverseFactoty.GetCollection(_survey.Id, CurrentUser);
 
             if (universes == null)
             {
@@ -2479,7 +2481,7 @@ namespace BrivaRix.Models
 
         private bool ExecuteGetWeightings()
         {
-            IWeightingCollection weightings = AskiaSurvey.WeightingFactory.GetCollection(_survey.Id, CurrentUser);
+            IWeightingCollection weightings = SyvonixSurvey.WeightingFactory.GetCollection(_survey.Id, CurrentUser);
 
             if (weightings == null)
             {
@@ -2509,7 +2511,7 @@ namespace BrivaRix.Models
                 return false;
             }
 
-            ILoopLevelCollection levels = AskiaSurvey.LoopLevelFactory.GetCollection(_survey.Id, SurveySettings.LanguageId);
+            ILoopLevelCollection levels = SyvonixSurvey.LoopLevelFactory.GetCollection(_survey.Id, SurveySettings.LanguageId);
 
             if (levels == null)
             {
@@ -2531,7 +2533,7 @@ namespace BrivaRix.Models
 
         private bool ExecuteGetChartTemplates()
         {
-            IChartTemplateCollection charts = AskiaChart.ChartTemplateFactory.GetChartTemplateCollection(CurrentUser);
+            IChartTemplateCollection charts = SyvonixChart.ChartTemplateFactory.GetChartTemplateCollection(CurrentUser);
 
             if (charts == null)
             {
@@ -2553,7 +2555,7 @@ namespace BrivaRix.Models
 
         private bool ExecuteGetTabStyles()
         {
-            ITabStyleCollection tabs = AskiaStyleSheet.TabStyleFactory.GetCollection(CurrentUser);
+            ITabStyleCollection tabs = SyvonixStyleSheet.TabStyleFactory.GetCollection(CurrentUser);
 
             if (tabs == null)
             {
