@@ -10,7 +10,7 @@ namespace SyvonixSurvey
 		int SurveyId { get; }
 		int LanguageId { get; }
 		int PackageId { get; }
-		/// <summary>The ids of the waves selected, separated by ';' ("" for all).</summary>
+		/// <summary>The ids of the waves selected, separated by ';'.</summary>
 		string WaveIds { get; }
 	}
 
@@ -24,12 +24,14 @@ namespace SyvonixSurvey
 
 	public static class SurveySettingsFactory
 	{
-		/// <summary>The user's settings for the survey (AV_SurveyUserSettings); the survey's defaults when the user has none.</summary>
+		/// <summary>The user's settings for the survey (AV_SurveyUserSettings); the survey's defaults (every wave) when the user has none.</summary>
 		public static ISurveySettings GetByUser(int SurveyId, User MyUser)
 		{
 			ISurvey survey = SurveyFactory.GetSurvey(SurveyId);
 			if (survey == null) return null;
-			SurveySettings settings = new SurveySettings { SurveyId = SurveyId, LanguageId = survey.DefaultLanguageId, WaveIds = string.Empty };
+			List<string> waves = new List<string>();
+			foreach (DbObjectComposite wave in DbObjectComposite.Load("AV_Survey_Waves", "WaveId", "WaveName", "SurveyId=?", SurveyId)) waves.Add(wave.Id.ToString());
+			SurveySettings settings = new SurveySettings { SurveyId = SurveyId, LanguageId = survey.DefaultLanguageId, WaveIds = string.Join(";", waves) };
 			List<DbObjectComposite> rows = DbObjectComposite.Load("AV_SurveyUserSettings", "SurveyId", "SurveyId", "SurveyId=? AND UserId=?", SurveyId, MyUser == null ? 0 : MyUser.Id);
 			if (rows.Count > 0)
 			{

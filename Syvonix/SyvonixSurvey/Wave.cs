@@ -24,13 +24,13 @@ namespace SyvonixSurvey
 
 	public static class WaveFactory
 	{
-		/// <summary>The waves of the settings' survey, selected as the settings say (all when none is named).</summary>
+		/// <summary>The waves of the settings' survey, selected as the settings say.</summary>
 		public static IWaveCollection GetCollection(ISurveySettings SurveySettings)
 		{
 			WaveCollection c = new WaveCollection();
 			List<string> selected = new List<string>((SurveySettings.WaveIds ?? string.Empty).Split('|', ';'));
 			foreach (DbObjectComposite row in DbObjectComposite.Load("AV_Survey_Waves", "WaveId", "WaveName", "SurveyId=?", SurveySettings.SurveyId))
-				c.Add(new Wave(row) { IsSelected = string.IsNullOrEmpty(SurveySettings.WaveIds) || selected.Contains(row.Id.ToString()) });
+				c.Add(new Wave(row) { IsSelected = selected.Contains(row.Id.ToString()) });
 			return c;
 		}
 	}

@@ -483,6 +483,8 @@ namespace BrivaRix.Models
                     break;
             }
 
+            ClearTemporarySubPopulations();
+
             return result;
         }
 
@@ -761,7 +763,6 @@ namespace BrivaRix.Models
             }
 
             IXTabDefinition def = XTabFactory.GetDefinition();
-            def.IsAjaxSpecific = true;
 
             bool hasPortfolio = false;
 
@@ -776,6 +777,8 @@ namespace BrivaRix.Models
                 SetException("error.cannotCreateCrossTabDef");
                 return null;
             }
+
+            def.IsAjaxSpecific = true;
 
             if (ProfileQuestionsInRow != null)
             {

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Text;
+using Analysis.XTab;
 using SyvonixSurvey;
 
 namespace Analysis.Interviews
@@ -34,10 +37,41 @@ namespace Analysis.Interviews
 
 		public Exception LastException { get; private set; }
 
+		/// <summary>
+		/// {"total": interviews in the sub-population, "page": n (from 0), "pageSize": n,
+		/// "interviews": [{"id": n, "answers": {shortcut: values separated by ';'}}]}.
+		/// </summary>
 		public string ToJSON()
 		{
-			LastException = new NotImplementedException("error.unhandleError");
-			return string.Empty;
+			LastException = null;
+			try
+			{
+				if (m_Questions.Count == 0) throw new Exception("error.cannotFoundQuestion");
+				InterviewSet set = new InterviewSet(m_Questions[0].SurveyId);
+				Func<Interview, bool> filter = set.SubPopulationFilter(m_SubPopulationId);
+				List<Interview> interviews = filter == null ? set.Interviews : set.Interviews.FindAll(i => filter(i));
+				StringBuilder sb = new StringBuilder();
+				sb.Append("{\"total\":").Append(interviews.Count).Append(",\"page\":").Append(m_PageNumber).Append(",\"pageSize\":").Append(m_PageSize).Append(",\"interviews\":[");
+				int first = m_PageNumber * m_PageSize;
+				for (int n = first; n < interviews.Count && n < first + m_PageSize; n++)
+				{
+					sb.Append(n > first ? "," : "").Append("{\"id\":").Append(interviews[n].Id).Append(",\"answers\":{");
+					for (int q = 0; q < m_Questions.Count; q++)
+						sb.Append(q > 0 ? "," : "").Append(Json(m_Questions[q].Shortcut)).Append(":").Append(Json(interviews[n].Answer(m_Questions[q].Id)));
+					sb.Append("}}");
+				}
+				return sb.Append("]}").ToString();
+			}
+			catch (Exception e)
+			{
+				LastException = e;
+				return string.Empty;
+			}
+		}
+
+		private static string Json(string Text)
+		{
+			return "\"" + Text.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\"";
 		}
 	}
 }

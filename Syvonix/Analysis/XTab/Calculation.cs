@@ -32,8 +32,8 @@ namespace Analysis.XTab
 		public const int ColumnPercent = 2;
 		public const int RowPercent = 3;
 		public const int TotalPercent = 4;
-		/// <summary>The weighted count (the sum of the weights); the count when unweighted.</summary>
-		public const int WeightedCount = 5;
+		/// <summary>The interviews that answered both questions.</summary>
+		public const int Base = 9;
 	}
 
 	public interface ISubCalculation
