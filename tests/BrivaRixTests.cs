@@ -177,5 +177,148 @@ namespace Tests
 			var open = Ask("authenticityToken=" + calcs["token"] + "&action=getResponses&survey=1&question=comment");
 			Assert.Equal("error.expectedClosedQuestion", open["data"]);
 		}
+
+		// Cross-tabs, search and interviews (on the seeded survey "Brands": 10 interviews).
+
+		/// <summary>An action with a fresh token; parameters given as name, value pairs.</summary>
+		Hashtable Act(params string[] pairs)
+		{
+			string query = "authenticityToken=" + Token();
+			for (int i = 0; i < pairs.Length; i += 2) query += "&" + pairs[i] + "=" + Uri.EscapeDataString(pairs[i + 1]);
+			return Ask(query);
+		}
+
+		/// <summary>The JSON page of a display: each row's "caption/calculation" and its values.</summary>
+		static Hashtable Page(Hashtable answer)
+		{
+			Assert.True(Success(answer), (string)answer["data"]);
+			return (Hashtable)JSON.JsonDecode((string)answer["data"]);
+		}
+
+		static string Values(Hashtable page, string caption, string calculation)
+		{
+			foreach (Hashtable row in (ArrayList)page["rows"])
+				if ((string)row["caption"] == caption && (string)row["calculation"] == calculation)
+				{
+					var values = new System.Collections.Generic.List<string>();
+					foreach (double v in (ArrayList)row["values"]) values.Add(v.ToString(System.Globalization.CultureInfo.InvariantCulture));
+					return string.Join(" ", values);
+				}
+			return null;
+		}
+
+		static readonly string[] BrandByGender = { "action", "display", "survey", "1", "rows", "[\"brand\"]", "columns", "[\"gender\"]" };
+
+		static string[] With(string[] first, params string[] more)
+		{
+			var all = new System.Collections.Generic.List<string>(first);
+			all.AddRange(more);
+			return all.ToArray();
+		}
+
+		[Fact]
+		public void DisplayGivesTheCountsInJsonAndHtml()
+		{
+			var page = Page(Act(With(BrandByGender, "format", "json")));
+			Assert.Equal("Preferred brand by Gender", page["title"]);
+			Assert.Equal("3 2 5", Values(page, "Alpha", "Count"));
+			Assert.Equal("0 2 2", Values(page, "Gamma", "Count"));
+			Assert.Equal("60 40 50", Values(page, "Alpha", "Column %"));
+			Assert.Equal("5 5 10", Values(page, "Total", "Count"));
+
+			string html = (string)Act(BrandByGender)["data"];
+			Assert.StartsWith("<table class=\"xtab\">", html);
+			Assert.Contains("<tr><th>Alpha</th><td class=\"calculation\">Count</td><td>3</td><td>2</td><td>5</td></tr>", html);
+			Assert.Contains("<td>60.0%</td>", html);
+		}
+
+		[Fact]
+		public void SubPopulationWeightingAndScriptChangeTheNumbers()
+		{
+			// The young (18-34): interviews 1, 2, 8, 10.
+			var young = Page(Act(With(BrandByGender, "format", "json", "subPopulation", "{\"script\":\"??age?? has {1}\"}")));
+			Assert.Equal("2 1 3", Values(young, "Alpha", "Count"));
+			Assert.Equal("2 2 4", Values(young, "Total", "Count"));
+			// Men weigh 1.5, women 0.5.
+			var weighted = Page(Act(With(BrandByGender, "format", "json", "weighting", "Gender balance")));
+			Assert.Equal("4.5 1 5.5", Values(weighted, "Alpha", "Count"));
+			Assert.Equal("60 40 55", Values(weighted, "Alpha", "Column %"));
+			var scripted = Page(Act(With(BrandByGender, "format", "json", "changeScriptOfCalculation", "Count§count * 10 + 1")));
+			Assert.Equal("31 21 51", Values(scripted, "Alpha", "Count"));
+		}
+
+		[Fact]
+		public void UnknownQuestionShortcutIsRefused()
+		{
+			Assert.Equal("error.noQuestionsDefined", Act("action", "display", "survey", "1", "rows", "[\"nope\"]")["data"]);
+		}
+
+		[Fact]
+		public void GetPagesListsOnePagePerEdgeResponse()
+		{
+			string[] byAge = With(BrandByGender, "edges", "[\"age\"]");
+			string[] list = (string[])byAge.Clone();
+			list[1] = "getPages";
+			var pages = (ArrayList)JSON.JsonDecode((string)Act(list)["data"]);
+			Assert.Equal(3, pages.Count);
+			Assert.Equal("Preferred brand by Gender - 55 and over", ((Hashtable)pages[2])["name"]);
+			// 55 and over: interviews 4 (woman, Gamma) and 7 (man, Beta).
+			var last = Page(Act(With(byAge, "page", "2", "format", "json")));
+			Assert.Equal("Preferred brand by Gender - 55 and over", last["title"]);
+			Assert.Equal("1 0 1", Values(last, "Beta", "Count"));
+			Assert.Equal("0 1 1", Values(last, "Gamma", "Count"));
+		}
+
+		[Fact]
+		public void SearchFindsAQuestionByPartOfItsCaption()
+		{
+			var found = Act("action", "search", "survey", "1", "pattern", "KNOWN");
+			Assert.Equal("[{\"id\":5, \"key\":\"5\", \"shortcut\":\"aware\", \"caption\":\"Brands known\", \"type\":2}]", found["data"]);
+		}
+
+		[Fact]
+		public void GetInterviewsPagesThroughTheAnswers()
+		{
+			var page = (Hashtable)JSON.JsonDecode((string)Act("action", "getInterviews", "survey", "1", "questions", "[\"gender\",\"aware\"]", "maxPerPage", "3", "page", "1")["data"]);
+			Assert.Equal(10.0, page["total"]);
+			var interviews = (ArrayList)page["interviews"];
+			Assert.Equal(3, interviews.Count);
+			var fifth = (Hashtable)interviews[1];
+			Assert.Equal(5.0, fifth["id"]);
+			Assert.Equal("1;2;3", ((Hashtable)fifth["answers"])["aware"]);
+		}
+
+		// Faults in the cross-tab's rules.
+
+		[Fact]
+		public void CrossTabFollowsItsSettings()
+		{
+			// Stored settings "Counts only" show no totals and no percentages.
+			var counts = Page(Act(With(BrandByGender, "format", "json", "settings", "Counts only")));
+			Assert.Equal(2, ((ArrayList)counts["columns"]).Count);
+			Assert.Null(Values(counts, "Alpha", "Column %"));
+			Assert.Null(Values(counts, "Total", "Count"));
+			// A calculation asked by code; totals asked at the beginning.
+			var rowPercent = Page(Act(With(BrandByGender, "format", "json", "calculations", "[3]", "settings", "{\"rows\":{\"total\":1}}")));
+			Assert.Equal("Total", ((Hashtable)((ArrayList)rowPercent["rows"])[0])["caption"]);
+			Assert.Equal("66.67 33.33 100", Values(rowPercent, "Beta", "Row %"));
+		}
+
+		[Fact]
+		public void CrossTabFiltersByUniverseWavesAndPortfolioItem()
+		{
+			// Universe "Under 55" leaves out interviews 4 and 7.
+			var universe = Page(Act(With(BrandByGender, "format", "json", "universe", "Under 55")));
+			Assert.Equal("4 4 8", Values(universe, "Total", "Count"));
+			// Wave 2 (Autumn): interviews 6 to 10.
+			var autumn = Page(Act(With(BrandByGender, "format", "json", "waves", "2")));
+			Assert.Equal("2 3 5", Values(autumn, "Total", "Count"));
+			// A portfolio item brings its stored definition.
+			var item = Page(Act("action", "display", "survey", "1", "portfolioItem", "Brand report|Awareness by age", "format", "json"));
+			Assert.Equal("Awareness by age", item["title"]);
+			Assert.Equal("3 3 0 6", Values(item, "Alpha", "Count"));
+			// A chart template gives a chart page.
+			Assert.StartsWith("<svg", (string)Act(With(BrandByGender, "chart", "Columns"))["data"]);
+		}
 	}
 }
