@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using SyvonixCommon;
@@ -319,6 +320,65 @@ namespace Tests
 			Assert.Equal("3 3 0 6", Values(item, "Alpha", "Count"));
 			// A chart template gives a chart page.
 			Assert.StartsWith("<svg", (string)Act(With(BrandByGender, "chart", "Columns"))["data"]);
+		}
+
+		// The Portfolio page (seeded portfolio "Brand report", reader key b7Qk2xRv, items 1 and 2).
+
+		const string Portfolio = "Portfolio.aspx?pr=b7Qk2xRv";
+
+		/// <summary>The files of the result pages that the page lists, as URLs from the site's root.</summary>
+		static System.Collections.Generic.List<string> ResultFiles(string page)
+		{
+			var files = new System.Collections.Generic.List<string>();
+			foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(page, "<a href=\"#self\" onclick=\"display\\('\\.\\./(SyvonixVista/[^']+)'\\);\">"))
+				files.Add(m.Groups[1].Value);
+			return files;
+		}
+
+		[Fact]
+		public void PortfolioPageListsItemsAndTheItemsResults()
+		{
+			string page = _site.Get(Portfolio);
+			Assert.Contains("<h1>Brand report</h1>", page);
+			Assert.Contains("href=\"Portfolio.aspx?pr=b7Qk2xRv&item=1\">Brand by gender</a>", page);
+			Assert.Contains("href=\"Portfolio.aspx?pr=b7Qk2xRv&item=2\">Awareness by age</a>", page);
+
+			string item = _site.Get(Portfolio + "&item=2");
+			var files = ResultFiles(item);
+			Assert.Single(files);
+			Assert.Contains("src=\"Themes/Default/Table.png\"", item);
+			string table = _site.Get(files[0]);
+			Assert.Contains("<caption>Awareness by age</caption>", table);
+			Assert.Contains("<tr><th>Alpha</th><td class=\"calculation\">Count</td><td>3</td><td>3</td><td>0</td><td>6</td></tr>", table);
+
+			Assert.Contains("<p class=\"message\">Cannot load the portfolio</p>", _site.Get("Portfolio.aspx?pr=unknown"));
+		}
+
+		[Fact]
+		public void PortfolioSubPopulationKeyFiltersTheCrossTab()
+		{
+			// The key of sub-population 1 (Men, survey 1), ciphered with the site's SyvonixSec128 setting.
+			string secret = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(Site.Top, "006_BrivaRix/site/web.config"))
+				.Descendants("add").First(a => (string)a.Attribute("key") == "SyvonixSec128").Attribute("value").Value;
+			string key = FlyingCaptaINpaaaN.Encrypt("1|1", secret);
+			string page = _site.Get(Portfolio + "&item=1&sp=" + key);
+			Assert.Contains("<p class=\"subpopulation\">Men</p>", page);
+			// The page's own links carry the same key (GetEncryptedKey gives back what GetFromEncryptedKey read).
+			Assert.Contains("href=\"Portfolio.aspx?pr=b7Qk2xRv&sp=" + key + "&item=2\"", page);
+			string table = _site.Get(ResultFiles(page)[0]);
+			Assert.Contains("<tr class=\"total\"><th>Total</th><td class=\"calculation\">Count</td><td>5</td><td>0</td><td>5</td></tr>", table);
+
+			Assert.Contains("<p class=\"message\">Cannot found the sub-population</p>", _site.Get(Portfolio + "&sp=00ff00ff"));
+		}
+
+		[Fact]
+		public void PortfolioDownloadRedirectsToOneFileOfAllResults()
+		{
+			var answer = _site.Http.GetAsync(Portfolio + "&dwn=1").Result;
+			Assert.Equal(HttpStatusCode.Found, answer.StatusCode);
+			string file = _site.Get(answer.Headers.Location.OriginalString);
+			Assert.Contains("<caption>Brand by gender</caption>", file);
+			Assert.Contains("<caption>Awareness by age</caption>", file);
 		}
 	}
 }

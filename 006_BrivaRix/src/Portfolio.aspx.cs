@@ -3,6 +3,7 @@ using Analysis.XTab;
 using SyvonixCommon;
 using SyvonixDAL;
 using SyvonixSurvey;
+using AppContext = SyvonixCommon.AppContext;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -102,11 +102,17 @@ namespace SyvonixCommon
 			get { return (ISurveySettings)GetItem("SurveySettings"); }
 		}
 
-		/// <summary>A path under the application's folder as a relative URL ('/' separators).</summary>
+		/// <summary>The product's results folder, SyvonixVista beside the application's folder (served as ../SyvonixVista/).</summary>
+		public static string VistaPath
+		{
+			get { return System.IO.Path.GetFullPath(System.IO.Path.Combine(ApplicationPath ?? ".", "..", "SyvonixVista")); }
+		}
+
+		/// <summary>A path under the results folder (VistaPath) as a URL relative to it ('/' separators).</summary>
 		public static string GetPathAsUrl(string Path)
 		{
-			string root = ApplicationPath ?? string.Empty;
-			if (root != string.Empty && Path.StartsWith(root, StringComparison.OrdinalIgnoreCase)) Path = Path.Substring(root.Length);
+			string root = VistaPath;
+			if (Path.StartsWith(root, StringComparison.OrdinalIgnoreCase)) Path = Path.Substring(root.Length);
 			return Path.Replace('\\', '/').TrimStart('/');
 		}
 	}

@@ -105,5 +105,20 @@ namespace SyvonixSurvey
 		{
 			return new SubPopulation();
 		}
+
+		/// <summary>The key that gives the sub-population in a URL: its id and survey ciphered with the SyvonixSec128 setting.</summary>
+		public static string GetEncryptedKey(ISubPopulation SubPopulation)
+		{
+			return SyvonixSecurity.Cryptography.FlyingCaptaINpaaaN.Encrypt(SubPopulation.Id + "|" + SubPopulation.SurveyId, AppSettings.GetInstance()[AppSettings.eKey.SyvonixSec128]);
+		}
+
+		/// <summary>The sub-population of a key from GetEncryptedKey, null when the key gives none.</summary>
+		public static ISubPopulation GetFromEncryptedKey(string Key)
+		{
+			string[] values = SyvonixSecurity.Cryptography.FlyingCaptaINpaaaN.Decrypt(Key ?? string.Empty, AppSettings.GetInstance()[AppSettings.eKey.SyvonixSec128]).Split('|');
+			if (values.Length != 2 || !MathUsefull.IsNumber(values[0])) return null;
+			ISubPopulation sub = GetSubPopulation(Converter.ToInt(values[0]));
+			return sub == null || sub.IsDeleted || sub.SurveyId.ToString() != values[1] ? null : sub;
+		}
 	}
 }

@@ -13,6 +13,12 @@ namespace Analysis.UserData
 		bool IsDeleted { get; }
 		int SurveyId { get; }
 		IPortfolioItemCollection Items { get; }
+		PortfolioSettings Settings { get; }
+	}
+
+	public class PortfolioSettings
+	{
+		public ExportOptions ExportOptions { get; set; } = new ExportOptions();
 	}
 
 	/// <summary>A saved cross-tab of a portfolio (AV_FolderContent).</summary>
@@ -38,15 +44,18 @@ namespace Analysis.UserData
 		}
 
 		public int SurveyId { get; private set; }
+		public PortfolioSettings Settings { get; } = new PortfolioSettings();
+		private PortfolioItemCollection m_Items;
 
 		public IPortfolioItemCollection Items
 		{
 			get
 			{
-				PortfolioItemCollection c = new PortfolioItemCollection();
+				if (m_Items != null) return m_Items;
+				m_Items = new PortfolioItemCollection();
 				foreach (DbObjectComposite row in DbObjectComposite.Load("AV_FolderContent", "FolderContentId", "FolderContentTitle", "FolderId=?", Id))
-					c.Add(new PortfolioItem(row, SurveyId));
-				return c;
+					m_Items.Add(new PortfolioItem(row, SurveyId));
+				return m_Items;
 			}
 		}
 	}
@@ -106,6 +115,13 @@ namespace Analysis.UserData
 			foreach (DbObjectComposite row in DbObjectComposite.Load("AV_Folders", "FolderId", "FolderName", "SurveyId=? AND isDeleted=0", SurveyId))
 				c.Add(new Portfolio(row));
 			return c;
+		}
+
+		/// <summary>The portfolio that this reader key (AV_Folders.ReaderKey) opens, null when none does.</summary>
+		public static IPortfolio GetFromPortfolioReaderKey(string ReaderKey)
+		{
+			System.Collections.Generic.List<DbObjectComposite> rows = DbObjectComposite.Load("AV_Folders", "FolderId", "FolderName", "ReaderKey=? AND isDeleted=0", ReaderKey);
+			return rows.Count == 0 ? null : new Portfolio(rows[0]);
 		}
 
 		public static IPortfolio GetPortfolio(int PortfolioId)

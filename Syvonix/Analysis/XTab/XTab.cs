@@ -25,6 +25,10 @@ namespace Analysis.XTab
 		IXTabResultContext Context { get; }
 		string GetHtmlAJAXOutput(int Width, int Height);
 		string GetJSONOutput();
+		/// <summary>Writes the page's file; false on failure.</summary>
+		bool GenerateOutputs();
+		/// <summary>The page's file, "" before GenerateOutputs.</summary>
+		string OutputHtmlPath { get; }
 	}
 
 	public interface IXTabResults : IObjectCollection<IXTabResultPage> { }
@@ -45,6 +49,12 @@ namespace Analysis.XTab
 			return new XTabDefinition { SurveyId = AppContext.CurrentSurvey == null ? 0 : AppContext.CurrentSurvey.SurveyId };
 		}
 
+
+		/// <summary>A new collection of results.</summary>
+		public static IXTabResultsCollection GetResultsCollection()
+		{
+			return new XTabResultsCollection();
+		}
 
 		public static IXTab GetXTab(IXTabDefinition Definition)
 		{
