@@ -161,6 +161,15 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UserOwnAuthenticityTokenOpensASession()
+		{
+			var answer = Ask("authenticityToken=intranet-5f2c9a71&action=getSurveys");
+			Assert.True(Success(answer));
+			Assert.Matches("^[0-9a-f]{32}$", (string)answer["token"]);
+			Assert.Equal("error.invalidAuthenticityToken", Ask("authenticityToken=intranet-unknown&action=getSurveys")["data"]);
+		}
+
+		[Fact]
 		public void ListsFollowTheirRules()
 		{
 			string token = Token();

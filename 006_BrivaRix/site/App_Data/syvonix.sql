@@ -18,6 +18,8 @@ INSERT INTO AV_Users VALUES (1, 'Ana Lyst', 'analyst', 'd6cb2342e44efb6dd628276f
 INSERT INTO AV_Users VALUES (2, 'Ex Client', 'expired', '60bd8ed7a768e8bd6925beb0a691aadb', 'client@example.com', 2, 1, 0, 0, 40179, NULL);
 INSERT INTO AV_Users VALUES (3, 'Old Password', 'oldpwd', '4546d4aa7f62f01a833a7abe354030e7', 'old@example.com', 1, 2, 0, 0, 40179, NULL);
 INSERT INTO AV_Users VALUES (4, 'Gone Away', 'disabled', '69a849d3e3e264c89f272a9eae2d3c26', 'gone@example.com', 1, 1, 1, 0, 40179, NULL);
+-- A user whose own authenticity token lets a page query without logging in.
+INSERT INTO AV_Users VALUES (5, 'Intranet page', 'intranet', '69a849d3e3e264c89f272a9eae2d3c26', 'intranet@example.com', 1, 1, 0, 0, 40179, 'intranet-5f2c9a71');
 
 -- DataSourceType 0: database, 1: file gathered in waves. CaptionInProfile/InTree 0: code, 1: short, 2: long.
 CREATE TABLE AV_Surveys (SurveyId INT PRIMARY KEY, SurveyName TEXT, SurveyDescription TEXT, IsDeleted INT DEFAULT 0,
