@@ -6,15 +6,18 @@ using System.Text;
 namespace SyvonixSecurity.Cryptography
 {
 	/// <summary>
-	/// Symmetric encryption of a text with a key text: Rijndael (256-bit key and block) or Rijndael128 (128-bit key and block).
+	/// Encryption with the product's algorithms. Rijndael (256-bit key and block) and Rijndael128 (128-bit key and block):
 	/// Encrypt gives Base64 of a random IV followed by the cipher; Decrypt gives "" when the text does not decrypt with the key.
+	/// MD5: the hash of a text. FlyingCaptaINpaaaN: the login password's cipher; no text gives its client half (JavaScript).
 	/// </summary>
 	public class CryptographyEngine
 	{
 		public enum AlgorithmType
 		{
 			Rijndael,
-			Rijndael128
+			Rijndael128,
+			MD5,
+			FlyingCaptaINpaaaN
 		}
 
 		private AlgorithmType m_Algorithm;
@@ -36,8 +39,17 @@ namespace SyvonixSecurity.Cryptography
 			return oRijndael;
 		}
 
+		/// <summary>The hash of a text (MD5).</summary>
+		public string Encrypt(string Text)
+		{
+			return MD5Algorithm.Encrypt(Text);
+		}
+
 		public string Encrypt(string Text, string Key)
 		{
+			if (m_Algorithm == AlgorithmType.MD5) return MD5Algorithm.Encrypt(Text);
+			if (m_Algorithm == AlgorithmType.FlyingCaptaINpaaaN)
+				return string.IsNullOrEmpty(Text) ? FlyingCaptaINpaaaN.ClientScript(Key) : FlyingCaptaINpaaaN.Encrypt(Text, Key);
 			using (Rijndael oRijndael = Create(Key))
 			{
 				oRijndael.GenerateIV();
@@ -52,6 +64,7 @@ namespace SyvonixSecurity.Cryptography
 
 		public string Decrypt(string Text, string Key)
 		{
+			if (m_Algorithm == AlgorithmType.FlyingCaptaINpaaaN) return FlyingCaptaINpaaaN.Decrypt(Text, Key);
 			try
 			{
 				using (Rijndael oRijndael = Create(Key))
