@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using AskiaVista;
-using AskiaExchange;
-using AskiaUsers;
+using SyvonixVista;
+using SyvonixExchange;
+using SyvonixUsers;
 using System.Collections;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;

@@ -15,7 +15,7 @@ namespace AVTasksManager
 	public partial class frmSurveyManagement : Form
 	{
 		// Maximum structure generator that will be used by the form
-		private const int MAX_GENERATORS = 1;
+		private const int MAX_GENERATORS = 4;
 		
 		// Index 0 for survey id
 		// Index 1 for survey name
@@ -565,6 +565,41 @@ namespace AVTasksManager
                 // 1. A SelectedIndex of -1 means nothing is selected, and neither branch runs.
                 GenerateSurveyStructure(m_MySurveys[cmbSurveys.SelectedIndex - 1].Id);
             }
+        }
+
+        /// <summary>
+        /// Takes a free generator slot, adds the row of the survey and starts the slot's
+        /// structure generator.
+        /// </summary>
+        /// <param name="SurveyId">The survey id.</param>
+        /// <remarks>Nothing starts when the five slots are busy.</remarks>
+        private void GenerateSurveyStructure(int SurveyId)
+        {
+            int Index = Array.FindIndex(m_arrGenerationInProgress, string.IsNullOrEmpty);
+            if (Index < 0)
+                return;
+            m_arrGenerationInProgress[Index] = SurveyId.ToString();
+
+            // The row: id, name, action, progress
+            string[] arrItem = new string[INDEX_MAX + 1];
+            arrItem[0] = SurveyId.ToString();
+            foreach (Survey s in m_MySurveys)
+                if (s.Id == SurveyId)
+                    arrItem[INDEX_SURVEY_NAME] = s.Name;
+            arrItem[INDEX_DESCRIPTION] = "Waiting for the generation";
+            arrItem[INDEX_PROGRESS] = "0% complete";
+            m_arrListItemByGeneratorIndex[Index] = lstSurveyManagement.Items.Add(new ListViewItem(arrItem));
+
+            SurveyStructure Generator = new SurveyStructure(SurveyId);
+            switch (Index)
+            {
+                case 0: m_StructureGenerator0 = Generator; break;
+                case 1: m_StructureGenerator1 = Generator; break;
+                case 2: m_StructureGenerator2 = Generator; break;
+                case 3: m_StructureGenerator3 = Generator; break;
+                case 4: m_StructureGenerator4 = Generator; break;
+            }
+            Generator.Generate();
         }
 
         private void frmSurveyManagement_Resize(System.Object sender, System.EventArgs e)
