@@ -52,8 +52,8 @@ namespace Tests
 
 		public void Dispose()
 		{
+			// The domain is not unloaded: Mono aborts its threads on unload and can bring the runner down.
 			_program.Stop();
-			try { AppDomain.Unload(_domain); } catch (CannotUnloadAppDomainException) { }
 			try { Directory.Delete(_dir, true); } catch (IOException) { }
 		}
 
@@ -279,9 +279,8 @@ namespace Tests
 
 				status.Clear();
 				started.Clear();
-				p.Ui(() => { surveys.SelectedIndex = 0; Program.Find<Button>(form, "cmdGenerateStructure").PerformClick(); });
 				// Five start at once, the sixth when one is done.
-				Assert.Equal(5, p.Ui(() => list.Items.Count) + p.Ui(() => status.Values.Count(v => v.EndsWith("|Completed"))));
+				Assert.Equal(5, p.Ui(() => { surveys.SelectedIndex = 0; Program.Find<Button>(form, "cmdGenerateStructure").PerformClick(); return list.Items.Count; }));
 				Assert.True(p.WaitUi(() => done(6)), string.Join(" / ", status));
 				Assert.All(status.Values, v => Assert.Equal("The generation was sucessfully done.|Completed", v));
 				Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, started.OrderBy(s => s));
