@@ -18,7 +18,7 @@ namespace SyvonixVista
 		private static readonly object m_Lock = new object();
 
 		/// <summary>The log file.</summary>
-		public static string FileName
+		private static string FileName
 		{
 			get
 			{

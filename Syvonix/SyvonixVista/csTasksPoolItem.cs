@@ -16,14 +16,14 @@ namespace SyvonixVista
 		/// <summary>The failed runs of the current period.</summary>
 		public int ActualNumberOfAttempts { get; internal set; }
 		/// <summary>The runs allowed to fail before the task waits for its next period.</summary>
-		public int NumberOfAttempts { get; internal set; }
-		public int MailTemplateId { get; internal set; }
+		internal int NumberOfAttempts { get; set; }
+		internal int MailTemplateId { get; set; }
 		/// <summary>The ids of the users, separated by ';'.</summary>
-		public string Users { get; internal set; }
-		public DateTime? LastExecution { get; internal set; }
+		internal string Users { get; set; }
+		internal DateTime? LastExecution { get; set; }
 
 		/// <summary>The last time at or before Now when the task's period and hour came; null for a task that never runs by itself.</summary>
-		public DateTime? LastOccurrence(DateTime Now)
+		internal DateTime? LastOccurrence(DateTime Now)
 		{
 			TimeSpan hour = DateTime.FromOADate(HourOfExecution).TimeOfDay;
 			DateTime t;
@@ -61,7 +61,7 @@ namespace SyvonixVista
 		}
 
 		/// <summary>True when the task's period and hour came since its last execution.</summary>
-		public bool IsDue(DateTime Now)
+		internal bool IsDue(DateTime Now)
 		{
 			DateTime? last = LastOccurrence(Now);
 			return last.HasValue && (!LastExecution.HasValue || LastExecution.Value < last.Value);
