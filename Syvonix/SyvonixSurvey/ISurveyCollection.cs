@@ -1,15 +1,15 @@
-using System.Collections;
 using System.Collections.Generic;
 
 namespace SyvonixSurvey
 {
-	public interface ISurveyCollection : IEnumerable
+	/// <summary>A list of surveys.</summary>
+	public partial interface ISurveyCollection : IEnumerable<Survey>
 	{
 		int Count { get; }
 		Survey this[int Index] { get; }
 	}
 
-	public class SurveyCollection : List<Survey>, ISurveyCollection
+	internal class SurveyCollection : List<Survey>, ISurveyCollection
 	{
 	}
 }

@@ -1,10 +1,10 @@
 namespace SyvonixSurvey
 {
-	/// <summary>A survey (AV_Surveys). The core members; the 006 members are in Survey.Embed.cs.</summary>
+	/// <summary>A survey of the product (table AV_Surveys).</summary>
 	public partial class Survey
 	{
-		public int Id { get; set; }
-		public string Name { get; set; }
-		public string Description { get; set; }
+		public int Id { get; internal set; }
+		public string Name { get; internal set; }
+		public string Description { get; internal set; }
 	}
 }

@@ -1,16 +1,22 @@
 using SyvonixDAL;
+using System;
+using System.Data;
 
 namespace SyvonixSurvey
 {
-	/// <summary>Gives the surveys of the product's database. The 006 members are in SurveyFactory.Embed.cs.</summary>
-	public partial class SurveyFactory
+	public static partial class SurveyFactory
 	{
-		/// <summary>The surveys that are not deleted.</summary>
+		/// <summary>All the surveys that are not deleted, by id; empty when the database cannot be read.</summary>
 		public static ISurveyCollection GetCollection()
 		{
 			SurveyCollection surveys = new SurveyCollection();
-			foreach (DbObjectComposite row in DbObjectComposite.Load("AV_Surveys", "SurveyId", "SurveyName", "IsDeleted=0"))
-				surveys.Add(new Survey { Id = row.Id, Name = row.Name, Description = row.GetString("SurveyDescription") });
+			using (Query q = QueryFactory.GetQuery())
+			{
+				DataTable t = q.LastException == null ? q.GetSchemaTable("SELECT SurveyId, SurveyName, SurveyDescription FROM AV_Surveys WHERE isDeleted=0 ORDER BY SurveyId") : null;
+				if (t != null)
+					foreach (DataRow r in t.Rows)
+						surveys.Add(new Survey { Id = Convert.ToInt32(r["SurveyId"]), Name = r["SurveyName"] as string ?? "", Description = r["SurveyDescription"] as string ?? "" });
+			}
 			return surveys;
 		}
 	}
