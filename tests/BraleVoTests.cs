@@ -36,11 +36,7 @@ namespace Tests
 				}
 				doc.Save(Config);
 				using (var site = new Site("003_BraleVo"))
-				{
-					// nginx listens first; wait until the service behind it answers.
-					for (int i = 0; i < 240 && site.Http.GetAsync("Authentication.asmx").Result.StatusCode == HttpStatusCode.BadGateway; i++) Thread.Sleep(250);
 					test(site);
-				}
 			}
 			finally { File.WriteAllBytes(Config, saved); }
 		}

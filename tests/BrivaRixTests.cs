@@ -14,17 +14,6 @@ namespace Tests
 	{
 		public readonly Site Site = new Site("006_BrivaRix");
 
-		public BrivaRixSite()
-		{
-			// nginx answers before the application has started (502): wait for the application.
-			for (int i = 0; i < 120; i++)
-			{
-				try { if (Site.Http.GetAsync("AjaxEmbedHandler.aspx").Result.StatusCode != HttpStatusCode.BadGateway) return; }
-				catch (AggregateException) { }
-				System.Threading.Thread.Sleep(500);
-			}
-		}
-
 		public void Dispose() { Site.Dispose(); }
 	}
 

@@ -36,13 +36,16 @@ namespace Tests
 			_process.BeginErrorReadLine();
 			Http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseCookies = true, CookieContainer = new CookieContainer() })
 			{ BaseAddress = new Uri(Url), Timeout = TimeSpan.FromSeconds(120) };
+			// nginx answers 502 until the application has started.
 			for (int i = 0; i < 240; i++)
 			{
 				try
 				{
-					using (var c = new TcpClient()) { c.Connect(IPAddress.Loopback, port); return; }
+					using (var response = Http.GetAsync("").Result)
+						if (response.StatusCode != HttpStatusCode.BadGateway) return;
 				}
-				catch (SocketException) { Thread.Sleep(250); }
+				catch (AggregateException) { }
+				Thread.Sleep(250);
 			}
 			throw new Exception("site " + part + " did not start");
 		}

@@ -14,18 +14,6 @@ namespace Tests
 	{
 		public readonly Site Site = new Site("008_vote");
 
-		public VoteSite()
-		{
-			// The port answers before the application does: wait for a page.
-			for (int i = 0; i < 120; i++)
-				using (HttpResponseMessage response = Site.Http.GetAsync("index.aspx").Result)
-				{
-					if (response.StatusCode != HttpStatusCode.BadGateway)
-						break;
-					System.Threading.Thread.Sleep(500);
-				}
-		}
-
 		public void Dispose() { Site.Dispose(); }
 	}
 
