@@ -16,12 +16,12 @@ using System.Web.UI.WebControls;
 
 namespace Dundas.Charting.WebControl
 {
-	public class Chart : System.Web.UI.WebControls.WebControl
+	public partial class Chart : System.Web.UI.WebControls.WebControl
 	{
 		public readonly SeriesCollection Series = new SeriesCollection();
 		public string Title = "";
 
-		static readonly Color[] Palette = {
+		static readonly Color[] PieColors = {
 			Color.RoyalBlue, Color.Orange, Color.ForestGreen, Color.Firebrick, Color.MediumPurple, Color.Gold,
 			Color.DeepSkyBlue, Color.SaddleBrown, Color.HotPink, Color.Olive, Color.Teal, Color.SlateGray };
 
@@ -107,7 +107,7 @@ namespace Dundas.Charting.WebControl
 					c = new PointF(c.X + (float)(radius * 0.2 * Math.Cos(mid)), c.Y + (float)(radius * 0.2 * Math.Sin(mid)));
 				}
 				var rect = new RectangleF(c.X - radius, c.Y - radius, 2 * radius, 2 * radius);
-				using (var brush = new SolidBrush(Palette[i % Palette.Length]))
+				using (var brush = new SolidBrush(PieColors[i % PieColors.Length]))
 					g.FillPie(brush, rect.X, rect.Y, rect.Width, rect.Height, (float)start, (float)sweep);
 				if (!series.BorderColor.IsEmpty)
 					using (var pen = new Pen(series.BorderColor))

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Dundas.Charting.WebControl
 {
-	public class DataPoint
+	public partial class DataPoint
 	{
 		public double XValue;
 		public string AxisLabel = "";
@@ -25,7 +25,7 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	public class DataPointCollection : List<DataPoint>
+	public partial class DataPointCollection : List<DataPoint>
 	{
 		/// <summary>Replaces the points by one a value: X from xValue (text becomes the label), Y from each yValues.</summary>
 		public void DataBindXY(IEnumerable xValue, params IEnumerable[] yValues)

@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace Dundas.Charting.WebControl
 {
-	public class Series
+	public partial class Series
 	{
 		public string Name;
 		public string ChartType = "Column";
@@ -24,7 +24,7 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	public class SeriesCollection : List<Series>
+	public partial class SeriesCollection : List<Series>
 	{
 		public Series Add(string name)
 		{

@@ -1,4 +1,5 @@
 using Dundas.Charting.WebControl;
+using Dundas.Charting.WebControl.Commands;
 using System.Collections;
 
 namespace ChartCommands
@@ -7,10 +8,10 @@ namespace ChartCommands
   /// Add-annotation command, either one annotation type or the group whose menu lists every
   /// annotation type.
   /// </summary>
-  internal class AddAnnotationGroupCommand : ChartCommand, ICommandItem
+  internal class CommandAnnotation : CommandExecutor, ICommandItem
   {
     private string annotationName = string.Empty;
-    internal AddAnnotationGroupCommand(ChartCommandType commandType) : base(commandType)
+    internal CommandAnnotation(ChartCommandType commandType) : base(commandType)
     {
       // The name is computed in the constructor as well as in SetDefaultItems, so it is set before
       // defaults are first built.
@@ -18,11 +19,11 @@ namespace ChartCommands
     }
     private void UpdateAnnotationName()
     {
-      if (CommandType != ChartCommandType.AddAnnotationGroup)
+      if (type != ChartCommandType.AddAnnotationGroup)
       {
         // The display name is the enum name with its action word and the annotation suffix
         // removed.
-        string name = CommandType.ToString().Replace(StringDecoder.Decode("ᒪᓗᓗᓘᓝᓊᓝᓝᓒᓘᓗ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᒪᓍᓍ"), StringDecoder.Decode(""));
+        string name = type.ToString().Replace(StringDecoder.Decode("ᒪᓗᓗᓘᓝᓊᓝᓝᓒᓘᓗ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᒪᓍᓍ"), StringDecoder.Decode(""));
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
         char character;
         string text = name;
@@ -60,7 +61,7 @@ namespace ChartCommands
     }
     protected internal override CommandInterfaceType GetCommandIType()
     {
-      if (BuildDisplayName() == ChartCommandType.AddAnnotationGroup)
+      if (Type == ChartCommandType.AddAnnotationGroup)
       {
         return CommandInterfaceType.Mixed;
       }
@@ -68,7 +69,7 @@ namespace ChartCommands
     }
     protected internal override CommandPopupStyle GetCommandPopupStyle()
     {
-      if (BuildDisplayName() == ChartCommandType.AddAnnotationGroup)
+      if (Type == ChartCommandType.AddAnnotationGroup)
       {
         return CommandPopupStyle.Menu;
       }
@@ -76,7 +77,7 @@ namespace ChartCommands
     }
     protected internal override ChartCommandType[] GetSubCommandTypes()
     {
-      if (BuildDisplayName() == ChartCommandType.AddAnnotationGroup)
+      if (Type == ChartCommandType.AddAnnotationGroup)
       {
         System.Collections.ArrayList commandTypes = new System.Collections.ArrayList();
         string[] names = System.Enum.GetNames(typeof(ChartCommandType));
@@ -98,22 +99,22 @@ namespace ChartCommands
       this.UpdateAnnotationName();
       base.SetDefaultItems();
       string format = string.Empty;
-      if (Label2 == string.Empty)
+      if (text == string.Empty)
       {
-        format = ChartUI.GetLocalizedString(StringDecoder.Decode("ᒪᓍᓍᒪᓗᓗᓘᓝᓊᓝᓒᓘᓗᒭᓎᓏᓊᓞᓕᓝᒗᒽᓎᓡᓝ"));
+        format = ChartUI.GetFormattedString(StringDecoder.Decode("ᒪᓍᓍᒪᓗᓗᓘᓝᓊᓝᓒᓘᓗᒭᓎᓏᓊᓞᓕᓝᒗᒽᓎᓡᓝ"));
         // Removes the double space left when the name inserted into the localized format is empty
         // or padded.
-        Label2 = string.Format(format, annotationName).Replace(StringDecoder.Decode("ᒉᒉ"), StringDecoder.Decode("ᒉ"));
+        text = string.Format(format, annotationName).Replace(StringDecoder.Decode("ᒉᒉ"), StringDecoder.Decode("ᒉ"));
       }
-      if (ToolTip2 == string.Empty)
+      if (description == string.Empty)
       {
-        format = ChartUI.GetLocalizedString(StringDecoder.Decode("ᒪᓍᓍᒪᓗᓗᓘᓝᓊᓝᓒᓘᓗᒭᓎᓏᓊᓞᓕᓝᒗᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
-        ToolTip2 = string.Format(format, annotationName).Replace(StringDecoder.Decode("ᒉᒉ"), StringDecoder.Decode("ᒉ"));
+        format = ChartUI.GetFormattedString(StringDecoder.Decode("ᒪᓍᓍᒪᓗᓗᓘᓝᓊᓝᓒᓘᓗᒭᓎᓏᓊᓞᓕᓝᒗᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
+        description = string.Format(format, annotationName).Replace(StringDecoder.Decode("ᒉᒉ"), StringDecoder.Decode("ᒉ"));
       }
     }
     protected override string GetImageName()
     {
-      string name = CommandType.ToString().Replace(StringDecoder.Decode("ᒪᓗᓗᓘᓝᓊᓝᓒᓘᓗ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᒪᓍᓍ"), StringDecoder.Decode(""));
+      string name = type.ToString().Replace(StringDecoder.Decode("ᒪᓗᓗᓘᓝᓊᓝᓒᓘᓗ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᒪᓍᓍ"), StringDecoder.Decode(""));
       // The image resource name is built from the chart UI namespace, a fixed folder and the
       // stripped annotation name.
       string imageName = string.Format(StringDecoder.Decode("ᓤᒙᓦᒗᓤᒚᓦᒣᒣᒪᓗᓗᓘᓝᓊᓝᓒᓘᓗᓤᒛᓦ"), typeof(ChartUI).Namespace, StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒬᓘᓖᓖᓊᓗᓍᓜᒗᒲᓖᓊᓐᓎᓜ"), name);

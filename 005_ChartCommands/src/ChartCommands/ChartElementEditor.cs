@@ -15,6 +15,11 @@ namespace ChartCommands
     [DefaultProperty("Color1"), ToolboxData("<{0}:DundasHatchGradientListBox runat=server></{0}:DundasHatchGradientListBox>")]
     internal class ChartElementEditor : SelectListControl
     {
+        /// <summary>
+        /// Whether the edited element is drawn in 3D.
+        /// </summary>
+        internal bool Is3D { get; set; }
+
         #region Properties
 
         /// <summary>
@@ -171,7 +176,7 @@ namespace ChartCommands
                 // attributes persist in view state across postbacks.
                 if (string.IsNullOrEmpty(s))
                 {
-                    s = this.Chart.UI.LocalizationManager.GetCategory(this);
+                    s = this.Chart.UI.LocalizationManager.GetControlPath(this);
                     this.Attributes.Add(StringDecoder.Decode("ᓕᓒᓍ"), s);
                 }
 
@@ -189,7 +194,7 @@ namespace ChartCommands
                             Dundas.Charting.WebControl.ChartHttpHandler.GetStyleImageUrl(this.Chart, type, this.Color1, this.Color2, 16, 16));
 
                         // Localized name
-                        item.Text = this.Chart.UI.LocalizationManager.GetString(s, this.GetType(), item.Text);
+                        item.Text = this.Chart.UI.LocalizationManager.GetLocalizedText(s, this.GetType(), item.Text);
 
                         // Mark item
                         item.Flagged = true;
@@ -221,7 +226,7 @@ namespace ChartCommands
                             Dundas.Charting.WebControl.ChartHttpHandler.GetStyleImageUrl(this.Chart, type, this.Color1, this.Color2, 16, 16));
 
                         // Localized name
-                        item.Text = this.Chart.UI.LocalizationManager.GetString(s, this.GetType(), item.Text);
+                        item.Text = this.Chart.UI.LocalizationManager.GetLocalizedText(s, this.GetType(), item.Text);
 
                         // Mark item
                         item.Flagged = true;

@@ -24,7 +24,7 @@ namespace ChartCommands
             bool flag;
             IContainer container;
             ArrayList arrayList = new ArrayList();
-            String @string = ChartToolbarDesigner.cso();
+            String @string = Dundas.Charting.WebControl.Ajax.ChartToolbarDesigner.GetChartTypeName();
             if (context == null)
             {
                 flag = false;

@@ -14,6 +14,7 @@ using System.Web.UI.Design;
 using System.Web.UI.WebControls;
 using System.Web.Compilation;
 using Dundas.Charting.WebControl;
+ using Dundas.Charting.WebControl.Ajax;
 
 namespace ChartCommands
 {
@@ -55,7 +56,7 @@ namespace ChartCommands
                         // check if it's our designer then call special method to invalidata design-time data
                         if (designer is ChartToolbarDesigner)
                         {
-                            ((ChartToolbarDesigner)designer).InvalidateDesignTimeData();
+                            ((ChartToolbarDesigner)designer).SetDirty();
                         }
                         else if (!designer.IsDirty)
                         {

@@ -5,17 +5,18 @@ namespace ChartCommands
 	using System.Text;
 
 	using Dundas.Charting.WebControl;
+	using Dundas.Charting.WebControl.Commands;
 
-	internal class ChartTypeSwitchCommand : ChartCommand
+	internal class CommandSelectChart : CommandExecutor
 	{
 		private SeriesChartType chartType = SeriesChartType.Line;
 		private string chartTypeText = String.Empty;
 
-		internal ChartTypeSwitchCommand() : this(ChartCommandType.SelectChartGroup)
+		internal CommandSelectChart() : this(ChartCommandType.SelectChartGroup)
 		{
 		}
 
-		internal ChartTypeSwitchCommand(ChartCommandType type) : base(type)
+		internal CommandSelectChart(ChartCommandType type) : base(type)
 		{
 		}
 
@@ -26,7 +27,7 @@ namespace ChartCommands
 
 		protected internal override CommandInterfaceType GetCommandIType()
 		{
-			if (this.BuildDisplayName() == ChartCommandType.SelectChartGroup)
+			if (this.Type == ChartCommandType.SelectChartGroup)
 			{
 				return CommandInterfaceType.Container;
 			}
@@ -36,7 +37,7 @@ namespace ChartCommands
 
 		protected internal override CommandPopupStyle GetCommandPopupStyle()
 		{
-			if (this.BuildDisplayName() == ChartCommandType.SelectChartGroup)
+			if (this.Type == ChartCommandType.SelectChartGroup)
 			{
 				return CommandPopupStyle.Table;
 			}
@@ -46,7 +47,7 @@ namespace ChartCommands
 
 		protected internal override ChartCommandType[] GetSubCommandTypes()
 		{
-			if (this.BuildDisplayName() == ChartCommandType.SelectChartGroup)
+			if (this.Type == ChartCommandType.SelectChartGroup)
 			{
 				ArrayList list = new ArrayList();
 				string[] commands = Enum.GetNames(typeof(ChartCommandType));
@@ -68,7 +69,7 @@ namespace ChartCommands
 
 		internal override bool GetEnableState(Command cmd, object context, string parameters)
 		{
-			if (this.BuildDisplayName() == ChartCommandType.SelectChartGroup)
+			if (this.Type == ChartCommandType.SelectChartGroup)
 			{
 				return true;
 			}
@@ -76,17 +77,17 @@ namespace ChartCommands
 			bool enabled = base.GetEnableState(cmd, context, parameters);
 			if (enabled)
 			{
-				ArrayList series = this.CollectTargets(cmd, context, parameters, ContextElementType.Series);
+				ArrayList series = this.CreateMergeContext(cmd, context, parameters, ContextElementType.Series);
 				if (series.Count == 0)
 				{
 					// Falls back to all series when the context names none.
-					series = this.CollectElements(cmd, ContextElementType.Series, false);
+					series = this.GetChartElements(cmd, ContextElementType.Series, false);
 				}
 
 				if (series.Count > 0)
 				{
 					ArrayList filtered = new ArrayList();
-					foreach (CommandVisibilityFilter item in series)
+					foreach (ObjectInfo item in series)
 					{
 						Series ser = item.HitSeries;
 						if (ser != null && !filtered.Contains(ser))
@@ -138,7 +139,7 @@ namespace ChartCommands
 				return true;
 			}
 
-			Chart chart = cmd.ChartUI.GetChart();
+			Chart chart = cmd.ChartUI.ChartObj;
 			ArrayList areas = new ArrayList();
 			foreach (Series ser in list)
 			{
@@ -170,8 +171,8 @@ namespace ChartCommands
 		/// </summary>
 		private bool HasMixedAxesOrientation(ArrayList list, Command cmd)
 		{
-			Chart chart = cmd.ChartUI.GetChart();
-			CommonElements elements = cmd.ChartUI.GetChart().Common;
+			Chart chart = cmd.ChartUI.ChartObj;
+			CommonElements elements = cmd.ChartUI.Chart.Common;
 			Hashtable types = new Hashtable();
 			foreach (Series ser in list)
 			{
@@ -222,7 +223,7 @@ namespace ChartCommands
 
 		private bool CheckRadarPolarAreas(ArrayList list, Command cmd)
 		{
-			Chart chart = cmd.ChartUI.GetChart();
+			Chart chart = cmd.ChartUI.ChartObj;
 			if (cmd.CommandType != ChartCommandType.SelectChartRadar &&
 				cmd.CommandType != ChartCommandType.SelectChartPolar)
 			{
@@ -263,7 +264,7 @@ namespace ChartCommands
 
 		private void RemoveLinkedSeries(Command cmd, ArrayList list)
 		{
-			FormulaRegistry registry = cmd.ChartUI.eventBinder;
+			SeriesFormulaRegistry registry = cmd.ChartUI.SeriesFormulaRegistry;
 			ArrayList removed = new ArrayList();
 			foreach (Series ser in list)
 			{
@@ -285,15 +286,15 @@ namespace ChartCommands
 		{
 			try
 			{
-				Chart chart = cmd.ChartUI.GetChart();
+				Chart chart = cmd.ChartUI.ChartObj;
 				ArrayList selSeries = new ArrayList();
-				ArrayList series = this.CollectTargets(cmd, selectedObject, parameters, ContextElementType.Series);
+				ArrayList series = this.CreateMergeContext(cmd, selectedObject, parameters, ContextElementType.Series);
 				if (series.Count == 0)
 				{
-					series = this.CollectElements(cmd, ContextElementType.Series, false);
+					series = this.GetChartElements(cmd, ContextElementType.Series, false);
 				}
 
-				foreach (CommandVisibilityFilter item in series)
+				foreach (ObjectInfo item in series)
 				{
 					if (item.HitSeries != null && !selSeries.Contains(item.HitSeries))
 					{
@@ -355,13 +356,13 @@ namespace ChartCommands
 				return new CommandResult(false, e.Message);
 			}
 
-			ChartThemes.LoadAppearance(cmd.ChartUI.GetChart());
+			ChartThemes.LoadAppearance(cmd.ChartUI.ChartObj);
 			return new CommandResult();
 		}
 
 		protected override string GetImageName()
 		{
-			if (this.CommandType != ChartCommandType.SelectChartGroup)
+			if (this.type != ChartCommandType.SelectChartGroup)
 			{
 				string imageMask = "{0}.Design.chartUI24.{1}SeriesJ{2}.bmp";
 				return String.Format(imageMask,
@@ -375,11 +376,11 @@ namespace ChartCommands
 
 		private void InitializeChartType()
 		{
-			if (this.CommandType != ChartCommandType.SelectChartGroup)
+			if (this.type != ChartCommandType.SelectChartGroup)
 			{
 				// SelectChartFunnel parses as Funnel, case-insensitively; a command name without a
 				// matching chart type throws here.
-				this.chartType = (SeriesChartType)Enum.Parse(typeof(SeriesChartType), this.CommandType.ToString().Replace("SelectChart", ""), true);
+				this.chartType = (SeriesChartType)Enum.Parse(typeof(SeriesChartType), this.type.ToString().Replace("SelectChart", ""), true);
 				string text = Series.GetSeriesType(this.chartType).Replace("Series", "");
 				StringBuilder buff = new StringBuilder();
 				// Puts a space before each capital but the first, so StackedBar becomes Stacked
@@ -407,21 +408,21 @@ namespace ChartCommands
 			// chartTypeText must be set before the labels are formatted below.
 			this.InitializeChartType();
 			base.SetDefaultItems();
-			if (this.CommandType != ChartCommandType.SelectChartGroup)
+			if (this.type != ChartCommandType.SelectChartGroup)
 			{
 				string text = String.Empty;
 				string name = this.chartTypeText.Replace("Chart ", "Chart;");
 				// Only labels left empty are filled, so preset text is kept.
-				if (this.Label2 == String.Empty)
+				if (this.text == String.Empty)
 				{
 					text = ChartUI.GetString("ChangeSeriesChartTypeTextMask");
-					this.Label2 = String.Format(text, name);
+					this.text = String.Format(text, name);
 				}
 
-				if (this.ToolTip2 == String.Empty)
+				if (this.description == String.Empty)
 				{
 					text = ChartUI.GetString("ChangeSeriesChartTypeDescriptionMask");
-					this.ToolTip2 = String.Format(text, name);
+					this.description = String.Format(text, name);
 				}
 			}
 		}

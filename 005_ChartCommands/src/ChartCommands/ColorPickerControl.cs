@@ -439,7 +439,7 @@ namespace ChartCommands
             // rendered editors always show the stored selection.
             UpdateEditors();
 
-            ChartRenderingHelper.b(this);
+            ChartRenderingHelper.ApplyDefaultCssClass(this);
 
             // Child controls render between the opening and closing div written around them.
             base.Render(writer);

@@ -3,13 +3,14 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Drawing.Design;
 using Dundas.Charting.WebControl;
+using Dundas.Charting.WebControl.Commands;
 using System.Windows.Forms;
 using System.Data;
 
 namespace ChartCommands
 {
 		// 3D Rotate Group
-		internal class ThreeDNavigationCommand:ChartCommand
+		internal class CommandModify3D:CommandExecutor
 		{   
 			protected internal enum Directions
 			{
@@ -18,7 +19,7 @@ namespace ChartCommands
 				Up = 2,
 				Down = 3
 			}
-			internal ThreeDNavigationCommand ( Dundas.Charting.WebControl.ChartCommandType type ): base ( type )
+			internal CommandModify3D ( Dundas.Charting.WebControl.ChartCommandType type ): base ( type )
             {
 			}
 
@@ -28,7 +29,7 @@ namespace ChartCommands
             /// </summary>
             protected internal override CommandInterfaceType GetCommandIType()
             {
-                switch (this.BuildDisplayName())
+                switch (this.Type)
                 {
                     case Dundas.Charting.WebControl.ChartCommandType.Rotate3DGroup:
                         return CommandInterfaceType.Mixed;
@@ -48,7 +49,7 @@ namespace ChartCommands
             /// </summary>
             protected internal override ChartCommandType[] GetSubCommandTypes()
             {
-                Dundas.Charting.WebControl.ChartCommandType commandType = this.BuildDisplayName();
+                Dundas.Charting.WebControl.ChartCommandType commandType = this.Type;
                 switch (commandType)
                 {
                     case Dundas.Charting.WebControl.ChartCommandType.Rotate3DGroup:
@@ -98,21 +99,21 @@ namespace ChartCommands
 				// With no context and no parameters, only the first chart area decides the state;
 				// otherwise every targeted area must have 3D enabled.
 				if(context == null && parameters == string.Empty){
-					chart = cmd.ChartUI.GetChart();
+					chart = cmd.ChartUI.ChartObj;
 					return (chart.ChartAreas.Count > 0 && chart.ChartAreas[0].Area3DStyle.Enable3D);
 				}
 
-				ArrayList selectedElements = this.CollectTargets(cmd, context, parameters,ContextElementType.ChartArea);
-                cmd.ChartUI.GetChart();
+				ArrayList selectedElements = this.CreateMergeContext(cmd, context, parameters,ContextElementType.ChartArea);
+                _ = cmd.ChartUI.ChartObj;
 				if(selectedElements.Count == 0){
 					// Get elements from all ChartAreas from all Charts
-					selectedElements = this.CollectElements(cmd, ContextElementType.ChartArea, false);
+					selectedElements = this.GetChartElements(cmd, ContextElementType.ChartArea, false);
 				}
                 
 				// The command is enabled if it is enabled for all selected elements
 				bool enabled = (selectedElements.Count > 0);
-				foreach(ContextElement selectedElement in selectedElements){
-					enabled = ( enabled && selectedElement.ChartArea.Area3DStyle.Enable3D );
+				foreach(ObjectInfo selectedElement in selectedElements){
+					enabled = ( enabled && selectedElement.HitChartArea.Area3DStyle.Enable3D );
 				}
 				return enabled;
 
@@ -123,27 +124,27 @@ namespace ChartCommands
 				// Without a chart UI there is nothing to act on, so a failed result with a
 				// localized message is returned.
 				if(cmd.ChartUI == null){
-					return new CommandResult(false, Dundas.Charting.WebControl.ChartUI.GetLocalizedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]));
+					return new CommandResult(false, Dundas.Charting.WebControl.ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]));
 				}
 
-                cmd.ChartUI.GetChart();
+                _ = cmd.ChartUI.ChartObj;
 
 				// Create list of selected chart areas
 				ArrayList selectedChartAreas = new ArrayList();
-				ArrayList selectedElements = this.CollectTargets(cmd, selectedObject, parameters, ContextElementType.ChartArea);
+				ArrayList selectedElements = this.CreateMergeContext(cmd, selectedObject, parameters, ContextElementType.ChartArea);
 				if(selectedElements.Count == 0){
 					// Get elements from all ChartAreas from all Charts
-					selectedElements = this.CollectElements(cmd, ContextElementType.ChartArea, false);
+					selectedElements = this.GetChartElements(cmd, ContextElementType.ChartArea, false);
 				}
-				foreach(ContextElement selectedElement in selectedElements){
+				foreach(ObjectInfo selectedElement in selectedElements){
 					// Several selected elements can refer to the same area; adding each area once
 					// keeps it from being adjusted twice in one call.
-					if( (selectedElement.ChartArea != null ) && !selectedChartAreas.Contains(selectedElement.ChartArea) ){
-						selectedChartAreas.Add( selectedElement.ChartArea );
+					if( (selectedElement.HitChartArea != null ) && !selectedChartAreas.Contains(selectedElement.HitChartArea) ){
+						selectedChartAreas.Add( selectedElement.HitChartArea );
 					}
 				}
 				
-				System.Collections.Specialized.StringDictionary parameterTable = ChartCommand.ParseParameters(parameters);
+				System.Collections.Specialized.StringDictionary parameterTable = CommandExecutor.ParseParams(parameters);
 
 				// Retrieve angle adjustment value
 				int adjustAngleBy = 5;
@@ -155,7 +156,7 @@ namespace ChartCommands
 
 				// Retrieve default direction based on the given command type
 				Directions direction = Directions.Right;
-				switch( CommandType ){
+				switch( type ){
 					case ChartCommandType.RotateDown:
 					case ChartCommandType.Modify3DPointGapDec:
 					case ChartCommandType.Modify3DPointDepthDec:
@@ -202,7 +203,7 @@ namespace ChartCommands
 
 				// The group types share the handler of their members, so invoking a group applies
 				// the direction chosen above.
-				switch(CommandType){
+				switch(type){
 					case Dundas.Charting.WebControl.ChartCommandType.Rotate3DGroup:
 					case Dundas.Charting.WebControl.ChartCommandType.RotateLeft:
 					case Dundas.Charting.WebControl.ChartCommandType.RotateRight:
@@ -319,9 +320,9 @@ namespace ChartCommands
 		}
 		
 		// Toggle Legend Group
-		internal class ToggleLegendCommand:ChartCommand
+		internal class CommandToggleLegend:CommandExecutor
 		{
-			internal ToggleLegendCommand ( ): base( Dundas.Charting.WebControl.ChartCommandType.ToggleLegend )
+			internal CommandToggleLegend ( ): base( Dundas.Charting.WebControl.ChartCommandType.ToggleLegend )
             {
 			}
 			internal override bool IsSupportState(){
@@ -336,14 +337,14 @@ namespace ChartCommands
 				
 				// Create list of selected legends (default if needed)
 				bool enabled = false;
-				ArrayList selectedElements = this.CollectTargets(cmd, context, parameters, ContextElementType.Legend);
+				ArrayList selectedElements = this.CreateMergeContext(cmd, context, parameters, ContextElementType.Legend);
 				if(selectedElements.Count == 0){
-					selectedElements = this.CollectElements(cmd, ContextElementType.Legend, false);
+					selectedElements = this.GetChartElements(cmd, ContextElementType.Legend, false);
 				}
 				enabled = (selectedElements.Count > 0);
 				
-				foreach(ContextElement selectedElement in selectedElements){
-					enabled = enabled && selectedElement.Legend.Enabled;
+				foreach(ObjectInfo selectedElement in selectedElements){
+					enabled = enabled && selectedElement.HitLegend.Enabled;
 				}
 				
 				return enabled;
@@ -351,20 +352,20 @@ namespace ChartCommands
             internal override CommandResult Execute(Command cmd, object selectedObject, string parameters)
             {
 				if(cmd.ChartUI == null){
-					return new CommandResult(false, Dundas.Charting.WebControl.ChartUI.GetLocalizedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]));
+					return new CommandResult(false, Dundas.Charting.WebControl.ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]));
 				}
-                cmd.ChartUI.GetChart();
+                _ = cmd.ChartUI.ChartObj;
 
 				// Create list of selected legends (default if needed)
-				ArrayList selectedElements = this.CollectTargets(cmd, selectedObject, parameters, ContextElementType.Legend);
+				ArrayList selectedElements = this.CreateMergeContext(cmd, selectedObject, parameters, ContextElementType.Legend);
 				if(selectedElements.Count == 0){
-					selectedElements = this.CollectElements(cmd, ContextElementType.Legend, false);
+					selectedElements = this.GetChartElements(cmd, ContextElementType.Legend, false);
 				}
 
 				// Each legend is flipped on its own, so a mixed selection stays mixed rather than
 				// being set to one common state.
-				foreach( ContextElement selectedElement in selectedElements ){
-					selectedElement.Legend.Enabled = !selectedElement.Legend.Enabled;
+				foreach( ObjectInfo selectedElement in selectedElements ){
+					selectedElement.HitLegend.Enabled = !selectedElement.HitLegend.Enabled;
 				}
 
 				return new CommandResult();
@@ -373,9 +374,9 @@ namespace ChartCommands
 		}
 
 		// Toggle Data Labels Group
-		internal class ToggleDataLabelsCommand:ChartCommand
+		internal class CommandToggleDataLabels:CommandExecutor
 		{
-			internal ToggleDataLabelsCommand ( ): base( Dundas.Charting.WebControl.ChartCommandType.ToggleDataLabels )
+			internal CommandToggleDataLabels ( ): base( Dundas.Charting.WebControl.ChartCommandType.ToggleDataLabels )
             {
 			}
 
@@ -396,14 +397,14 @@ namespace ChartCommands
             {
 				// Create list of selected series (default if needed)
 				bool enabled = false;
-				ArrayList selectedElements = this.CollectTargets(cmd, context, parameters, ContextElementType.Series);
+				ArrayList selectedElements = this.CreateMergeContext(cmd, context, parameters, ContextElementType.Series);
 				if(selectedElements.Count == 0){
-					selectedElements = this.CollectElements(cmd, ContextElementType.Series, false);
+					selectedElements = this.GetChartElements(cmd, ContextElementType.Series, false);
 				}
 				enabled = (selectedElements.Count > 0);
 				
-				foreach(ContextElement selectedElement in selectedElements){
-					enabled = enabled && selectedElement.Series.ShowLabelAsValue;
+				foreach(ObjectInfo selectedElement in selectedElements){
+					enabled = enabled && selectedElement.HitSeries.ShowLabelAsValue;
 				}
 				
 				return enabled;
@@ -411,21 +412,21 @@ namespace ChartCommands
             internal override CommandResult Execute(Command cmd, object selectedObject, string parameters)
             {
 				if(cmd.ChartUI == null){
-					return new CommandResult(false, Dundas.Charting.WebControl.ChartUI.GetLocalizedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]));
+					return new CommandResult(false, Dundas.Charting.WebControl.ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]));
 				}
 
-                cmd.ChartUI.GetChart();
+                _ = cmd.ChartUI.ChartObj;
 
 				// Create list of selected series (default if needed)
-				ArrayList selectedElements = this.CollectTargets(cmd, selectedObject, parameters, ContextElementType.Series);
+				ArrayList selectedElements = this.CreateMergeContext(cmd, selectedObject, parameters, ContextElementType.Series);
 				if(selectedElements.Count == 0){
-					selectedElements = this.CollectElements(cmd, ContextElementType.Series, false);
+					selectedElements = this.GetChartElements(cmd, ContextElementType.Series, false);
 				}
 
 				// Each series is flipped independently; a mixed selection therefore stays mixed
 				// after the toggle.
-				foreach( ContextElement selectedElement in selectedElements ){
-					selectedElement.Series.ShowLabelAsValue = !selectedElement.Series.ShowLabelAsValue;
+				foreach( ObjectInfo selectedElement in selectedElements ){
+					selectedElement.HitSeries.ShowLabelAsValue = !selectedElement.HitSeries.ShowLabelAsValue;
 				}
 
 				return new CommandResult();

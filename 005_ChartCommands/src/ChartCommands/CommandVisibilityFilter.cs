@@ -10,7 +10,7 @@ namespace ChartCommands
     /// Records which chart element a hit test or selection points to, and answers which command
     /// element types apply to it.
     /// </summary>
-    internal class CommandVisibilityFilter
+    internal class ObjectInfo
 	{
 		// Internal variables
 		internal Dundas.Charting.WebControl.ChartArea HitChartArea = null;
@@ -31,16 +31,16 @@ namespace ChartCommands
 		internal int PointIndex = -1;
 
 		// New internal object
-		internal CommandVisibilityFilter()
+		internal ObjectInfo()
 		{
 		}
 
 
 		// Copy all properties into a new object
-		internal CommandVisibilityFilter Clone()
+		internal ObjectInfo Clone()
 		{
 			// The copy shares the same chart objects; only the references are copied.
-			CommandVisibilityFilter copy = new CommandVisibilityFilter();
+			ObjectInfo copy = new ObjectInfo();
 			copy.HitAnnotation = this.HitAnnotation;
 			copy.HitAxis = this.HitAxis;
 			copy.AxisLabelObject = this.AxisLabelObject;
@@ -58,7 +58,7 @@ namespace ChartCommands
 		}
 
 		// Compare two properties
-		internal bool IsEquivalentTo(CommandVisibilityFilter obj)
+		internal bool IsEquivalentTo(ObjectInfo obj)
 		{
 			bool flag = true;
 			flag = flag && obj.HitAnnotation == this.HitAnnotation;
@@ -98,9 +98,9 @@ namespace ChartCommands
 		}
 
 		// Create context object from HitTest element
-		private static CommandVisibilityFilter CreateFromObject(Object obj, Chart chart, Dundas.Charting.WebControl.HitTestResult result)
+		private static ObjectInfo CreateFromObject(Object obj, Chart chart, Dundas.Charting.WebControl.HitTestResult result)
 		{
-			CommandVisibilityFilter context = new CommandVisibilityFilter();
+			ObjectInfo context = new ObjectInfo();
 
 			// ChartArea 
 			if (obj != null)
@@ -249,9 +249,9 @@ namespace ChartCommands
 		}
 
 		// Create context object from element object
-		internal static CommandVisibilityFilter CreateContext(Object element, Dundas.Charting.WebControl.Chart chart)
+		internal static ObjectInfo Get(Object element, Dundas.Charting.WebControl.Chart chart)
 		{
-			CommandVisibilityFilter ctx = new CommandVisibilityFilter();
+			ObjectInfo ctx = new ObjectInfo();
 			
 			// Set current result
 			ctx.HitTestObject = element;

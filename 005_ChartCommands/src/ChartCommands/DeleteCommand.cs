@@ -1,13 +1,14 @@
 using Dundas.Charting.WebControl;
+using Dundas.Charting.WebControl.Commands;
 
 namespace ChartCommands
 {
   /// <summary>
   /// Deletes the selected series, titles, annotations or legends.
   /// </summary>
-  internal class DeleteCommand : ChartCommand
+  internal class CommandDelete : CommandExecutor
   {
-    internal DeleteCommand() : base(ChartCommandType.Delete)
+    internal CommandDelete() : base(ChartCommandType.Delete)
     {
     }
     protected internal override ContextElementType GetSupportedElements()
@@ -24,10 +25,10 @@ namespace ChartCommands
       if (enabled)
       {
         // Collects every element type, so unsupported ones are seen and disable the command.
-        System.Collections.ArrayList elements = this.CollectTargets(cmd, context, parameters, ContextElementType.None);
-        Chart chart = cmd.ChartUI.GetChart();
+        System.Collections.ArrayList elements = this.CreateMergeContext(cmd, context, parameters, ContextElementType.None);
+        Chart chart = cmd.ChartUI.ChartObj;
         enabled = elements.Count > 0;
-        foreach (ContextElement element in elements)
+        foreach (ObjectInfo element in elements)
         {
           switch (element.ElementType)
           {
@@ -36,7 +37,7 @@ namespace ChartCommands
               enabled = enabled && chart.Series.Count > 1;
               break;
             case ContextElementType.Legend:
-              enabled = enabled && !((object)element.Legend == (object)chart.Legend);
+              enabled = enabled && !((object)element.HitLegend == (object)chart.Legend);
               break;
             case ContextElementType.Title:
               enabled = enabled && chart.Titles.Count > 0;
@@ -50,34 +51,34 @@ namespace ChartCommands
     {
       if (cmd.ChartUI == null)
       {
-        return new CommandResult(false, ChartUI.GetLocalizedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ")));
+        return new CommandResult(false, ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ")));
       }
-      Chart chart = cmd.ChartUI.GetChart();
-      System.Collections.ArrayList elements = this.CollectTargets(cmd, selectedObject, parameters, ContextElementType.None);
+      Chart chart = cmd.ChartUI.ChartObj;
+      System.Collections.ArrayList elements = this.CreateMergeContext(cmd, selectedObject, parameters, ContextElementType.None);
       // Elements removed before an undeletable one remain removed; the loop returns a failure
       // result at the first element that cannot go.
-      foreach (ContextElement element in elements)
+      foreach (ObjectInfo element in elements)
       {
-        if (element.IsOfType(GetSupportedElements()))
+        if (element.HasElementOf(GetSupportedElements()))
         {
-          if (element.Annotation != null)
+          if (element.HitAnnotation != null)
           {
-            chart.Annotations.Remove(element.Annotation);
+            chart.Annotations.Remove(element.HitAnnotation);
             continue;
           }
-          else if (element.Series != null && chart.Series.Count > 1)
+          else if (element.HitSeries != null && chart.Series.Count > 1)
           {
-            chart.Series.Remove(element.Series);
+            chart.Series.Remove(element.HitSeries);
             continue;
           }
-          else if (element.Legend != null && (object)element.Legend != (object)chart.Legend)
+          else if (element.HitLegend != null && (object)element.HitLegend != (object)chart.Legend)
           {
-            chart.Legends.Remove(element.Legend);
+            chart.Legends.Remove(element.HitLegend);
             continue;
           }
-          else if (element.Title != null && chart.Titles.Count > 0)
+          else if (element.HitTitle != null && chart.Titles.Count > 0)
           {
-            ((System.Collections.IList)chart.Titles).Remove(element.Title);
+            ((System.Collections.IList)chart.Titles).Remove(element.HitTitle);
             continue;
           }
         }

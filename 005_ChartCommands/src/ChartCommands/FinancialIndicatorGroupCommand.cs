@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using System.Drawing;
 using System.Drawing.Design;
 using Dundas.Charting.WebControl;
+using Dundas.Charting.WebControl.Commands;
 using System.ComponentModel;
 using System.Security.Permissions;
 using System.Data;
@@ -20,7 +21,7 @@ namespace ChartCommands
 	/// <summary>
 	/// Adds financial indicator series calculated from the selected chart series.
 	/// </summary>
-	class FinancialIndicatorGroupCommand : ChartCommand
+	class CommandFinancialIndicators : CommandExecutor
 	{
 		/// <summary>
 		/// Shared by every instance and loaded once on first use; the loading has no lock, so two
@@ -28,11 +29,11 @@ namespace ChartCommands
 		/// </summary>
 		private static XmlDocument s_indicatorDocument = null;
 
-		private DataSerializer _serializer = null;
+		private XmlObjectSerializer _serializer = null;
 
 		private string _displayName = string.Empty;
 
-		internal FinancialIndicatorGroupCommand(ChartCommandType type)
+		internal CommandFinancialIndicators(ChartCommandType type)
 		  : base(type)
 		{
 			this.BuildDisplayName();
@@ -45,7 +46,7 @@ namespace ChartCommands
 		/// </summary>
 		internal void BuildDisplayName()
 		{
-            string name = CommandType.ToString();
+            string name = type.ToString();
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
             foreach (char c in name) {
                 if (System.Char.IsUpper(c) && builder.Length > 0)
@@ -58,7 +59,7 @@ namespace ChartCommands
 		protected internal override CommandInterfaceType GetCommandIType()
 		{
             // The group command is shown as a container
-			if (((ChartCommand)this).BuildDisplayName() ==  ChartCommandType.FinancialIndicatorsGroup)
+			if (((CommandExecutor)this).Type ==  ChartCommandType.FinancialIndicatorsGroup)
 			{
 				return CommandInterfaceType.Container;
 			}
@@ -68,7 +69,7 @@ namespace ChartCommands
 		protected internal override CommandPopupStyle GetCommandPopupStyle()
 		{
             // The group command shows its sub commands as a menu
-			if (((ChartCommand)this).BuildDisplayName() == ChartCommandType.FinancialIndicatorsGroup)
+			if (((CommandExecutor)this).Type == ChartCommandType.FinancialIndicatorsGroup)
 			{
 				return CommandPopupStyle.Menu;
 			}
@@ -78,7 +79,7 @@ namespace ChartCommands
 		protected internal override ChartCommandType[] GetSubCommandTypes()
 		{
 			// If the command type is FinancialIndicatorsGroup we can pick the sub-menu items
-			if (((ChartCommand)this).BuildDisplayName() == ChartCommandType.FinancialIndicatorsGroup)
+			if (((CommandExecutor)this).Type == ChartCommandType.FinancialIndicatorsGroup)
 			{
 				return new ChartCommandType[] {
 					ChartCommandType.MovingAverage,
@@ -105,20 +106,20 @@ namespace ChartCommands
 			base.SetDefaultItems();
 
 			// Don't set these values for the Group command.
-			if (this.CommandType != ChartCommandType.FinancialIndicatorsGroup)
+			if (this.type != ChartCommandType.FinancialIndicatorsGroup)
 			{
                 // Set default label text
-				if (Label2 == string.Empty)
+				if (text == string.Empty)
 				{
 					// The label gets the "LongText" resource and the tooltip gets the
 					// "Description" resource; neither comes from the method named after the key.
-					Label2 = GetImageKey(this.CommandType);
+					text = GetImageKey(this.type);
 				}
 
 				// Set default tooltip text
-				if (ToolTip2 == string.Empty)
+				if (description == string.Empty)
 				{
-					ToolTip2 = GetHelpKey(this.CommandType);
+					description = GetHelpKey(this.type);
 				}
 			}
 		}
@@ -126,7 +127,7 @@ namespace ChartCommands
 		protected override string GetImageName()
 		{
 			// Get the command name
-            string strCommandType = CommandType.ToString();
+            string strCommandType = type.ToString();
 
 			// Build the resource name of the command image
             string strImageName = String.Format("{0}.Images.CommandIcons.Small.{1}.png", typeof(ChartUI).Namespace, strCommandType);
@@ -142,7 +143,7 @@ namespace ChartCommands
 		internal static string GetImageKey(ChartCommandType type)
 		{
             string strValue = type.ToString();
-            return ChartUI.MakeText(strValue + "LongText");
+            return ChartUI.GetString(strValue + "LongText");
 		}
 
 		/// <summary>
@@ -153,7 +154,7 @@ namespace ChartCommands
 		internal static string GetHelpKey(ChartCommandType type)
 		{
             string strValue = type.ToString();
-            return ChartUI.MakeText(strValue + "Description");
+            return ChartUI.GetString(strValue + "Description");
 		}
 		
 		/// <summary>
@@ -164,7 +165,7 @@ namespace ChartCommands
 		internal static string GetDescriptionKey(ChartCommandType type)
 		{
 			string strValue = type.ToString();
-			return ChartUI.MakeText(strValue + "Accessibility");
+			return ChartUI.GetString(strValue + "Accessibility");
 		}
 
 		/// <summary>
@@ -203,7 +204,7 @@ namespace ChartCommands
 		/// <returns></returns>
 		internal virtual int GetNeededYDepth()
 		{
-			return GetYDepthFromDocument(this.CommandType);
+			return GetYDepthFromDocument(this.type);
 		}
 
 		private static string SplitWords(ChartCommandType type)
@@ -254,7 +255,7 @@ namespace ChartCommands
 		/// it in the state. If any output series fails, all of them are removed and the exception
 		/// is rethrown.
 		/// </summary>
-		private void CreateIndicatorSeries(Chart chart, string indicatorType, string seriesName, ChartSeriesState state, string formulaParameters, Color color, int width, out string actualParams)
+		private void CreateIndicatorSeries(Chart chart, string indicatorType, string seriesName, SeriesFormulaRegistry state, string formulaParameters, Color color, int width, out string actualParams)
 		{
 			XmlElement xRoot = _readResXml().DocumentElement;
 
@@ -314,7 +315,7 @@ namespace ChartCommands
 			actualParams = strInputValue.Replace("  ", StringDecoder.Decode("ᓅᒕ"));
 
 			// Name of the generated output series
-			string outputName = seriesName + "_" + this.CommandType.ToString();
+			string outputName = seriesName + "_" + this.type.ToString();
 
 			// Replaces the name of the input series
             string inputSeries = xNode.SelectSingleNode("Binding").InnerText.Replace(StringDecoder.Decode("ᓒᓗ"), seriesName);
@@ -332,7 +333,7 @@ namespace ChartCommands
 				indicatorType,
 				actualParams);
 
-			string strLegendName = GetDescriptionKey(this.CommandType);
+			string strLegendName = GetDescriptionKey(this.type);
 
             // Applies to every later formula run on this chart, because the setting is not
             // restored afterwards.
@@ -407,7 +408,7 @@ namespace ChartCommands
                     runSeries.Legend = _series.Legend;
 
                     // Store the rule for the formula series
-                    state.AddMatch(_series, runSeries, this.CommandType.ToString(), actualParams);
+                    state.AddFormulaInfo(_series, runSeries, this.type.ToString(), actualParams);
                 }
             }
             catch
@@ -443,17 +444,17 @@ namespace ChartCommands
 		internal override bool GetEnableState(Command cmd, object context, string parameters)
 		{
             // Group Command
-            if (this.CommandType == ChartCommandType.FinancialIndicatorsGroup)
+            if (this.type == ChartCommandType.FinancialIndicatorsGroup)
 			{
 				return true;
 			}
 
-            System.Collections.ArrayList selCollection = CollectTargets(cmd, context, parameters, ContextElementType.Series);
+            System.Collections.ArrayList selCollection = CreateMergeContext(cmd, context, parameters, ContextElementType.Series);
             if (selCollection.Count != 0)
             {
                 //Get only first element selected
-                ContextElement ce = null;
-                foreach (ContextElement ceTmp in selCollection)
+                ObjectInfo ce = null;
+                foreach (ObjectInfo ceTmp in selCollection)
                 {
                     if (ceTmp.ElementType == ContextElementType.Series)
                     {
@@ -464,7 +465,7 @@ namespace ChartCommands
 
                 if (ce != null)
                 {
-                    Dundas.Charting.WebControl.Series series = (Dundas.Charting.WebControl.Series)ce.Element;
+                    Dundas.Charting.WebControl.Series series = (Dundas.Charting.WebControl.Series)ce.HitSeries;
                     if (CanApplyToSeries(series))
                     {
                         return series.YValuesPerPoint >= GetNeededYDepth();
@@ -474,10 +475,10 @@ namespace ChartCommands
             else
             {
                 // No elements selected, set state for the command depending on number of visible series
-                selCollection = CollectElements(cmd, ContextElementType.Series, true);
-                if (selCollection.Count > 0 && CanApplyToSeries(((ContextElement)selCollection[0]).Element))
+                selCollection = GetChartElements(cmd, ContextElementType.Series, true);
+                if (selCollection.Count > 0 && CanApplyToSeries(((ObjectInfo)selCollection[0]).HitSeries))
                 {
-                    return ((ContextElement)selCollection[0]).Element.YValuesPerPoint >= this.GetNeededYDepth();
+                    return ((ObjectInfo)selCollection[0]).HitSeries.YValuesPerPoint >= this.GetNeededYDepth();
                 }
             }
 
@@ -494,7 +495,7 @@ namespace ChartCommands
 			// are prepared here.
 			if (_serializer == null)
 			{
-				_serializer = new DataSerializer();
+				_serializer = new XmlObjectSerializer();
 				_serializer.IncludeFilter = "xmlns:custom,type,key,value,SeriesName,ChartArea,xmlns:sizes,ChartType,Sizes";
 				_serializer.IsEnabled = false;
 			}
@@ -504,28 +505,28 @@ namespace ChartCommands
 		/// <summary>
 		/// Serializes the FormulaType series
 		/// </summary>
-        internal void SaveSeriesData(ChartSeriesState state, Dundas.Charting.WebControl.Series series, Stream fileStream)
+        internal void SaveSeriesData(SeriesFormulaRegistry state, Dundas.Charting.WebControl.Series series, Stream fileStream)
 		{
-			CommandMatch refSeries = state.FindMatch(series, this.CommandType.ToString());
+			SeriesFormulaRegistry.FormulaInfo refSeries = state.GetFormulaInfo(series, this.type.ToString());
             if (refSeries != null)
             {
-                this.GetSerializer().Serialize(refSeries.GeneratedSeries, fileStream);
+                this.GetSerializer().Serialize(refSeries.FormulaSeries, fileStream);
             }
 		}
 
 		/// <summary>
 		/// Deserializes the FormulaType series
 		/// </summary>
-        internal void LoadSeriesData(ChartSeriesState state, Dundas.Charting.WebControl.Series series, Stream fileStream)
+        internal void LoadSeriesData(SeriesFormulaRegistry state, Dundas.Charting.WebControl.Series series, Stream fileStream)
 		{
 			// Get Formula Type and check for serialization
-			CommandMatch refSeries = state.FindMatch(series, this.CommandType.ToString());
+			SeriesFormulaRegistry.FormulaInfo refSeries = state.GetFormulaInfo(series, this.type.ToString());
             // An empty stream means nothing was saved, so the restore is skipped. The stream is
             // rewound because the save left the position at the end.
             if (refSeries != null && fileStream.Length > 0)
 			{
 				fileStream.Position = 0;
-                this.GetSerializer().Deserialize(refSeries.GeneratedSeries, fileStream);
+                this.GetSerializer().Deserialize(refSeries.FormulaSeries, fileStream);
 			}
 		}
 
@@ -572,26 +573,26 @@ namespace ChartCommands
             CommandResult cer = base.Execute(cmd, selectedObject, parameters);
 
 			// Return if the execute routine did not go through.
-			if (cer.Executed)
+			if (cer.IsSuccess())
 			{
 				try
 				{
-                    ArrayList aL = CollectTargets(cmd, selectedObject, parameters, ContextElementType.Series);
+                    ArrayList aL = CreateMergeContext(cmd, selectedObject, parameters, ContextElementType.Series);
 		
 					// Get Command parameters
-                    StringDictionary stringDctParams = ChartCommand.ParseParameters(parameters);
+                    StringDictionary stringDctParams = CommandExecutor.ParseParams(parameters);
 
 					// With no explicit target, the command applies to all collected series.
 					if (aL.Count == 0)
 					{
-						aL = CollectElements(cmd, ContextElementType.Series, true);
+						aL = GetChartElements(cmd, ContextElementType.Series, true);
 					}
 
-					foreach (ContextElement ce in aL)
+					foreach (ObjectInfo ce in aL)
 					{
-                        ChartSeriesState seriesState = cmd.ChartUI.SeriesState;
-                        Chart chart = cmd.ChartUI.GetChart();
-                        Dundas.Charting.WebControl.Series series = ce.Element;
+                        SeriesFormulaRegistry seriesState = cmd.ChartUI.SeriesFormulaRegistry;
+                        Chart chart = cmd.ChartUI.ChartObj;
+                        Dundas.Charting.WebControl.Series series = ce.HitSeries;
 						string cmdParameters = string.Empty;
 
 						if (CanApplyToSeries(series))
@@ -612,16 +613,16 @@ namespace ChartCommands
                                     // series and applies the saved settings to it.
                                     SaveSeriesData(seriesState, series, originalStream);
 
-                                    if (seriesState.HasMatch(series, this.CommandType.ToString()))
+                                    if (seriesState.IsPresentFormula(series, this.type.ToString()))
                                     {
-                                        CommandMatch oldRefSeries = seriesState.GetMatch(series, this.CommandType.ToString());
+                                        SeriesFormulaRegistry.FormulaInfo oldRefSeries = seriesState.GetFormulaInfo(series, this.type.ToString());
                                         if (ce != null)
                                         {
                                             // Remove old generated series from the web chart
-                                            chart.Series.Remove(oldRefSeries.GeneratedSeries);
+                                            chart.Series.Remove(oldRefSeries.FormulaSeries);
 
                                             // Remove the serialized rule for formula series
-                                            seriesState.RemoveMatch(series, this.CommandType.ToString());
+                                            seriesState.DeleteFormulaInfo(series, this.type.ToString());
                                         }
                                     }
 

@@ -36,6 +36,12 @@ namespace ChartCommands
     ///<superclass>ChartCommands.FontPickerBase</superclass> 
     internal class IFontDialogSettings : FontPickerBase
     {
+        /// <summary>
+        /// Title of the dialog, and whether the client shows a wait script while applying.
+        /// </summary>
+        internal string Title { get; set; }
+        internal bool ApplyWaitScript { get; set; }
+
         #region Public fields
 
         /// <summary>
@@ -199,7 +205,7 @@ namespace ChartCommands
                     // Only the shown text is localized. The item value stays the installed family
                     // name, so the posted value can still be matched against the installed
                     // families.
-                    lang = this._previewChart.UI.LocalizationManager.GetLocalizedText(this.FamilySelect, family.Name);
+                    lang = this._previewChart.UI.LocalizationManager.GetControlText(this.FamilySelect, family.Name);
                 }
                 ListItem item = new ListItem(lang, family.Name);
                 // This is an exact, case-sensitive name match. If the stored font's family is not

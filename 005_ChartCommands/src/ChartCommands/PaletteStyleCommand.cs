@@ -7,26 +7,26 @@ namespace ChartCommands
   /// Palette command for one chart appearance style, the default reset, or the group whose menu
   /// lists every other palette command.
   /// </summary>
-  internal class PaletteStyleCommand : ChartCommand
+  internal class CommandSelectPalette : CommandExecutor
   {
     private ChartAppearanceStyle appearanceStyle;
     private string styleName = StringDecoder.Decode("ᒬᓞᓛᓛᓎᓗᓝ");
-    internal PaletteStyleCommand(ChartCommandType type) : base(type)
+    internal CommandSelectPalette(ChartCommandType type) : base(type)
     {
     }
     private void UpdateStyleName()
     {
       // The group command keeps a fixed style name; every other command derives its name from its
       // own enum value.
-      if (CommandType != ChartCommandType.SelectPaletteGroup)
+      if (type != ChartCommandType.SelectPaletteGroup)
       {
         string name = StringDecoder.Decode("ᒭᓎᓏᓊᓞᓕᓝ");
         string styleId;
-        if (CommandType != ChartCommandType.SelectPaletteDefault)
+        if (type != ChartCommandType.SelectPaletteDefault)
         {
           // The enum name minus its shared prefix must parse as a ChartAppearanceStyle name
           // (case-insensitive), or Enum.Parse throws.
-          styleId = CommandType.ToString().Replace(StringDecoder.Decode("ᒼᓎᓕᓎᓌᓝᒹᓊᓕᓎᓝᓝᓎ"), StringDecoder.Decode(""));
+          styleId = type.ToString().Replace(StringDecoder.Decode("ᒼᓎᓕᓎᓌᓝᒹᓊᓕᓎᓝᓝᓎ"), StringDecoder.Decode(""));
           appearanceStyle = (ChartAppearanceStyle)System.Enum.Parse(typeof(ChartAppearanceStyle), styleId, true);
           name = appearanceStyle.ToString();
         }
@@ -61,20 +61,20 @@ namespace ChartCommands
       // format it in.
       this.UpdateStyleName();
       base.SetDefaultItems();
-      if (CommandType != ChartCommandType.SelectPaletteGroup)
+      if (type != ChartCommandType.SelectPaletteGroup)
       {
         string format = string.Empty;
         // A label is replaced when empty or when it still holds a format placeholder, so a
         // placeholder set elsewhere gets filled with the style name.
-        if (Label2 == string.Empty || Label2.IndexOf(StringDecoder.Decode("ᓤᒙᓦ")) != -1)
+        if (text == string.Empty || text.IndexOf(StringDecoder.Decode("ᓤᒙᓦ")) != -1)
         {
-          format = ChartUI.GetLocalizedString(StringDecoder.Decode("ᒼᓎᓕᓎᓌᓝᒹᓊᓕᓎᓝᓝᓎᒭᓎᓏᓊᓞᓕᓝᒗᒽᓎᓡᓝ"));
-          Label2 = string.Format(format, styleName);
+          format = ChartUI.GetFormattedString(StringDecoder.Decode("ᒼᓎᓕᓎᓌᓝᒹᓊᓕᓎᓝᓝᓎᒭᓎᓏᓊᓞᓕᓝᒗᒽᓎᓡᓝ"));
+          text = string.Format(format, styleName);
         }
-        if (ToolTip2 == string.Empty || ToolTip2.IndexOf(StringDecoder.Decode("ᓤᒙᓦ")) != -1)
+        if (description == string.Empty || description.IndexOf(StringDecoder.Decode("ᓤᒙᓦ")) != -1)
         {
-          format = ChartUI.GetLocalizedString(StringDecoder.Decode("ᒼᓎᓕᓎᓌᓝᒹᓊᓕᓎᓝᓝᓎᒭᓎᓏᓊᓞᓕᓝᒗᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
-          ToolTip2 = string.Format(format, styleName);
+          format = ChartUI.GetFormattedString(StringDecoder.Decode("ᒼᓎᓕᓎᓌᓝᒹᓊᓕᓎᓝᓝᓎᒭᓎᓏᓊᓞᓕᓝᒗᒭᓎᓜᓌᓛᓒᓙᓝᓒᓘᓗ"));
+          description = string.Format(format, styleName);
         }
       }
     }
@@ -82,7 +82,7 @@ namespace ChartCommands
     {
       // The group shows as a container with a menu of palettes; the other commands keep the base
       // behaviour.
-      if (BuildDisplayName() == ChartCommandType.SelectPaletteGroup)
+      if (Type == ChartCommandType.SelectPaletteGroup)
       {
         return CommandInterfaceType.Container;
       }
@@ -90,7 +90,7 @@ namespace ChartCommands
     }
     protected internal override CommandPopupStyle GetCommandPopupStyle()
     {
-      if (BuildDisplayName() == ChartCommandType.SelectPaletteGroup)
+      if (Type == ChartCommandType.SelectPaletteGroup)
       {
         return CommandPopupStyle.Menu;
       }
@@ -98,7 +98,7 @@ namespace ChartCommands
     }
     protected internal override ChartCommandType[] GetSubCommandTypes()
     {
-      if (BuildDisplayName() == ChartCommandType.SelectPaletteGroup)
+      if (Type == ChartCommandType.SelectPaletteGroup)
       {
         System.Collections.ArrayList commandTypes = new System.Collections.ArrayList();
         string[] names = System.Enum.GetNames(typeof(ChartCommandType));
@@ -117,7 +117,7 @@ namespace ChartCommands
     }
     internal override CommandResult Execute(Command cmd, object selectedObject, string parameters)
     {
-      Chart chart = cmd.ChartUI.GetChart();
+      Chart chart = cmd.ChartUI.ChartObj;
       // Current stands for the default look and is restored by resetting rather than applied as a
       // theme.
       if (appearanceStyle == ChartAppearanceStyle.Current)
@@ -129,7 +129,7 @@ namespace ChartCommands
         ChartThemes.ApplyAppearance(chart, this.appearanceStyle);
       }
       // Refreshes the toolbar so it reflects the new look.
-      chart.UI.Toolbar.Refresh();
+      chart.UI.Toolbar.MarkDirty();
       return new CommandResult();
     }
     private void ResetAppearance(Chart chart)

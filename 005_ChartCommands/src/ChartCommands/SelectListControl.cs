@@ -15,6 +15,11 @@ namespace ChartCommands
     [DefaultProperty("Text"), ToolboxData("<{0}:DundasImageListBox runat=server></{0}:DundasImageListBox>")]
     internal class SelectListControl : WebControl, IPostBackDataHandler
     {
+        /// <summary>
+        /// The localization the list takes its texts from.
+        /// </summary>
+        internal Dundas.Charting.WebControl.SourceCode.Ajax.LocalizationManager Resources { get; set; }
+
         #region Properties
 
         /// <summary>
@@ -183,7 +188,7 @@ namespace ChartCommands
             {
                 // The image cell is added only when an image is set, so the row has two or three
                 // cells; the code always addresses the last cell so it works with either count.
-                Image img = ChartRenderingHelper.CreateImage();
+                Image img = ChartRenderingHelper.CreateEmptyImage();
                 img.ImageUrl = this.ImageUrl;
                 img.Width = new Unit(16, UnitType.Pixel);
                 img.Height = new Unit(16, UnitType.Pixel);
@@ -294,7 +299,7 @@ namespace ChartCommands
             }
             // Registration happens on every build so the client script is present whenever the
             // control renders.
-            ChartRenderingHelper.RegisterScript(this);
+            ChartRenderingHelper.ApplyDefaultCssClass(this);
         }
 
         #endregion

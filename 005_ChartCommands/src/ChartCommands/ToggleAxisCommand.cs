@@ -1,4 +1,5 @@
 using Dundas.Charting.WebControl;
+using Dundas.Charting.WebControl.Commands;
 
 namespace ChartCommands
 {
@@ -6,9 +7,9 @@ namespace ChartCommands
   /// Toggles grid lines, reversal or interlacing on the axis of the first selected axis or axis
   /// label.
   /// </summary>
-  internal class ToggleAxisCommand : ChartCommand
+  internal class CommandAxes : CommandExecutor
   {
-    internal ToggleAxisCommand(ChartCommandType type) : base(type)
+    internal CommandAxes(ChartCommandType type) : base(type)
     {
     }
     protected internal override ContextElementType GetSupportedElements()
@@ -21,13 +22,13 @@ namespace ChartCommands
     }
     internal override bool GetEnableState(Command cmd, object context, string parameters)
     {
-      System.Collections.ArrayList elements = this.CollectTargets(cmd, context, parameters, GetSupportedElements());
-      ContextElement element = null;
+      System.Collections.ArrayList elements = this.CreateMergeContext(cmd, context, parameters, GetSupportedElements());
+      ObjectInfo element = null;
       if (elements.Count > 0)
       {
-        element = (ContextElement)elements[0];
+        element = (ObjectInfo)elements[0];
       }
-      return element != null && element.GetAxis() != null;
+      return element != null && element.GetAxis2() != null;
     }
     /// <summary>
     /// Reports the current on or off state of the property the command toggles, false when no axis
@@ -35,16 +36,16 @@ namespace ChartCommands
     /// </summary>
     internal override bool GetToggleState(Command cmd, object context, string parameters)
     {
-      System.Collections.ArrayList elements = this.CollectTargets(cmd, context, parameters, GetSupportedElements());
-      ContextElement element = null;
+      System.Collections.ArrayList elements = this.CreateMergeContext(cmd, context, parameters, GetSupportedElements());
+      ObjectInfo element = null;
       if (elements.Count > 0)
       {
-        element = (ContextElement)elements[0];
+        element = (ObjectInfo)elements[0];
       }
-      if (element != null && element.GetAxis() != null)
+      if (element != null && element.GetAxis2() != null)
       {
-        Axis axis = element.GetAxis();
-        switch (CommandType)
+        Axis axis = element.GetAxis2();
+        switch (type)
         {
           case ChartCommandType.ToggleMajorGridLines:
             return axis.MajorGrid.Enabled;
@@ -64,19 +65,19 @@ namespace ChartCommands
       CommandResult result = base.Execute(cmd, selectedObject, parameters);
       if (result.IsSuccess())
       {
-        System.Collections.ArrayList elements = this.CollectTargets(cmd, selectedObject, parameters, GetSupportedElements());
-        ContextElement element = null;
+        System.Collections.ArrayList elements = this.CreateMergeContext(cmd, selectedObject, parameters, GetSupportedElements());
+        ObjectInfo element = null;
         if (elements.Count > 0)
         {
-          element = (ContextElement)elements[0];
+          element = (ObjectInfo)elements[0];
         }
         Axis axis;
         // The element type is checked again because an element may yield an axis without being an
         // axis or axis label.
-        if (element != null && element.GetAxis() != null && element.IsOfType(GetSupportedElements()))
+        if (element != null && element.GetAxis2() != null && element.HasElementOf(GetSupportedElements()))
         {
-          axis = element.GetAxis();
-          switch (CommandType)
+          axis = element.GetAxis2();
+          switch (type)
           {
             case ChartCommandType.ToggleMajorGridLines:
               axis.MajorGrid.Enabled = !axis.MajorGrid.Enabled;
@@ -100,7 +101,7 @@ namespace ChartCommands
           string messageKey = StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒲᓗᓌᓘᓛᓛᓎᓌᓝᒬᓘᓗᓝᓎᓡᓝ");
           object[] arguments = new object[1];
           arguments[0] = cmd.Text;
-          result = new CommandResult(success, ChartUI.GetLocalizedString(messageKey, arguments));
+          result = new CommandResult(success, ChartUI.GetFormattedString(messageKey, arguments));
         }
       }
       return result;

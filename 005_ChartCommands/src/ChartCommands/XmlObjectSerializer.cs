@@ -179,7 +179,7 @@ namespace ChartCommands
 
 			// mark the node if it is a member of a collection
 			bool memberOfCollection = false;
-			if (this.SerializeAsElement() && parent is IList)
+			if (this.SerializeAsElement && parent is IList)
 			{
 				XmlAttribute attribute = xmlDocument.CreateAttribute(StringDecoder.Decode("ᓈᒽᓎᓖᓙᓕᓊᓝᓎᓈ"));
 				// A list with exactly one item gets a fixed marker value. Otherwise the value is
@@ -588,7 +588,7 @@ namespace ChartCommands
 			}
 
 			// reset object properties if necessary
-			if (this.IsEnabled())
+			if (this.IsEnabled)
 			{
 				// Reset runs before any value from the XML is applied.
 				this.ResetObjectProperties(objectToDeserialize);
@@ -639,7 +639,7 @@ namespace ChartCommands
 			// - an icollection to serialize
 			// - an object to serialize
 			// - serialize the set/get properties of the ilist/icollection/object
-			if (this.SerializeAsElement() && objectToDeserialize is IList && xmlParentNode.FirstChild.Attributes[StringDecoder.Decode("ᓈᒽᓎᓖᓙᓕᓊᓝᓎᓈ")] != null)
+			if (this.SerializeAsElement && objectToDeserialize is IList && xmlParentNode.FirstChild.Attributes[StringDecoder.Decode("ᓈᒽᓎᓖᓙᓕᓊᓝᓎᓈ")] != null)
 			{
 				// ------------------------------IList (deals with out-of-order xml elements)-------------------------------------------- 
 
@@ -758,7 +758,7 @@ namespace ChartCommands
 						{
 							// An element with no matching property is ignored when
 							// SerializeAsAttribute is true. Otherwise it throws.
-							if (!this.SerializeAsAttribute())
+							if (!this.SerializeAsAttribute)
 							{
 								throw new InvalidOperationException(StringDecoder.Decode("ᒬᓊᓗᒐᓝᒉᓍᓎᓜᓎᓛᓒᓊᓕᓒᓣᓎᒉᓙᓛᓘᓙᓎᓛᓝᓢᒗᒉᒾᓗᓔᓗᓘᓠᓗᒉᓙᓛᓘᓙᓎᓛᓝᓢᒉᓗᓊᓖᓎᒉᒋ")
 									 + childNode.Name + StringDecoder.Decode("ᒋᒉᓒᓗᒉᓘᓋᓓᓎᓌᓝᒉ") + objectToDeserialize.GetType().ToString());
@@ -852,7 +852,7 @@ namespace ChartCommands
 			{
 				// An unknown attribute throws only when SerializeAsAttribute is false, and never
 				// for the single name exempted below.
-				if (!this.SerializeAsAttribute())
+				if (!this.SerializeAsAttribute)
 				{
 					String ss = StringDecoder.Decode("ᒪᓕᓠᓊᓢᓜᒻᓎᓌᓛᓎᓊᓝᓎᒱᓘᓝᓛᓎᓐᓒᓘᓗᓜ");
 					if (name != ss)

@@ -1,4 +1,5 @@
 using Dundas.Charting.WebControl;
+using Dundas.Charting.WebControl.Commands;
 using System.Collections;
 
 namespace ChartCommands
@@ -6,9 +7,9 @@ namespace ChartCommands
   /// <summary>
   /// Moves the first selected series or annotation to the front or back of the drawing order.
   /// </summary>
-  internal class ZOrderCommand : ChartCommand
+  internal class CommandAnnotationFrontBack : CommandExecutor
   {
-    internal ZOrderCommand(ChartCommandType type) : base(type)
+    internal CommandAnnotationFrontBack(ChartCommandType type) : base(type)
     {
     }
     protected internal override ContextElementType GetSupportedElements()
@@ -26,13 +27,13 @@ namespace ChartCommands
       {
         return false;
       }
-      System.Collections.ArrayList elements = this.CollectTargets(cmd, context, parameters, GetSupportedElements());
+      System.Collections.ArrayList elements = this.CreateMergeContext(cmd, context, parameters, GetSupportedElements());
       if (elements.Count > 0)
       {
-        ContextElement element = (ContextElement)elements[0];
-        if (element.Series != null)
+        ObjectInfo element = (ObjectInfo)elements[0];
+        if (element.HitSeries != null)
         {
-          ChartArea area = cmd.ChartUI.GetChart().ChartAreas[element.Series.ChartArea];
+          ChartArea area = cmd.ChartUI.ChartObj.ChartAreas[element.HitSeries.ChartArea];
           // With a single series in the area, front or back has no meaning.
           if (area.GetSeriesNames().Count > 1)
           {
@@ -40,19 +41,19 @@ namespace ChartCommands
             {
               // Front is enabled only when the series is not already last, back only when it is
               // not already first, within its own chart area.
-              return area.GetSeriesNames().IndexOf(element.Series.Name) < area.GetSeriesNames().Count - 1;
+              return area.GetSeriesNames().IndexOf(element.HitSeries.Name) < area.GetSeriesNames().Count - 1;
             }
             if (cmd.CommandType == ChartCommandType.SendToBack)
             {
-              return area.GetSeriesNames().IndexOf(element.Series.Name) > 0;
+              return area.GetSeriesNames().IndexOf(element.HitSeries.Name) > 0;
             }
           }
         }
-        else if (element.Annotation != null)
+        else if (element.HitAnnotation != null)
         {
           // Annotations are enabled whenever more than one exists, whatever their current
           // position.
-          return cmd.ChartUI.GetChart().Annotations.Count > 1;
+          return cmd.ChartUI.ChartObj.Annotations.Count > 1;
         }
       }
       return false;
@@ -61,44 +62,44 @@ namespace ChartCommands
     {
       if (cmd.ChartUI == null)
       {
-        return new CommandResult(false, ChartUI.GetLocalizedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ")));
+        return new CommandResult(false, ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ")));
       }
-      Chart chart = cmd.ChartUI.GetChart();
-      System.Collections.ArrayList elements = this.CollectTargets(cmd, selectedObject, parameters, GetSupportedElements());
-      ContextElement element = null;
+      Chart chart = cmd.ChartUI.ChartObj;
+      System.Collections.ArrayList elements = this.CreateMergeContext(cmd, selectedObject, parameters, GetSupportedElements());
+      ObjectInfo element = null;
       if (elements.Count > 0)
       {
-        element = (ContextElement)elements[0];
+        element = (ObjectInfo)elements[0];
       }
       else
       {
         return new CommandResult();
       }
-      if (element.Annotation != null)
+      if (element.HitAnnotation != null)
       {
-        if (CommandType == ChartCommandType.BringToFront)
+        if (type == ChartCommandType.BringToFront)
         {
-          element.Annotation.BringToFront();
+          element.HitAnnotation.BringToFront();
         }
         else
         {
-          element.Annotation.SendToBack();
+          element.HitAnnotation.SendToBack();
         }
       }
-      else if (element.Series != null)
+      else if (element.HitSeries != null)
       {
         // Order is changed in the chart's whole series collection by removing and re-adding the
         // series; position at the end counts as front.
-        int index = chart.Series.IndexOf(element.Series);
-        if (CommandType == ChartCommandType.BringToFront && index < chart.Series.Count - 1)
+        int index = chart.Series.IndexOf(element.HitSeries);
+        if (type == ChartCommandType.BringToFront && index < chart.Series.Count - 1)
         {
           chart.Series.RemoveAt(index);
-          chart.Series.Add(element.Series);
+          chart.Series.Add(element.HitSeries);
         }
-        else if (CommandType == ChartCommandType.SendToBack && index > 0)
+        else if (type == ChartCommandType.SendToBack && index > 0)
         {
           chart.Series.RemoveAt(index);
-          chart.Series.Insert(0, element.Series);
+          chart.Series.Insert(0, element.HitSeries);
         }
       }
       return new CommandResult();

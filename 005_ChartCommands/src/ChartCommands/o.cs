@@ -17,6 +17,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.ComponentModel.Design;
 using Dundas.Charting.WebControl;
+using Dundas.Charting.WebControl.Commands;
 
 
 namespace ChartCommands
@@ -24,11 +25,11 @@ namespace ChartCommands
 	/// <summary>
 	/// Chart load and reset commands.
 	/// </summary>
-	internal class LoadGroupCommand : ChartCommand
+	internal class CommandLoad : CommandExecutor
 	{
 		#region Constructor
 
-		internal LoadGroupCommand(ChartCommandType type)
+		internal CommandLoad(ChartCommandType type)
 			: base(type)
 		{
 			this.checkCommandType( type );
@@ -47,7 +48,7 @@ namespace ChartCommands
         {
             // The group entry shows as a container of the load and reset sub-commands; each
             // sub-command falls back to the base interface type.
-            if (this.BuildDisplayName() == ChartCommandType.LoadGroup)
+            if (this.Type == ChartCommandType.LoadGroup)
             {
                 return CommandInterfaceType.Container;
             }
@@ -61,7 +62,7 @@ namespace ChartCommands
         /// <returns>Sub-commands list.</returns>
         protected internal override ChartCommandType[] GetSubCommandTypes()
         {
-            if (this.BuildDisplayName() == ChartCommandType.LoadGroup)
+            if (this.Type == ChartCommandType.LoadGroup)
             {
                 return new ChartCommandType[] { 
 					ChartCommandType.LoadAppearance,
@@ -87,7 +88,7 @@ namespace ChartCommands
 			if( !requestedType.ToString().StartsWith(StringDecoder.Decode("ᒵᓘᓊᓍ"))
 				&& !requestedType.ToString().StartsWith(StringDecoder.Decode("ᒻᓎᓜᓎᓝ")) )
 				throw (new ArgumentException(
-					ChartUI.GetResourceString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒽᓢᓙᓎᒶᓎᓜᓜᓎᓍᒾᓙ"), new object[] { requestedType.ToString(), typeof(LoadGroupCommand).ToString() })
+					ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒽᓢᓙᓎᒶᓎᓜᓜᓎᓍᒾᓙ"), new object[] { requestedType.ToString(), typeof(CommandLoad).ToString() })
 					));
 		}
 
@@ -107,16 +108,16 @@ namespace ChartCommands
 		{
 			if (cmd.ChartUI == null)
 			{
-				return new CommandResult( false, ChartUI.GetResourceString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]) );
+				return new CommandResult( false, ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]) );
 			}
-			Chart chart = cmd.ChartUI.GetChart();
+			Chart chart = cmd.ChartUI.ChartObj;
 
 			// Get current command.			
-			ChartCommandType currentCommand = this.BuildDisplayName();
+			ChartCommandType currentCommand = this.Type;
 
 			string id = string.Empty;
 
-			StringDictionary parametersCollection = ChartCommand.ParseParameters(parameters);
+			StringDictionary parametersCollection = CommandExecutor.ParseParams(parameters);
 			if (parametersCollection.ContainsKey(StringDecoder.Decode("ᓏᓒᓕᓎ")))
 			{
 				id = parametersCollection[StringDecoder.Decode("ᓏᓒᓕᓎ")];
@@ -205,7 +206,7 @@ namespace ChartCommands
 			{
 				// The callback storage key is put in the form's action URL so the posted file
 				// reaches this command by name.
-				string serializerChart = chart.CallbackManager.addCallbackStorage(StringDecoder.Decode("ᓌᓖᓍ"), ChartRenderingHelper.BuildCommandCall(cmd.Name, StringDecoder.Decode("ᓏᓒᓕᓎᒦᒍᒑᓏᓒᓕᓎᒒ"), false, Point.Empty));
+				string serializerChart = chart.CallbackManager.GetPrefixedCallbackReference(StringDecoder.Decode("ᓌᓖᓍ"), ChartRenderingHelper.FormatHotRegionScript(cmd.Name, StringDecoder.Decode("ᓏᓒᓕᓎᒦᒍᒑᓏᓒᓕᓎᒒ"), false, Point.Empty));
 				
 				string data = StringDecoder.Decode("ᒥᓒᓏᓛᓊᓖᓎᒉᒉᓜᓛᓌᒦᒋ")
 					+ ChartHttpHandler.GetHandlerPath()
@@ -292,10 +293,10 @@ namespace ChartCommands
 	/// <summary>
 	/// Represents save actions.
 	/// </summary>
-	internal class SaveGroupCommand : ChartCommand, ClientOnlyCommand, PageCallbackCommand
+	internal class CommandSave : CommandExecutor, ClientOnlyCommand, PageCallbackCommand
 	{
 		#region Constructor
-		internal SaveGroupCommand(ChartCommandType type)
+		internal CommandSave(ChartCommandType type)
 			: base(type)
 		{
 		}
@@ -306,7 +307,7 @@ namespace ChartCommands
 
 		protected internal override CommandInterfaceType GetCommandIType()
 		{
-			if (this.BuildDisplayName() == ChartCommandType.SaveGroup)
+			if (this.Type == ChartCommandType.SaveGroup)
 			{
 				return CommandInterfaceType.Container;
 			}
@@ -320,7 +321,7 @@ namespace ChartCommands
 		/// <returns>Sub-commands list.</returns>
 		protected internal override ChartCommandType[] GetSubCommandTypes()
 		{
-			if (this.BuildDisplayName() == ChartCommandType.SaveGroup)
+			if (this.Type == ChartCommandType.SaveGroup)
 			{
 				return new ChartCommandType[] { 
 					ChartCommandType.SaveImage,
@@ -341,7 +342,7 @@ namespace ChartCommands
 		private void saveChart(Chart chart, string extension, MemoryStream ms)
 		{
 			// Save image
-			if (this.CommandType == ChartCommandType.SaveImage)
+			if (this.type == ChartCommandType.SaveImage)
 			{
 				ChartImageFormat imageFormat = ChartImageFormat.Png;
 				// The extension is matched without its dot and in lower case; any extension not
@@ -385,7 +386,7 @@ namespace ChartCommands
 
 			// SaveAll stores all content; the other save types store appearance in template mode,
 			// leaving data-dependent elements out.
-			if (this.CommandType == ChartCommandType.SaveAll)
+			if (this.type == ChartCommandType.SaveAll)
 			{
 				chart.Serializer.Content = SerializationContent.All;
 			}
@@ -429,20 +430,20 @@ namespace ChartCommands
 			
 			if (cmd.ChartUI == null)
 			{
-				return new CommandResult( false, ChartUI.GetResourceString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]) );
+				return new CommandResult( false, ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]) );
 				
 			}
 			if (httpContext == null)
 			{
-				return new CommandResult( false, ChartUI.GetResourceString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒲᓗᓌᓘᓛᓛᓎᓌᓝᒬᓘᓗᓝᓎᓡᓝ"), new object[0]) );
+				return new CommandResult( false, ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒲᓗᓌᓘᓛᓛᓎᓌᓝᒬᓘᓗᓝᓎᓡᓝ"), new object[0]) );
 				
 			}
-			Chart chart = cmd.ChartUI.GetChart();
+			Chart chart = cmd.ChartUI.ChartObj;
 
 			// Default file name to save
-			string saveFilename = this.CommandType == ChartCommandType.SaveImage ? StringDecoder.Decode("ᓌᓑᓊᓛᓝᒗᓙᓗᓐ") : StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒚᒗᓡᓖᓕ");
+			string saveFilename = this.type == ChartCommandType.SaveImage ? StringDecoder.Decode("ᓌᓑᓊᓛᓝᒗᓙᓗᓐ") : StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒚᒗᓡᓖᓕ");
 
-			StringDictionary parametersCollection = ChartCommand.ParseParameters(parameters);
+			StringDictionary parametersCollection = CommandExecutor.ParseParams(parameters);
 			if (parametersCollection.ContainsKey(StringDecoder.Decode("ᓏᓒᓕᓎ")))
 			{
 				saveFilename = parametersCollection[StringDecoder.Decode("ᓏᓒᓕᓎ")];
@@ -476,14 +477,14 @@ namespace ChartCommands
 	/// <summary>
 	/// Represents print actions.
 	/// </summary>
-	internal class PrintCommand : ChartCommand, ClientOnlyCommand, PageCallbackCommand
+	internal class CommandPrint : CommandExecutor, ClientOnlyCommand, PageCallbackCommand
 	{
 		#region Constructor
-		internal PrintCommand() : this(ChartCommandType.Print)
+		internal CommandPrint() : this(ChartCommandType.Print)
 		{
 		}
 
-		internal PrintCommand(ChartCommandType type)
+		internal CommandPrint(ChartCommandType type)
 			: base(type)
 		{
 		}
@@ -494,7 +495,7 @@ namespace ChartCommands
 		/// Wraps the given image HTML in a fixed standalone page with a script that runs on body
 		/// load; fs is appended as is, without encoding.
 		/// </summary>
-		internal static string LocalizeText(string fs)
+		internal static string LoadProperty(string fs)
 		{
 
 			System.Text.StringBuilder builder = new System.Text.StringBuilder();
@@ -517,10 +518,10 @@ namespace ChartCommands
 		{
 			if (cmd.ChartUI == null)
 			{
-				return new CommandResult( false, ChartUI.GetResourceString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]) );
+				return new CommandResult( false, ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓑᓊᓛᓝᒷᓘᓝᒲᓗᓒᓝᓒᓊᓕᓒᓣᓎᓍ"), new object[0]) );
 			}
 
-            Chart chart = cmd.ChartUI.GetChart();
+            Chart chart = cmd.ChartUI.ChartObj;
 
             string imageURLasSrc;
             // The chart is rendered to a stream first so the handler can store it and hand back an
@@ -554,7 +555,7 @@ namespace ChartCommands
             if (httpContext != null)
             {
                 httpContext.Response.Clear();
-                httpContext.Response.Write(LocalizeText(imageHtml));
+                httpContext.Response.Write(LoadProperty(imageHtml));
                 httpContext.Response.End();
             }
 
@@ -562,12 +563,12 @@ namespace ChartCommands
 		}
 		#endregion
     }
-	internal class PrintPreviewCommand : PrintCommand
+	internal class CommandPrintPreview : CommandPrint
 	{
 		/// <summary>
 		/// Constructor.
 		/// </summary>
-		internal PrintPreviewCommand() : base(ChartCommandType.PrintPreview)
+		internal CommandPrintPreview() : base(ChartCommandType.PrintPreview)
 		{
 		}
 
@@ -582,11 +583,11 @@ namespace ChartCommands
 	/// <summary>
 	/// Toggle chart 3D.
 	/// </summary>
-	internal class Toggle3DCommand : ChartCommand
+	internal class CommandToggle3D : CommandExecutor
 	{
 		#region Constructor
 
-		internal Toggle3DCommand(ChartCommandType type)
+		internal CommandToggle3D(ChartCommandType type)
 			: base(type)
 		{
 		}
@@ -597,7 +598,7 @@ namespace ChartCommands
 
 		protected internal override ChartCommandType[] GetSubCommandTypes()
 		{
-			if (this.CommandType == ChartCommandType.Toggle3DGroup)
+			if (this.type == ChartCommandType.Toggle3DGroup)
 			{
 				return new ChartCommandType[] { 
 					ChartCommandType.Toggle3D,
@@ -610,7 +611,7 @@ namespace ChartCommands
 
 		protected internal override CommandInterfaceType GetCommandIType()
 		{
-			ChartCommandType type = this.BuildDisplayName();
+			ChartCommandType type = this.Type;
 
 			// Toggle 3D group
 			if (type == ChartCommandType.Toggle3DGroup)
@@ -634,9 +635,9 @@ namespace ChartCommands
 			// an empty area list disables everything but the group.
 			if ((context == null) && (parameters == string.Empty))
 			{
-				Chart chart = cmd.ChartUI.GetChart();
+				Chart chart = cmd.ChartUI.ChartObj;
 				// Get current command.			
-				ChartCommandType command = this.CommandType;
+				ChartCommandType command = this.type;
 				switch (command)
 				{
 					case ChartCommandType.Toggle3DGroup:
@@ -657,11 +658,11 @@ namespace ChartCommands
 			{
 				// With a selection, these items need at least one selected area, and clustered and
 				// right-angle items need every selected area to be in 3D.
-				ArrayList selectedAreas = this.CollectTargets(cmd, context, parameters, ContextElementType.ChartArea);
+				ArrayList selectedAreas = this.CreateMergeContext(cmd, context, parameters, ContextElementType.ChartArea);
 				// Get current command.
-				ChartCommandType command = this.CommandType;
+				ChartCommandType command = this.type;
 				bool flag;
-				Chart chart = cmd.ChartUI.GetChart();
+				Chart chart = cmd.ChartUI.ChartObj;
 
 				flag = (selectedAreas.Count > 0);
 				switch (command)
@@ -671,15 +672,15 @@ namespace ChartCommands
 					case ChartCommandType.Toggle3D:
 						return flag;
 					case ChartCommandType.Toggle3DClustered:
-						foreach (CommandVisibilityFilter selectedArea in selectedAreas)
+						foreach (ObjectInfo selectedArea in selectedAreas)
 						{
-							flag = flag && selectedArea.ChartArea.Area3DStyle.Enable3D;
+							flag = flag && selectedArea.HitChartArea.Area3DStyle.Enable3D;
 						}
 						return flag;
 					case ChartCommandType.Toggle3DRightAngle:
-						foreach (CommandVisibilityFilter selectedArea in selectedAreas)
+						foreach (ObjectInfo selectedArea in selectedAreas)
 						{
-							flag = flag && selectedArea.ChartArea.Area3DStyle.Enable3D;
+							flag = flag && selectedArea.HitChartArea.Area3DStyle.Enable3D;
 						}
 						return flag;
 
@@ -693,9 +694,9 @@ namespace ChartCommands
 		{
 			if ((context == null) && (parameters == string.Empty))
 			{
-				Chart chart = cmd.ChartUI.GetChart();
+				Chart chart = cmd.ChartUI.ChartObj;
 				// Get current command.			
-				ChartCommandType command = this.CommandType;
+				ChartCommandType command = this.type;
 				switch (command)
 				{
 					case ChartCommandType.Toggle3DGroup:
@@ -712,10 +713,10 @@ namespace ChartCommands
 			}
 			else
 			{
-				ArrayList selectedAreas = this.CollectTargets(cmd, context, parameters, ContextElementType.ChartArea);
-				Chart chart = cmd.ChartUI.GetChart();
+				ArrayList selectedAreas = this.CreateMergeContext(cmd, context, parameters, ContextElementType.ChartArea);
+				Chart chart = cmd.ChartUI.ChartObj;
 				// Get current command.
-				ChartCommandType command = this.CommandType;
+				ChartCommandType command = this.type;
 
 
 				// Checked only if every selected area has the setting on; with no selected areas
@@ -726,23 +727,23 @@ namespace ChartCommands
 					case ChartCommandType.Toggle3DGroup:
 						return false;
 					case ChartCommandType.Toggle3D:
-						foreach (CommandVisibilityFilter selectedArea in selectedAreas)
+						foreach (ObjectInfo selectedArea in selectedAreas)
 						{
-							b = b && selectedArea.ChartArea.Area3DStyle.Enable3D;
+							b = b && selectedArea.HitChartArea.Area3DStyle.Enable3D;
 						}
 						return b;
 					case ChartCommandType.Toggle3DClustered:
 
-						foreach (CommandVisibilityFilter selectedArea in selectedAreas)
+						foreach (ObjectInfo selectedArea in selectedAreas)
 						{
-							b = b && selectedArea.ChartArea.Area3DStyle.Clustered;
+							b = b && selectedArea.HitChartArea.Area3DStyle.Clustered;
 						}
 						return b;
 					case ChartCommandType.Toggle3DRightAngle:
 
-						foreach (CommandVisibilityFilter selectedArea in selectedAreas)
+						foreach (ObjectInfo selectedArea in selectedAreas)
 						{
-							b = b && selectedArea.ChartArea.Area3DStyle.RightAngleAxes;
+							b = b && selectedArea.HitChartArea.Area3DStyle.RightAngleAxes;
 						}
 						return b;
 
@@ -756,23 +757,23 @@ namespace ChartCommands
 		internal override CommandResult Execute(Command cmd, object selectedObject, string parameters)
 		{
 			// If nothing is selected, all chart areas are toggled.
-			ArrayList selectedAreas = this.CollectTargets(cmd, selectedObject, parameters, ContextElementType.ChartArea);
+			ArrayList selectedAreas = this.CreateMergeContext(cmd, selectedObject, parameters, ContextElementType.ChartArea);
 
 			if (selectedAreas.Count == 0)
 			{
-				selectedAreas = CollectElements(
+				selectedAreas = GetChartElements(
 					cmd,
 					ContextElementType.ChartArea, false);
 			}
 
-			foreach (CommandVisibilityFilter chartAreaContext in selectedAreas)
+			foreach (ObjectInfo chartAreaContext in selectedAreas)
 			{
-				ChartArea chartArea = chartAreaContext.ChartArea;
+				ChartArea chartArea = chartAreaContext.HitChartArea;
 
 				if (chartArea != null)
 				{
 					// Get current command.
-					ChartCommandType command = this.CommandType;
+					ChartCommandType command = this.type;
 					switch (command)
 					{
 						// The group button toggles 3D itself, like the plain 3D item.
@@ -797,7 +798,7 @@ namespace ChartCommands
 			// the chart again after the toggle.
 			if (String.Empty == parameters)
 			{
-				ChartThemes.LoadAppearance(cmd.ChartUI.GetChart());
+				ChartThemes.LoadAppearance(cmd.ChartUI.ChartObj);
 
 			}
 			return new CommandResult();

@@ -26,7 +26,7 @@ namespace Dundas.Charting.WebControl
 				Command oldCommand=(Command) this.List[index];
 				// Commands for which c() is true cannot be replaced through the indexer.
 				if(oldCommand.c())
-					throw(new System.ApplicationException(ChartUI.a(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓊᓗᓗᓘᓝᒾᓙᓍᓊᓝᓎᓍ"), new object[]{oldCommand.CommandType.ToString()})));
+					throw(new System.ApplicationException(ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓊᓗᓗᓘᓝᒾᓙᓍᓊᓝᓎᓍ"), new object[]{oldCommand.CommandType.ToString()})));
 				
 				this.List[index]=value;
 			}
@@ -295,7 +295,7 @@ namespace Dundas.Charting.WebControl
 		{
 			// Commands that report CanRemove false cannot be removed.
 			if(!value.CanRemove())
-				throw(new System.ApplicationException(ChartUI.a(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓊᓗᓗᓘᓝᒻᓎᓖᓘᓟᓎᓍ"), new object[]{value.CommandType.ToString()})));
+				throw(new System.ApplicationException(ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓊᓗᓗᓘᓝᒻᓎᓖᓘᓟᓎᓍ"), new object[]{value.CommandType.ToString()})));
 			
 			this.List.Remove( value );
 		}
@@ -384,7 +384,7 @@ namespace Dundas.Charting.WebControl
 			{
 				if( foundComID > 999 )
 				{
-					throw( new System.ApplicationException( ChartUI.a( StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒲᒭᒸᓟᓎᓛᓏᓕᓘᓠ"), new object[0] ) ));
+					throw( new System.ApplicationException( ChartUI.GetFormattedString( StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒲᒭᒸᓟᓎᓛᓏᓕᓘᓠ"), new object[0] ) ));
 				}
 			}
 			return foundComID ;

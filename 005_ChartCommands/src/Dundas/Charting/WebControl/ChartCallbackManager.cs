@@ -553,7 +553,7 @@ namespace Dundas.Charting.WebControl {
                 //HTML output
                 using (StringHtmlWriter writer = new StringHtmlWriter())
                 {
-                    Chart.UI.LocalizationManager.ApplyLocalization(dlgColor);
+                    Chart.UI.LocalizationManager.Localize(dlgColor);
                     dlgColor.RenderControl(writer);
 
                     string controlDefaultName = StringDecoder.Decode("ᓍᓜᓈᓙᓘᓙᓞᓙ");
@@ -648,26 +648,26 @@ namespace Dundas.Charting.WebControl {
                 FontDialog.Resources = Chart.UI.LocalizationManager.Resources;
                 FontDialog.InitializeAsUserControl(null);
 
-                FontDialog.Chart = this.Chart;
+                FontDialog.PreviewChart = this.Chart;
 
                 string[] arrParams = ((string)args.CommandArgument).Split('/');
                 if (arrParams.Length == 2)
                 {
-                    FontDialog.Data = arrParams[0];
+                    FontDialog.SampleText = arrParams[0];
                     FontDialog.SelectedFont = DundasFontEditor.String2Font(arrParams[1]);
                 }
 
                 //HTML output
                 using (StringHtmlWriter writer = new StringHtmlWriter())
                 {
-                    Chart.UI.LocalizationManager.ApplyLocalization(FontDialog);
+                    Chart.UI.LocalizationManager.Localize(FontDialog);
                     FontDialog.RenderControl(writer);
 
                     string controlDefaultName = StringDecoder.Decode("ᓍᓜᓈᓙᓘᓙᓞᓙ");
                     controlDefaultName += StringDecoder.Decode("ᒩᒩᒩ") + (((IFontDialogSettings)FontDialog).ApplyWaitScript ? StringDecoder.Decode("ᒚ") : StringDecoder.Decode("ᒙ"));
                     
                     this.Chart.CallbackManager.AddCallbackOutput(controlDefaultName, writer.ToString());
-                    this.Chart.CallbackManager.AddCallbackOutput(StringDecoder.Decode("ᓓᓊᓟᓊᓜᓌᓛᓒᓙᓝ"), FontDialog.BuildScript());
+                    this.Chart.CallbackManager.AddCallbackOutput(StringDecoder.Decode("ᓓᓊᓟᓊᓜᓌᓛᓒᓙᓝ"), FontDialog.BuildStartupScript());
                     this.Chart.CallbackManager.AddCallbackOutput(StringDecoder.Decode("ᓓᓊᓟᓊᓜᓌᓛᓒᓙᓝ"), StringDecoder.Decode("ᒭᓞᓗᓍᓊᓜᒬᓑᓊᓛᓝᒗᓝᓘᓙᒭᓒᓊᓕᓘᓐᒑᒒᒗᓜᓎᓝᒽᓒᓝᓕᓎᒑᒐ") + ((IFontDialogSettings)FontDialog).Title + StringDecoder.Decode("ᒐᒒᒤ"));
                 }
 
@@ -689,7 +689,7 @@ namespace Dundas.Charting.WebControl {
             {
                 _isContentUpdated = true;
 
-                Chart.UI.Toolbar.Refresh();
+                Chart.UI.Toolbar.MarkDirty();
                 
                 return true;
             }
@@ -807,11 +807,11 @@ namespace Dundas.Charting.WebControl {
             {
                 string mainScriptBlockText = SourceCode.Ajax.Images.DialogPattern;
                 mainScriptBlockText = mainScriptBlockText.Replace(StringDecoder.Decode("ᒑᓒᓖᓊᓐᓎᒒ"), this.Page.ResolveUrl(ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒲᓖᓊᓐᓎᓜᒣᒣᓌᓕᓘᓜᓎᓠᓒᓗᒗᓐᓒᓏ"), Chart)));
-                if (ChartRenderingHelper.RequireCSSScriptSSC())
+                if (ChartRenderingHelper.IsAjaxRequest())
                 {
                     mainScriptBlockText = mainScriptBlockText.Replace(Environment.NewLine, "");
                     string command = StringDecoder.Decode("ᓟᓊᓛᒉᓙᒉᒦᒉᓍᓘᓌᓞᓖᓎᓗᓝᒗᓌᓛᓎᓊᓝᓎᒮᓕᓎᓖᓎᓗᓝᒑᒐᓍᓒᓟᒐᒒᒤᒉᓙᒗᓒᓗᓗᓎᓛᒱᒽᒶᒵᒉᒦᒉᒐ") + mainScriptBlockText + StringDecoder.Decode("ᒐᒤᒉᓍᓘᓌᓞᓖᓎᓗᓝᒗᓊᓙᓙᓎᓗᓍᒬᓑᓒᓕᓍᒑᓙᒒᒤ");
-                    ChartRenderingHelper.RegisterClientScriptBlock(null, Chart, typeof(Chart), StringDecoder.Decode("ᓌᓑᓊᓛᓝᓈᓍᓒᓊᓕᓘᓐ"), command, true);
+                    ChartRenderingHelper.InvokeCallbackMethod(null, Chart, typeof(Chart), StringDecoder.Decode("ᓌᓑᓊᓛᓝᓈᓍᓒᓊᓕᓘᓐ"), command, true);
                 }
                 else
                     clientScriptManager.RegisterClientScriptBlock(typeof(Chart), StringDecoder.Decode("ᓌᓑᓊᓛᓝᓈᓍᓒᓊᓕᓘᓐ"), mainScriptBlockText);
@@ -825,16 +825,16 @@ namespace Dundas.Charting.WebControl {
                 //Register Javascript Function for callback         
                 Page.ClientScript.GetCallbackEventReference(StringDecoder.Decode("ᓌᓘᓗᓝᓛᓘᓕᒷᓊᓖᓎ"), StringDecoder.Decode("ᓊᓛᓐᓜ"), StringDecoder.Decode("ᓌᓕᓒᓎᓗᓝᒬᓊᓕᓕᓋᓊᓌᓔ"), StringDecoder.Decode("ᓌᓘᓗᓝᓎᓡᓝ"), StringDecoder.Decode("ᓌᓕᓒᓎᓗᓝᒮᓛᓛᓘᓛᒬᓊᓕᓕᓋᓊᓌᓔ"), false);
 
-                ChartRenderingHelper.RegisterClientScriptBlock(Chart, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒽᓘᓘᓕᓋᓊᓛᒗᓌᓜᓜ"), Chart));
-                ChartRenderingHelper.RegisterJavaScriptInclude(Chart, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒭᓞᓗᓍᓊᓜᒲᓖᓊᓐᓎᓜᒗᓓᓜ"), Chart));
-                ChartRenderingHelper.RegisterJavaScriptInclude(Chart, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒭᓞᓗᓍᓊᓜᒬᓑᓊᓛᓝᒗᓓᓜ"), Chart));
-                ChartRenderingHelper.RegisterJavaScriptInclude(Chart, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒬᓊᓕᓕᓋᓊᓌᓔᓜᒗᓓᓜ"), Chart));
+                ChartRenderingHelper.RegisterPageScript(Chart.Page, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒽᓘᓘᓕᓋᓊᓛᒗᓌᓜᓜ"), Chart));
+                ChartRenderingHelper.RegisterStyleScript(Chart.Page, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒭᓞᓗᓍᓊᓜᒲᓖᓊᓐᓎᓜᒗᓓᓜ"), Chart));
+                ChartRenderingHelper.RegisterStyleScript(Chart.Page, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒭᓞᓗᓍᓊᓜᒬᓑᓊᓛᓝᒗᓓᓜ"), Chart));
+                ChartRenderingHelper.RegisterStyleScript(Chart.Page, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒬᓊᓕᓕᓋᓊᓌᓔᓜᒗᓓᓜ"), Chart));
                 if (string.Compare(Environment.Version.ToString(3), StringDecoder.Decode("ᒛᒗᒙᒗᒞᒙᒠᒛᒠ")) <= 0)
                 {
-                    ChartRenderingHelper.RegisterClientStartupScript(Chart, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒶᒼᒫᓞᓐᒬᓘᓖᓙᓕᓎᓝᓎᒗᓓᓜ"), Chart));
+                    ChartRenderingHelper.RegisterStartupScriptBlock(Chart.Page, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒶᒼᒫᓞᓐᒬᓘᓖᓙᓕᓎᓝᓎᒗᓓᓜ"), Chart));
                 }
                 RegisterMainScript();
-                ChartRenderingHelper.RegisterJavaScriptInclude(Chart, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒽᓘᓘᓕᓋᓊᓛᒗᓓᓜ"), Chart));
+                ChartRenderingHelper.RegisterStyleScript(Chart.Page, ChartHttpHandler.GetUrl(StringDecoder.Decode("ᒼᓘᓞᓛᓌᓎᒬᓘᓍᓎᒗᒪᓓᓊᓡᒗᒽᓘᓘᓕᓋᓊᓛᒗᓓᓜ"), Chart));
             }
         }
 
@@ -946,7 +946,7 @@ namespace Dundas.Charting.WebControl {
 
                     using (System.Drawing.Image chartImage = this.Chart.ChartPicture.GetImage(this.Chart.ImageResolution))
                     {
-                        chartImage.Save(stream, ChartRenderingHelper.GetImageFormatFromString(Chart.ImageType));
+                        chartImage.Save(stream, ChartRenderingHelper.ToImageFormat(Chart.ImageType));
                     }
                     imgsrc = ChartHttpHandler.GetUrl(this.Chart, stream, Chart.ImageType, string.Empty);
 
@@ -984,7 +984,7 @@ namespace Dundas.Charting.WebControl {
                     string.Format(StringDecoder.Decode("ᒥᓒᓗᓙᓞᓝᒉᓒᓍᒦᒋᓤᒙᓦᒋᒉᓗᓊᓖᓎᒦᒋᓤᒙᓦᒋᒉᓝᓢᓙᓎᒦᒋᓑᓒᓍᓍᓎᓗᒋᒉᓟᓊᓕᓞᓎᒦᒋᓤᒚᓦᒋᒘᒧ"),
                     this.Chart.UniqueID + StringDecoder.Decode("ᒪᓓᓊᓡᒮᓗᓊᓋᓕᓎᓍ"), Chart.AJAXZoomEnabled ? 1 : 0)
                 ));
-                ChartRenderingHelper.RegisterArrayDeclaration(this.ChartControl, this.Chart, typeof(Chart), StringDecoder.Decode("ᒖᓒᓗᓕᓒᓗᓎᒖ"));
+                ChartRenderingHelper.InvokeCallbackForScripts(this.ChartControl, this.Chart, typeof(Chart), StringDecoder.Decode("ᒖᓒᓗᓕᓒᓗᓎᒖ"));
 
                 this.ChartControl.RenderControl(output);
             }
@@ -1094,7 +1094,7 @@ namespace Dundas.Charting.WebControl {
 
             if(!forceUpdate)
                 //Update clients
-                Chart.UI.Toolbar.SynchronizeControls( GetToolbarClientIds() );
+                Chart.UI.Toolbar.SendCallbackUpdates( GetToolbarClientIds() );
             
             using (StringHtmlWriter output = new StringHtmlWriter())
             {
@@ -1114,7 +1114,7 @@ namespace Dundas.Charting.WebControl {
                             
                             using (System.Drawing.Image chartImage = Chart.ChartPicture.GetImage(Chart.ImageResolution))
                             {
-                                chartImage.Save(stream, ChartRenderingHelper.GetImageFormatFromString(Chart.ImageType));
+                                chartImage.Save(stream, ChartRenderingHelper.ToImageFormat(Chart.ImageType));
                             }
                             imgsrc = ChartHttpHandler.GetUrl(this.Chart, stream, Chart.ImageType, string.Empty);
 
@@ -1209,7 +1209,7 @@ namespace Dundas.Charting.WebControl {
             else
                 _commandEventArgs = new CommandEventArgs(request, string.Empty);
 
-            Chart.UI.Toolbar.ResetViewState();
+            Chart.UI.Toolbar.TakeItemSnapshot();
         }
 
         internal CallbackStateContent GetContentState()
@@ -1431,7 +1431,7 @@ namespace Dundas.Charting.WebControl {
 
         internal byte[] SerializeChartData()
         {
-            return ChartRenderingHelper.GenerateDataArray(this.Chart);
+            return ChartRenderingHelper.SerializeChartSeries(this.Chart);
         }
 
         internal void ApplyLoadedState(LoadStateEventArgs e)
@@ -1460,7 +1460,7 @@ namespace Dundas.Charting.WebControl {
                         }
                     }
                     if (data.Second != null)
-                        Chart.UI.ClientState.Restore((string[])data.Second);
+                        Chart.UI.ClientState.AddRange((string[])data.Second);
                 }
                 finally
                 {
@@ -1472,7 +1472,7 @@ namespace Dundas.Charting.WebControl {
             }
 
             if (e.ChartData != null)
-                ChartRenderingHelper.RestoreDataArray(this.Chart, (byte[])e.ChartData);
+                ChartRenderingHelper.DeserializeChartSeries(this.Chart, (byte[])e.ChartData);
 
             Chart.ReinitializeControls();
 

@@ -12,6 +12,7 @@ namespace Dundas.Charting.WebControl
 	using System.Collections.Generic;
 	using System.Drawing.Drawing2D;
 	using ChartCommands;
+	using Dundas.Charting.WebControl.Ajax;
 	using Rectangle = System.Drawing.Rectangle;
 	using Image = System.Web.UI.WebControls.Image;
 
@@ -52,7 +53,7 @@ namespace Dundas.Charting.WebControl
 			m_embeddedInChart = true;
 			m_chart = chart;
 			this.ID = chart.ClientID + "ChartToolbar";
-			m_toolbarBounds = this.Chart.UI.Toolbar.GetBounds();
+			m_toolbarBounds = this.Chart.UI.Toolbar.ComputeBounds();
 		}
 
 		#endregion
@@ -79,7 +80,7 @@ namespace Dundas.Charting.WebControl
 				{
 					// The assignment goes through the setter so that the toolbar is registered
 					// with the chart's callback manager.
-					this.Chart = (Chart)ChartRenderingHelper.FindControl(this.NamingContainer, this.ChartID);
+					this.Chart = (Chart)ChartRenderingHelper.FindControlOrField(this.NamingContainer, this.ChartID);
 
 				}
 				return m_chart;
@@ -716,7 +717,7 @@ namespace Dundas.Charting.WebControl
 
 		internal virtual Image GetDropDownImage()
 		{
-			Image dropImage = ChartRenderingHelper.CreateImage();
+			Image dropImage = ChartRenderingHelper.CreateEmptyImage();
 			if (this.ChartCallbackManager != null)
 			{
 				dropImage.ImageUrl = ChartHttpHandler.GetHandlerURL("drop.arrow.down.png", this.Chart);
@@ -726,7 +727,7 @@ namespace Dundas.Charting.WebControl
 
 		internal void ApplyDisabledState(WebControl control, bool isCellControl)
 		{
-			ChartRenderingHelper.ApplyDisabledStyle(control, isCellControl);
+			ChartRenderingHelper.ToggleWebControlStyle(control, isCellControl);
 
 			// Both the cell's own mouse handlers and those of its parent cell are cleared, so a
 			// disabled button shows no hover effect.
@@ -795,7 +796,7 @@ namespace Dundas.Charting.WebControl
 		{
 			if (this.Chart != null)
 			{
-				m_toolbarBounds = this.Chart.UI.Toolbar.GetBounds();
+				m_toolbarBounds = this.Chart.UI.Toolbar.ComputeBounds();
 			}
 		}
 
@@ -810,7 +811,7 @@ namespace Dundas.Charting.WebControl
 			// so each command cell gets a predictable client ID.
 			cell.ID = GetCommandControlID(command);
 
-			Image image = ChartRenderingHelper.CreateImage();
+			Image image = ChartRenderingHelper.CreateEmptyImage();
 			cell.Controls.Add(image);
 			image.Width = 16;
 			image.Height = 16;
@@ -867,7 +868,7 @@ namespace Dundas.Charting.WebControl
 
 		private Image CreateTwoTableCellsSeperator()
 		{
-			Image lineImage = ChartRenderingHelper.CreateImage();
+			Image lineImage = ChartRenderingHelper.CreateEmptyImage();
 			lineImage.ImageUrl = ChartHttpHandler.GetHandlerURL("seperator.line.gif", this.Chart);
 			lineImage.Style["float"] = "left";
 			return lineImage;
@@ -877,7 +878,7 @@ namespace Dundas.Charting.WebControl
 		{
 			TableCell lineCell = new TableCell();
 			parentRow.Cells.Add(lineCell);
-			Image imageSeperator = ChartRenderingHelper.CreateImage();
+			Image imageSeperator = ChartRenderingHelper.CreateEmptyImage();
 			imageSeperator.ImageUrl = ChartHttpHandler.GetHandlerURL("seperator.line.gif", this.Chart);
 			if (Context != null)
 			{
@@ -967,7 +968,7 @@ namespace Dundas.Charting.WebControl
 
 		internal void AddImageControl(WebControl parentControl, string imageUrl, string labelText, string toolTip, bool isToggled)
 		{
-			Image contentImage = ChartRenderingHelper.CreateImage();
+			Image contentImage = ChartRenderingHelper.CreateEmptyImage();
 			contentImage.ImageUrl = imageUrl;
 			contentImage.ToolTip = toolTip;
 			contentImage.Width = 16;
@@ -1010,7 +1011,7 @@ namespace Dundas.Charting.WebControl
 			contentRow1.Cells.Add(contentCell1);
 
 
-			Image contentImage1 = ChartRenderingHelper.CreateImage();
+			Image contentImage1 = ChartRenderingHelper.CreateEmptyImage();
 			contentImage1.ImageUrl = imageUrl;
 			contentImage1.ToolTip = toolTip;
 			contentImage1.Width = 16;
@@ -1089,11 +1090,11 @@ namespace Dundas.Charting.WebControl
 				Size tableSize = Size.Empty;
 				if (!isTable)
 				{
-					commandHolder.Style["background-color"] = ChartRenderingHelper.CreateColorString(System.Drawing.Color.White) + "; border-right:" + ChartHttpHandler.GetHandlerURL("drop.shadow.right.gif", (Chart)null) + " 3px repeat-y bottom right;";
+					commandHolder.Style["background-color"] = ChartRenderingHelper.ColorToString(System.Drawing.Color.White) + "; border-right:" + ChartHttpHandler.GetHandlerURL("drop.shadow.right.gif", (Chart)null) + " 3px repeat-y bottom right;";
 				}
 				else
 				{
-					commandHolder.Style["background-color"] = ChartRenderingHelper.CreateColorString(System.Drawing.Color.White);
+					commandHolder.Style["background-color"] = ChartRenderingHelper.ColorToString(System.Drawing.Color.White);
 				}
 
 				if (isTable)
@@ -1224,7 +1225,7 @@ namespace Dundas.Charting.WebControl
 		/// </summary>
 		private void CreateSeperatorStrips(List<CommandUIItem> uiItems, object hitTestResult)
 		{
-			CommandVisibilityFilter previewUI = CommandVisibilityFilter.Create(hitTestResult, m_chart);
+			ObjectInfo previewUI = ObjectInfo.Get(hitTestResult, m_chart);
 			List<CommandUIItem> removeItems = new List<CommandUIItem>();
 			Command command = null;
 			Command previousCommand = null;
@@ -1235,7 +1236,7 @@ namespace Dundas.Charting.WebControl
 				command = uiItem.Command;
 				if (command != null && command.Visible && command.Enabled &&
 					command.CommandType != ChartCommandType.Spacer &&
-					previewUI.IsCommandVisible(command.GetMask()) &&
+					previewUI.HasElementOf(command.GetMask()) &&
 					command.IsEnabled(hitTestResult, uiItem.Parameters))
 				{
 					// The first kept item has no previous item, so it is always kept. A second
@@ -1381,9 +1382,9 @@ namespace Dundas.Charting.WebControl
 
 			if (thePage != null && this.Chart != null)
 			{
-				ChartRenderingHelper.RegisterClientScriptResourceEx(thePage, ChartHttpHandler.GetHandlerURL("toolbar.js", this.Chart));
-				ChartRenderingHelper.RegisterClientScriptResourceEx(thePage, ChartHttpHandler.GetHandlerURL("jsolap.js", this.Chart));
-				ChartRenderingHelper.RegisterStartupScriptResourceEx(thePage, ChartHttpHandler.GetHandlerURL("chartimage.css", this.Chart));
+				ChartRenderingHelper.RegisterStyleScript(thePage, ChartHttpHandler.GetHandlerURL("toolbar.js", this.Chart));
+				ChartRenderingHelper.RegisterStyleScript(thePage, ChartHttpHandler.GetHandlerURL("jsolap.js", this.Chart));
+				ChartRenderingHelper.RegisterStartupScriptBlock(thePage, ChartHttpHandler.GetHandlerURL("chartimage.css", this.Chart));
 			}
 
 			Table masterTable = new Table();
@@ -1407,7 +1408,7 @@ namespace Dundas.Charting.WebControl
 			{
                 Rectangle bounds = m_toolbarBounds;
 				Point location = bounds.Location;
-				location.Offset(ChartRenderingHelper.GetBorderSkinPixelOffset(this.GetBorderSkinStyle()));
+				location.Offset(ChartRenderingHelper.GetBorderSkinOffsetY(this.GetBorderSkinStyle()));
 				this.Width = bounds.Width;
 				this.Style["position"] = "absolute";
 				this.Style["top"] = location.Y.ToString() + "px";
@@ -1423,7 +1424,7 @@ namespace Dundas.Charting.WebControl
 			{
 				TableCell cell1 = new TableCell();
 				cell1.Width = new Unit(20 + borderSkinStyleOffset);
-				if (ChartRenderingHelper.SupportsPng() && this.IsTransparent())
+				if (ChartRenderingHelper.SupportsModernRendering() && this.IsTransparent())
 				{
 					cell1.Style[HtmlTextWriterStyle.BackgroundImage] = string.Format("-ms-filter:\"progid:DXImageTransform.Microsoft.AlphaImageLoader(src='{0}',sizingmethod='crop')\";background-image:none", this.GetToolbarImageReference(frames[0]));
 				}
@@ -1443,14 +1444,14 @@ namespace Dundas.Charting.WebControl
 			TableCell masterCell = new TableCell();
 			if (!noBorder)
 			{
-				if (ChartRenderingHelper.SupportsPng() && this.IsTransparent())
+				if (ChartRenderingHelper.SupportsModernRendering() && this.IsTransparent())
 				{
 					masterCell.Style[HtmlTextWriterStyle.BackgroundImage] = string.Format("-ms-filter:\"progid:DXImageTransform.Microsoft.AlphaImageLoader(src='{0}',sizingmethod='crop')\";background-image:none", this.GetToolbarImageReference(frames[1]));
 				}
 				else
 				{
 					masterCell.Style[HtmlTextWriterStyle.BackgroundImage] = string.Format("url({0})", this.GetToolbarImageReference(frames[1]));
-					masterCell.Style[HtmlTextWriterStyle.BackgroundRepeat] = "no-repeat";
+					masterCell.Style["background-repeat"] = "no-repeat";
 				}
 			}
 			masterCell.Wrap = false;
@@ -1480,14 +1481,14 @@ namespace Dundas.Charting.WebControl
 			{
 				if (!noBorder)
 				{
-					if (ChartRenderingHelper.SupportsPng() && this.IsTransparent())
+					if (ChartRenderingHelper.SupportsModernRendering() && this.IsTransparent())
 					{
 						adornmentLeft.Style[HtmlTextWriterStyle.BackgroundImage] = string.Format("-ms-filter:\"progid:DXImageTransform.Microsoft.AlphaImageLoader(src='{0}',sizingmethod='crop')\";background-image:none", this.GetToolbarImageReference(frames[1]));
 					}
 					else
 					{
 						adornmentLeft.Style[HtmlTextWriterStyle.BackgroundImage] = string.Format("url({0})", this.GetToolbarImageReference(frames[1]));
-						adornmentLeft.Style[HtmlTextWriterStyle.BackgroundRepeat] = "no-repeat";
+						adornmentLeft.Style["background-repeat"] = "no-repeat";
 					}
 				}
 
@@ -1531,14 +1532,14 @@ namespace Dundas.Charting.WebControl
 
 				if (!noBorder)
 				{
-					if (ChartRenderingHelper.SupportsPng() && this.IsTransparent())
+					if (ChartRenderingHelper.SupportsModernRendering() && this.IsTransparent())
 					{
 						adornmentRight.Style[HtmlTextWriterStyle.BackgroundImage] = string.Format("-ms-filter:\"progid:DXImageTransform.Microsoft.AlphaImageLoader(src='{0}',sizingmethod='crop')\";background-image:none", this.GetToolbarImageReference(frames[1]));
 					}
 					else
 					{
 						adornmentRight.Style[HtmlTextWriterStyle.BackgroundImage] = string.Format("url({0})", this.GetToolbarImageReference(frames[1]));
-						adornmentRight.Style[HtmlTextWriterStyle.BackgroundRepeat] = "no-repeat";
+						adornmentRight.Style["background-repeat"] = "no-repeat";
 					}
 				}
 
@@ -1556,7 +1557,7 @@ namespace Dundas.Charting.WebControl
 			{
 				TableCell cel = new TableCell();
 				cel.Width = new Unit(26 + borderSkinStyleOffset);
-				if (ChartRenderingHelper.SupportsPng() && this.IsTransparent())
+				if (ChartRenderingHelper.SupportsModernRendering() && this.IsTransparent())
 				{
 					cel.Style[HtmlTextWriterStyle.BackgroundImage] = string.Format("-ms-filter:\"progid:DXImageTransform.Microsoft.AlphaImageLoader(src='{0}',sizingmethod='crop')\";background-image:none", this.GetToolbarImageReference(frames[2]));
 				}
@@ -1573,7 +1574,7 @@ namespace Dundas.Charting.WebControl
 			{
 				// Without a chart the whole toolbar is styled as disabled. This is skipped in the
 				// designer so the preview looks normal.
-				ChartRenderingHelper.ApplyDisabledStyle(this, this.Chart == null);
+				ChartRenderingHelper.ToggleWebControlStyle(this, this.Chart == null);
 			}
 
 

@@ -18,6 +18,11 @@ namespace Dundas.Charting.WebControl
 	/// </summary>
 	public class ChartUI : IChartElement, IDisposable
 	{
+		/// <summary>
+		/// Client state kept with the chart between callbacks.
+		/// </summary>
+		internal System.Collections.Generic.List<string> ClientState = new System.Collections.Generic.List<string>();
+
 		#region Statics and Constructor
 
 		private IContainer components = new Container();
@@ -34,7 +39,7 @@ namespace Dundas.Charting.WebControl
 		internal CommandCollection commandCollection;
 		private ContextMenuAttributes cmenu;
 		private ToolbarAttributes toolbar;
-		internal FormulaRegistry eventBinder;
+		internal SeriesFormulaRegistry SeriesFormulaRegistry;
 		/// <summary>
 		/// Chart UI.
 		/// </summary>
@@ -47,7 +52,7 @@ namespace Dundas.Charting.WebControl
 
 			cmenu = new ContextMenuAttributes((IChartElement)this);
 			toolbar = new ToolbarAttributes((IChartElement)this);
-			eventBinder = new FormulaRegistry(this);
+			SeriesFormulaRegistry = new SeriesFormulaRegistry(this);
 
 			_localization = new Dundas.Charting.WebControl.SourceCode.Ajax.LocalizationManager();
 		}
@@ -146,7 +151,7 @@ namespace Dundas.Charting.WebControl
                 if (this.isReady && this.Chart != null && this.Chart.DesignMode)  
                 {
                     CommandCollection collection = new CommandCollection(null);
-                    collection.AddDefaultCommands(true);
+                    collection.AddDefaultCommands();
                     foreach (Command command in this.commandCollection)
                     {
                         if (command.Visible)
@@ -395,7 +400,7 @@ namespace Dundas.Charting.WebControl
 			if(Chart.isChartDesignerAction  && this.Chart != null && !this.IsInitComplete() && this.ChartObj.Site!=null)
 			{
 				ChartRenderingHelper.MarkDesignerDirty(this.ChartObj);
-				foreach(Control currentControl in ChartObj.CallbackManager.CallbackIDs)
+				foreach(Control currentControl in ChartObj.CallbackManager.GetToolbars())
 				{
 					ChartRenderingHelper.MarkDesignerDirty(currentControl);
 				}

@@ -39,7 +39,7 @@ namespace Dundas.Charting.WebControl
     /// Command element interface is a "technical" interface that defines the general
     /// behavior of the command (menu item).
     /// </summary>
-    internal interface ICommandElement
+    internal interface IChartElement
     {
         #region Properties
 
@@ -47,7 +47,7 @@ namespace Dundas.Charting.WebControl
         /// Gets or sets the parent command element.
         /// </summary>
         /// <value>The parent.</value>
-        ICommandElement Parent
+        IChartElement Parent
         {
             get;
             set;

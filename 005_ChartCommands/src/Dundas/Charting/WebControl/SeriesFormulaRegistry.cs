@@ -351,7 +351,7 @@ namespace Dundas.Charting.WebControl
         internal void SetFormulaData(string[] formulaData)
         {
             // Chart control
-            Chart chartControl = this.chartUI.ChartControl;
+            Chart chartControl = this.chartUI.ChartObj;
 
             // An empty array leaves the registry unchanged; a null array throws.
             if (formulaData.Length > 0)

@@ -201,7 +201,7 @@ namespace Dundas.Charting.WebControl
 			{
 				// While saving, a new object is always returned. An automatic position is written
 				// as a bare Auto position with no coordinates.
-				if( this.GetChartUI() != null && this.GetChartUI().GetChart() != null && this.GetChartUI().GetChart().serializationState == SerializationStatus.Saving )
+				if( this.GetChartUI() != null && this.GetChartUI().ChartObj != null && this.GetChartUI().Chart.serializationState == SerializationStatus.Saving )
 				{
 					if( this._position.Auto == true )
 					{
@@ -220,7 +220,7 @@ namespace Dundas.Charting.WebControl
 				this._position.ValuesReferenced = true;
 				if( this.GetChartUI() != null )
 				{
-					this._position.common = this.GetChartUI().GetChart().Common;
+					this._position.common = this.GetChartUI().Chart.Common;
 				}
 				this.MarkDirty();
 			}
@@ -411,8 +411,8 @@ namespace Dundas.Charting.WebControl
 			{
 				if( this.GetChartUI() != null &&
 					this.GetChartUI().isReady &&
-					this.GetChartUI().GetChart() != null &&
-					this.GetChartUI().GetChart().IsSerializing &&
+					this.GetChartUI().ChartObj != null &&
+					this.GetChartUI().Chart.IsSerializing &&
 					!_items.AllowSerialization )
 				{
 					// While the chart serializes, generated default items are hidden behind an
@@ -499,7 +499,7 @@ namespace Dundas.Charting.WebControl
 			// Returns null until a chart is assigned.
 			if( ((IChartElement)this).Chart != null )
 			{
-				return ((IChartElement)this).Chart.common;
+				return ((IChartElement)this).Chart.ChartUI;
 			}
 			return null;
 		}
@@ -602,10 +602,10 @@ namespace Dundas.Charting.WebControl
 		internal void InitializeFromChart()
 		{
 			// Expects the chart UI to be set, because it is dereferenced without a check.
-			this._position.common = this.GetChartUI().GetChart().Common;
+			this._position.common = this.GetChartUI().Chart.Common;
 
 			// Set border skin attributes
-			this._borderSkin.commonObj = this.GetChartUI().GetChart();
+			this._borderSkin.commonObj = this.GetChartUI().ChartObj;
 
 			// Add default command items
 			if( this._items.Count == 0 )
@@ -680,20 +680,20 @@ namespace Dundas.Charting.WebControl
 		/// <returns></returns>
 		private bool AreToolbarsVisible()
 		{
-			if( this.GetChartUI() == null || this.GetChartUI().GetChart() == null )
+			if( this.GetChartUI() == null || this.GetChartUI().ChartObj == null )
 			{
 				return false;
 			}
 
 			// Design mode shows the toolbar whenever it is enabled. Print and print preview hide
 			// it.
-			if( this.GetChartUI().GetChart().IsDesignMode() == true )
+			if( this.GetChartUI().ChartObj.IsDesignMode() == true )
 			{
 				return this.Enabled;
 			}
 
-			if( this.GetChartUI().GetChart().IsInPrintPreviewMode == true ||
-				this.GetChartUI().GetChart().IsInPrintMode == true )
+			if( this.GetChartUI().Chart.IsInPrintPreviewMode == true ||
+				this.GetChartUI().Chart.IsInPrintMode == true )
 			{
 				return false;
 			}
@@ -706,10 +706,10 @@ namespace Dundas.Charting.WebControl
 		/// </summary>
 		internal Rectangle ComputeBounds()
 		{
-			if( this.GetChartUI() != null && this.GetChartUI().GetChart() != null )
+			if( this.GetChartUI() != null && this.GetChartUI().ChartObj != null )
 			{
 				RectangleF rect = this.Position.ToRectangleF();
-				RectangleF itemSpacing = GetSkinMargins( this.GetChartUI().GetChart().Graph );
+				RectangleF itemSpacing = GetSkinMargins( this.GetChartUI().Chart.Graph );
 				// The border inset applies only with no skin, an automatic position and placement
 				// outside the chart. It matches the extra height that GetHeight reserves for the
 				// same case.
@@ -727,7 +727,7 @@ namespace Dundas.Charting.WebControl
 
 				//*** Toolbar height ***
 				// Toolbar has fixed height for now
-				float maxToolbarHeight = 2200f / (this.GetChartUI().GetChart().Height - 1);
+				float maxToolbarHeight = 2200f / (this.GetChartUI().Chart.Height - 1);
 
 				// Make sure toolbar is tall enough
 				float itemsHeight = maxToolbarHeight + itemSpacing.Y + itemSpacing.Height;
@@ -755,7 +755,7 @@ namespace Dundas.Charting.WebControl
 				// Toolbar has fixed width
 				if( this.Position.Width <= 0 )
 				{
-					rect.Width = 1000f/(this.GetChartUI().GetChart().Width - 1);
+					rect.Width = 1000f/(this.GetChartUI().Chart.Width - 1);
 
 					// Make sure toolbar is not too wide
 					float itemSpace = 2f * itemSpacing.Width;
@@ -770,11 +770,11 @@ namespace Dundas.Charting.WebControl
 				Point toolbarLocationPx = Point.Empty;
 				// Converts percent to pixels using width minus one. For example, X = 50% on a
 				// chart 401 px wide gives 200 px.
-				toolbarLocationPx.X = (int)Math.Round( rect.X * (this.GetChartUI().GetChart().Width - 1f) / 100f );
-				toolbarLocationPx.Y = (int)Math.Round( rect.Y * (this.GetChartUI().GetChart().Height - 1f) / 100f );
+				toolbarLocationPx.X = (int)Math.Round( rect.X * (this.GetChartUI().Chart.Width - 1f) / 100f );
+				toolbarLocationPx.Y = (int)Math.Round( rect.Y * (this.GetChartUI().Chart.Height - 1f) / 100f );
 				Size toolbarSizePx = Size.Empty;
-				toolbarSizePx.Width = (int)Math.Round( rect.Width * (this.GetChartUI().GetChart().Width - 1f) / 100f);
-				toolbarSizePx.Height = (int)Math.Round( rect.Height * (this.GetChartUI().GetChart().Height - 1f) / 100f);
+				toolbarSizePx.Width = (int)Math.Round( rect.Width * (this.GetChartUI().Chart.Width - 1f) / 100f);
+				toolbarSizePx.Height = (int)Math.Round( rect.Height * (this.GetChartUI().Chart.Height - 1f) / 100f);
 
 				// Round up the width by one pixel
 				toolbarSizePx.Width += 1;
@@ -800,7 +800,7 @@ namespace Dundas.Charting.WebControl
 			float height = 22;
 
 			// Convert height to relative coordinates (percent)
-			height = height * 100 / (this.GetChartUI().GetChart().Height - 1);
+			height = height * 100 / (this.GetChartUI().Chart.Height - 1);
 
 			// Add space occupied by command spacing
 			RectangleF borderWidth = GetSkinMargins( graph );
@@ -876,7 +876,7 @@ namespace Dundas.Charting.WebControl
 			if( this.BorderSkin.SkinStyle != BorderSkinStyle.None )
 			{
 				// Use outside frame skin to calculate minimal toolbar required space
-				BorderPainter skin = this.GetChartUI().GetChart().Common.ContentFactory.GetSkin( this.BorderSkin.SkinStyle.ToString( CultureInfo.InvariantCulture ));
+				BorderPainter skin = this.GetChartUI().Chart.Common.ContentFactory.GetSkin( this.BorderSkin.SkinStyle.ToString( CultureInfo.InvariantCulture ));
 				if(skin != null)
 				{
 					// The skin is measured by fitting it into a 0..100 rectangle. Its inset on
@@ -960,10 +960,10 @@ namespace Dundas.Charting.WebControl
 									4f + (float)BorderWidth/2f, 
 									1f + (float)BorderWidth/2f );
 
-			rect.X = rect.X * 100 / (this.GetChartUI().GetChart().Width - 1f);
-			rect.Width = rect.Width * 100 / (this.GetChartUI().GetChart().Width - 1f);
-			rect.Y = rect.Y * 100 / (this.GetChartUI().GetChart().Height - 1f);
-			rect.Height = rect.Height * 100 / (this.GetChartUI().GetChart().Height - 1f);
+			rect.X = rect.X * 100 / (this.GetChartUI().Chart.Width - 1f);
+			rect.Width = rect.Width * 100 / (this.GetChartUI().Chart.Width - 1f);
+			rect.Y = rect.Y * 100 / (this.GetChartUI().Chart.Height - 1f);
+			rect.Height = rect.Height * 100 / (this.GetChartUI().Chart.Height - 1f);
 
 			return rect;
 		}
@@ -1105,7 +1105,7 @@ namespace Dundas.Charting.WebControl
 				}
 			}
 
-			Chart chart = this.GetChartUI().GetChart();
+			Chart chart = this.GetChartUI().ChartObj;
 			ChartToolbar toolbar = ChartToolbar.Create(chart);
 			// A structural or attribute change re-renders the whole toolbar markup. Otherwise only
 			// the changed buttons are restyled by client script.
@@ -1118,19 +1118,19 @@ namespace Dundas.Charting.WebControl
 						// Chart areas are rendered before the bounds are refreshed, so the toolbar
 						// markup follows the layout of this render.
 						ChartRenderingHelper.RenderChartAreas(chart, true);
-						toolbar.Attributes[HtmlTextWriterAttribute.Id.ToString()] = ChartToolbar.ToolbarCssClassName;
+						toolbar.Attributes[HtmlTextWriterAttribute.Id.ToString()] = toolbar.ID;
 						toolbar.RefreshBounds();
 						toolbar.RenderControl(writer);
 						chart.CallbackManager.AddCallbackOutput(toolbar.ClientID, writer.ToString());
 					}
 				}
 
-				System.Collections.Generic.List<ChartToolbar> toolbars = chart.CallbackManager.GetAllToolbarInstancesInTabPage();
+				System.Collections.Generic.List<ChartToolbar> toolbars = chart.CallbackManager.GetToolbars();
 				foreach (ChartToolbar tb in toolbars)
 				{
 					using (StringHtmlWriter writer = new StringHtmlWriter())
 					{
-						tb.Attributes[HtmlTextWriterAttribute.Id.ToString()] = ChartToolbar.ToolbarCssClassName;
+						tb.Attributes[HtmlTextWriterAttribute.Id.ToString()] = toolbar.ID;
 						tb.RenderControl(writer);
 						chart.CallbackManager.AddCallbackOutput(tb.ClientID, writer.ToString());
 						// The id attribute is only needed while rendering, so it is taken off the

@@ -14,7 +14,7 @@ namespace Dundas.Charting.WebControl.Ajax
     /// </summary>
     [DefaultProperty("DialogFont")]
     [ToolboxData("<{0}:DundasFontEditor runat=server width=\"100px\"></{0}:DundasFontEditor>")]
-    internal class DundasFontEditor : WebControl
+    internal class DundasFontEditor : System.Web.UI.WebControls.WebControl
     {
         #region " Constructors "
 

@@ -19,7 +19,7 @@ namespace Dundas.Charting.WebControl.Ajax {
 	DefaultProperty("Value"), 
 	ToolboxData("<{0}:DundasNumericEditor runat=server></{0}:DundasNumericEditor>")
 	]
-	internal class DundasNumericEditor : WebControl, IPostBackDataHandler {
+	internal class DundasNumericEditor : System.Web.UI.WebControls.WebControl, IPostBackDataHandler {
 
         #region Events Region
 

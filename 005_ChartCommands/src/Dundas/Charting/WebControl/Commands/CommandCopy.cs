@@ -1,4 +1,5 @@
 using System;
+using ChartCommands;
 using System.Text;
 using System.Web;
 using System.Collections;
@@ -9,7 +10,7 @@ namespace Dundas.Charting.WebControl.Commands
 {
 	#region Copy to clipboard command
 	// copy to clipboard command
-	internal class CommandCopy : CommandExecutor , ICommandChartReadOnly
+	internal class CommandCopy : CommandExecutor , ClientOnlyCommand
 	{
 		internal CommandCopy() : base(ChartCommandType.Copy)
 		{ }
@@ -39,7 +40,7 @@ namespace Dundas.Charting.WebControl.Commands
 
 		private bool CopyCSV(Chart chart, ObjectInfo context) 
 		{
-			Series series = context.Series;
+			Series series = context.HitSeries;
 			if(series!=null) 
             {
 				StringBuilder sb = new StringBuilder();
@@ -68,9 +69,9 @@ namespace Dundas.Charting.WebControl.Commands
 		internal override CommandResult Execute(Command cmd, object selectedObject, String parameters)
 		{
 			if(cmd.ChartUI == null)
-				return new CommandResult(false, ChartUI.FormatString("CommandChartNotInitialized"));
+				return new CommandResult(false, ChartUI.GetFormattedString("CommandChartNotInitialized"));
 
-			Chart chart = cmd.ChartUI.ChartControl;
+			Chart chart = cmd.ChartUI.ChartObj;
 
 			// copy the chart
 			CopyImage(chart);

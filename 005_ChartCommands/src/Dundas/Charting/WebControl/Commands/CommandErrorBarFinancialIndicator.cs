@@ -1,4 +1,5 @@
 using System;
+using ChartCommands;
 using System.Collections;
 using DCC = Dundas.Charting.WebControl;
 
@@ -8,7 +9,7 @@ namespace Dundas.Charting.WebControl.Commands
 	{
 		internal CommandErrorBarFinancialIndicator() : base(ChartCommandType.ErrorBar)
 		{
-			this.EvalName();
+			this.BuildDisplayName();
 		}
 		
 		#region ICommandExecutor Members
@@ -18,25 +19,25 @@ namespace Dundas.Charting.WebControl.Commands
 			CommandResult returnValue = new CommandResult();
 
 			System.Collections.ArrayList list = this.CreateMergeContext( 
-				cmd, selectedObject, parameters,CommandExecution.ContextElementType.Series);
+				cmd, selectedObject, parameters,ContextElementType.Series);
 
 		
 			// With no merged selection, every series on the chart is used.
 			if (list.Count == 0)
-				list = this.GetChartElements(cmd, CommandExecution.ContextElementType.Series, true);
+				list = this.GetChartElements(cmd, ContextElementType.Series, true);
 			
-			foreach ( DCC.CommandExecution.ObjectInfo o in list )
+			foreach ( ObjectInfo o in list )
 			{
 				SeriesFormulaRegistry seriesFormulaRegistry=cmd.ChartUI.SeriesFormulaRegistry;
-				Chart myChart=cmd.ChartUI.ChartControl;
-				Series series = o.Series;
+				Chart myChart=cmd.ChartUI.ChartObj;
+				Series series = o.HitSeries;
 				
-				if (series != null && this.CanApplyFormulaToSeries(series))
+				if (series != null && this.CanApplyToSeries(series))
 				{
 					System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
 					try
 					{
-						this.GetFormulaAttrubutes(seriesFormulaRegistry, series, memoryStream);
+						this.SaveSeriesData(seriesFormulaRegistry, series, memoryStream);
 						// Only one error-bar series per source is kept: the previous one is
 						// removed from the chart and unregistered before a new one is added, so
 						// repeated runs replace rather than stack.
@@ -74,7 +75,7 @@ namespace Dundas.Charting.WebControl.Commands
 						seriesFormulaRegistry.AddFormulaInfo(series,newSeries,this.type.ToString(),newSeries.CustomAttributes+",formula=ErrorBar") ;
 						// Runs after the new series is registered, applying the attributes
 						// captured into the stream before the old indicator was removed.
-						this.ApplyFormulaAttrubutes(cmd.ChartUI.SeriesFormulaRegistry, series, memoryStream);
+						this.LoadSeriesData(cmd.ChartUI.SeriesFormulaRegistry, series, memoryStream);
 					}
 
 					finally

@@ -1,4 +1,5 @@
 using System;
+using ChartCommands;
 using System.Windows.Forms;
 using System.Collections;
 using System.Drawing;
@@ -232,7 +233,7 @@ namespace Dundas.Charting.WebControl.Commands
 			{
 				// All elements must accept the supported element types; a single element that does
 				// not accept them disables the command.
-				enable = enable && (info.IsAplicable(this.GetSupportedElements()));
+				enable = enable && (info.HasElementOf(this.GetSupportedElements()));
 			}
 			return enable;
 
@@ -248,7 +249,7 @@ namespace Dundas.Charting.WebControl.Commands
 			if(cmd.ChartUI == null)
 			{
 				// This reports failure in the result instead of throwing.
-				return new CommandResult(false, ChartUI.FormatString("CommandChartNotInitialized"));
+				return new CommandResult(false, ChartUI.GetFormattedString("CommandChartNotInitialized"));
 			}
 		
 			return new CommandResult();
@@ -393,7 +394,7 @@ namespace Dundas.Charting.WebControl.Commands
 		{
 			// Extract elements
 			ArrayList list = new ArrayList();
-			Chart ch = cmd.ChartUI.ChartControl;
+			Chart ch = cmd.ChartUI.ChartObj;
 			switch(contextType)
 			{
 				case ContextElementType.ChartArea:
@@ -492,7 +493,7 @@ namespace Dundas.Charting.WebControl.Commands
 			// parameters, but the ArrayList returned from Values is in hash order, not insertion
 			// order.
 			Hashtable  ret = new Hashtable();
-			Chart ch = cmd.ChartUI.ChartControl;
+			Chart ch = cmd.ChartUI.ChartObj;
 			// Mask that indicates objects allowed in context
 			ContextElementType mask = cmd.GetSupportedElements();
 			// A filter other than None replaces the command's own supported element mask instead
@@ -513,8 +514,8 @@ namespace Dundas.Charting.WebControl.Commands
 					foreach(object o in (IEnumerable)context)
 					{
 						info = ObjectInfo.Get(o, ch);
-						contextObject = info.GetContextObject();
-						if(contextObject != null && info.IsAplicable(mask) && !ret.ContainsKey(contextObject))
+						contextObject = info.GetElement();
+						if(contextObject != null && info.HasElementOf(mask) && !ret.ContainsKey(contextObject))
 						{
 							ret.Add(contextObject ,info);
 						}
@@ -523,8 +524,8 @@ namespace Dundas.Charting.WebControl.Commands
 				else 
 				{
 					info = ObjectInfo.Get(context, ch);
-					contextObject = info.GetContextObject();
-					if(contextObject != null && info.IsAplicable(mask) && !ret.ContainsKey(contextObject))
+					contextObject = info.GetElement();
+					if(contextObject != null && info.HasElementOf(mask) && !ret.ContainsKey(contextObject))
 					{
 						ret.Add(contextObject, info);
 					}

@@ -1,4 +1,5 @@
 using System;
+using ChartCommands;
 using System.Web;
 using System.Collections;
 using System.ComponentModel.Design;
@@ -38,7 +39,7 @@ namespace Dundas.Charting.WebControl.Commands
 		/// <param name="parameters"></param>
 		private void HandleDialogs(Command cmd, object selectedObject, string parameters)
 		{
-			Chart chart = cmd.ChartUI.ChartControl;
+			Chart chart = cmd.ChartUI.ChartObj;
 
 			// The text after the "__GET_" prefix names the dialog; only the palette group submenu
 			// is handled, and it is rendered at the click point into the "menu" callback output.
@@ -52,7 +53,7 @@ namespace Dundas.Charting.WebControl.Commands
 					toolbar.RenderSubMenu(
 						writer, 
 						command, 
-						chart.CallbackManager.CurrentAjaxArgs.ClickPoint,
+						chart.CallbackManager.HitTestQuery.GetPointParam(),
 						string.Empty);
 
 					chart.CallbackManager.AddCallbackOutput("menu", writer.ToString());
@@ -75,7 +76,7 @@ namespace Dundas.Charting.WebControl.Commands
 		{
 			try
 			{
-				Chart chart = cmd.ChartUI.ChartControl;
+				Chart chart = cmd.ChartUI.ChartObj;
 				// Requests starting with "__GET_" only render a dialog and return before any
 				// property page is built; the six characters of the prefix are skipped.
 				if (parameters.StartsWith("__GET_"))
@@ -93,26 +94,26 @@ namespace Dundas.Charting.WebControl.Commands
 				{
 					if( objectInfo.ElementType != ContextElementType.None )
 					{
-						objectInfo.GetContextObjectNoLabel();
+						objectInfo.GetElementObject();
 						// For an axis or axis label hit on a grid, the grid itself is edited
 						// instead of the axis context object.
 						if( ( objectInfo.ElementType == ContextElementType.Axis || objectInfo.ElementType == ContextElementType.AxisLabel ) && 
 
-							( objectInfo.InspectedObject is HitTestResult ) )
+							( objectInfo.HitTestObject is HitTestResult ) )
 						{
-							object tempObject = ((HitTestResult)objectInfo.InspectedObject).Object;
+							object tempObject = ((HitTestResult)objectInfo.HitTestObject).Object;
 							if( tempObject is Grid)
 							{
 								objectList.Add( tempObject );
 							}
 							else
 							{
-								objectList.Add( objectInfo.GetContextObjectNoLabel() );
+								objectList.Add( objectInfo.GetElementObject() );
 							}
 						}
 						else
 						{
-							objectList.Add( objectInfo.GetContextObjectNoLabel() );
+							objectList.Add( objectInfo.GetElementObject() );
 						}
 					}
 				}
@@ -153,7 +154,7 @@ namespace Dundas.Charting.WebControl.Commands
 						propertyForm.ApplyChart();
 
 						// Do not save the state - to keep the last state 
-						chart.CallbackManager.SuppressSaveState(true);
+						chart.CallbackManager.SetOutputSuppressed(true);
 
 						// Re-render form (if validation failed)
 						this.RenderForm(chart, propertyForm, chart.ID + "PPForm_Container", true);
@@ -170,7 +171,7 @@ namespace Dundas.Charting.WebControl.Commands
 						this.RenderForm(chart, propertyForm, string.Empty, false);
 						// Opening the pages renders only the form, so the chart image is not
 						// redrawn.
-						chart.CallbackManager.SetRenderChartImage(false);
+						chart.CallbackManager.SetRenderPending(false);
 					}
 				}
 			}

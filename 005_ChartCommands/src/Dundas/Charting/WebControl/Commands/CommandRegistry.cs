@@ -6,6 +6,7 @@ using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using System.ComponentModel.Design;
 using System.Security;
+using ChartCommands;
 
 namespace Dundas.Charting.WebControl.Commands
 {
@@ -83,7 +84,7 @@ namespace Dundas.Charting.WebControl.Commands
 			{
 				// Unregistered types fail here instead of returning null, so callers that test the
 				// result for null never see a null.
-				throw (new ArgumentException(ChartUI.FormatString("NotSupportedCommand", ((ChartCommandType)type).ToString())));
+				throw (new ArgumentException(ChartUI.GetFormattedString("NotSupportedCommand", ((ChartCommandType)type).ToString())));
 			}
 		}
 

@@ -19,6 +19,11 @@ namespace Dundas.Charting.WebControl.SourceCode.Ajax
 	/// </summary>
 	public class LocalizationManager
 	{
+		/// <summary>
+		/// The localization a dialog takes its texts from.
+		/// </summary>
+		internal LocalizationManager Resources { get { return this; } }
+
 		#region Fields
 
 		private bool _enabled = false;
@@ -354,7 +359,7 @@ namespace Dundas.Charting.WebControl.SourceCode.Ajax
 					// controls, so the control tree exists before WriteControlXml walks it.
 					propertyPagesDlg.RenderControl(writer);
 				}
-				chart.CallbackManager.EnableEventValidation = false;
+				chart.Page.EnableEventValidation = false;
 
 				// The culture name fills the {0} placeholder of the path.
 				currentCultureXmlPath = String.Format(cultureXmlPath, this.CurrentCulture.Name);
@@ -1230,7 +1235,7 @@ namespace Dundas.Charting.WebControl.SourceCode.Ajax
 				Dictionary<string, NamedColor> colorSchemePaletes = new Dictionary<string, NamedColor>();
 
 				// Palette names are the match keys; duplicate names make Dictionary.Add throw.
-				foreach (NamedColor palett in ((ColorPickerControl)dlg).ColorSchemeList())
+				foreach (NamedColor palett in ((ColorPickerControl)dlg).Colors)
 				{
 					colorSchemePaletes.Add(palett.Name, palett);
 				}

@@ -1,0 +1,232 @@
+// Stand-in for the chart engine's elements that the chart library's toolbar and commands reach
+// (ChartArea, Axis, Grid, Legend, Title, Annotation and their named collections): they keep what
+// the commands set, and Chart's plain PNG shows it.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace Dundas.Charting.WebControl
+{
+	/// <summary>A list of named elements, found by name.</summary>
+	public class NamedCollection<T> : List<T> where T : class, INamed
+	{
+		public int GetIndex(string name)
+		{
+			return FindIndex(e => e.Name == name);
+		}
+
+		public T this[string name]
+		{
+			get
+			{
+				int index = GetIndex(name);
+				if (index < 0)
+					throw new ArgumentException("No element named '" + name + "'.");
+				return this[index];
+			}
+		}
+
+		public T FindByName(string name)
+		{
+			int index = GetIndex(name);
+			return index < 0 ? null : this[index];
+		}
+	}
+
+	public interface INamed { string Name { get; } }
+
+	public class Grid
+	{
+		public bool Enabled = true;
+		public Color LineColor = Color.Black;
+		public ChartDashStyle LineStyle = ChartDashStyle.Solid;
+		public int LineWidth = 1;
+	}
+
+	public class TickMark : Grid
+	{
+		public float Size = 1;
+	}
+
+	public class LabelStyle
+	{
+		public Color FontColor = Color.Black;
+		public string Format = "";
+	}
+
+	/// <summary>The part of an axis in view (the zoom issue brings zooming).</summary>
+	public class AxisScaleView
+	{
+		public double Position = double.NaN;
+		public bool IsZoomed { get { return false; } }
+		internal void CalculateCustomLabelsIndexes() { }
+	}
+
+	public enum AxisName { X, Y, X2, Y2 }
+
+	public class Axis : INamed
+	{
+		internal string name;
+		internal ChartArea chartArea;
+		internal Chart chart { get { return null; } }
+		public Axis(string name) { this.name = name; CustomLabels = new CustomLabelsCollection(this); }
+		public AxisName Type { get { return (AxisName)Enum.Parse(typeof(AxisName), name); } }
+		public readonly CustomLabelsCollection CustomLabels;
+		public readonly LabelStyle LabelStyle = new LabelStyle();
+		public readonly TickMark MajorTickMark = new TickMark(), MinorTickMark = new TickMark { Enabled = false };
+		public readonly AxisScaleView View = new AxisScaleView();
+		public Color LineColor = Color.Black;
+		public ChartDashStyle LineStyle = ChartDashStyle.Solid;
+		public double Minimum = double.NaN, Maximum = double.NaN;
+		/// <summary>The axis a grid line or strip line belongs to.</summary>
+		internal Axis iw { get { return this; } }
+		public string Name { get { return name; } }
+		public string Title = "";
+		public bool Reverse;
+		public bool Interlaced;
+		public bool Enabled = true;
+		public readonly Grid MajorGrid = new Grid();
+		public readonly Grid MinorGrid = new Grid { Enabled = false };
+	}
+
+	public class ChartArea3DStyle
+	{
+		public bool Enable3D;
+		public bool Clustered;
+		public bool RightAngleAxes = true;
+		public int XAngle = 30;
+		public int YAngle = 30;
+		public int Perspective;
+		public int PointDepth = 100;
+		public int PointGapDepth = 100;
+		public int WallWidth = 7;
+	}
+
+	/// <summary>The series bound to a chart area.</summary>
+	public class ChartAreaAxes
+	{
+		internal Chart chart;
+		internal string areaName;
+		internal List<string> GetSeriesNames()
+		{
+			var names = new List<string>();
+			if (chart != null)
+				foreach (Series series in chart.Series)
+					if (series.ChartArea == areaName)
+						names.Add(series.Name);
+			return names;
+		}
+	}
+
+	public class ChartArea : ChartAreaAxes, INamed
+	{
+		string name;
+		public ChartArea() : this("Default") { }
+		public ChartArea(string name)
+		{
+			this.name = name; areaName = name;
+			foreach (Axis axis in Axes)
+				axis.chartArea = this;
+		}
+		public string Name { get { return name; } set { name = value; areaName = value; } }
+		public bool Visible = true;
+		public Color BackGradientEndColor = Color.Empty, BorderColor = Color.Empty;
+		public GradientType BackGradientType = GradientType.None;
+		public ChartDashStyle BorderStyle = ChartDashStyle.NotSet;
+		public int BorderWidth = 1, ShadowOffset;
+		internal Axis atn { get { return AxisX; } }
+		internal Axis atm { get { return AxisY; } }
+		internal bool isCircularArea;
+		internal ElementPosition GetPosition() { return new ElementPosition(); }
+		internal void ResetAxes() { }
+		internal void CalculateAreaSize() { }
+		internal void PlaceControllers() { }
+		internal void Calculate3DPerspective(ChartGraphics graph) { }
+		internal void InitializeControllers() { }
+		internal void RecalculateControllers() { }
+		public readonly Axis AxisX = new Axis("X"), AxisY = new Axis("Y"), AxisX2 = new Axis("X2"), AxisY2 = new Axis("Y2");
+		public Axis[] Axes { get { return new[] { AxisX, AxisY, AxisX2, AxisY2 }; } }
+		public readonly ChartArea3DStyle Area3DStyle = new ChartArea3DStyle();
+		public Color BackColor = Color.Empty;
+	}
+
+	public class ChartAreaCollection : NamedCollection<ChartArea>
+	{
+		public ChartArea Add(string name)
+		{
+			var area = new ChartArea(name);
+			Add(area);
+			return area;
+		}
+	}
+
+	public class Legend : INamed
+	{
+		string name;
+		public Legend() : this("Default") { }
+		public Legend(string name) { this.name = name; }
+		public string Name { get { return name; } set { name = value; } }
+		public bool Enabled = true;
+		public Color BackColor = Color.Empty, BackGradientEndColor = Color.Empty, BorderColor = Color.Empty, FontColor = Color.Black;
+		public Color ShadowColor = Color.FromArgb(128, 0, 0, 0);
+		public GradientType BackGradientType = GradientType.None;
+		public ChartDashStyle BorderStyle = ChartDashStyle.Solid;
+		public int BorderWidth = 1, ShadowOffset;
+	}
+
+	public class LegendCollection : NamedCollection<Legend>
+	{
+		public Legend Add(string name)
+		{
+			var legend = new Legend(name);
+			Add(legend);
+			return legend;
+		}
+	}
+
+	public class Title
+	{
+		public Title() { }
+		public Title(string text) { Text = text; }
+		public string Text = "";
+		public bool Visible = true;
+		public override string ToString() { return Text; }
+	}
+
+	public class TitleCollection : List<Title> { }
+
+	public class Annotation : INamed
+	{
+		public string Name { get; set; } = "";
+		public string Text = "";
+		public double X, Y, Width = 20, Height = 10;
+		public string AnnotationType { get { return GetType().Name; } }
+		internal AnnotationCollection owner;
+		/// <summary>Moves the annotation to the end of its collection, drawn last (in front).</summary>
+		public void BringToFront()
+		{
+			if (owner != null && owner.Remove(this))
+				owner.Add(this);
+		}
+		/// <summary>Moves the annotation to the start of its collection, drawn first (behind).</summary>
+		public void SendToBack()
+		{
+			if (owner != null && owner.Remove(this))
+				owner.Insert(0, this);
+		}
+	}
+
+	public class AnnotationCollection : NamedCollection<Annotation>
+	{
+		internal bool InternalUsage;
+		public new void Add(Annotation annotation) { annotation.owner = this; base.Add(annotation); }
+		public new void Insert(int index, Annotation annotation) { annotation.owner = this; base.Insert(index, annotation); }
+	}
+
+	public class LegendItem
+	{
+		public string Name = "";
+		public Legend Legend;
+		public string SeriesName = "";
+	}
+}
