@@ -85,6 +85,7 @@ namespace Dundas.Charting.WebControl
 		}
 
 		internal ChartPicture ChartPicture { get { _ = ServiceContainer; return chartPicture; } }
+		internal ChartUI uiIfMade { get { return ui; } }
 		internal ChartPicture chartImage { get { return ChartPicture; } }
 		internal CommonElements Common { get { return ChartPicture.Common; } }
 
@@ -93,7 +94,12 @@ namespace Dundas.Charting.WebControl
 			get
 			{
 				if (ui == null)
+				{
 					ui = new ChartUI(ChartPicture);
+					// Loading ends here: the toolbar items find their commands.
+					ui.StartInitialization();
+					ui.EndInitialization();
+				}
 				return ui;
 			}
 		}
@@ -224,12 +230,6 @@ namespace Dundas.Charting.WebControl
 				CallbackManager.RenderChart(writer);
 			else
 				base.RenderControl(writer);
-		}
-
-		protected override void OnInit(EventArgs e)
-		{
-			base.OnInit(e);
-			UI.EndInitialization();
 		}
 
 		protected override void OnLoad(EventArgs e)

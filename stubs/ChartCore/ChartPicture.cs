@@ -27,7 +27,7 @@ namespace Dundas.Charting.WebControl
 		internal ChartServiceHolder Service { get; private set; }
 		internal CommonElements Common { get { return common; } }
 		internal ServiceContainer ServiceContainer { get { return chart.ServiceContainer; } }
-		internal ChartUI ChartUI { get { return chart.UI; } }
+		internal ChartUI ChartUI { get { return chart.uiIfMade; } }
 		internal object GetService(Type type) { return chart.ServiceContainer.GetService(type); }
 		internal bool isChartDesignerAction { get { return false; } }
 		internal bool DesignMode { get { return chart.IsDesignMode(); } }

@@ -789,7 +789,7 @@ namespace Dundas.Charting.WebControl
 		{
 			// The stub includes the drop-down flag and the click point, so the server can rebuild
 			// the context of the click.
-			return string.Format("<{0}><Dropdown>{1}</Dropdown><Point x=\"{2}\" y=\"{3}\" /></ />{4}", commandName, dropDown, clickPoint.X, clickPoint.Y, commandParams);
+			return string.Format("{0}" + CallbackArgument.CommandBodySeperator + "{1}" + CallbackArgument.CommandBodySeperator + "{2},{3}" + CallbackArgument.ParameterDelimDelim + "{4}", commandName, dropDown, clickPoint.X, clickPoint.Y, commandParams);
 		}
 
 		internal void RefreshBounds()
@@ -904,7 +904,7 @@ namespace Dundas.Charting.WebControl
 
 		private void AddBlankHorizontalSeperatorRow(TableRow parentRow)
 		{
-			TableCell lineCell = parentRow.Cells[parentRow.Cells.Add(new TableCell())];
+			TableCell lineCell = new TableCell(); parentRow.Cells.Add(lineCell);
 			lineCell.Height = new Unit(1);
 			lineCell.BackColor = Color.LightGray;
 			lineCell.Wrap = false;
@@ -912,7 +912,7 @@ namespace Dundas.Charting.WebControl
 
 		private void AddBlankHorizontalSeperatorRowNoColor(TableRow parentRow)
 		{
-			TableCell lineCell = parentRow.Cells[parentRow.Cells.Add(new TableCell())];
+			TableCell lineCell = new TableCell(); parentRow.Cells.Add(lineCell);
 			lineCell.Height = new Unit(1);
 			lineCell.Wrap = false;
 		}
@@ -1127,7 +1127,7 @@ namespace Dundas.Charting.WebControl
 						}
 
 
-						TableCell cell = row.Cells[row.Cells.Add(CreateCell(true))];
+						TableCell cell = CreateCell(true); row.Cells.Add(cell);
 
 						string image = ChartHttpHandler.GetHandlerURL(command);
 						string embeddedImage = "Internal:Image=";

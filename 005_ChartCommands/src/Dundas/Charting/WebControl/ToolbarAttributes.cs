@@ -499,7 +499,7 @@ namespace Dundas.Charting.WebControl
 			// Returns null until a chart is assigned.
 			if( ((IChartElement)this).Chart != null )
 			{
-				return ((IChartElement)this).Chart.ChartUI;
+				return this._parent as ChartUI;
 			}
 			return null;
 		}
