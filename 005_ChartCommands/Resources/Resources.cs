@@ -40,7 +40,7 @@ var ChartCB = {
  click: function (e, id, arg) { return ChartCB.call(e, id, arg); }
 };
 function _ch_show_menu(id, arg) { return ChartCB.call(null, id, arg); }
-function _ch_show_page(id, arg) { return ChartCB.call(null, id, arg); }
+function _ch_show_page(id, arg) { __doPostBack(id, arg); return false; }
 function _ch_tbOver(cell) { }
 function _ch_tbOut(cell) { }
 </script>";

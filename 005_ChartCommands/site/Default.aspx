@@ -30,7 +30,7 @@
 		Chart1.UI.Toolbar.Items.Add(new CommandUIItem("ToggleReverseAxes", ""));
 		Chart1.UI.Toolbar.Items.Add(new CommandUIItem("BringToFront", "series=Sales"));
 		Chart1.UI.Toolbar.Items.Add(new CommandUIItem("Delete", "series=Costs"));
-		Chart1.UI.Toolbar.Items.Add(new CommandUIItem("ErrorBar", "series=Costs"));
+		Chart1.UI.Toolbar.Items.Add(new CommandUIItem("ErrorBar", ""));
 		Chart1.UI.Toolbar.Items.Add(new CommandUIItem("SaveAppearance", "file=Appearance.xml"));
 		Chart1.UI.Toolbar.Items.Add(new CommandUIItem("LoadAppearance", "file=Appearance.xml"));
 		Chart1.CommandFired += Chart1_CommandFired;

@@ -232,6 +232,8 @@ namespace Dundas.Charting.WebControl
 					}
 					regions.Add(new KeyValuePair<Rectangle, object>(r, series));
 				}
+				if (series.Type == SeriesChartType.ErrorBar && series.Points.Count == 0)
+					DrawErrorBars(g, series, color, points, slot, reverseX, valueY);
 				if (line.Count > 1)
 					using (var pen = new Pen(color, Math.Max(1, series.BorderWidth)))
 					{
@@ -246,6 +248,49 @@ namespace Dundas.Charting.WebControl
 							g.DrawLines(pen, line.ToArray());
 					}
 			}
+		}
+
+		/// <summary>
+		/// An error bar series without points of its own draws, at each point of the series its
+		/// ErrorBarSeries attribute names, a bar of the standard error (or deviation) of that series' values.
+		/// </summary>
+		void DrawErrorBars(Graphics g, Series series, Color color, int points, float slot, bool reverseX, Func<double, float> valueY)
+		{
+			string source = series["ErrorBarSeries"].Split(':')[0];
+			int index = Series.GetIndex(source);
+			if (index < 0 || Series[index].Points.Count == 0)
+				return;
+			Series linked = Series[index];
+			double sum = 0, sq = 0;
+			foreach (DataPoint p in linked.Points)
+				sum += p.YValues[0];
+			double mean = sum / linked.Points.Count;
+			foreach (DataPoint p in linked.Points)
+				sq += (p.YValues[0] - mean) * (p.YValues[0] - mean);
+			double deviation = Math.Sqrt(sq / linked.Points.Count);
+			double error = series["ErrorBarType"].StartsWith("StandardDeviation", StringComparison.OrdinalIgnoreCase)
+				? deviation : deviation / Math.Sqrt(linked.Points.Count);
+			using (var pen = new Pen(color, 2))
+				for (int k = 0; k < linked.Points.Count; k++)
+				{
+					int column = reverseX ? points - 1 - k : k;
+					float x = regionsCenter(linked, k, column, slot);
+					float top = valueY(linked.Points[k].YValues[0] + error), bottom = valueY(linked.Points[k].YValues[0] - error);
+					g.DrawLine(pen, x, top, x, bottom);
+					g.DrawLine(pen, x - 4, top, x + 4, top);
+					g.DrawLine(pen, x - 4, bottom, x + 4, bottom);
+					regions.Add(new KeyValuePair<Rectangle, object>(Rectangle.Round(RectangleF.FromLTRB(x - 4, Math.Min(top, bottom), x + 4, Math.Max(top, bottom))), series));
+				}
+		}
+
+		/// <summary>The middle of a point's column or marker as drawn.</summary>
+		float regionsCenter(Series series, int pointIndex, int column, float slot)
+		{
+			int seen = 0;
+			foreach (var region in regions)
+				if (region.Value == series && seen++ == pointIndex)
+					return region.Key.Left + region.Key.Width / 2f;
+			return 40 + (column + 0.5f) * slot;
 		}
 
 		void DrawSlices(Graphics g, int index, Rectangle plot)

@@ -18,7 +18,7 @@ using Dundas.Charting.WebControl.Commands;
 
 namespace Dundas.Charting.WebControl
 {
-	public partial class Chart : ICallbackEventHandler
+	public partial class Chart : ICallbackEventHandler, IPostBackEventHandler
 	{
 		ServiceContainer serviceContainer;
 		ChartPicture chartPicture;
@@ -214,11 +214,12 @@ namespace Dundas.Charting.WebControl
 		{
 			var map = new StringBuilder("<map name=\"" + name + "\" id=\"" + name + "\">");
 			foreach (var region in regions)
-				if (region.Value is Series)
+				if (region.Value is Series || region.Value is Title)
 				{
 					Rectangle r = region.Key;
+					string text = region.Value is Series ? ((Series)region.Value).Name : ((Title)region.Value).Text;
 					map.Append("<area shape=\"rect\" coords=\"" + r.Left + "," + r.Top + "," + r.Right + "," + r.Bottom + "\" title=\""
-						+ HttpUtility.HtmlAttributeEncode(((Series)region.Value).Name) + "\" alt=\"\" />");
+						+ HttpUtility.HtmlAttributeEncode(text) + "\" alt=\"\" />");
 				}
 			return map.Append("</map>").ToString();
 		}
@@ -249,6 +250,15 @@ namespace Dundas.Charting.WebControl
 		{
 			CallbackManager.LoadStateIfNeeded();
 			CallbackManager.SetCommand(eventArgument);
+		}
+
+		/// <summary>A page callback command (save, print) posts the page back: the command runs, then the page renders.</summary>
+		void IPostBackEventHandler.RaisePostBackEvent(string eventArgument)
+		{
+			CallbackManager.LoadStateIfNeeded();
+			CallbackManager.SetCommand(eventArgument);
+			if (!CallbackManager.TryHandleCommand())
+				OnCommandExecuted(CallbackManager.EventArguments);
 		}
 
 		string ICallbackEventHandler.GetCallbackResult()

@@ -101,16 +101,14 @@ namespace Dundas.Charting.WebControl
 		public CommandResult Execute(object context, string parameters)
 		{
 			ChartUI ui = ChartUI;
+			if (ui != null && ui.ChartObj != null)
+				ui.ChartObj.BindElements();
 			var firing = new CommandFiringArgs(this, context);
 			if (ui != null)
 				ui.RaiseCommandFiring(firing);
 			if (firing.Cancel)
 				return new CommandResult(false, string.Empty);
-			CommandResult result;
-			if (ui != null && !Tool.GetEnableState(this, context, parameters ?? this.parameters))
-				result = new CommandResult(false, ChartUI.GetFormattedString("CommandNotApplicable", Text));
-			else
-				result = Tool.Execute(this, context, parameters ?? this.parameters);
+			CommandResult result = Tool.Execute(this, context, parameters ?? this.parameters);
 			if (ui != null)
 				ui.RaiseCommandFired(new CommandFiredArgs(this, context, result));
 			return result;
