@@ -178,6 +178,7 @@ namespace Dundas.Charting.WebControl
 					});
 				chart.Series.Add(series);
 			}
+			chart.BindElements();
 		}
 
 		/// <summary>Resets the appearance: default palette, no appearance style.</summary>

@@ -1416,7 +1416,7 @@ namespace Dundas.Charting.WebControl {
                     serializer.Save(stream);
                     data.First = stream.ToArray(); 
                 }
-                data.Second = Chart.UI.ClientState.ToArray();
+                data.Second = Chart.UI.SeriesFormulaRegistry.GetFormulaData();
 
                 return data;
             }
@@ -1460,7 +1460,7 @@ namespace Dundas.Charting.WebControl {
                         }
                     }
                     if (data.Second != null)
-                        Chart.UI.ClientState.AddRange((string[])data.Second);
+                        Chart.UI.SeriesFormulaRegistry.SetFormulaData((string[])data.Second);
                 }
                 finally
                 {

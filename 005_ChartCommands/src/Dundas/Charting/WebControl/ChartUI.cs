@@ -18,11 +18,6 @@ namespace Dundas.Charting.WebControl
 	/// </summary>
 	public class ChartUI : IChartElement, IDisposable
 	{
-		/// <summary>
-		/// Client state kept with the chart between callbacks.
-		/// </summary>
-		internal System.Collections.Generic.List<string> ClientState = new System.Collections.Generic.List<string>();
-
 		#region Statics and Constructor
 
 		private IContainer components = new Container();
