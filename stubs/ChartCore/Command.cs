@@ -7,7 +7,7 @@ using Dundas.Charting.WebControl.Commands;
 
 namespace Dundas.Charting.WebControl
 {
-	public class Command : CommandElement
+	public partial class Command : CommandElement
 	{
 		ChartCommandType commandType = ChartCommandType.UserDefined;
 		string name;

@@ -35,7 +35,7 @@ namespace Dundas.Charting.WebControl
 
 	public interface INamed { string Name { get; } }
 
-	public class Grid
+	public partial class Grid
 	{
 		public bool Enabled = true;
 		public Color LineColor = Color.Black;
@@ -64,7 +64,7 @@ namespace Dundas.Charting.WebControl
 
 	public enum AxisName { X, Y, X2, Y2 }
 
-	public class Axis : INamed
+	public partial class Axis : INamed
 	{
 		internal string name;
 		internal ChartArea chartArea;
@@ -84,12 +84,12 @@ namespace Dundas.Charting.WebControl
 		public string Title = "";
 		public bool Reverse;
 		public bool Interlaced;
-		public bool Enabled = true;
+		public AxisEnabled Enabled = AxisEnabled.Auto;
 		public readonly Grid MajorGrid = new Grid();
 		public readonly Grid MinorGrid = new Grid { Enabled = false };
 	}
 
-	public class ChartArea3DStyle
+	public partial class ChartArea3DStyle
 	{
 		public bool Enable3D;
 		public bool Clustered;
@@ -160,7 +160,7 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	public class Legend : INamed
+	public partial class Legend : INamed
 	{
 		string name;
 		public Legend() : this("Default") { }
@@ -184,7 +184,7 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	public class Title
+	public partial class Title
 	{
 		public Title() { }
 		public Title(string text) { Text = text; }
@@ -193,7 +193,7 @@ namespace Dundas.Charting.WebControl
 		public override string ToString() { return Text; }
 	}
 
-	public class TitleCollection : List<Title> { }
+	public partial class TitleCollection : List<Title> { }
 
 	public class Annotation : INamed
 	{

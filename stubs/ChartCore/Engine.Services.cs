@@ -33,7 +33,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>Saves and loads the chart's settings as XML: all of them, or the appearance only.</summary>
-	public class ChartSerializer
+	public partial class ChartSerializer
 	{
 		readonly Chart chart;
 		internal ChartSerializer(Chart chart) { this.chart = chart; }

@@ -1,4 +1,6 @@
 using System;
+using ChartCommands;
+using AjaxUtils = ChartCommands.ChartRenderingHelper;
 using System.Collections;
 using System.Globalization;
 using System.Web;
@@ -342,7 +344,7 @@ namespace Dundas.Charting.WebControl.Ajax
 			}
 
 			// Dynamically replace problematic CSS properties
-			AjaxUtils.FixControlStyleToDialog(this);
+			AjaxUtils.ApplyDefaultCssClass(this);
 		}
 
 

@@ -189,11 +189,11 @@ namespace Dundas.Charting.WebControl.Ajax
 		/// </summary>
 		/// <param name="pageType">Type of the property page.</param>
 		/// <returns>Property Page of the specified type.</returns>
-		internal PropertyPageBase2 GetPropertyPage(Type pageType)
+		internal PropertyPageBase GetPropertyPage(Type pageType)
 		{
 			// Returns the first page of the type or of a derived type, or null when none is
 			// hosted.
-			foreach(PropertyPageBase2 page in this.Container.Controls)
+			foreach(PropertyPageBase page in this.Container.Controls)
 			{
 				if(pageType.IsInstanceOfType(page))
 				{
@@ -214,21 +214,21 @@ namespace Dundas.Charting.WebControl.Ajax
             SeriesChartType chartType = SeriesChartType.Line;
 	
 	        // Line is the default when there is no chart or no series. A hosted series page whose
-	        // ShouldSkipAppearance returns true overrides it, and the last such page wins.
+	        // IsChartTypeChanged returns true overrides it, and the last such page wins.
 	        if( chart != null && chart.Series.Count > 0 )
 	        {
 		        chartType = chart.Series[0].Type;		
 	        }
 		    
 		    // Check if series page is hosted		    
-		    foreach(PropertyPageBase2 page in this.Container.Controls)
+		    foreach(PropertyPageBase page in this.Container.Controls)
 			{
-			    if(page is ChartPropertiesPage)
+			    if(page is PropertyPagesChartClassControl)
 			    {
-			        ChartPropertiesPage seriesPage = (ChartPropertiesPage)page;
-			        if(seriesPage.ShouldSkipAppearance())
+			        PropertyPagesChartClassControl seriesPage = (PropertyPagesChartClassControl)page;
+			        if(seriesPage.IsChartTypeChanged())
 			        {
-			            chartType = seriesPage.ChartContextItems();
+			            chartType = seriesPage.GetChartType();
 			        }
 			    }
 			}
@@ -365,7 +365,7 @@ namespace Dundas.Charting.WebControl.Ajax
 		/// </summary>
 		/// <param name="index"></param>
 		/// <returns>Property Page control</returns>
-		private PropertyPageBase2 CreatePropertiesControl(int index)
+		private PropertyPageBase CreatePropertiesControl(int index)
 		{
 			// Chart tab
 			if(index == 0)
@@ -388,9 +388,9 @@ namespace Dundas.Charting.WebControl.Ajax
 			// Secondary Axis tab
 			if(index == 6)
 			{
-				// The secondary axis tab reuses the axis page with IsPrimaryPage turned off.
+				// The secondary axis tab reuses the axis page with XAxisMode turned off.
 				Dundas.Charting.WebControl.Ajax.ASP.PropertyPagesAxis axisTab = new Dundas.Charting.WebControl.Ajax.ASP.PropertyPagesAxis();
-				axisTab.IsPrimaryPage = false;
+				axisTab.XAxisMode = false;
 				return axisTab;
 			}
 			// Error Bars tab
@@ -449,7 +449,7 @@ namespace Dundas.Charting.WebControl.Ajax
 				{
 					// Indexes 0 to 8 all map to a page, so this is never null here. Disabled
 					// indexes outside that range have no effect.
-					PropertyPageBase2 page = CreatePropertiesControl(index);
+					PropertyPageBase page = CreatePropertiesControl(index);
 					// The ID comes from the tab index, not the position, so it stays the same when
 					// earlier pages are disabled, e.g. "pageControl5".
 					page.ID = "pageControl" + index.ToString();
@@ -457,7 +457,7 @@ namespace Dundas.Charting.WebControl.Ajax
 					// Pages that report themselves not visible after InitPage are dropped and get
 					// no tab button.
 					if( page.IsVisible() ) {
-						page.InlineLayout(false);
+						page.Display = false;
 						this.Container.Controls.Add( page );
 					}
 				}
@@ -471,14 +471,14 @@ namespace Dundas.Charting.WebControl.Ajax
 				// pages, which the foreach casts in this class rely on.
 				for(int controlIndex = 0; controlIndex < this.Container.Controls.Count; )
 				{
-					if( this.Container.Controls[controlIndex] is PropertyPageBase2 == false ) {
+					if( this.Container.Controls[controlIndex] is PropertyPageBase == false ) {
 						this.Container.Controls.RemoveAt( controlIndex );
 					} else {
 						++controlIndex;
 					}
 				}
 				// Make first page visible
-				((PropertyPageBase2)this.Container.Controls[0]).InlineLayout(true);
+				((PropertyPageBase)this.Container.Controls[0]).Display = true;
 			}
 		}
 
@@ -488,22 +488,18 @@ namespace Dundas.Charting.WebControl.Ajax
 		private void PreInitialize()
 		{
 			// Setup buttons click handlers
-			string apply_callback_string = "javascript:" + this.chart.CallbackManager.GetClientReference( "null" , CallbackManager.ApplyScriptMethod( "SetValues" , "" + this.parameters + "" , false , this.chart.CallbackManager.CallbackID ) , "null" );
+			string apply_callback_string = "javascript:" + this.chart.CallbackManager.GetCallbackMethodReference( ChartCallbackManager.CommandPrefix + StringDecoder.Decode("ᓌᓖᓍ") , "Properties" + StringDecoder.Decode("ᓧᓧ") + "__apply__@" + this.parameters );
 			this.parameters.Contains( "RefreshStyle" );
 			this.Button_Apply.OnClientClick = apply_callback_string;
 
-			// OK and Apply send the same SetValues callback with the parameters string. OK and
+			// Apply sends the Properties callback to apply the values, OK to commit them. OK and
 			// Cancel also close the dialog.
 			string ok_callback_string = "javascript:" + 
-				this.chart.CallbackManager.GetClientReference( "null" , 
-				CallbackManager.ApplyScriptMethod( "SetValues" , "" + this.parameters + "" , false , this.chart.CallbackManager.CallbackID )
-				, "null" ) + "ChartPropDialog.Close();";
+				this.chart.CallbackManager.GetCallbackMethodReference( ChartCallbackManager.CommandPrefix + StringDecoder.Decode("ᓌᓖᓍ") , "Properties" + StringDecoder.Decode("ᓧᓧ") + "__commit__@" + this.parameters ) + "ChartPropDialog.Close();";
 			this.Button_Ok.OnClientClick = ok_callback_string;
 
 			string cancel_string = "javascript:" + 
-				this.chart.CallbackManager.GetClientReference( "null" , 
-				string.Empty
-				, "null" ) + "ChartPropDialog.Close();";
+				"ChartPropDialog.Close();";
 			this.Button_Cancel.OnClientClick = cancel_string;
 		}
 
@@ -519,14 +515,14 @@ namespace Dundas.Charting.WebControl.Ajax
 		/// </summary>
 		/// <param name="pageBase"></param>
 		/// <returns></returns>
-		private System.Web.UI.WebControls.TableCell GenerateButton( PropertyPageBase2 pageBase )
+		private System.Web.UI.WebControls.TableCell GenerateButton( PropertyPageBase pageBase )
 		{
 			System.Web.UI.WebControls.TableCell td = new System.Web.UI.WebControls.TableCell();
 			td.Wrap = false;
 			
 			// Only the first page is switched to inline layout in SetContext, so its button starts
 			// out selected.
-			bool selected = pageBase.InlineLayout();
+			bool selected = pageBase.Display;
 			td.CssClass = selected ? "pagedTabButtonSelected" : "pagedTabButtonNormal";
 
 			System.Web.UI.HtmlControls.HtmlImage img = new System.Web.UI.HtmlControls.HtmlImage();
@@ -582,8 +578,8 @@ namespace Dundas.Charting.WebControl.Ajax
 			this.localizationManager.Localize( this );
 			// Each page is localized after DeployControls so the deployed controls are translated
 			// too. Buttons are added in page order, into a first row that must already exist.
-			foreach( PropertyPageBase2 page in Container.Controls ) {
-				page.ShowCaption(this.RightToLeft);
+			foreach( PropertyPageBase page in Container.Controls ) {
+				page.RightToLeft = this.RightToLeft;
 				page.DeployControls();
 				this.localizationManager.Localize( page );
 
@@ -609,12 +605,12 @@ namespace Dundas.Charting.WebControl.Ajax
 				MemoryStream chartOriginal = new MemoryStream();
 				this.Chart.Serializer.SetEditorMode(true);
 				string nonSerializableContent = string.Empty;
-				// ChartPropertyPageBase pages write their edited state into chartEditor. Every
+				// PropertyPagesChartClass pages write their edited state into chartEditor. Every
 				// page then applies its changes to the chart.
-				foreach( PropertyPageBase2 page in this.Container.Controls ) {
-					if (page is ChartPropertyPageBase)
+				foreach( PropertyPageBase page in this.Container.Controls ) {
+					if (page is PropertyPagesChartClass)
 					{
-						((ChartPropertyPageBase)page).serializerStream = chartEditor;
+						((PropertyPagesChartClass)page).Stream = chartEditor;
 						page.ApplyChanges();
 					}
 					else

@@ -2,6 +2,7 @@ using System.Web;
 using System.Web.Profile;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using ChartCommands;
 
 namespace Dundas.Charting.WebControl.Ajax
 {
@@ -37,9 +38,9 @@ namespace Dundas.Charting.WebControl.Ajax
 		protected System.Web.UI.WebControls.Label BackColorLabel;
 		protected DundasColorEditor BackColor;
 		protected System.Web.UI.WebControls.Label BackGradientLabel;
-		protected DundasHatchGradientListBox BackGradient;
+		protected ChartElementEditor BackGradient;
 		protected System.Web.UI.WebControls.Label BackHatchLabel;
-		protected DundasHatchGradientListBox BackHatch;
+		protected ChartElementEditor BackHatch;
 		protected System.Web.UI.WebControls.Label BackColor2Label;
 		protected DundasColorEditor BackColor2;
 		protected System.Web.UI.HtmlControls.HtmlTable BackgroundContainer;

@@ -1,4 +1,6 @@
 using System;
+using ChartCommands;
+using AjaxUtils = ChartCommands.ChartRenderingHelper;
 using System.Collections;
 using System.Drawing;
 using System.Globalization;
@@ -107,7 +109,7 @@ namespace Dundas.Charting.WebControl.Ajax
 			Type type = element.GetType();
 
 			// Background
-			Color newColor = DundasColorEditor.String2Color(this.GetRequestValue("BackColorValue"));
+			Color newColor = DundasColorEditor.ParseColor(this.GetRequestValue("BackColorValue"));
 			if(type.GetProperty("BackColor") != null)
 			{
 				AjaxUtils.SetPropertyValue(
@@ -126,7 +128,7 @@ namespace Dundas.Charting.WebControl.Ajax
 					newColor);
 			}
 
-			newColor = DundasColorEditor.String2Color(this.GetRequestValue("BackColor2Value"));
+			newColor = DundasColorEditor.ParseColor(this.GetRequestValue("BackColor2Value"));
 			if(type.GetProperty("BackGradientEndColor") != null)
 			{
 				AjaxUtils.SetPropertyValue(
@@ -159,7 +161,7 @@ namespace Dundas.Charting.WebControl.Ajax
             }
 
 			// Border
-			Color clr = DundasColorEditor.String2Color(this.GetRequestValue("BorderColorValue"));
+			Color clr = DundasColorEditor.ParseColor(this.GetRequestValue("BorderColorValue"));
 			// These series types take the border colour in Color, replacing the background colour
 			// written above. Other series and elements fall through to the border properties.
 			if(AjaxUtils.GetPropertyValue(element, "Color") != null && element is Series)
@@ -309,7 +311,7 @@ namespace Dundas.Charting.WebControl.Ajax
             if (!(labelStyle is Series && this.PageControl.ContainPage(typeof(PropertyPagesLabel))))
             {
 
-                newColor = DundasColorEditor.String2Color(this.GetRequestValue("FontColorValue"));
+                newColor = DundasColorEditor.ParseColor(this.GetRequestValue("FontColorValue"));
                 // Font colour goes to the first existing of FontColor, TextColor and Color.
                 if (AjaxUtils.GetPropertyValue(labelStyle, "FontColor") != null)
                 {
@@ -465,8 +467,8 @@ namespace Dundas.Charting.WebControl.Ajax
 			{
 				colorEditor.Chart = Chart;
 			}
-			foreach (DundasHatchGradientListBox hatchesEditor in
-				this.GetElementsByType(this.Controls, typeof(DundasHatchGradientListBox)))
+			foreach (ChartElementEditor hatchesEditor in
+				this.GetElementsByType(this.Controls, typeof(ChartElementEditor)))
 			{
 				hatchesEditor.Chart = Chart;
 			}
@@ -487,16 +489,16 @@ namespace Dundas.Charting.WebControl.Ajax
 			// lid in the browser when the handler runs, and reopens it.
 			object[] Paramz = {
 								 this.Chart.UniqueID,
-								 ChartCallbackManager.commandPrefix + "clrgh::",
+								 ChartCallbackManager.CommandPrefix + "clrgh::",
 								 BackColor.ClientID + "," + BackColor2.ClientID,
 								 BackGradient.ClientID+"!g!"+BackGradient.UniqueID+"!'+document.getElementById('"+BackGradient.ClientID+"').lid+',"+BackHatch.ClientID+"!h!"+BackHatch.UniqueID+"!'+document.getElementById('"+BackHatch.ClientID+"').lid+'" };
 			// Format placeholders are only in bgScript, so braces or quotes in the arguments are
 			// copied as they are.
 			string bgClrScript = String.Format(CultureInfo.InvariantCulture,bgScript,Paramz);
-			BackColor.OnValueChangeScript = bgClrScript;
+			BackColor.ColorValue = bgClrScript;
 			// Both colour editors raise the same client call, passing both colour IDs and both
 			// pickers.
-			BackColor2.OnValueChangeScript = bgClrScript;
+			BackColor2.ColorValue = bgClrScript;
 		}
 
 		/// <summary>
@@ -630,7 +632,7 @@ namespace Dundas.Charting.WebControl.Ajax
 				if(AjaxUtils.GetPropertyValue(selectedElement, "BackHatchStyle") != null)
 				{
 					ChartHatchStyle hstyle = (ChartHatchStyle)AjaxUtils.GetPropertyValue(selectedElement, "BackHatchStyle");
-					this.BackHatch.HatchingType = hstyle;
+					this.BackHatch.HatchStyle = hstyle;
 					this.BackHatch.Color1 = this.backColor;
 					this.BackHatch.Color2 = this.backColor2;
 				}

@@ -1,4 +1,6 @@
 using System;
+using ChartCommands;
+using AjaxUtils = ChartCommands.ChartRenderingHelper;
 using System.Drawing;
 using System.Web;
 using System.Web.UI;
@@ -58,7 +60,7 @@ namespace Dundas.Charting.WebControl.Ajax
 		protected System.Web.UI.WebControls.TextBox AxisTitle;
 		protected System.Web.UI.WebControls.Label FontLabel;
 		protected System.Web.UI.WebControls.Label FontColorLabel;
-		protected Ajax.DundasColorEditor FontColor;
+		protected ChartCommands.DundasColorEditor FontColor;
 		protected System.Web.UI.WebControls.Label FontTypeLabel;
 		protected Ajax.DundasFontEditor FontType;
 		protected System.Web.UI.WebControls.Panel ChartProperties;
@@ -481,7 +483,7 @@ namespace Dundas.Charting.WebControl.Ajax
                 }
 
 				axis.TitleFont = DundasFontEditor.String2Font(this.GetRequestValue("FontTypeValue"));
-				axis.TitleColor = DundasColorEditor.String2Color(this.GetRequestValue("FontColorValue"));
+				axis.TitleColor = DundasColorEditor.ParseColor(this.GetRequestValue("FontColorValue"));
 			}
 		}
 

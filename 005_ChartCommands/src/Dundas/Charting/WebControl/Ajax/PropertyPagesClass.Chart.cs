@@ -13,6 +13,8 @@ using System.ComponentModel;
 using Dundas.Charting.WebControl;
 using Dundas.Charting.WebControl.ChartTypes;
 using Dundas.Charting.WebControl.Commands;
+using ChartCommands;
+using AjaxUtils = ChartCommands.ChartRenderingHelper;
 
 namespace Dundas.Charting.WebControl.Ajax
 {
@@ -33,10 +35,10 @@ namespace Dundas.Charting.WebControl.Ajax
 		internal MemoryStream	Stream;
 		protected System.Web.UI.WebControls.Label GeneralLabel;
 		protected System.Web.UI.WebControls.Label ChartTitleLabel;
-		protected DundasImageListBox Palette;
+		protected SelectListControl Palette;
 
 		protected System.Web.UI.WebControls.Label ChartTypeLabel;
-		protected DundasImageListBox ChartType;
+		protected SelectListControl ChartType;
 		protected System.Web.UI.WebControls.Label StyleLabel;
 
 		// Fonts & Colors group
@@ -190,7 +192,7 @@ namespace Dundas.Charting.WebControl.Ajax
 
 			// Appearance
 			string appearanceChanges = GetRequestValue(paletteField);
-			System.Web.UI.Triplet triParsed = (System.Web.UI.Triplet)AjaxUtils.DecodeLosFmt(appearanceChanges);
+			System.Web.UI.Triplet triParsed = (System.Web.UI.Triplet)AjaxUtils.DeserializeWithLosFormatter(appearanceChanges);
         
 			string paletteChanges = GetRequestValue("PaletteTag");
 			if( paletteChanges == "Y" ) 
@@ -210,14 +212,14 @@ namespace Dundas.Charting.WebControl.Ajax
 			// If palette was changed the apply it
 			if(!String.IsNullOrEmpty(chartAppearanceName) && chartAppearanceName != this.Chart.Palette.ToString())
 			{
-				ChartAppearanceStyleHelper.ApplyStyle(this.Chart, (ChartAppearanceStyle)Enum.Parse(typeof(ChartAppearanceStyle), chartAppearanceName) );
+				ChartThemes.ApplyAppearance(this.Chart, (ChartAppearanceStyle)Enum.Parse(typeof(ChartAppearanceStyle), chartAppearanceName) );
 			}
 			else
 			{
 				// Apply custom appearance file
 				this.Chart.ChartAppearance = (string)triParsed.First;
 				if(!String.IsNullOrEmpty(this.Chart.ChartAppearance))
-					ChartAppearanceStyleHelper.ApplyStyle(this.Chart, (ChartAppearanceStyle)Enum.Parse(typeof(ChartAppearanceStyle), this.Chart.ChartAppearance));
+					ChartThemes.ApplyAppearance(this.Chart, (ChartAppearanceStyle)Enum.Parse(typeof(ChartAppearanceStyle), this.Chart.ChartAppearance));
 			}
 			
 			// Save chart characteristics
@@ -257,7 +259,7 @@ namespace Dundas.Charting.WebControl.Ajax
 					title.Position.Auto = true;
 					Docking newDocking;
                     ContentAlignment newAlignment;
-					AjaxUtils.ParseDockAlignment(placementArr, out newDocking, out newAlignment);
+					AjaxUtils.ParseDockingAlignment(placementArr, out newDocking, out newAlignment);
 					title.Docking = newDocking;
 					title.Alignment = newAlignment;
 				}
@@ -267,7 +269,7 @@ namespace Dundas.Charting.WebControl.Ajax
 				}
 				if(GetRequestValue("FontColorValue") != String.Empty)
 				{
-					title.Color = DundasColorEditor.String2Color(GetRequestValue("FontColorValue"));
+					title.Color = DundasColorEditor.ParseColor(GetRequestValue("FontColorValue"));
 				}
 				if(title.Color == Color.Empty) title.Color = Color.Black;
 			}
@@ -290,9 +292,9 @@ namespace Dundas.Charting.WebControl.Ajax
 			Palette.DropDownImageUrl = ChartHttpHandler.GetResourceUrl("SourceCode.Ajax.Images::tbdown.gif", this.Chart);
 			Palette.Width = new Unit( 130, UnitType.Pixel );
 			Palette.ImageUrl = ChartHttpHandler.GetResourceUrl("SourceCode.Ajax.Images::empty16x16b.gif", this.Chart);
-			Palette.Text = this.Chart.UI.LocalizationManager.GetTranslatedValue( Palette, "Current" );
+			Palette.Text = this.Chart.UI.LocalizationManager.GetControlText( Palette, "Current" );
 			Palette.Value = String.Empty;
-			Palette.Items.Add(new DundasImageListBoxItem(this.Palette.Text, this.Palette.Value, this.Palette.ImageUrl));
+			Palette.Items.Add(new ImageLinkItem(this.Palette.Text, this.Palette.Value, this.Palette.ImageUrl));
 			Command command;
 			string currentPalette = String.Empty;
 			if(String.IsNullOrEmpty(this.Chart.CustomAppearance))
@@ -302,17 +304,17 @@ namespace Dundas.Charting.WebControl.Ajax
 			triState.First = this.Chart.ChartAppearance;
 			triState.Second = this.Chart.CustomAppearance;
 			triState.Third = this.Chart.CustomAppearanceContent;
-			this.Appearnce.Value = AjaxUtils.EncodeLosFmt(triState);
+			this.Appearnce.Value = AjaxUtils.SerializeWithLosFormatter(triState);
 			
 			Command command1 = this.Chart.UI.Commands.FindCommand( ChartCommandType.SelectPaletteGroup );
 			foreach (Command command2 in command1.SubCommands) 
 			{
 				if(command2.CommandType != ChartCommandType.SelectPaletteDefault)
 				{
-					DundasImageListBoxItem newItem = new DundasImageListBoxItem(command2.Text, command2.Name.Replace("SelectPalette", ""), 
+					ImageLinkItem newItem = new ImageLinkItem(command2.Text, command2.Name.Replace("SelectPalette", ""), 
 						ChartHttpHandler.GetChartCommandImageUrl(command2));
-					newItem.Text = this.Chart.UI.LocalizationManager.GetTranslatedValue( Palette, newItem.Text );
-					newItem.Translated = true;
+					newItem.Text = this.Chart.UI.LocalizationManager.GetControlText( Palette, newItem.Text );
+					newItem.Flagged = true;
 					Palette.Items.Add(newItem);
 
 					if(newItem.Text.Replace(" ", "") == currentPalette)
@@ -370,7 +372,7 @@ namespace Dundas.Charting.WebControl.Ajax
 				ChartType.ImageUrl = ChartHttpHandler.GetChartCommandImageUrl( command );
 				ChartType.Text = command.Text;
 			}
-			ChartType.Text = this.Chart.UI.LocalizationManager.GetTranslatedValue( ChartType, ChartType.Text );
+			ChartType.Text = this.Chart.UI.LocalizationManager.GetControlText( ChartType, ChartType.Text );
 			ChartType.Value = command.Name;
 			ChartType.DropDownImageUrl = Palette.DropDownImageUrl;
 			ChartType.Width = new Unit( 130, UnitType.Pixel );
@@ -378,7 +380,7 @@ namespace Dundas.Charting.WebControl.Ajax
 			Command chartGroupCommand = this.Chart.UI.Commands.FindCommand( ChartCommandType.SelectChartGroup );
 			string newName;
 			string newImgUrl;
-			DundasImageListBoxItem newItem2;
+			ImageLinkItem newItem2;
 			foreach (Command newCommand in chartGroupCommand.SubCommands) 
 			{
 				if(newCommand.IsEnabled(ChartContext))
@@ -396,9 +398,9 @@ namespace Dundas.Charting.WebControl.Ajax
 					}
 					
 						
-					newItem2 = new DundasImageListBoxItem(newName, newCommand.Name, newImgUrl);
-					newItem2.Text = this.Chart.UI.LocalizationManager.GetTranslatedValue( ChartType, newItem2.Text );
-					newItem2.Translated = true;
+					newItem2 = new ImageLinkItem(newName, newCommand.Name, newImgUrl);
+					newItem2.Text = this.Chart.UI.LocalizationManager.GetControlText( ChartType, newItem2.Text );
+					newItem2.Flagged = true;
 					ChartType.Items.Add(newItem2);
 				}
 			}
@@ -418,7 +420,7 @@ namespace Dundas.Charting.WebControl.Ajax
 			{
 				if(titleOne.Position.Auto) 
 				{
-					string key = "TP_" + AjaxUtils.GetDockAlignment(titleOne.Docking.ToString(), titleOne.Alignment.ToString());
+					string key = "TP_" + AjaxUtils.AdjustDockingValue(titleOne.Docking.ToString(), titleOne.Alignment.ToString());
 					HtmlInputRadioButton rb = FindControl(key) as HtmlInputRadioButton;
 					if( rb != null) 
 						rb.Checked = true;

@@ -1,4 +1,6 @@
 using System;
+using ChartCommands;
+using AjaxUtils = ChartCommands.ChartRenderingHelper;
 using System.Web;
 using System.Collections;
 using System.Globalization;

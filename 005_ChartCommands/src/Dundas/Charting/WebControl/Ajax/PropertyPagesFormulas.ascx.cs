@@ -13,6 +13,8 @@ namespace Dundas.Charting.WebControl.Ajax
     using Dundas.Charting.WebControl;
 
     using Dundas.Charting.WebControl;
+    using ChartCommands;
+    using Label = System.Web.UI.WebControls.Label;
 
     /// <summary>
     /// Summary description for FormulasPage.
@@ -215,7 +217,7 @@ namespace Dundas.Charting.WebControl.Ajax
                         ChartHttpHandler.GetChartCommandImageUrl(command),
                         command.Name,
                         command.Text,
-                        CommandFinancialIndicators.GetFormulaShortText(command.CommandType)));
+                        CommandFinancialIndicators.GetDescriptionKey(command.CommandType)));
                 }
             }
 
@@ -286,7 +288,7 @@ namespace Dundas.Charting.WebControl.Ajax
 
                 // Legend text
                 ChartCommandType commandType = (ChartCommandType)Enum.Parse(typeof(ChartCommandType), formulaInfo.FormulaName, true);
-                string legendText = CommandFinancialIndicators.GetFormulaShortText(commandType) + " (" + series.Name + ")";
+                string legendText = CommandFinancialIndicators.GetDescriptionKey(commandType) + " (" + series.Name + ")";
                 // Legend text equal to the generated "short text (series name)" is treated as
                 // automatic.
                 if (seriesFormula.LegendText == legendText)

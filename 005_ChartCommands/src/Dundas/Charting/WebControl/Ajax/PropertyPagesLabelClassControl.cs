@@ -1,4 +1,6 @@
 using System;
+using ChartCommands;
+using AjaxUtils = ChartCommands.ChartRenderingHelper;
 using System.Text;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -143,7 +145,7 @@ namespace Dundas.Charting.WebControl.Ajax
             else
                 series.LabelFormat = String.Empty;
 
-            series.FontColor = DundasColorEditor.String2Color(GetRequestValue("ColorValue"));
+            series.FontColor = DundasColorEditor.ParseColor(GetRequestValue("ColorValue"));
             series.Font = DundasFontEditor.String2Font(GetRequestValue("FontValue"));
         }
 
@@ -202,9 +204,9 @@ namespace Dundas.Charting.WebControl.Ajax
             sb.Append("{");
             // Produces e.g. "{ chartTypes : 'Pie;Doughnut', labelStyle : '...'}" with the enum
             // names joined by ';'.
-            sb.Append(" chartTypes : '" + AjaxUtils.JoinArray(chartTypes, ";") + "'");
+            sb.Append(" chartTypes : '" + AjaxUtils.JoinSeriesChartTypes(chartTypes, ";") + "'");
             sb.Append(",");
-            sb.Append(" labelStyle : '" + AjaxUtils.JoinArray(Enum.GetNames(labelStyle), ";") + "'");
+            sb.Append(" labelStyle : '" + AjaxUtils.JoinObjects(Enum.GetNames(labelStyle), ";") + "'");
             sb.Append("}");
 
             return sb.ToString();

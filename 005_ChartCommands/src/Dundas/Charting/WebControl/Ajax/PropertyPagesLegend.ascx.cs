@@ -9,6 +9,8 @@ namespace Dundas.Charting.WebControl.Ajax
     using System.Web.Profile;
     using Dundas.Charting.WebControl.Commands;
     using Dundas.Charting.WebControl;
+    using ChartCommands;
+    using AjaxUtils = ChartCommands.ChartRenderingHelper;
 
     /// <summary>
     /// Legend properties
@@ -115,7 +117,7 @@ namespace Dundas.Charting.WebControl.Ajax
 
                 LegendDocking docking;
                 StringAlignment alignment;
-                AjaxUtils.ParseDockAlignment(par, out docking, out alignment);
+                AjaxUtils.ParseLegendDocking(par, out docking, out alignment);
                 
                 legend.Docking = docking;
                 legend.Alignment = alignment;
@@ -223,7 +225,7 @@ namespace Dundas.Charting.WebControl.Ajax
             {
                 // Only an automatically positioned legend preselects a placement; a manual
                 // position leaves every radio button clear.
-                string placement = "TP_" + AjaxUtils.GetDockAlignment(legend.Docking.ToString(), legend.Alignment.ToString());
+                string placement = "TP_" + AjaxUtils.AdjustDockingValue(legend.Docking.ToString(), legend.Alignment.ToString());
                 HtmlInputRadioButton crb = (FindControl(placement) as HtmlInputRadioButton);
                 if (crb != null)
                 {

@@ -166,7 +166,7 @@ namespace Dundas.Charting.WebControl.SourceCode.Ajax
 		/// Controls, which are named by their type in the control path.
 		/// </summary>
 		private Type[] namedControlTypes = new Type[] {
-			typeof(PropertyPageBase2),
+			typeof(PropertyPageBase),
 			typeof(ColorSelectorDlg),
 			typeof(FontSelectDlg),
 			typeof(PropertyPages)
@@ -176,7 +176,7 @@ namespace Dundas.Charting.WebControl.SourceCode.Ajax
 		/// Controls, which use their type name as resource type.
 		/// </summary>
 		private Type[] controlOverrideTypes = new Type[] {
-			typeof(PropertyPageBase2),
+			typeof(PropertyPageBase),
 			typeof(PropertyPagesClass),
 			typeof(ChartElementEditor),
 			typeof(FontSelectDlg),

@@ -1,0 +1,131 @@
+// Stand-in for the chart engine's members that the property dialog (005 issue 12: PropertyPages and its
+// tabs) reads and sets: the settings of titles, legends, axes, 3D areas and series labels, kept as the
+// dialog sets them; the ranges the engine checks are checked here too.
+using System;
+using System.Drawing;
+using System.IO;
+
+namespace Dundas.Charting.WebControl
+{
+	public enum AxisEnabled { Auto, True, False }
+	public enum LightStyle { None, Simplistic, Realistic }
+	public enum LegendStyle { Column, Row, Table }
+	public enum LabelAlignmentAttribute { Auto, Top, Bottom, Right, Left, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+	public enum BarValueLabelDrawingStyle { Outside, Left, Center, Right }
+	public enum PieLabelStyle { Inside, Outside, Disabled }
+	public enum FunnelLabelStyle { Inside, Outside, OutsideInColumn, Disabled }
+
+	public partial class Title
+	{
+		public Color Color = Color.Black;
+		public Font Font = new Font("Microsoft Sans Serif", 8);
+		public Docking Docking = Docking.Top;
+		public ContentAlignment Alignment = ContentAlignment.MiddleCenter;
+		public readonly ElementPosition Position = new ElementPosition();
+	}
+
+	public partial class TitleCollection
+	{
+		public Title Add(string text)
+		{
+			Title title = new Title(text);
+			Add(title);
+			return title;
+		}
+	}
+
+	public partial class Legend
+	{
+		public LegendDocking Docking = LegendDocking.Right;
+		public StringAlignment Alignment = StringAlignment.Near;
+		public bool DockInsideChartArea;
+		public string DockToChartArea = "NotSet";
+		public LegendStyle LegendStyle = LegendStyle.Table;
+		public readonly ElementPosition Position = new ElementPosition();
+	}
+
+	public partial class Axis
+	{
+		public bool Margin = true;
+		public Font TitleFont = new Font("Microsoft Sans Serif", 8);
+		public Color TitleColor = Color.Black;
+		internal AxisName axisType { get { return Type; } }
+
+		/// <summary>The value type of the axis: the X or Y value type of the first series in its area.</summary>
+		internal ChartValueTypes GetAxisValuesType()
+		{
+			if (chartArea != null && chartArea.chart != null)
+				foreach (Series series in chartArea.chart.Series)
+					if (series.ChartArea == chartArea.Name)
+						return Type == AxisName.X || Type == AxisName.X2 ? series.XValueType : series.YValueType;
+			return ChartValueTypes.Double;
+		}
+	}
+
+	public partial class Grid
+	{
+		internal Axis axis;
+	}
+
+	public partial class ChartArea3DStyle
+	{
+		public LightStyle Light = LightStyle.Simplistic;
+	}
+
+	public class SmartLabelsStyle
+	{
+		public bool Enabled = true;
+	}
+
+	public partial class Series
+	{
+		int fontAngle;
+		public bool Enabled = true;
+		public Font Font = new Font("Microsoft Sans Serif", 8);
+		public Color FontColor = Color.Black;
+		public string LabelFormat = "";
+		public readonly SmartLabelsStyle SmartLabels = new SmartLabelsStyle();
+
+		/// <summary>The angle of the point labels, from -90 to 90 degrees.</summary>
+		public int FontAngle
+		{
+			get { return fontAngle; }
+			set
+			{
+				if (value < -90 || value > 90)
+					throw new ArgumentOutOfRangeException("value", "Angle of the labels must be in the range from -90 to 90 degrees.");
+				fontAngle = value;
+			}
+		}
+
+		public void SetAttribute(string name, string value) { this[name] = value; }
+	}
+
+	public partial class ChartSerializer
+	{
+		bool editorMode;
+		/// <summary>In editor mode the dialog's saves go to its own streams.</summary>
+		internal void SetEditorMode(bool mode) { editorMode = mode; }
+
+		public void Save(TextWriter writer)
+		{
+			using (MemoryStream stream = new MemoryStream())
+			{
+				Save(stream);
+				writer.Write(System.Text.Encoding.UTF8.GetString(stream.ToArray()));
+			}
+		}
+	}
+
+	public partial class ChartHttpHandler
+	{
+		internal static string GetResourceUrl(string resourceName, Chart chart) { return GetResourceAsUrl(resourceName, chart); }
+		internal static string GetChartCommandImageUrl(Command command) { return GetHandlerURL(command); }
+	}
+
+	public partial class Command
+	{
+		public bool IsEnabled(object context) { return IsEnabled(context, null); }
+		public CommandResult Execute(object context) { return Execute(context, null); }
+	}
+}
