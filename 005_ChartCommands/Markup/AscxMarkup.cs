@@ -27,7 +27,7 @@ namespace Dundas.Charting.WebControl.Ajax.ASP
 			text = Regex.Replace(text, "<%@[^%]*%>", "").Replace("&nbsp;", "&#160;");
 			XmlDocument doc = new XmlDocument();
 			doc.LoadXml("<root xmlns:asp=\"asp\" xmlns:chart=\"chart\">" + text + "</root>");
-			foreach (XmlNode node in doc.DocumentElement.ChildNodes) Add(owner, node);
+			foreach (XmlNode node in doc.DocumentElement.ChildNodes) Add(owner, owner, node);
 			for (Type type = owner.GetType(); type != typeof(UserControl); type = type.BaseType)
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
@@ -37,7 +37,7 @@ namespace Dundas.Charting.WebControl.Ajax.ASP
 				}
 		}
 
-		static void Add(Control parent, XmlNode node)
+		static void Add(Control owner, Control parent, XmlNode node)
 		{
 			if (node is XmlText || node is XmlWhitespace || node is XmlSignificantWhitespace)
 			{
@@ -46,6 +46,11 @@ namespace Dundas.Charting.WebControl.Ajax.ASP
 			}
 			XmlElement element = node as XmlElement;
 			if (element == null) return;
+			if (element.Prefix == "asp" && element.LocalName == "ListItem")
+			{
+				((ListControl)parent).Items.Add(new ListItem(element.InnerText, element.HasAttribute("Value") ? element.GetAttribute("Value") : element.InnerText));
+				return;
+			}
 			if (element.GetAttribute("runat") != "server")
 			{
 				// Plain HTML: written as it stands, its server controls inside it.
@@ -53,13 +58,8 @@ namespace Dundas.Charting.WebControl.Ajax.ASP
 				foreach (XmlAttribute a in element.Attributes) open.Append(" " + a.Name + "=\"" + HttpUtility.HtmlAttributeEncode(a.Value) + "\"");
 				parent.Controls.Add(new LiteralControl(open.Append(element.HasChildNodes ? ">" : " />").ToString()));
 				if (!element.HasChildNodes) return;
-				foreach (XmlNode child in element.ChildNodes) Add(parent, child);
+				foreach (XmlNode child in element.ChildNodes) Add(owner, parent, child);
 				parent.Controls.Add(new LiteralControl("</" + element.LocalName + ">"));
-				return;
-			}
-			if (element.Prefix == "asp" && element.LocalName == "ListItem")
-			{
-				((ListControl)parent).Items.Add(new ListItem(element.InnerText, element.HasAttribute("Value") ? element.GetAttribute("Value") : element.InnerText));
 				return;
 			}
 			Control control = Create(element);
@@ -73,8 +73,12 @@ namespace Dundas.Charting.WebControl.Ajax.ASP
 				else
 					((IAttributeAccessor)control).SetAttribute(a.Name, a.Value);
 			}
+			// A radio group is named within its user control, as the page compiler's controls post it
+			// (Mono's HtmlInputRadioButton renders the bare name).
+			HtmlInputRadioButton radio = control as HtmlInputRadioButton;
+			if (radio != null && radio.Name.Length > 0) radio.Name = owner.UniqueID + "$" + radio.Name;
 			parent.Controls.Add(control);
-			foreach (XmlNode child in element.ChildNodes) Add(control, child);
+			foreach (XmlNode child in element.ChildNodes) Add(owner, control, child);
 		}
 
 		static Control Create(XmlElement element)

@@ -39,12 +39,12 @@ namespace Dundas.Charting.WebControl
 		public string CustomAppearance = string.Empty;
 		public string CustomAppearanceContent = string.Empty;
 		public ChartColorPalette Palette = ChartColorPalette.Default;
-		public Color BorderLineColor = Color.Empty;
-		public ChartDashStyle BorderLineStyle = ChartDashStyle.NotSet;
-		public int BorderLineWidth = 1;
-		public Color BackGradientEndColor = Color.Empty;
-		public GradientType BackGradientType = GradientType.None;
-		public ChartHatchStyle BackHatchStyle = ChartHatchStyle.None;
+		public Color BorderLineColor { get; set; } = Color.Empty;
+		public ChartDashStyle BorderLineStyle { get; set; } = ChartDashStyle.NotSet;
+		public int BorderLineWidth { get; set; } = 1;
+		public Color BackGradientEndColor { get; set; } = Color.Empty;
+		public GradientType BackGradientType { get; set; } = GradientType.None;
+		public ChartHatchStyle BackHatchStyle { get; set; } = ChartHatchStyle.None;
 		public AntiAliasing AntiAliasing = AntiAliasing.All;
 		public readonly BorderSkinAttributes BorderSkin = new BorderSkinAttributes();
 		public readonly DataManipulator DataManipulator;
@@ -170,6 +170,8 @@ namespace Dundas.Charting.WebControl
 		public HitTestResult HitTest(int x, int y)
 		{
 			var result = new HitTestResult();
+			if (regions.Count == 0)
+				DrawImage().Dispose(); // lays the elements out, as in the image the client clicked
 			foreach (var region in regions)
 				if (region.Key.Contains(x, y))
 				{

@@ -17,8 +17,8 @@ namespace Dundas.Charting.WebControl
 
 	public partial class Title
 	{
-		public Color Color = Color.Black;
-		public Font Font = new Font("Microsoft Sans Serif", 8);
+		public Color Color { get; set; } = Color.Black;
+		public Font Font { get; set; } = new Font("Microsoft Sans Serif", 8);
 		public Docking Docking = Docking.Top;
 		public ContentAlignment Alignment = ContentAlignment.MiddleCenter;
 		public readonly ElementPosition Position = new ElementPosition();

@@ -20,7 +20,7 @@
 <tr><td><asp:Label ID="TitleLabel" runat="server" Text="Text:" /></td><td><asp:TextBox ID="AxisTitle" runat="server" /></td></tr>
 <tr><td><asp:Label ID="FontLabel" runat="server" Text="Font" /></td><td></td></tr>
 <tr><td><asp:Label ID="FontColorLabel" runat="server" Text="Color:" /></td><td><chart:DundasColorEditor ID="FontColor" runat="server" /></td></tr>
-<tr><td><asp:Label ID="FontTypeLabel" runat="server" Text="Font:" /></td><td><chart:DundasFontEditor ID="FontType" runat="server" /></td></tr>
+<tr><td><asp:Label ID="FontTypeLabel" runat="server" Text="Font:" /></td><td><chart:DundasFontEditor ID="FontType" runat="server" Width="150px" /></td></tr>
 </table>
 </td></tr></table>
 </asp:Panel>

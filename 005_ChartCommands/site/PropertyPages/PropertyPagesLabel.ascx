@@ -5,7 +5,7 @@
 <tr><td><asp:CheckBox ID="SmartLabels" runat="server" /></td><td><asp:Label ID="SmartLabelsLabel" runat="server" Text="Smart labels" /></td></tr>
 <tr><td><asp:Label ID="AngleLabel" runat="server" Text="Angle:" /></td><td><chart:DundasNumericEditor ID="Angle" runat="server" MinValue="-90" MaxValue="90" /></td></tr>
 <tr><td><asp:Label ID="ColorLabel" runat="server" Text="Color:" /></td><td><chart:DundasColorEditor ID="Color" runat="server" /></td></tr>
-<tr><td><asp:Label ID="FontLabel" runat="server" Text="Font:" /></td><td><chart:DundasFontEditor ID="Font" runat="server" /></td></tr>
+<tr><td><asp:Label ID="FontLabel" runat="server" Text="Font:" /></td><td><chart:DundasFontEditor ID="Font" runat="server" Width="150px" /></td></tr>
 <tr><td><asp:Label ID="FormatLabel" runat="server" Text="Format:" /></td><td><asp:DropDownList ID="Format" runat="server" /> <chart:DundasNumericEditor ID="Precision" runat="server" MinValue="0" MaxValue="10" /></td></tr>
 <tr><td><asp:Label ID="PositionLabel" runat="server" Text="Position:" /></td><td>
 <table runat="server" id="LabelStylePos">

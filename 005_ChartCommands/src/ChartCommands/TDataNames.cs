@@ -6,7 +6,7 @@ namespace ChartCommands
 	/// </summary>
 	internal static class TDataNames
 	{
-		internal const string Color = "_Color";
+		internal const string Color = "Value";
 		internal const string Panel = "_Panel";
 		internal const string Picker = "_Picker";
 		internal const string Value = "value";

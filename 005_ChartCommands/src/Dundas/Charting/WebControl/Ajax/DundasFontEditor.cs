@@ -166,7 +166,7 @@ namespace Dundas.Charting.WebControl.Ajax
             // Create hidden input control which holds font in a serialized form.
             HtmlInputHidden dialogValue = new HtmlInputHidden();
             cell.Controls.Add(dialogValue);
-            dialogValue.ID = this.ID + "_fe_value";
+            dialogValue.ID = this.ID + "Value";
             dialogValue.Value = Font2String(this.DialogFont);
             if (this.OnValueChangeScript != String.Empty)
             {

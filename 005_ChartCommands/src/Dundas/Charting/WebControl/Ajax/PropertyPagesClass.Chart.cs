@@ -102,7 +102,7 @@ namespace Dundas.Charting.WebControl.Ajax
 	internal class PropertyPagesChartClassControl : PropertyPagesChartClass
 	{
 		#region Internal Constants
-		internal const string paletteField = "Appearance";
+		internal const string paletteField = "Appearnce";
 
 		internal const string serializableContent = "Chart.BackColor, Chart.Border*, Chart.Back*, Chart.BackHatch, Title.Color, Title.Font";
 		
