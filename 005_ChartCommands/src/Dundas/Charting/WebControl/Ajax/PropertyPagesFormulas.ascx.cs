@@ -130,7 +130,7 @@ namespace Dundas.Charting.WebControl.Ajax
                     // Strips the trailing separator, e.g. "10\,5\," becomes "10\,5".
                     parameters = parameters.TrimEnd(new char[] {',', '\\'});
 
-                    command.Execute(series, "Params=" + parameters);
+                    command.Execute(series, "cmdParameters=" + parameters);
 
                     // Get just created formula series
                     SeriesFormulaRegistry.FormulaInfo info = chart.UI.SeriesFormulaRegistry.GetFormulaInfo(series, command.CommandType);
