@@ -46,9 +46,10 @@ namespace Dundas.Charting.WebControl.Ajax.ASP
 			}
 			XmlElement element = node as XmlElement;
 			if (element == null) return;
-			if (element.Prefix == "asp" && element.LocalName == "ListItem")
+			if (element.LocalName == "ListItem" || element.LocalName == "option")
 			{
-				((ListControl)parent).Items.Add(new ListItem(element.InnerText, element.HasAttribute("Value") ? element.GetAttribute("Value") : element.InnerText));
+				ListItem item = new ListItem(element.InnerText, element.HasAttribute("Value") ? element.GetAttribute("Value") : element.HasAttribute("value") ? element.GetAttribute("value") : element.InnerText);
+				if (parent is HtmlSelect) ((HtmlSelect)parent).Items.Add(item); else ((ListControl)parent).Items.Add(item);
 				return;
 			}
 			if (element.GetAttribute("runat") != "server")
@@ -96,12 +97,14 @@ namespace Dundas.Charting.WebControl.Ajax.ASP
 				case "tr": return new HtmlTableRow();
 				case "td": return new HtmlTableCell();
 				case "img": return new HtmlImage();
+				case "select": return new HtmlSelect();
 				case "input":
 					switch (element.GetAttribute("type").ToLowerInvariant())
 					{
 						case "radio": return new HtmlInputRadioButton();
 						case "checkbox": return new HtmlInputCheckBox();
 						case "hidden": return new HtmlInputHidden();
+						case "button": return new HtmlInputButton("button");
 						default: return new HtmlInputText();
 					}
 				default: return new HtmlGenericControl(element.LocalName);

@@ -1,6 +1,7 @@
 // The compiled markup of the property dialog (ASP.PropertyPages) and its tabs: each builds its controls
 // from ~/PropertyPages/<Name>.ascx of the example site through AscxMarkup when the framework
-// initializes it (InitializeAsUserControl, or DeployControls for a tab).
+// initializes it (InitializeAsUserControl, or DeployControls for a tab); so do the colour and font
+// selector dialogs.
 namespace Dundas.Charting.WebControl.Ajax.ASP
 {
 	internal class PropertyPages : PropertyPagesClassControl
@@ -55,5 +56,24 @@ namespace Dundas.Charting.WebControl.Ajax.ASP
 	{
 		bool built;
 		protected override void FrameworkInitialize() { base.FrameworkInitialize(); AscxMarkup.Build(this, ref built, "PropertyPagesFormulas"); }
+	}
+}
+
+namespace Dundas.Charting.WebControl.Ajax.ASP
+{
+	/// <summary>The colour selector dialog, from ~/PropertyPages/ColorSelectorDlg.ascx.</summary>
+	internal class ColorSelectorDlg : ChartCommands.ColorPickerControl
+	{
+		bool built;
+		internal SourceCode.Ajax.LocalizationManager Resources { get; set; }
+		protected override void FrameworkInitialize() { base.FrameworkInitialize(); AscxMarkup.Build(this, ref built, "ColorSelectorDlg"); }
+	}
+
+	/// <summary>The font selector dialog, from ~/PropertyPages/FontSelectDlg.ascx.</summary>
+	internal class FontSelectDlg : ChartCommands.IFontDialogSettings
+	{
+		bool built;
+		internal SourceCode.Ajax.LocalizationManager Resources { get; set; }
+		protected override void FrameworkInitialize() { base.FrameworkInitialize(); AscxMarkup.Build(this, ref built, "FontSelectDlg"); }
 	}
 }
