@@ -342,7 +342,7 @@ namespace Dundas.Charting.WebControl.Ajax
 					if(parameterString.StartsWith("DisablePage="))
 					{
 						// Get parameter
-						parameterString = parameterString.Substring(14);
+						parameterString = parameterString.Substring(12);
 						parameterString = parameterString.Trim(new char[]{' ', '='});
 						
 						// Parse parameter
