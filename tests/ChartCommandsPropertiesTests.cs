@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests
+{
+	public class ChartCommandsSite : IDisposable
+	{
+		public readonly Site Site = new Site("005_ChartCommands");
+		public void Dispose() { Site.Dispose(); }
+	}
+
+	/// <summary>
+	/// 005_ChartCommands over HTTP: the Properties command of the example page's toolbar opens the
+	/// property dialog through a chart callback; its tabs apply their values to the chart.
+	/// </summary>
+	[Collection("005_ChartCommands")]
+	public class ChartCommandsPropertiesTests : IClassFixture<ChartCommandsSite>
+	{
+		const string Form = "Chart1PPForm$";
+		readonly Site _site;
+
+		public ChartCommandsPropertiesTests(ChartCommandsSite fixture) { _site = fixture.Site; }
+
+		/// <summary>A browser on a page of the example site: its own session, the page's hidden fields.</summary>
+		class Browser
+		{
+			readonly HttpClient _http;
+			readonly string _page;
+			readonly Dictionary<string, string> _hidden = new Dictionary<string, string>();
+
+			public Browser(Site site, string page = "Default.aspx")
+			{
+				_http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(site.Url) };
+				_page = page;
+				string html = _http.GetStringAsync(page).Result;
+				Assert.Contains("Toolbar1_Properties", html);
+				foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+					_hidden[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+			}
+
+			/// <summary>The chart callback the toolbar sends (ChartCB.call) with the form's fields.</summary>
+			public string Callback(string argument, IDictionary<string, string> fields = null)
+			{
+				var form = new Dictionary<string, string>(_hidden) { ["__CALLBACKID"] = "Chart1", ["__CALLBACKPARAM"] = argument };
+				if (fields != null)
+					foreach (var field in fields)
+						form[field.Key] = field.Value;
+				HttpResponseMessage response = _http.PostAsync(_page, new FormUrlEncodedContent(form)).Result;
+				Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+				return response.Content.ReadAsStringAsync().Result;
+			}
+
+			/// <summary>The Properties command clicked at a point of the chart (0,0: the chart itself).</summary>
+			public string Properties(string point = "0,0", string parameters = "")
+			{
+				return Callback("{dsi}-cmd::Properties@False@" + point + "~~" + parameters);
+			}
+
+			/// <summary>Opens the dialog, changes fields as a user would and sends them with Apply (or OK: commit).</summary>
+			public string Apply(string point, string mode, params string[] changes)
+			{
+				Dictionary<string, string> fields = Fields(Properties(point));
+				for (int i = 0; i < changes.Length; i += 2)
+					fields[Form + changes[i]] = changes[i + 1];
+				return Callback("{dsi}-cmd::Properties@False@" + point + "~~__" + mode + "__@", fields);
+			}
+		}
+
+		/// <summary>The fields of the dialog as a browser posts them.</summary>
+		static Dictionary<string, string> Fields(string dialog)
+		{
+			var fields = new Dictionary<string, string>();
+			foreach (Match m in Regex.Matches(dialog, "<input([^>]*)>"))
+			{
+				string a = m.Groups[1].Value;
+				string name = Attribute(a, "name"), type = Attribute(a, "type") ?? "text";
+				if (name == null || !name.StartsWith(Form) || type == "button")
+					continue;
+				if (type == "checkbox" || type == "radio")
+				{
+					if (a.Contains("checked=\"checked\""))
+						fields[name] = type == "radio" ? Attribute(a, "value") : "on";
+				}
+				else
+					fields[name] = Attribute(a, "value") ?? "";
+			}
+			foreach (Match m in Regex.Matches(dialog, "<select name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+				fields[m.Groups[1].Value] = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"").Groups[1].Value;
+			return fields;
+		}
+
+		static string Attribute(string attributes, string name)
+		{
+			Match m = Regex.Match(attributes, "\\b" + name + "=\"([^\"]*)\"");
+			return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+		}
+
+		/// <summary>The input of a tab's field, by its name in the dialog.</summary>
+		static string Input(string dialog, string name)
+		{
+			return Regex.Match(dialog, "<input[^>]*name=\"" + Regex.Escape(Form + name) + "\"[^>]*>|<input[^>]*id=\"" + Regex.Escape((Form + name).Replace("$", "_")) + "\"[^>]*>").Value;
+		}
+
+		static List<string> Tabs(string dialog)
+		{
+			return Regex.Matches(dialog, "pagedTabButton\\w+\"[^>]*><img[^>]*>&nbsp;(.*?)&nbsp;&nbsp;").Cast<Match>()
+				.Select(m => m.Groups[1].Value.Replace("&nbsp;", " ")).ToList();
+		}
+
+		static string Selected(string dialog, string name)
+		{
+			Match select = Regex.Match(dialog, "<select name=\"" + Regex.Escape(Form + name) + "\".*?</select>", RegexOptions.Singleline);
+			return Regex.Match(select.Value, "<option selected=\"selected\" value=\"([^\"]*)\"").Groups[1].Value;
+		}
+
+		static string Alert(string response)
+		{
+			return Regex.Match(response, "alert\\(\"(.*?)\"\\);").Groups[1].Value;
+		}
+
+		[Fact]
+		public void PropertiesOpensTheDialogWithItsTabsFilledFromTheChart()
+		{
+			var browser = new Browser(_site);
+			string dialog = browser.Properties();
+
+			Assert.Contains("[ds_popup@Chart - Chart@@0:", dialog);
+			Assert.Equal(new[] { "Chart", "Legend", "3D", "Labels", "Appearance", "Axis X", "Axis Y" }, Tabs(dialog));
+			Assert.Contains("value=\"Sales and costs\"", Input(dialog, "pageControl0$ChartTitle"));
+			Assert.Contains("checked=\"checked\"", Input(dialog, "pageControl1$LegendEnalbeld"));
+			Assert.Contains("value=\"30\"", Input(dialog, "pageControl2$HorizontalValue"));
+			Assert.Contains("checked=\"checked\"", Input(dialog, "pageControl5$CbMajorGrids"));
+			Assert.Contains("Button_Apply", dialog);
+
+			// Clicked on a column: the series' tabs, error bars and formulas among them.
+			string series = browser.Properties("70,250");
+			Assert.Contains("[ds_popup@Chart - Series \"Sales\"@@0:", series);
+			Assert.Equal(new[] { "Chart", "3D", "Labels", "Appearance", "Error Bars", "Formulas" }, Tabs(series));
+			Assert.Contains("checked=\"checked\"", Input(series, "pageControl7$ErrorNone"));
+			Assert.Contains("lbFormulaMovingAverage", series);
+		}
+
+		[Fact]
+		public void ApplyingEachTabChangesTheChart()
+		{
+			var browser = new Browser(_site);
+			string applied = browser.Apply("0,0", "apply",
+				"pageControl0$ChartTitle", "Quarterly figures",
+				"pageControl1$_placement_", "TP_Bottom_Center",
+				"pageControl2$Enable3D", "on",
+				"pageControl2$HorizontalValue", "40",
+				"pageControl3$ShowLabels", "on",
+				"pageControl3$Format", "P",
+				"pageControl4$BackColorValue", "255,255,255,0",
+				"pageControl5$AxisTitle", "Quarter");
+
+			Assert.Equal("", Alert(applied));
+			// The chart is drawn again and the form shows what the chart now holds.
+			Assert.Contains("[Chart1:[!<span src=\"/dcwc.axd?img=", applied);
+			Assert.Contains("title=\"Quarterly figures\"", applied);
+			Assert.Contains("[ds_popup_update@Chart1PPForm_Container@", applied);
+			Assert.Contains("value=\"Quarterly figures\"", Input(applied, "pageControl0$ChartTitle"));
+			Assert.Contains("checked=\"checked\"", Input(applied, "pageControl1$TP_Bottom_Center"));
+			Assert.DoesNotContain("checked", Input(applied, "pageControl1$TP_Right_Near"));
+			Assert.Contains("checked=\"checked\"", Input(applied, "pageControl2$Enable3D"));
+			Assert.Contains("value=\"40\"", Input(applied, "pageControl2$HorizontalValue"));
+			Assert.Equal("P", Selected(applied, "pageControl3$Format"));
+			Assert.Contains("value=\"255,255,255,0\"", Input(applied, "pageControl4$BackColorValue"));
+			Assert.Contains("value=\"Quarter\"", Input(applied, "pageControl5$AxisTitle"));
+
+			// The series' error bars: both sides, 10 percent; the chart gets the error bar series.
+			string errorBars = browser.Apply("70,250", "apply",
+				"pageControl7$ErrorBarType", "Both", "pageControl7$ErrorCalcType", "Percentage", "pageControl7$PercentageCalcValue", "10");
+			Assert.Equal("", Alert(errorBars));
+			Assert.Contains("title=\"Sales_ErrorBar\"", errorBars);
+			Assert.Contains("checked=\"checked\"", Input(errorBars, "pageControl7$ErrorBoth"));
+			Assert.Contains("checked=\"checked\"", Input(errorBars, "pageControl7$PercentageError"));
+			Assert.Contains("value=\"10\"", Input(errorBars, "pageControl7$PercentageCalcValue"));
+		}
+
+		[Fact]
+		public void OkCommitsTheValuesWhileApplyKeepsTheSavedChart()
+		{
+			var browser = new Browser(_site);
+			browser.Apply("0,0", "apply", "pageControl0$ChartTitle", "Only tried");
+			Assert.Contains("value=\"Sales and costs\"", Input(browser.Properties(), "pageControl0$ChartTitle"));
+
+			string committed = browser.Apply("0,0", "commit", "pageControl0$ChartTitle", "Kept");
+			Assert.DoesNotContain("ds_popup", committed);
+			Assert.Contains("value=\"Kept\"", Input(browser.Properties(), "pageControl0$ChartTitle"));
+		}
+
+		[Fact]
+		public void ANumberOutOfItsRangeIsRefusedWithItsMessage()
+		{
+			var browser = new Browser(_site);
+			string refused = browser.Apply("0,0", "apply", "pageControl3$ShowLabels", "on", "pageControl3$AngleValue", "120");
+			Assert.StartsWith("Angle of the labels must be in the range from -90 to 90 degrees.", Alert(refused));
+			Assert.DoesNotContain("ds_popup_update", refused);
+
+			string inRange = browser.Apply("0,0", "apply", "pageControl3$ShowLabels", "on", "pageControl3$AngleValue", "-45");
+			Assert.Equal("", Alert(inRange));
+			Assert.Contains("value=\"-45\"", Input(inRange, "pageControl3$AngleValue"));
+		}
+
+		[Fact]
+		public void TheColourAndFontDialogsReturnTheChosenValueToTheirField()
+		{
+			var browser = new Browser(_site);
+			string colour = browser.Callback("{dsi}-clrdlg::pageControl4_BackColor/255,255,0,0");
+			Assert.Contains("[ds_popup@@@0:[!<div id=\"Chart1ClrDlg\"", colour);
+			Assert.Contains("value=\"255\"", Regex.Match(colour, "<input[^>]*id=\"Chart1ClrDlg_redEditorValue\"[^>]*>").Value);
+			Assert.Contains("value=\"0\"", Regex.Match(colour, "<input[^>]*id=\"Chart1ClrDlg_greenEditorValue\"[^>]*>").Value);
+			Assert.Contains("onclick=\"Chart1ClrDlgObj.apply(&#39;pageControl4_BackColor&#39;);\"", colour);
+			Assert.Contains("setTitle('Select color')", colour);
+
+			string font = browser.Callback("{dsi}-fntdlg::pageControl0_FontType/Arial, 12pt, style=Bold, Italic");
+			Assert.Contains("<option selected=\"selected\" value=\"12\">", font);
+			Assert.Contains("checked=\"checked\"", Regex.Match(font, "<input[^>]*id=\"Chart1FntDlg_BoldCheckBox\"[^>]*>").Value);
+			Assert.Contains("checked=\"checked\"", Regex.Match(font, "<input[^>]*id=\"Chart1FntDlg_ItalicCheckBox\"[^>]*>").Value);
+			Assert.DoesNotContain("checked", Regex.Match(font, "<input[^>]*id=\"Chart1FntDlg_UnderlineCheckBox\"[^>]*>").Value);
+			Assert.Contains("id=\"Chart1FntDlg_OkButton\"", font);
+		}
+
+		[Fact]
+		public void WithATranslationFileTheCaptionsComeFromIt()
+		{
+			string german = new Browser(_site, "Localized.aspx").Properties();
+			Assert.Equal(new[] { "Diagramm", "Legende", "3D", "Beschriftungen", "Darstellung", "Achse X", "Achse Y" }, Tabs(german));
+			Assert.Contains(">Legende anzeigen</span>", german);
+			Assert.Contains("value=\"Abbrechen\"", german);
+			Assert.Contains("value=\"Übernehmen\"", german);
+
+			// The example page has localization off: its captions stay the built-in ones.
+			string english = new Browser(_site).Properties();
+			Assert.Contains(">Show legend</span>", english);
+			Assert.Contains("value=\"Cancel\"", english);
+		}
+
+		[Fact]
+		public void DisablePageLeavesThatTabOut()
+		{
+			string dialog = new Browser(_site).Properties("0,0", "DisablePage=2");
+			Assert.Equal("", Alert(dialog));
+			Assert.Equal(new[] { "Chart", "Legend", "Labels", "Appearance", "Axis X", "Axis Y" }, Tabs(dialog));
+			Assert.DoesNotContain("pageControl2", dialog);
+		}
+	}
+}
