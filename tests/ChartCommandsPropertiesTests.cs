@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-	public class ChartCommandsSite : IDisposable
+	public class ChartCommandsPropertiesSite : IDisposable
 	{
 		public readonly Site Site = new Site("005_ChartCommands");
 		public void Dispose() { Site.Dispose(); }
@@ -19,12 +19,12 @@ namespace Tests
 	/// property dialog through a chart callback; its tabs apply their values to the chart.
 	/// </summary>
 	[Collection("005_ChartCommands")]
-	public class ChartCommandsPropertiesTests : IClassFixture<ChartCommandsSite>
+	public class ChartCommandsPropertiesTests : IClassFixture<ChartCommandsPropertiesSite>
 	{
 		const string Form = "Chart1PPForm$";
 		readonly Site _site;
 
-		public ChartCommandsPropertiesTests(ChartCommandsSite fixture) { _site = fixture.Site; }
+		public ChartCommandsPropertiesTests(ChartCommandsPropertiesSite fixture) { _site = fixture.Site; }
 
 		/// <summary>A browser on a page of the example site: its own session, the page's hidden fields.</summary>
 		class Browser
