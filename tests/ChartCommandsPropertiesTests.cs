@@ -11,6 +11,18 @@ namespace Tests
 	public class ChartCommandsPropertiesSite : IDisposable
 	{
 		public readonly Site Site = new Site("005_ChartCommands");
+
+		/// <summary>Waits until the site answers behind nginx (the first pages compile).</summary>
+		public ChartCommandsPropertiesSite()
+		{
+			for (int i = 0; i < 120; i++)
+			{
+				if (Site.Http.GetAsync("Default.aspx").Result.StatusCode == HttpStatusCode.OK)
+					return;
+				System.Threading.Thread.Sleep(500);
+			}
+		}
+
 		public void Dispose() { Site.Dispose(); }
 	}
 
@@ -132,6 +144,7 @@ namespace Tests
 			Assert.Contains("[ds_popup@Chart - Chart@@0:", dialog);
 			Assert.Equal(new[] { "Chart", "Legend", "3D", "Labels", "Appearance", "Axis X", "Axis Y" }, Tabs(dialog));
 			Assert.Contains("value=\"Sales and costs\"", Input(dialog, "pageControl0$ChartTitle"));
+			Assert.Contains("checked=\"checked\"", Input(dialog, "pageControl0$TP_Top_Center"));
 			Assert.Contains("checked=\"checked\"", Input(dialog, "pageControl1$LegendEnalbeld"));
 			Assert.Contains("value=\"30\"", Input(dialog, "pageControl2$HorizontalValue"));
 			Assert.Contains("checked=\"checked\"", Input(dialog, "pageControl5$CbMajorGrids"));
@@ -151,6 +164,7 @@ namespace Tests
 			var browser = new Browser(_site);
 			string applied = browser.Apply("0,0", "apply",
 				"pageControl0$ChartTitle", "Quarterly figures",
+				"pageControl0$_placement_", "TP_Top_Far",
 				"pageControl1$_placement_", "TP_Bottom_Center",
 				"pageControl2$Enable3D", "on",
 				"pageControl2$HorizontalValue", "40",
@@ -165,6 +179,7 @@ namespace Tests
 			Assert.Contains("title=\"Quarterly figures\"", applied);
 			Assert.Contains("[ds_popup_update@Chart1PPForm_Container@", applied);
 			Assert.Contains("value=\"Quarterly figures\"", Input(applied, "pageControl0$ChartTitle"));
+			Assert.Contains("checked=\"checked\"", Input(applied, "pageControl0$TP_Top_Far"));
 			Assert.Contains("checked=\"checked\"", Input(applied, "pageControl1$TP_Bottom_Center"));
 			Assert.DoesNotContain("checked", Input(applied, "pageControl1$TP_Right_Near"));
 			Assert.Contains("checked=\"checked\"", Input(applied, "pageControl2$Enable3D"));

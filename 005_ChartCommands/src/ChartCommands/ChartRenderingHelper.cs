@@ -1118,24 +1118,24 @@ function DoCallback(data){{
         }
 
         /// <summary>
-        /// Main property is Fixed - changes the CssPropertyName with the otherCssPropertyName
+        /// Joins the docking with the alignment as Near, Center or Far (left/right turned to near/far)
         /// </summary>
-        /// <param name="main">Main property Fixed or Adjustable</param>
-        /// <param name="otherCssPropertyName">Other CSS property name</param>
-        /// <returns>New CSS Property Name</returns>
+        /// <param name="main">Docking</param>
+        /// <param name="otherCssPropertyName">Alignment</param>
+        /// <returns>Docking and alignment, e.g. Top_Near</returns>
         internal static string AdjustDockingValue(string main, string otherCssPropertyName)
         {
-            if (otherCssPropertyName.EndsWith("Fixed"))
+            if (otherCssPropertyName.EndsWith("Left"))
             {
-                otherCssPropertyName = "Fixed" == main ? "FixedSize" : "FitSize";
+                otherCssPropertyName = "Left" == main ? "Far" : "Near";
             }
-            if (otherCssPropertyName.EndsWith("Adjustable"))
+            if (otherCssPropertyName.EndsWith("Right"))
             {
-                otherCssPropertyName = "Fixed" == main ? "FitSize" : "FixedSize";
+                otherCssPropertyName = "Left" == main ? "Near" : "Far";
             }
-            if (otherCssPropertyName.EndsWith("Auto"))
+            if (otherCssPropertyName.EndsWith("Center"))
             {
-                otherCssPropertyName = "Auto";
+                otherCssPropertyName = "Center";
             }
 
             return main + "_" + otherCssPropertyName;
@@ -1153,11 +1153,11 @@ function DoCallback(data){{
             string anchorString = parts[1];
             if (docking == Docking.Left)
             {
-                anchorString = anchorString.Replace("Near", "Far").Replace("Far", "Near");
+                anchorString = anchorString.Replace("Far", "Left").Replace("Near", "Right");
             }
             else
             {
-                anchorString = anchorString.Replace("Near", "Far").Replace("Far", "Near");
+                anchorString = anchorString.Replace("Far", "Right").Replace("Near", "Left");
             }
 
             anchor = (ContentAlignment)Enum.Parse(typeof(ContentAlignment), "Middle" + anchorString, true);
