@@ -205,9 +205,14 @@ namespace Tests
 			browser.Apply("0,0", "apply", "pageControl0$ChartTitle", "Only tried");
 			Assert.Contains("value=\"Sales and costs\"", Input(browser.Properties(), "pageControl0$ChartTitle"));
 
-			string committed = browser.Apply("0,0", "commit", "pageControl0$ChartTitle", "Kept");
+			string committed = browser.Apply("0,0", "commit", "pageControl0$ChartTitle", "Kept",
+				"pageControl1$_placement_", "TP_Left_Far", "pageControl3$Format", "C", "pageControl5$AxisTitle", "Quarter");
 			Assert.DoesNotContain("ds_popup", committed);
-			Assert.Contains("value=\"Kept\"", Input(browser.Properties(), "pageControl0$ChartTitle"));
+			string reopened = browser.Properties();
+			Assert.Contains("value=\"Kept\"", Input(reopened, "pageControl0$ChartTitle"));
+			Assert.Contains("checked=\"checked\"", Input(reopened, "pageControl1$TP_Left_Far"));
+			Assert.Equal("C", Selected(reopened, "pageControl3$Format"));
+			Assert.Contains("value=\"Quarter\"", Input(reopened, "pageControl5$AxisTitle"));
 		}
 
 		[Fact]

@@ -1,9 +1,11 @@
 // Stand-in for the chart engine's members that the property dialog (005 issue 12: PropertyPages and its
 // tabs) reads and sets: the settings of titles, legends, axes, 3D areas and series labels, kept as the
-// dialog sets them; the ranges the engine checks are checked here too.
+// dialog sets them (and saved with the chart's state); the ranges the engine checks are checked here too.
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
+using System.Xml;
 
 namespace Dundas.Charting.WebControl
 {
@@ -103,6 +105,83 @@ namespace Dundas.Charting.WebControl
 
 	public partial class ChartSerializer
 	{
+		/// <summary>Keeps what the property dialog sets beside the chart's other settings.</summary>
+		void SaveDialogSettings(XmlElement root)
+		{
+			XmlElement dialog = Child(root, "Dialog", "");
+			foreach (Legend legend in chart.Legends)
+				Set(Child(dialog, "Legend", legend.Name), "Docking", legend.Docking, "Alignment", legend.Alignment, "DockInsideChartArea", legend.DockInsideChartArea, "LegendStyle", legend.LegendStyle);
+			foreach (ChartArea area in chart.ChartAreas)
+			{
+				Set(Child(dialog, "Area", area.Name), "PointDepth", area.Area3DStyle.PointDepth, "PointGapDepth", area.Area3DStyle.PointGapDepth);
+				foreach (Axis axis in area.Axes)
+					Set(Child(dialog, "Axis", area.Name + "/" + axis.Name), "Title", axis.Title, "Format", axis.LabelStyle.Format, "Margin", axis.Margin, "Enabled", axis.Enabled);
+			}
+			for (int i = 0; i < chart.Titles.Count; i++)
+				Set(Child(dialog, "Title", i.ToString(CultureInfo.InvariantCulture)), "Docking", chart.Titles[i].Docking, "Alignment", chart.Titles[i].Alignment, "Color", ColorTranslator.ToHtml(chart.Titles[i].Color));
+			foreach (Series series in chart.Series)
+				Set(Child(dialog, "Series", series.Name), "LabelFormat", series.LabelFormat, "ShowLabelAsValue", series.ShowLabelAsValue, "FontAngle", series.FontAngle);
+		}
+
+		static void Set(XmlElement element, params object[] nameValues)
+		{
+			for (int i = 0; i < nameValues.Length; i += 2)
+				element.SetAttribute((string)nameValues[i], Convert.ToString(nameValues[i + 1], CultureInfo.InvariantCulture));
+		}
+
+		void LoadDialogSettings(XmlElement root)
+		{
+			foreach (XmlElement e in root.SelectNodes("Dialog/*"))
+			{
+				string name = e.GetAttribute("Name");
+				Func<string, string> a = e.GetAttribute;
+				switch (e.Name)
+				{
+					case "Legend":
+						Legend legend = chart.Legends.FindByName(name);
+						if (legend == null) break;
+						legend.Docking = (LegendDocking)Enum.Parse(typeof(LegendDocking), a("Docking"));
+						legend.Alignment = (StringAlignment)Enum.Parse(typeof(StringAlignment), a("Alignment"));
+						legend.DockInsideChartArea = bool.Parse(a("DockInsideChartArea"));
+						legend.LegendStyle = (LegendStyle)Enum.Parse(typeof(LegendStyle), a("LegendStyle"));
+						break;
+					case "Area":
+						ChartArea area = chart.ChartAreas.FindByName(name);
+						if (area == null) break;
+						area.Area3DStyle.PointDepth = int.Parse(a("PointDepth"), CultureInfo.InvariantCulture);
+						area.Area3DStyle.PointGapDepth = int.Parse(a("PointGapDepth"), CultureInfo.InvariantCulture);
+						break;
+					case "Axis":
+						string[] names = name.Split('/');
+						ChartArea owner = chart.ChartAreas.FindByName(names[0]);
+						if (owner == null) break;
+						foreach (Axis axis in owner.Axes)
+							if (axis.Name == names[1])
+							{
+								axis.Title = a("Title");
+								axis.LabelStyle.Format = a("Format");
+								axis.Margin = bool.Parse(a("Margin"));
+								axis.Enabled = (AxisEnabled)Enum.Parse(typeof(AxisEnabled), a("Enabled"));
+							}
+						break;
+					case "Title":
+						int index = int.Parse(name, CultureInfo.InvariantCulture);
+						if (index >= chart.Titles.Count) break;
+						chart.Titles[index].Docking = (Docking)Enum.Parse(typeof(Docking), a("Docking"));
+						chart.Titles[index].Alignment = (ContentAlignment)Enum.Parse(typeof(ContentAlignment), a("Alignment"));
+						chart.Titles[index].Color = ColorTranslator.FromHtml(a("Color"));
+						break;
+					case "Series":
+						if (chart.Series.GetIndex(name) < 0) break;
+						Series series = chart.Series[name];
+						series.LabelFormat = a("LabelFormat");
+						series.ShowLabelAsValue = bool.Parse(a("ShowLabelAsValue"));
+						series.FontAngle = int.Parse(a("FontAngle"), CultureInfo.InvariantCulture);
+						break;
+				}
+			}
+		}
+
 		bool editorMode;
 		/// <summary>In editor mode the dialog's saves go to its own streams.</summary>
 		internal void SetEditorMode(bool mode) { editorMode = mode; }

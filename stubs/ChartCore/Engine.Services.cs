@@ -97,6 +97,7 @@ namespace Dundas.Charting.WebControl
 					}
 				}
 			}
+			SaveDialogSettings(root);
 			doc.Save(stream);
 		}
 
@@ -157,6 +158,7 @@ namespace Dundas.Charting.WebControl
 				if (legend != null)
 					legend.Enabled = bool.Parse(l.GetAttribute("Enabled"));
 			}
+			LoadDialogSettings(root);
 			if (Appearance || root.SelectNodes("Series").Count == 0)
 				return;
 			chart.Titles.Clear();
@@ -178,6 +180,7 @@ namespace Dundas.Charting.WebControl
 					});
 				chart.Series.Add(series);
 			}
+			LoadDialogSettings(root);
 			chart.BindElements();
 		}
 
