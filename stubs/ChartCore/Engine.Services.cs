@@ -33,7 +33,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>Saves and loads the chart's settings as XML: all of them, or the appearance only.</summary>
-	public class ChartSerializer
+	public partial class ChartSerializer
 	{
 		readonly Chart chart;
 		internal ChartSerializer(Chart chart) { this.chart = chart; }
@@ -97,6 +97,7 @@ namespace Dundas.Charting.WebControl
 					}
 				}
 			}
+			SaveDialogSettings(root);
 			doc.Save(stream);
 		}
 
@@ -157,6 +158,7 @@ namespace Dundas.Charting.WebControl
 				if (legend != null)
 					legend.Enabled = bool.Parse(l.GetAttribute("Enabled"));
 			}
+			LoadDialogSettings(root);
 			if (Appearance || root.SelectNodes("Series").Count == 0)
 				return;
 			chart.Titles.Clear();
@@ -178,6 +180,7 @@ namespace Dundas.Charting.WebControl
 					});
 				chart.Series.Add(series);
 			}
+			LoadDialogSettings(root);
 			chart.BindElements();
 		}
 
