@@ -85,6 +85,7 @@ namespace Dundas.Charting.WebControl
 			{
 				g.SmoothingMode = SmoothingMode.AntiAlias;
 				g.Clear(BackColor.IsEmpty ? Color.White : BackColor);
+				DrawBorderSkin(g);
 				int top = 4;
 				var titles = new List<Title>(Titles);
 				if (!string.IsNullOrEmpty(Title))
@@ -99,7 +100,7 @@ namespace Dundas.Charting.WebControl
 						regions.Add(new KeyValuePair<Rectangle, object>(new Rectangle(0, top, width, h), title));
 					top += h;
 				}
-				var plot = new Rectangle(40, top + 6, width - 50, height - top - 30);
+				var plot = AdjustForBorderSkin(new Rectangle(40, top + 6, width - 50, height - top - 30));
 				Legend legend = Legend;
 				if (legend != null && legend.Enabled && Series.Count > 0)
 				{
@@ -198,6 +199,8 @@ namespace Dundas.Charting.WebControl
 				int index = seriesIndexes[s];
 				Series series = Series[index];
 				Color color = GetSeriesColor(index);
+				if (PaintByType(g, area, plot, series, color))
+					continue;
 				var line = new List<PointF>();
 				for (int k = 0; k < series.Points.Count; k++)
 				{

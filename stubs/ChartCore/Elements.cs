@@ -64,7 +64,7 @@ namespace Dundas.Charting.WebControl
 
 	public enum AxisName { X, Y, X2, Y2 }
 
-	public class Axis : INamed
+	public partial class Axis : INamed
 	{
 		internal string name;
 		internal ChartArea chartArea;

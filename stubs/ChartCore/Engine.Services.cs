@@ -197,7 +197,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>The chart's data manipulator: a financial formula makes output series from an input series.</summary>
-	public class DataManipulator
+	public partial class DataManipulator
 	{
 		readonly Chart chart;
 		internal DataManipulator(Chart chart) { this.chart = chart; }
@@ -261,12 +261,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>Draws a border skin around an area (the chart type issue brings the skins).</summary>
-	internal class BorderPainter
-	{
-		internal virtual void AdjustAreasPosition(ChartGraphics graph, ref RectangleF areasRect) { }
-	}
-
-	internal class BorderSkinFactory
+	internal partial class BorderSkinFactory
 	{
 		readonly Dictionary<string, BorderPainter> skins = new Dictionary<string, BorderPainter>();
 		internal BorderPainter GetSkin(string name)
@@ -280,19 +275,21 @@ namespace Dundas.Charting.WebControl
 namespace Dundas.Charting.WebControl.ChartTypes
 {
 	/// <summary>A chart type as the chart type registry holds it.</summary>
-	internal interface IChartType
+	internal partial interface IChartType
 	{
 		bool SwitchValueAxes { get; }
 		Image GetImage(ChartTypeRegistry registry);
 	}
 
 	/// <summary>The chart types the chart knows by name.</summary>
-	internal class ChartTypeRegistry
+	internal partial class ChartTypeRegistry
 	{
 		internal IChartType GetChartType(SeriesChartType type) { return GetChartType(type.ToString()); }
 
 		internal IChartType GetChartType(string name)
 		{
+			if (FindRegistered(name) != null)
+				return FindRegistered(name);
 			SeriesChartType type;
 			if (!Enum.TryParse(name, true, out type))
 				throw new ArgumentException("Chart type '" + name + "' is not known.");
@@ -305,6 +302,9 @@ namespace Dundas.Charting.WebControl.ChartTypes
 			internal PlainChartType(SeriesChartType type) { this.type = type; }
 			public bool SwitchValueAxes { get { return type.ToString().Contains("Bar"); } }
 			public Image GetImage(ChartTypeRegistry registry) { return Chart.DrawTypeIcon(type); }
+			public string Name { get { return type.ToString(); } }
+			/// <summary>The chart's plain drawing draws these types itself (Chart.DrawArea).</summary>
+			public void Paint(ChartGraphics graph, CommonElements common, ChartArea area, Series seriesToDraw) { }
 		}
 	}
 }

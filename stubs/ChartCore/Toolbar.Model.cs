@@ -33,7 +33,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public class BorderSkinAttributes
+	public partial class BorderSkinAttributes
 	{
 		internal object _parent;
 		internal object commonObj;

@@ -11,7 +11,7 @@ namespace ChartCommands
 	/// shadow, a background, optional rivets and edge highlights, all driven by the protected
 	/// fields below.
 	/// </summary>
-	internal class BorderStyleBase : ChartCommands.BorderPainter
+	internal class BorderStyleBase : BorderPainter
 	{
 		public BorderStyleBase()
 		{

@@ -3,6 +3,7 @@ namespace ChartCommands
 	using System.Drawing;
 	using System.Drawing.Design;
 	using Dundas.Charting.WebControl;
+	using ChartTypes = Dundas.Charting.WebControl.ChartTypes;
 
 	/// <summary>
 	/// Candlestick chart type

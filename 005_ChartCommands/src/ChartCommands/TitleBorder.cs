@@ -13,7 +13,7 @@ namespace ChartCommands
         public TitleBorder()
         {
             // Modify default size of the border spike
-            this.spikeSize = new System.Drawing.SizeF(this.spikeSize.Width, this.borderSize * 2);
+            this.StartPadding = new System.Drawing.SizeF(this.StartPadding.Width, this.BorderSize * 2);
         }
         #endregion
 
@@ -39,7 +39,7 @@ namespace ChartCommands
         {
             // Every value scales with borderSize, so a borderSize of 10 gives a rectangle at (2.5,
             // 2.5), 2.5 wide and 16 high.
-            return new System.Drawing.RectangleF(this.borderSize * 0.25F, this.borderSize * 0.25F, this.borderSize * 0.25F, this.borderSize * 1.6F);
+            return new System.Drawing.RectangleF(this.BorderSize * 0.25F, this.BorderSize * 0.25F, this.BorderSize * 0.25F, this.BorderSize * 1.6F);
         }
         #endregion
     }
