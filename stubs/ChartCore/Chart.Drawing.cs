@@ -130,6 +130,7 @@ namespace Dundas.Charting.WebControl
 					if (area.Area3DStyle.Enable3D)
 						g.DrawString("3D", font, Brushes.DimGray, plot.Right - 20, plot.Top);
 					DrawArea(g, area, plot, font);
+					DrawAxisLabels(g, area, plot, font);
 				}
 				foreach (Annotation annotation in Annotations)
 				{

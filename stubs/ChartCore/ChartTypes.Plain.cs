@@ -26,8 +26,7 @@ namespace Dundas.Charting.WebControl.ChartTypes
 		internal ChartTypeRegistry()
 		{
 			foreach (IChartType type in new IChartType[] {
-				new GanttChart(), new SplineAreaChart(), new SplineRangeChart(), new ChartCommands.LineChartType2(),
-				new ChartCommands.CandleStickChartType() })
+				new GanttChart(), new SplineAreaChart(), new SplineRangeChart(), new ChartCommands.CandleStickChartType() })
 				registered[type.Name] = type;
 		}
 
@@ -304,10 +303,19 @@ namespace Dundas.Charting.WebControl
 			if (type == null)
 				return false;
 			var graph = new ChartGraphics(Common) { Graphics = g };
+			ScaleAxes(graph, area, plot, type.SwitchValueAxes);
+			series.drawColor = color;
+			type.Paint(graph, Common, area, series);
+			return true;
+		}
+
+		/// <summary>Scales the area's axes to its series: X one category a point, Y from the values (and zero) unless set.</summary>
+		internal void ScaleAxes(ChartGraphics graph, ChartArea area, Rectangle plot, bool switchValueAxes)
+		{
 			double min = 0, max = 0;
 			int points = 0;
 			foreach (Series s in Series)
-				if (s.ChartArea == series.ChartArea)
+				if (s.ChartArea == area.Name)
 				{
 					points = Math.Max(points, s.Points.Count);
 					foreach (DataPoint p in s.Points)
@@ -318,20 +326,8 @@ namespace Dundas.Charting.WebControl
 						}
 				}
 			RectangleF plotPosition = graph.GetRelativeRectangle(plot);
-			area.AxisX.SetScale(0.5, points + 0.5, plotPosition, type.SwitchValueAxes);
-			area.AxisY.SetScale(min, max, plotPosition, !type.SwitchValueAxes);
-			series.drawColor = color;
-			type.Paint(graph, Common, area, series);
-			return true;
+			area.AxisX.SetScale(0.5, points + 0.5, plotPosition, switchValueAxes);
+			area.AxisY.SetScale(min, max, plotPosition, !switchValueAxes);
 		}
-	}
-}
-
-namespace ChartCommands
-{
-	/// <summary>A line chart type with a settable tension.</summary>
-	internal class ChartType : Dundas.Charting.WebControl.ChartTypeBase
-	{
-		protected float Tension { get { return lineTension; } set { lineTension = value; } }
 	}
 }

@@ -33,7 +33,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>The engine's exception texts.</summary>
-	internal static class SR
+	internal static partial class SR
 	{
 		internal static string Format { get { return "#VALX"; } }
 		internal static string ExceptionToolbarBorderWidthIsNotPositive { get { return "The toolbar border width must be zero or more."; } }

@@ -1,0 +1,222 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using Dundas.Charting.WebControl;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The chart library's chart types, border skins, formulas and axis labels, through the Chart class as a page builds it.</summary>
+	[Collection("ChartDrawing")]
+	public class ChartCommandsDrawingTests
+	{
+		static readonly Assembly Library = typeof(Chart).Assembly;
+
+		/// <summary>The name a chart type (or formula module) of the library gives itself.</summary>
+		static string NameOf(string typeName)
+		{
+			object type = Activator.CreateInstance(Library.GetType(typeName, true), true);
+			return (string)type.GetType().GetProperty("Name").GetValue(type);
+		}
+
+		/// <summary>Text kept encoded in the library, decoded by the library's own decoder.</summary>
+		static string Decoded(string text)
+		{
+			return (string)Library.GetType("ChartCommands.StringDecoder", true).GetMethod("Decode", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { text });
+		}
+
+		static Chart NewChart(string chartType, params double[][] points)
+		{
+			var chart = new Chart();
+			Series series = chart.Series.Add("S1");
+			series.ChartType = chartType;
+			series.Color = Color.Blue;
+			foreach (double[] y in points)
+				series.Points.Add(new DataPoint { XValue = series.Points.Count + 1, YValues = y });
+			chart.Legends[0].Enabled = false;
+			chart.ChartAreas[0].AxisY.Minimum = 0;
+			chart.ChartAreas[0].AxisY.Maximum = 10;
+			return chart;
+		}
+
+		static Bitmap Draw(Chart chart)
+		{
+			var stream = new MemoryStream();
+			chart.Save(stream);
+			stream.Position = 0;
+			return new Bitmap(stream);
+		}
+
+		static bool IsBlue(Color c) { return c.B > 200 && c.R < 60 && c.G < 60; }
+
+		/// <summary>The first and last blue pixel along a row (or column), or (-1, -1).</summary>
+		static (int first, int last) BlueRun(Bitmap image, int index, bool row)
+		{
+			int first = -1, last = -1, length = row ? image.Width : image.Height;
+			for (int i = 0; i < length; i++)
+				if (IsBlue(row ? image.GetPixel(i, index) : image.GetPixel(index, i)))
+				{
+					if (first < 0) first = i;
+					last = i;
+				}
+			return (first, last);
+		}
+
+		[Theory]
+		[InlineData("Dundas.Charting.WebControl.ChartTypes.GanttChart")]
+		[InlineData("Dundas.Charting.WebControl.ChartTypes.SplineAreaChart")]
+		[InlineData("Dundas.Charting.WebControl.ChartTypes.SplineRangeChart")]
+		[InlineData("ChartCommands.CandleStickChartType")]
+		public void EachChartTypeDrawsItsPoints(string typeName)
+		{
+			string name = NameOf(typeName);
+			var values = new[] { new double[] { 6, 2, 3, 5 }, new double[] { 8, 4, 5, 7 }, new double[] { 7, 3, 4, 6 } };
+			using (Bitmap drawn = Draw(NewChart(name, values)))
+			using (Bitmap empty = Draw(NewChart(name)))
+			{
+				int differing = 0, blue = 0;
+				for (int x = 0; x < drawn.Width; x++)
+					for (int y = 0; y < drawn.Height; y++)
+					{
+						if (drawn.GetPixel(x, y) != empty.GetPixel(x, y)) differing++;
+						if (IsBlue(drawn.GetPixel(x, y))) blue++;
+					}
+				Assert.True(differing > 50, name + " changed " + differing + " pixels");
+				Assert.True(blue > 20, name + " drew " + blue + " pixels in the series colour");
+			}
+		}
+
+		[Fact]
+		public void GanttBarSpansItsTwoYValues()
+		{
+			Chart chart = NewChart("Gantt", new double[] { 2, 6 }, new double[] { 0, 10 });
+			using (Bitmap image = Draw(chart))
+			{
+				// The bars lie one above the other: the narrower spans 2 to 6, the wider 0 to 10.
+				var a = (first: -1, last: -1);
+				var b = a;
+				for (int y = 0; y < image.Height; y++)
+				{
+					var run = BlueRun(image, y, true);
+					if (run.first < 0) continue;
+					if (a.first < 0 || run.last - run.first < a.last - a.first) a = run;
+					if (b.first < 0 || run.last - run.first > b.last - b.first) b = run;
+				}
+				var partial = a.last - a.first < b.last - b.first ? a : b;
+				var full = a.last - a.first < b.last - b.first ? b : a;
+				double span = full.last - full.first;
+				Assert.InRange((partial.first - full.first) / span, 0.17, 0.23);
+				Assert.InRange((partial.last - full.first) / span, 0.57, 0.63);
+			}
+		}
+
+		[Fact]
+		public void CandleStickDrawsOpenHighLowAndClose()
+		{
+			// High 9, low 1, open 7, close 3: a falling (filled) candle on an axis from 0 to 10.
+			Chart chart = NewChart(NameOf("ChartCommands.CandleStickChartType"), new double[] { 9, 1, 7, 3 });
+			using (Bitmap image = Draw(chart))
+			{
+				int column = -1;
+				for (int x = 0; x < image.Width && column < 0; x++)
+					if (BlueRun(image, x, false).first >= 0) column = x;
+				Assert.True(column >= 0);
+				int middle = column;
+				while (BlueRun(image, middle + 1, false).first >= 0) middle++;
+				middle = (column + middle) / 2;
+				var wick = BlueRun(image, middle, false);
+				double top = wick.first, bottom = wick.last, unit = (bottom - top) / 8;
+				Func<double, int> rowOf = v => (int)Math.Round(top + (9 - v) * unit);
+				Func<double, int> widthAt = v => { var r = BlueRun(image, rowOf(v), true); return r.first < 0 ? 0 : r.last - r.first + 1; };
+				Assert.InRange(widthAt(8), 1, 3);
+				Assert.InRange(widthAt(2), 1, 3);
+				Assert.True(widthAt(6.5) > 8 && widthAt(3.5) > 8, "body between open and close");
+				Assert.InRange(rowOf(1), wick.last - 1, wick.last + 1);
+			}
+		}
+
+		[Fact]
+		public void BorderSkinFramesTheChartImage()
+		{
+			Chart plain = NewChart("Gantt", new double[] { 2, 6 });
+			Chart framed = NewChart("Gantt", new double[] { 2, 6 });
+			framed.BorderSkin.SkinStyle = BorderSkinStyle.FrameThin1;
+			framed.BorderSkin.FrameBackColor = Color.DarkRed;
+			using (Bitmap a = Draw(plain))
+			using (Bitmap b = Draw(framed))
+			{
+				// Along each edge, within 15 pixels of it, the plain chart is white and the framed one shows its frame.
+				Func<Bitmap, int, int, bool> frame = (image, x, y) => { Color c = image.GetPixel(x, y); return c.R > c.B + 60 && c.G < 100; };
+				for (int i = 0; i < 15; i++)
+					Assert.Equal(Color.White.ToArgb(), a.GetPixel(i, a.Height / 2).ToArgb());
+				Func<Func<int, Point>, bool> edge = at => { for (int i = 0; i < 15; i++) { Point p = at(i); if (frame(b, p.X, p.Y)) return true; } return false; };
+				Assert.True(edge(i => new Point(i, b.Height / 2)), "left");
+				Assert.True(edge(i => new Point(b.Width / 2, i)), "top");
+				Assert.True(edge(i => new Point(b.Width - 1 - i, b.Height / 2)), "right");
+				Assert.True(edge(i => new Point(b.Width / 2, b.Height - 1 - i)), "bottom");
+			}
+		}
+
+		[Fact]
+		public void FormulasComputeNewSeries()
+		{
+			Chart chart = NewChart("Line", new double[] { 2 }, new double[] { 3 }, new double[] { 5 }, new double[] { 10 });
+			chart.DataManipulator.FormulaFinancial(Decoded("ᒻᒾᒷᒲᒷᒰᒽᒸᒽᒪᒵ"), "", "S1", "Sum");
+			Assert.Equal(new double[] { 2, 5, 10, 20 }, chart.Series["Sum"].Points.ConvertAll(p => p.YValues[0]).ToArray());
+			Assert.Equal(new double[] { 1, 2, 3, 4 }, chart.Series["Sum"].Points.ConvertAll(p => p.XValue).ToArray());
+
+			chart.Series.Add("Average");
+			chart.DataManipulator.FormulaFinancial(FinancialFormula.MovingAverage, "2", "S1:Y", "Average:Y");
+			Assert.Equal(new double[] { 2.5, 4, 7.5 }, chart.Series["Average"].Points.ConvertAll(p => p.YValues[0]).ToArray());
+
+			var error = Assert.ThrowsAny<ArgumentException>(() => chart.DataManipulator.FormulaFinancial(FinancialFormula.MovingAverage, "5", "S1:Y", "Average:Y"));
+			Assert.Contains("5", error.Message);
+		}
+
+		[Fact]
+		public void CustomLabelsAndSubAxesShowInTheDrawnLabels()
+		{
+			var values = new[] { new double[] { 1 }, new double[] { 2 }, new double[] { 3 }, new double[] { 4 } };
+			Chart plain = NewChart("Column", values);
+			Chart labelled = NewChart("Column", values);
+			Axis axisX = labelled.ChartAreas[0].AxisX;
+			axisX.CustomLabels.Add(0.5, 2.5, "Q1");
+			var halves = new SubAxis("Halves");
+			axisX.SubAxes.Add(halves);
+			halves.CustomLabels.Add(0.5, 4.5, "Year");
+			Assert.Same(halves, axisX.SubAxes["Halves"]);
+			using (Bitmap a = Draw(plain))
+			using (Bitmap b = Draw(labelled))
+			{
+				// The plot's frame: the first and last black pixels across the middle row.
+				int left = -1, right = -1, bottom = -1;
+				for (int x = 0; x < a.Width; x++)
+					if (a.GetPixel(x, a.Height / 2).ToArgb() == Color.Black.ToArgb()) { if (left < 0) left = x; right = x; }
+				for (int y = 0; y < a.Height; y++)
+					if (a.GetPixel((left + right) / 2, y).ToArgb() == Color.Black.ToArgb()) bottom = y;
+				// The changed pixels below the plot, in the rows they fall into.
+				var rows = new System.Collections.Generic.SortedDictionary<int, System.Collections.Generic.List<int>>();
+				for (int y = bottom + 1; y < b.Height; y++)
+					for (int x = 0; x < b.Width; x++)
+						if (a.GetPixel(x, y) != b.GetPixel(x, y))
+						{
+							if (!rows.ContainsKey(y)) rows[y] = new System.Collections.Generic.List<int>();
+							rows[y].Add(x);
+						}
+				Assert.NotEmpty(rows);
+				int firstRow = System.Linq.Enumerable.First(rows.Keys), lastRow = System.Linq.Enumerable.Last(rows.Keys);
+				Assert.True(lastRow - firstRow > 14, "two label rows");
+				Func<int, int, double> centre = (from, to) =>
+				{
+					double sum = 0; int n = 0;
+					foreach (var row in rows) if (row.Key >= from && row.Key <= to) foreach (int x in row.Value) { sum += x; n++; }
+					return (sum / n - left) / (right - left);
+				};
+				int split = (firstRow + lastRow) / 2;
+				Assert.InRange(centre(firstRow, split - 3), 0.2, 0.3);
+				Assert.InRange(centre(split + 3, lastRow), 0.45, 0.55);
+			}
+		}
+	}
+}
