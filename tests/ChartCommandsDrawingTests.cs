@@ -68,6 +68,8 @@ namespace Tests
 		[InlineData("Dundas.Charting.WebControl.ChartTypes.SplineAreaChart")]
 		[InlineData("Dundas.Charting.WebControl.ChartTypes.SplineRangeChart")]
 		[InlineData("ChartCommands.CandleStickChartType")]
+		[InlineData("Dundas.Charting.WebControl.ChartTypes.RoseChart")]
+		[InlineData("Dundas.Charting.WebControl.ChartTypes.StackedRoseChart")]
 		public void EachChartTypeDrawsItsPoints(string typeName)
 		{
 			string name = NameOf(typeName);

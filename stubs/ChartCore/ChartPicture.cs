@@ -52,7 +52,7 @@ namespace Dundas.Charting.WebControl
 		internal Chart Chart { get; private set; }
 	}
 
-	internal class CommonElements
+	internal partial class CommonElements
 	{
 		readonly ChartTypes.ChartTypeRegistry chartTypes = new ChartTypes.ChartTypeRegistry();
 		internal CommonElements(Chart chart) { Chart = chart; ContentFactory = new BorderSkinFactory(); }

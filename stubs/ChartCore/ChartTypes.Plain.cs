@@ -26,7 +26,8 @@ namespace Dundas.Charting.WebControl.ChartTypes
 		internal ChartTypeRegistry()
 		{
 			foreach (IChartType type in new IChartType[] {
-				new GanttChart(), new SplineAreaChart(), new SplineRangeChart(), new ChartCommands.CandleStickChartType() })
+				new GanttChart(), new SplineAreaChart(), new SplineRangeChart(), new RoseChart(), new StackedRoseChart(),
+				new ChartCommands.CandleStickChartType() })
 				registered[type.Name] = type;
 		}
 
@@ -250,9 +251,7 @@ namespace Dundas.Charting.WebControl
 	{
 		Color color = Color.Empty;
 		/// <summary>The point's own colour, else the colour its series is drawn in.</summary>
-		public Color Color { get { return !color.IsEmpty ? color : series != null ? series.drawColor : Color.Black; } set { color = value; } }
-		public int BorderWidth { get { return series != null ? series.BorderWidth : 1; } }
-		public ChartDashStyle BorderStyle { get { return series != null ? series.BorderStyle : ChartDashStyle.Solid; } }
+		public override Color Color { get { return !color.IsEmpty ? color : series != null ? series.drawColor : Color.Black; } set { color = value; } }
 	}
 
 	public partial class Series

@@ -118,7 +118,7 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	public class ChartArea : ChartAreaAxes, INamed
+	public partial class ChartArea : ChartAreaAxes, INamed
 	{
 		string name;
 		public ChartArea() : this("Default") { }
