@@ -68,6 +68,7 @@ namespace Tests
 		[InlineData("Dundas.Charting.WebControl.ChartTypes.SplineAreaChart")]
 		[InlineData("Dundas.Charting.WebControl.ChartTypes.SplineRangeChart")]
 		[InlineData("ChartCommands.CandleStickChartType")]
+		[InlineData("ChartCommands.LineChartType")]
 		[InlineData("Dundas.Charting.WebControl.ChartTypes.RoseChart")]
 		[InlineData("Dundas.Charting.WebControl.ChartTypes.StackedRoseChart")]
 		public void EachChartTypeDrawsItsPoints(string typeName)
@@ -136,6 +137,21 @@ namespace Tests
 				Assert.True(widthAt(6.5) > 8 && widthAt(3.5) > 8, "body between open and close");
 				Assert.InRange(rowOf(1), wick.last - 1, wick.last + 1);
 			}
+		}
+
+		[Fact]
+		public void StepLineDrawsTheSameStepsFlatIn3D()
+		{
+			string name = NameOf("ChartCommands.LineChartType");
+			var values = new[] { new double[] { 2 }, new double[] { 6 }, new double[] { 4 }, new double[] { 8 } };
+			Chart flat = NewChart(name, values);
+			Chart threeD = NewChart(name, values);
+			threeD.ChartAreas[0].Area3DStyle.Enable3D = true;
+			using (Bitmap a = Draw(flat))
+			using (Bitmap b = Draw(threeD))
+				for (int x = 0; x < a.Width; x++)
+					for (int y = 20; y < a.Height; y++)
+						Assert.True(IsBlue(a.GetPixel(x, y)) == IsBlue(b.GetPixel(x, y)), "pixel " + x + "," + y);
 		}
 
 		[Fact]

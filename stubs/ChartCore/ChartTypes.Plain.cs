@@ -26,7 +26,7 @@ namespace Dundas.Charting.WebControl.ChartTypes
 		internal ChartTypeRegistry()
 		{
 			foreach (IChartType type in new IChartType[] {
-				new GanttChart(), new SplineAreaChart(), new SplineRangeChart(), new RoseChart(), new StackedRoseChart(),
+				new GanttChart(), new SplineAreaChart(), new SplineRangeChart(), new RoseChart(), new StackedRoseChart(), new ChartCommands.LineChartType(),
 				new ChartCommands.CandleStickChartType() })
 				registered[type.Name] = type;
 		}
@@ -141,7 +141,7 @@ namespace Dundas.Charting.WebControl.ChartTypes
 namespace Dundas.Charting.WebControl
 {
 	/// <summary>A line through the points, drawn a segment at a time by DrawLine (a curve with the line tension).</summary>
-	internal class ChartTypeBase : IChartType
+	internal partial class ChartTypeBase : IChartType
 	{
 		protected float lineTension;
 
@@ -174,6 +174,11 @@ namespace Dundas.Charting.WebControl
 
 		public virtual void Paint(ChartGraphics graph, CommonElements common, ChartArea area, Series seriesToDraw)
 		{
+			if (area.Area3DStyle.Enable3D)
+			{
+				Paint3D(graph, area, seriesToDraw);
+				return;
+			}
 			PointF[] points = GetPoints(graph, area, seriesToDraw, 0);
 			float tension = GetTension(seriesToDraw);
 			for (int i = 0; i < points.Length; i++)

@@ -115,7 +115,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>Regions of the picture and the element each belongs to.</summary>
-	internal class HotRegionsList
+	internal partial class HotRegionsList
 	{
 		internal readonly List<KeyValuePair<object, DataPoint>> Regions = new List<KeyValuePair<object, DataPoint>>();
 		internal int FindInsertIndex() { return Regions.Count; }

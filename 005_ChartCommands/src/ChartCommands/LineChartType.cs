@@ -304,9 +304,10 @@ namespace ChartCommands
 						
 			// Create auxiliary third point
 			DataPoint3D thirdPoint = new DataPoint3D();
-			// The auxiliary point is the step corner in 3D: it keeps the previous point's Y
-			// position, and its data point is set before each part is drawn.
+			// The auxiliary point is the step corner in 3D: it takes the current point's X and keeps
+			// the previous point's Y position, and its data point is set before each part is drawn.
 			thirdPoint.seriesIndex = dataPoint.seriesIndex;
+			thirdPoint.xPosition = dataPoint.xPosition;
 			thirdPoint.yPosition = prevDataPoint.yPosition;
 
 			// Check for clipped step
