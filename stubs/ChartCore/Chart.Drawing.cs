@@ -136,9 +136,7 @@ namespace Dundas.Charting.WebControl
 				{
 					var r = new Rectangle(plot.Left + (int)(annotation.X * plot.Width / 100), plot.Top + (int)(annotation.Y * plot.Height / 100),
 						(int)(annotation.Width * plot.Width / 100), (int)(annotation.Height * plot.Height / 100));
-					g.FillRectangle(Brushes.LightYellow, r);
-					g.DrawRectangle(Pens.DarkGray, r);
-					g.DrawString(annotation.Text, font, Brushes.Black, r);
+					annotation.Paint(g, r, font);
 					regions.Add(new KeyValuePair<Rectangle, object>(r, annotation));
 				}
 			}

@@ -195,12 +195,12 @@ namespace Dundas.Charting.WebControl
 
 	public class TitleCollection : List<Title> { }
 
-	public class Annotation : INamed
+	public partial class Annotation : INamed
 	{
 		public string Name { get; set; } = "";
 		public string Text = "";
 		public double X, Y, Width = 20, Height = 10;
-		public string AnnotationType { get { return GetType().Name; } }
+		public virtual string AnnotationType { get { return GetType().Name; } }
 		internal AnnotationCollection owner;
 		/// <summary>Moves the annotation to the end of its collection, drawn last (in front).</summary>
 		public void BringToFront()

@@ -193,3 +193,8 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 }
+
+namespace Dundas.Charting.WebControl
+{
+	public enum LegendImageStyle { Rectangle, Line, Marker }
+}
