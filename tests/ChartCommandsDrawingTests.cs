@@ -236,5 +236,47 @@ namespace Tests
 				Assert.InRange(centre(split + 3, lastRow), 0.45, 0.55);
 			}
 		}
+
+		[Fact]
+		public void TitledBorderSkinLeavesRoomForTheTitle()
+		{
+			// The plot's top edge (its black frame) under a skin with a title band and under its twin without one.
+			Func<BorderSkinStyle, int> plotTop = style =>
+			{
+				Chart chart = NewChart("Gantt", new double[] { 2, 6 });
+				chart.BorderSkin.SkinStyle = style;
+				chart.BorderSkin.FrameBackColor = Color.DarkRed;
+				using (Bitmap image = Draw(chart))
+					for (int y = 0; y < image.Height; y++)
+						if (image.GetPixel(image.Width / 2, y).ToArgb() == Color.Black.ToArgb())
+							return y;
+				return -1;
+			};
+			int plain = plotTop(BorderSkinStyle.FrameThin6), titled = plotTop(BorderSkinStyle.FrameTitle6);
+			Assert.True(plain > 0 && titled - plain >= 12, "plot top " + plain + " without and " + titled + " with the title band");
+		}
+
+		[Fact]
+		public void RoseRejectsABadSectorAngleAndDrawingStyle()
+		{
+			Chart angle = NewChart("Rose", new double[] { 3 }, new double[] { 5 });
+			angle.Series[0]["RoseSectorAngle"] = "wide";
+			Assert.Throws<ArgumentOutOfRangeException>(() => Draw(angle));
+
+			Chart style = NewChart("Rose", new double[] { 3 }, new double[] { 5 });
+			style.Series[0]["RoseDrawingStyle"] = "Dots";
+			Assert.Contains("DOTS", Assert.Throws<InvalidOperationException>(() => Draw(style)).Message);
+		}
+
+		[Fact]
+		public void SubAxesAreFoundByNameAndKeepTheirNamesUnique()
+		{
+			Axis axis = new Chart().ChartAreas[0].AxisY;
+			axis.SubAxes.Add(new SubAxis("Right"));
+			axis.SubAxes.Add(new SubAxis());
+			Assert.Equal("SubAxis1", axis.SubAxes[1].Name);
+			Assert.Throws<InvalidOperationException>(() => axis.SubAxes.Add(new SubAxis("Right")));
+			Assert.Throws<ArgumentException>(() => axis.SubAxes["Left"]);
+		}
 	}
 }
