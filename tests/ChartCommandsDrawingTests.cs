@@ -238,6 +238,40 @@ namespace Tests
 		}
 
 		[Fact]
+		public void StackedRoseStacksEachSeriesOnThePrevious()
+		{
+			var values = new[] { new double[] { 2 }, new double[] { 2 }, new double[] { 2 }, new double[] { 2 } };
+			Chart chart = NewChart("StackedRose", values);
+			Series second = chart.Series.Add("S2");
+			second.ChartType = "StackedRose";
+			second.Color = Color.Orange;
+			foreach (double[] y in values)
+				second.Points.Add(new DataPoint { YValues = y });
+			using (Bitmap image = Draw(chart))
+			{
+				Func<Color, bool> orange = c => c.R > 200 && c.G > 120 && c.G < 200 && c.B < 60;
+				int left = image.Width, right = 0, top = image.Height, bottom = 0;
+				for (int x = 0; x < image.Width; x++)
+					for (int y = 0; y < image.Height; y++)
+						if (orange(image.GetPixel(x, y)))
+						{
+							left = Math.Min(left, x); right = Math.Max(right, x); top = Math.Min(top, y); bottom = Math.Max(bottom, y);
+						}
+				// Up from the centre, through the first sector: the first series, then the second on it to twice the radius.
+				int cx = (left + right) / 2, cy = (top + bottom) / 2, blueEnd = cy, orangeEnd = cy;
+				for (int y = cy - 2; y > 0; y--)
+				{
+					Color c = image.GetPixel(cx, y);
+					if (IsBlue(c)) blueEnd = y;
+					else if (orange(c)) orangeEnd = y;
+				}
+				double inner = cy - blueEnd, outer = cy - orangeEnd;
+				Assert.True(inner > 10, "inner radius " + inner);
+				Assert.InRange(outer / inner, 1.85, 2.15);
+			}
+		}
+
+		[Fact]
 		public void TitledBorderSkinLeavesRoomForTheTitle()
 		{
 			// The plot's top edge (its black frame) under a skin with a title band and under its twin without one.

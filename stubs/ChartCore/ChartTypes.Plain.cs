@@ -308,7 +308,8 @@ namespace Dundas.Charting.WebControl
 				return false;
 			var graph = new ChartGraphics(Common) { Graphics = g };
 			ScaleAxes(graph, area, plot, type.SwitchValueAxes);
-			series.drawColor = color;
+			for (int i = 0; i < Series.Count; i++)
+				Series[i].drawColor = Series[i] == series ? color : GetSeriesColor(i);
 			type.Paint(graph, Common, area, series);
 			return true;
 		}

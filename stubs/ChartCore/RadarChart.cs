@@ -50,6 +50,14 @@ namespace Dundas.Charting.WebControl.ChartTypes
 		/// </summary>
 		public override void Paint(ChartGraphics graph, CommonElements common, ChartArea area, Series seriesToDraw)
 		{
+			// ProcessChartType draws all the area's series of this type: once, for the first of them.
+			foreach (Series series in common.DataManager.Series)
+				if (series.ChartArea == area.Name && series.IsVisible() && string.Equals(series.ChartType, Name, StringComparison.OrdinalIgnoreCase))
+				{
+					if (series != seriesToDraw)
+						return;
+					break;
+				}
 			this.common = common;
 			this.area = area;
 			RectangleF plot = area.AxisX.plotPosition;
