@@ -85,6 +85,7 @@ namespace Dundas.Charting.WebControl
 			{
 				g.SmoothingMode = SmoothingMode.AntiAlias;
 				g.Clear(BackColor.IsEmpty ? Color.White : BackColor);
+				DrawBorderSkin(g);
 				int top = 4;
 				var titles = new List<Title>(Titles);
 				if (!string.IsNullOrEmpty(Title))
@@ -99,7 +100,7 @@ namespace Dundas.Charting.WebControl
 						regions.Add(new KeyValuePair<Rectangle, object>(new Rectangle(0, top, width, h), title));
 					top += h;
 				}
-				var plot = new Rectangle(40, top + 6, width - 50, height - top - 30);
+				var plot = AdjustForBorderSkin(new Rectangle(40, top + 6, width - 50, height - top - 30));
 				Legend legend = Legend;
 				if (legend != null && legend.Enabled && Series.Count > 0)
 				{
@@ -129,14 +130,13 @@ namespace Dundas.Charting.WebControl
 					if (area.Area3DStyle.Enable3D)
 						g.DrawString("3D", font, Brushes.DimGray, plot.Right - 20, plot.Top);
 					DrawArea(g, area, plot, font);
+					DrawAxisLabels(g, area, plot, font);
 				}
 				foreach (Annotation annotation in Annotations)
 				{
 					var r = new Rectangle(plot.Left + (int)(annotation.X * plot.Width / 100), plot.Top + (int)(annotation.Y * plot.Height / 100),
 						(int)(annotation.Width * plot.Width / 100), (int)(annotation.Height * plot.Height / 100));
-					g.FillRectangle(Brushes.LightYellow, r);
-					g.DrawRectangle(Pens.DarkGray, r);
-					g.DrawString(annotation.Text, font, Brushes.Black, r);
+					annotation.Paint(g, r, font);
 					regions.Add(new KeyValuePair<Rectangle, object>(r, annotation));
 				}
 			}
@@ -198,6 +198,8 @@ namespace Dundas.Charting.WebControl
 				int index = seriesIndexes[s];
 				Series series = Series[index];
 				Color color = GetSeriesColor(index);
+				if (PaintByType(g, area, plot, series, color))
+					continue;
 				var line = new List<PointF>();
 				for (int k = 0; k < series.Points.Count; k++)
 				{
