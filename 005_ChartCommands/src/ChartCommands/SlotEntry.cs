@@ -2,7 +2,7 @@ using System;
 using System.Web;
 using System.Collections.Generic;
 using System.Threading;
-using Dundas.Charting.WebControl.ChartHttpHandler;
+using Dundas.Charting.WebControl;
 
 
 namespace ChartCommands

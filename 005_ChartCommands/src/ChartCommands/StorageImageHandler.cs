@@ -3,7 +3,7 @@ using System.Collections;
 using System.Threading;
 using System.Web;
 using System.IO;
-using Dundas.Charting.WebControl.ChartHttpHandler;
+using Dundas.Charting.WebControl;
 
 namespace ChartCommands
 {
