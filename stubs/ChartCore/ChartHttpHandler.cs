@@ -1,5 +1,5 @@
 // Stand-in for the chart engine's HTTP handler (ChartHttpHandler, dcwc.axd in web.config): it keeps
-// the chart images that the callbacks render and serves them by key, serves the toolbar's images (a
+// the chart images that the callbacks render in its image storage (ChartHttpHandler.Storage.cs) and serves them by key, serves the toolbar's images (a
 // command's own image when its executor supplies one, else a plain 16x16 icon drawn from the command's
 // image name), the library's embedded resources, and keeps uploaded chart files in its storage for the
 // load commands.
@@ -14,11 +14,9 @@ using Dundas.Charting.WebControl.Commands;
 
 namespace Dundas.Charting.WebControl
 {
-	public class ChartHttpHandler : IHttpHandler
+	public partial class ChartHttpHandler : IHttpHandler
 	{
 		const string HandlerName = "dcwc.axd";
-		static readonly Dictionary<string, KeyValuePair<DateTime, byte[]>> images = new Dictionary<string, KeyValuePair<DateTime, byte[]>>();
-		static readonly ChartStorageSettings settings = new ChartStorageSettings();
 
 		public bool IsReusable { get { return true; } }
 
@@ -33,15 +31,7 @@ namespace Dundas.Charting.WebControl
 
 		static string Store(byte[] data)
 		{
-			string key = Guid.NewGuid().ToString("N");
-			lock (images)
-			{
-				foreach (string old in new List<string>(images.Keys))
-					if (images[old].Key < DateTime.UtcNow.AddMinutes(-10))
-						images.Remove(old);
-				images[key] = new KeyValuePair<DateTime, byte[]>(DateTime.UtcNow, data);
-			}
-			return GetHandlerPath() + "img=" + key;
+			return GetHandlerPath() + "img=" + StoreImage(data, "chart_{0}.png");
 		}
 
 		internal static string GetUrl(Chart chart, Stream stream, ChartImageType type, string suffix)
@@ -87,7 +77,7 @@ namespace Dundas.Charting.WebControl
 			}
 		}
 
-		internal static ChartStorageSettings GetSettings() { return settings; }
+		internal static StorageSettings GetSettings() { return GetStorageSettings(); }
 		internal static bool IsStorageEnabled() { return true; }
 		internal static bool ShouldOverwriteFiles() { return false; }
 
@@ -150,7 +140,7 @@ namespace Dundas.Charting.WebControl
 				HttpPostedFile file = request.Files[0];
 				var data = new byte[file.ContentLength];
 				file.InputStream.Read(data, 0, data.Length);
-				settings.GetStorageHandler().Store(settings, Path.GetFileName(file.FileName), data);
+				GetSettings().GetStorageHandler().Store(GetSettings(), Path.GetFileName(file.FileName), data);
 				response.ContentType = "text/plain";
 				response.Write(Path.GetFileName(file.FileName));
 				return;
@@ -158,17 +148,14 @@ namespace Dundas.Charting.WebControl
 			string key = request.QueryString["img"];
 			if (key != null)
 			{
-				KeyValuePair<DateTime, byte[]> entry;
-				bool found;
-				lock (images)
-					found = images.TryGetValue(key, out entry);
-				if (!found)
+				byte[] image = TakeImage(key);
+				if (image == null)
 				{
 					response.StatusCode = 404;
 					return;
 				}
 				response.ContentType = "image/png";
-				response.BinaryWrite(entry.Value);
+				response.BinaryWrite(image);
 				return;
 			}
 			string commandType = request.QueryString["cmd"];
@@ -212,30 +199,6 @@ namespace Dundas.Charting.WebControl
 				}
 			}
 			response.StatusCode = 404;
-		}
-	}
-
-	/// <summary>The handler's storage of uploaded chart files.</summary>
-	internal class ChartStorageSettings
-	{
-		readonly ChartStorage storage = new ChartStorage();
-		internal ChartStorage GetStorageHandler() { return storage; }
-	}
-
-	internal class ChartStorage
-	{
-		readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
-
-		internal void Store(ChartStorageSettings settings, string key, byte[] data)
-		{
-			lock (files)
-				files[key] = data;
-		}
-
-		internal void Retrieve(ChartStorageSettings settings, string key, out byte[] data)
-		{
-			lock (files)
-				files.TryGetValue(key, out data);
 		}
 	}
 }

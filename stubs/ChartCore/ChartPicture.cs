@@ -52,7 +52,7 @@ namespace Dundas.Charting.WebControl
 		internal Chart Chart { get; private set; }
 	}
 
-	internal class CommonElements
+	internal partial class CommonElements
 	{
 		readonly ChartTypes.ChartTypeRegistry chartTypes = new ChartTypes.ChartTypeRegistry();
 		internal CommonElements(Chart chart) { Chart = chart; ContentFactory = new BorderSkinFactory(); }
@@ -65,7 +65,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>Converts between pixels and the relative (0-100) coordinates of the chart picture.</summary>
-	internal class ChartGraphics : IDisposable
+	internal partial class ChartGraphics : IDisposable
 	{
 		int width = 1, height = 1;
 		internal Graphics Graphics;

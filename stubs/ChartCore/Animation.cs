@@ -1,0 +1,31 @@
+// Stand-in for the chart engine's animation model: AnimationBase (the animation's time frame, which
+// FadingAnimation, GrowingAnimation and MovingAnimation extend), the AnimationManager that CommonElements
+// holds (the movie's frame rate, frame counts and repeat settings, as FlashGraphics reads them), and the
+// rendering and animation engine interfaces that FlashGraphics implements.
+namespace Dundas.Charting.WebControl
+{
+	public class AnimationBase
+	{
+		/// <summary>Start and end of the animation, in seconds.</summary>
+		public double StartTime { get; set; }
+		public double EndTime { get; set; } = 1;
+	}
+
+	internal class AnimationManager
+	{
+		internal int NumberOfFamesPerSecond = 12;
+		internal int NumberOfFames = 1;
+		internal int NumberOfNonRepeatedFames = 1;
+		internal bool repeatAnimation;
+		internal double repeatDelay;
+	}
+
+	internal partial class CommonElements
+	{
+		internal AnimationManager AnimationManager = new AnimationManager();
+	}
+
+	internal interface IChartRenderingEngine { }
+
+	internal interface IChartAnimationEngine { }
+}
