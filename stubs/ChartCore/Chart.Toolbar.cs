@@ -79,6 +79,8 @@ namespace Dundas.Charting.WebControl
 					chartPicture = new ChartPicture(this);
 					serviceContainer.AddService(typeof(ChartImage), chartPicture);
 					serviceContainer.AddService(typeof(ChartPicture), chartPicture);
+					serviceContainer.AddService(typeof(SeriesCollection), Series);
+					serviceContainer.AddService(typeof(ChartTypes.ChartTypeRegistry), chartPicture.Common.GetChartTypeRegistry());
 				}
 				return serviceContainer;
 			}

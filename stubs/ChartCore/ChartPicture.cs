@@ -8,7 +8,7 @@ using System.Drawing.Text;
 
 namespace Dundas.Charting.WebControl
 {
-	public class ChartImage
+	public partial class ChartImage
 	{
 		internal CommonElements common;
 		internal ChartGraphics chartGraph;

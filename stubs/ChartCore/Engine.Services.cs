@@ -287,7 +287,7 @@ namespace Dundas.Charting.WebControl.ChartTypes
 	}
 
 	/// <summary>The chart types the chart knows by name.</summary>
-	internal class ChartTypeRegistry
+	internal partial class ChartTypeRegistry
 	{
 		internal IChartType GetChartType(SeriesChartType type) { return GetChartType(type.ToString()); }
 
