@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Web.UI;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using Control = System.Windows.Forms.Control;
+using Dundas.Charting.WebControl;
+using Xunit;
+
+namespace Tests
+{
+	public class ChartLibrarySite : IDisposable
+	{
+		public readonly Site Site = new Site("005_ChartCommands");
+		public void Dispose() { Site.Dispose(); }
+	}
+
+	/// <summary>The chart library beyond the toolbar: themes, image storage, design-time converters and editors.</summary>
+	[Collection("005_ChartCommands")]
+	public class ChartCommandsLibraryTests : IClassFixture<ChartLibrarySite>
+	{
+		readonly Site site;
+
+		public ChartCommandsLibraryTests(ChartLibrarySite fixture) { site = fixture.Site; }
+
+		/// <summary>Posts a client callback of the chart, as the toolbar's script does.</summary>
+		string Callback(string page, string argument)
+		{
+			return site.PostBack("Default.aspx", page, "__CALLBACKID", "Chart1", "__CALLBACKPARAM", argument);
+		}
+
+		static string ImageUrl(string html)
+		{
+			return Regex.Match(html, @"dcwc\.axd\?img=[^""]+").Value;
+		}
+
+		Bitmap Image(string url)
+		{
+			using (var stream = new MemoryStream(site.Http.GetByteArrayAsync(url).Result))
+				return new Bitmap(stream);
+		}
+
+		/// <summary>The colour inside the first column of the Sales series (its first map area).</summary>
+		static Color SalesColour(string html, Bitmap image)
+		{
+			Match m = Regex.Match(html, @"coords=""(\d+),(\d+),(\d+),(\d+)"" title=""Sales""");
+			int x = (int.Parse(m.Groups[1].Value) + int.Parse(m.Groups[3].Value)) / 2;
+			int y = int.Parse(m.Groups[4].Value) - 5;
+			return image.GetPixel(x, y);
+		}
+
+		[Fact]
+		public void PaletteCommandChangesTheSeriesColours()
+		{
+			string page = site.Get("Default.aspx");
+			Color before = SalesColour(page, Image(ImageUrl(page)));
+			string result = Callback(page, "{dsi}-cmd::SelectPaletteLightSteelBlue@False@0,0~~");
+			Color after = SalesColour(result, Image(ImageUrl(result)));
+			Assert.NotEqual(before.ToArgb(), after.ToArgb());
+		}
+
+		[Fact]
+		public void ChartImageIsServedOnceByItsKeyAndNotAfterItsSlotExpires()
+		{
+			string url = ImageUrl(site.Get("Default.aspx"));
+			Assert.Matches(@"img=chart_\d+\.png$", url);
+			HttpResponseMessage first = site.Http.GetAsync(url).Result;
+			Assert.Equal(HttpStatusCode.OK, first.StatusCode);
+			Assert.Equal("image/png", first.Content.Headers.ContentType.MediaType);
+			Assert.Equal(HttpStatusCode.NotFound, site.Http.GetAsync(url).Result.StatusCode);
+
+			// The site's storage timeout is 10 s: an image not fetched within it is gone.
+			string late = ImageUrl(site.Get("Default.aspx"));
+			Thread.Sleep(11000);
+			Assert.Equal(HttpStatusCode.NotFound, site.Http.GetAsync(late).Result.StatusCode);
+		}
+
+		/// <summary>A chart as a page builds it, drawn once so that its series know their chart.</summary>
+		static Chart BuildChart()
+		{
+			var chart = new Chart { ID = "Chart1" };
+			chart.Series.Add(new Series("Sales"));
+			chart.Series.Add(new Series("Costs"));
+			chart.ChartAreas.Add(new ChartArea("Second"));
+			chart.Legends.Add(new Legend("Right"));
+			chart.Save(new MemoryStream());
+			return chart;
+		}
+
+		class Context : ITypeDescriptorContext, IServiceProvider, IWindowsFormsEditorService
+		{
+			public object Instance { get; set; }
+			public PropertyDescriptor PropertyDescriptor { get; set; }
+			public IContainer Container { get { return null; } }
+			public Action<Control> Drop;
+			public object GetService(Type serviceType) { return serviceType == typeof(IWindowsFormsEditorService) ? this : null; }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+			public void DropDownControl(Control control) { Drop(control); }
+			public void CloseDropDown() { }
+			public DialogResult ShowDialog(Form dialog) { return DialogResult.OK; }
+		}
+
+		[Fact]
+		public void NameConvertersListTheChartsElementsAndConvertToTextAndBack()
+		{
+			Chart chart = BuildChart();
+			Series series = chart.Series[0];
+			PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(series);
+			var expected = new Dictionary<string, string[]>
+			{
+				{ "ChartArea", new[] { "Default", "Second" } },
+				{ "Legend", new[] { "Default", "Right" } },
+				{ "ChartType", new[] { "Column", "Pie", "Line" } },
+			};
+			foreach (KeyValuePair<string, string[]> property in expected)
+			{
+				PropertyDescriptor descriptor = properties[property.Key];
+				TypeConverter converter = descriptor.Converter;
+				var context = new Context { Instance = series, PropertyDescriptor = descriptor };
+				Assert.True(converter.GetStandardValuesSupported(context), property.Key);
+				var values = new List<object>();
+				foreach (object value in converter.GetStandardValues(context))
+					values.Add(value);
+				foreach (string name in property.Value)
+					Assert.Contains(name, values);
+				string text = converter.ConvertToString(context, property.Value[1]);
+				Assert.Equal(property.Value[1], converter.ConvertFromString(context, text));
+				descriptor.SetValue(series, converter.ConvertFromString(context, text));
+				Assert.Equal(property.Value[1], descriptor.GetValue(series));
+			}
+		}
+
+		[Fact]
+		public void NameConverterOfASeriesWithoutChartOffersNothing()
+		{
+			var series = new Series("Alone");
+			PropertyDescriptor descriptor = TypeDescriptor.GetProperties(series)["ChartArea"];
+			var context = new Context { Instance = series, PropertyDescriptor = descriptor };
+			Assert.Empty(descriptor.Converter.GetStandardValues(context));
+		}
+
+		[Fact]
+		public void IntValueEditorReturnsTheValueItsDropDownSets()
+		{
+			Chart chart = BuildChart();
+			Series series = chart.Series[0];
+			PropertyDescriptor descriptor = TypeDescriptor.GetProperties(series)["ShadowOffset"];
+			var editor = (UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor));
+			Assert.Equal(UITypeEditorEditStyle.DropDown, editor.GetEditStyle(new Context { Instance = series }));
+			int shown = -1;
+			var context = new Context
+			{
+				Instance = series, PropertyDescriptor = descriptor,
+				Drop = control =>
+				{
+					var number = (NumericUpDown)control.Controls[0];
+					shown = (int)number.Value;
+					number.Value = 7;
+				},
+			};
+			Assert.Equal(7, editor.EditValue(context, context, 3));
+			Assert.Equal(3, shown);
+			// A byte property gets a byte back; without a context the value stays as it was.
+			Assert.Equal((byte)7, editor.EditValue(context, context, (byte)3));
+			Assert.Equal(3, editor.EditValue(null, context, 3));
+		}
+	}
+}
