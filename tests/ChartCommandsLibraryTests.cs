@@ -173,5 +173,50 @@ namespace Tests
 			Assert.Equal((byte)7, editor.EditValue(context, context, (byte)3));
 			Assert.Equal(3, editor.EditValue(null, context, 3));
 		}
+
+		/// <summary>The SWF's header frame count and the number of ShowFrame tags in it.</summary>
+		static int[] Frames(byte[] swf)
+		{
+			int rectBytes = (5 + 4 * (swf[8] >> 3) + 7) / 8, pos = 8 + rectBytes, shows = 0;
+			int frames = BitConverter.ToUInt16(swf, pos + 2);
+			for (pos += 4; pos < swf.Length; )
+			{
+				int code = BitConverter.ToUInt16(swf, pos), type = code >> 6, length = code & 0x3f;
+				pos += 2;
+				if (length == 0x3f)
+				{
+					length = BitConverter.ToInt32(swf, pos);
+					pos += 4;
+				}
+				if (type == 1)
+					shows++;
+				pos += length;
+			}
+			return new[] { frames, shows };
+		}
+
+		[Fact]
+		public void ChartWrittenAsFlashHoldsOneFramePerAnimationStep()
+		{
+			var chart = new Chart { ID = "Chart1", ImageType = ChartImageType.Flash };
+			var sales = new Series("Sales");
+			sales.Points.DataBindXY(new[] { "Q1", "Q2", "Q3" }, new[] { 12.0, 18, 15 });
+			chart.Series.Add(sales);
+			chart.Animations.Add(new GrowingAnimation { StartTime = 0, EndTime = 2 });
+			chart.Animations.Add(new FadingAnimation { StartTime = 0, EndTime = 1 });
+			var stream = new MemoryStream();
+			chart.Save(stream);
+			byte[] swf = stream.ToArray();
+			Assert.Equal("FWS", System.Text.Encoding.ASCII.GetString(swf, 0, 3));
+			Assert.Equal(swf.Length, BitConverter.ToInt32(swf, 4));
+			// 2 s at 12 frames a second: frames 0 to 24, then the closing frame.
+			Assert.Equal(new[] { 25, 26 }, Frames(swf));
+
+			// Without animations the movie is one still frame.
+			chart.Animations.Clear();
+			stream = new MemoryStream();
+			chart.Save(stream);
+			Assert.Equal(new[] { 1, 2 }, Frames(stream.ToArray()));
+		}
 	}
 }

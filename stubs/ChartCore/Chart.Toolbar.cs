@@ -197,6 +197,11 @@ namespace Dundas.Charting.WebControl
 		/// <summary>Saves the chart image.</summary>
 		public void Save(Stream stream)
 		{
+			if (ImageType == ChartImageType.Flash)
+			{
+				SaveFlash(stream);
+				return;
+			}
 			using (System.Drawing.Image image = DrawImage())
 				image.Save(stream, ImageFormat.Png);
 		}
