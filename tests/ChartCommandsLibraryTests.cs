@@ -106,7 +106,8 @@ namespace Tests
 			public void OnComponentChanged() { }
 			public void DropDownControl(Control control) { Drop(control); }
 			public void CloseDropDown() { }
-			public DialogResult ShowDialog(Form dialog) { return DialogResult.OK; }
+			public Action<Form> Dialog;
+			public DialogResult ShowDialog(Form dialog) { Dialog(dialog); return DialogResult.OK; }
 		}
 
 		[Fact]
@@ -172,6 +173,47 @@ namespace Tests
 			// A byte property gets a byte back; without a context the value stays as it was.
 			Assert.Equal((byte)7, editor.EditValue(context, context, (byte)3));
 			Assert.Equal(3, editor.EditValue(null, context, 3));
+		}
+
+		static T Find<T>(Control parent, string text = null) where T : Control
+		{
+			foreach (Control control in parent.Controls)
+			{
+				if (control is T && (text == null || control.Text == text))
+					return (T)control;
+				T found = Find<T>(control, text);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void KeywordValueEditorReturnsTheTextItsFormSets()
+		{
+			Chart chart = BuildChart();
+			Series series = chart.Series[0];
+			series.ToolTip = "#VALX";
+			PropertyDescriptor descriptor = TypeDescriptor.GetProperties(series)["ToolTip"];
+			var editor = (UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor));
+			string shown = null;
+			var context = new Context
+			{
+				Instance = series, PropertyDescriptor = descriptor,
+				Dialog = form =>
+				{
+					form.Show();
+					var text = Find<RichTextBox>(form);
+					shown = text.Text;
+					text.Text = "#SERIESNAME: #VALY{N0}";
+					Find<Button>(form, "OK").PerformClick();
+					form.Close();
+				},
+			};
+			Assert.Equal(UITypeEditorEditStyle.Modal, editor.GetEditStyle(context));
+			object value = editor.EditValue(context, context, series.ToolTip);
+			Assert.Equal("#VALX", shown.TrimEnd('\n'));
+			Assert.Equal("#SERIESNAME: #VALY{N0}", value);
 		}
 
 		/// <summary>The SWF's header frame count and the number of ShowFrame tags in it.</summary>

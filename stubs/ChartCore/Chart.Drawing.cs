@@ -58,6 +58,9 @@ namespace Dundas.Charting.WebControl
 			}
 			foreach (ChartArea area in ChartAreas)
 				area.chart = this;
+			foreach (Legend legend in Legends)
+				legend.chart = this;
+			Annotations.chart = this;
 		}
 
 		internal static Image DrawTypeIcon(SeriesChartType type)

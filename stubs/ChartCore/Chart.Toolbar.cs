@@ -80,6 +80,7 @@ namespace Dundas.Charting.WebControl
 					serviceContainer.AddService(typeof(ChartImage), chartPicture);
 					serviceContainer.AddService(typeof(ChartPicture), chartPicture);
 					serviceContainer.AddService(typeof(SeriesCollection), Series);
+					serviceContainer.AddService(typeof(KeywordsRegistry), new KeywordsRegistry());
 					serviceContainer.AddService(typeof(ChartTypes.ChartTypeRegistry), chartPicture.Common.GetChartTypeRegistry());
 				}
 				return serviceContainer;

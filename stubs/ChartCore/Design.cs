@@ -12,7 +12,7 @@ using System.Windows.Forms;
 
 namespace Dundas.Charting.WebControl.Design
 {
-	internal class ChartActionList : DesignerActionList
+	internal partial class ChartActionList : DesignerActionList
 	{
 		public ChartActionList(Chart chart) : base(chart) { }
 

@@ -160,7 +160,7 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	public class Legend : INamed
+	public partial class Legend : INamed
 	{
 		string name;
 		public Legend() : this("Default") { }
@@ -195,7 +195,7 @@ namespace Dundas.Charting.WebControl
 
 	public class TitleCollection : List<Title> { }
 
-	public class Annotation : INamed
+	public partial class Annotation : INamed
 	{
 		public string Name { get; set; } = "";
 		public string Text = "";
@@ -216,14 +216,14 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	public class AnnotationCollection : NamedCollection<Annotation>
+	public partial class AnnotationCollection : NamedCollection<Annotation>
 	{
 		internal bool InternalUsage;
 		public new void Add(Annotation annotation) { annotation.owner = this; base.Add(annotation); }
 		public new void Insert(int index, Annotation annotation) { annotation.owner = this; base.Insert(index, annotation); }
 	}
 
-	public class LegendItem
+	public partial class LegendItem
 	{
 		public string Name = "";
 		public Legend Legend;

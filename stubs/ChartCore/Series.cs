@@ -16,7 +16,8 @@ namespace Dundas.Charting.WebControl
 		public int ShadowOffset { get; set; }
 		public Color BorderColor = Color.Empty;
 		public string CustomAttributes = "";
-		public string ToolTip = "";
+		[Editor(typeof(ChartCommands.KeywordValueEditor), typeof(UITypeEditor))]
+		public string ToolTip { get; set; } = "";
 		public string LegendToolTip = "";
 		[Editor(typeof(ChartCommands.ChartUrlEditor), typeof(UITypeEditor))]
 		public string Href { get; set; } = "";
