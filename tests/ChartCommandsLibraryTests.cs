@@ -141,6 +141,38 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AxisValueConvertersShowDatesForDateAxesAndKeywordsForCrossing()
+		{
+			Chart chart = BuildChart();
+			chart.Series[0].XValueType = ChartValueTypes.DateTime;
+			Axis x = chart.ChartAreas[0].AxisX, y = chart.ChartAreas[0].AxisY;
+			PropertyDescriptor minimum = TypeDescriptor.GetProperties(x)["Minimum"];
+			var culture = System.Globalization.CultureInfo.CurrentCulture;
+
+			// An X axis of dates shows its minimum as a date and takes one back.
+			var onX = new Context { Instance = x, PropertyDescriptor = minimum };
+			double day = new DateTime(2026, 3, 1, 14, 30, 0).ToOADate();
+			string text = minimum.Converter.ConvertToString(onX, culture, day);
+			Assert.Equal(new DateTime(2026, 3, 1, 14, 30, 0).ToString("g", culture), text);
+			Assert.Equal(day, minimum.Converter.ConvertFromString(onX, culture, text));
+
+			// The Y axis holds numbers: plain text, though a date typed in is still taken.
+			var onY = new Context { Instance = y, PropertyDescriptor = minimum };
+			Assert.Equal(12.5.ToString(culture), minimum.Converter.ConvertToString(onY, culture, 12.5));
+			Assert.Equal(12.5, minimum.Converter.ConvertFromString(onY, culture, 12.5.ToString(culture)));
+			Assert.Equal(day, minimum.Converter.ConvertFromString(onY, culture, text));
+			Assert.ThrowsAny<Exception>(() => minimum.Converter.ConvertFromString(onY, culture, "soon"));
+
+			PropertyDescriptor crossing = TypeDescriptor.GetProperties(y)["Crossing"];
+			var cross = new Context { Instance = y, PropertyDescriptor = crossing };
+			Assert.Equal("Auto", crossing.Converter.ConvertToString(cross, culture, double.NaN));
+			Assert.Equal("Min", crossing.Converter.ConvertToString(cross, culture, double.MinValue));
+			Assert.Equal(double.MaxValue, crossing.Converter.ConvertFromString(cross, culture, "max"));
+			Assert.Equal(3.0, crossing.Converter.ConvertFromString(cross, culture, 3.0.ToString(culture)));
+			Assert.Equal(3, crossing.Converter.GetStandardValues(cross).Count);
+		}
+
+		[Fact]
 		public void NameConverterOfASeriesWithoutChartOffersNothing()
 		{
 			var series = new Series("Alone");

@@ -3,6 +3,7 @@
 // the commands set, and Chart's plain PNG shows it.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 
 namespace Dundas.Charting.WebControl
@@ -64,7 +65,7 @@ namespace Dundas.Charting.WebControl
 
 	public enum AxisName { X, Y, X2, Y2 }
 
-	public class Axis : INamed
+	public partial class Axis : INamed
 	{
 		internal string name;
 		internal ChartArea chartArea;
@@ -77,7 +78,10 @@ namespace Dundas.Charting.WebControl
 		public readonly AxisScaleView View = new AxisScaleView();
 		public Color LineColor = Color.Black;
 		public ChartDashStyle LineStyle = ChartDashStyle.Solid;
-		public double Minimum = double.NaN, Maximum = double.NaN;
+		[TypeConverter(typeof(Design.AxisMinMaxValueConverter))]
+		public double Minimum { get; set; } = double.NaN;
+		[TypeConverter(typeof(Design.AxisMinMaxValueConverter))]
+		public double Maximum { get; set; } = double.NaN;
 		/// <summary>The axis a grid line or strip line belongs to.</summary>
 		internal Axis iw { get { return this; } }
 		public string Name { get { return name; } }
