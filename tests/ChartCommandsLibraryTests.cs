@@ -237,7 +237,7 @@ namespace Tests
 					form.Show();
 					var text = Find<RichTextBox>(form);
 					shown = text.Text;
-					text.Text = "#SERIESNAME: #VALY{N0}";
+					text.Text = "#VALX: #VAL{N0}";
 					Find<Button>(form, "OK").PerformClick();
 					form.Close();
 				},
@@ -245,7 +245,7 @@ namespace Tests
 			Assert.Equal(UITypeEditorEditStyle.Modal, editor.GetEditStyle(context));
 			object value = editor.EditValue(context, context, series.ToolTip);
 			Assert.Equal("#VALX", shown.TrimEnd('\n'));
-			Assert.Equal("#SERIESNAME: #VALY{N0}", value);
+			Assert.Equal("#VALX: #VAL{N0}", value);
 		}
 
 		/// <summary>The SWF's header frame count and the number of ShowFrame tags in it.</summary>

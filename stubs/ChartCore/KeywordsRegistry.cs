@@ -1,6 +1,6 @@
 // Stand-in for the chart engine's keywords registry (KeywordsRegistry, KeywordInfo): the keywords that
-// text properties such as Series.ToolTip or Series.Label may hold, a chart service that
-// KeywordValueEditor hands to KeywordTextForm.
+// text properties such as Series.ToolTip may hold (those the stand-in Chart replaces), a chart service
+// that KeywordValueEditor hands to KeywordTextForm.
 using System.Collections;
 
 namespace Dundas.Charting.WebControl
@@ -34,12 +34,11 @@ namespace Dundas.Charting.WebControl
 
 		public KeywordsRegistry()
 		{
-			const string types = "Series,DataPoint", properties = "ToolTip,Label,LegendText,LegendToolTip,Href,LegendHref,MapAreaAttributes";
+			const string types = "Series,DataPoint", properties = "ToolTip,Href";
 			List.Add(new KeywordInfo("Point Index", "#INDEX", types, properties, false, false));
 			List.Add(new KeywordInfo("X Value", "#VALX", types, properties, true, false));
-			List.Add(new KeywordInfo("Y Value", "#VAL", types, properties, true, true));
+			List.Add(new KeywordInfo("Y Value", "#VAL", types, properties, true, false));
 			List.Add(new KeywordInfo("Percent", "#PERCENT", types, properties, true, false));
-			List.Add(new KeywordInfo("Series Name", "#SERIESNAME", types, properties, false, false));
 		}
 	}
 }
