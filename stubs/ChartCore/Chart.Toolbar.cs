@@ -79,6 +79,9 @@ namespace Dundas.Charting.WebControl
 					chartPicture = new ChartPicture(this);
 					serviceContainer.AddService(typeof(ChartImage), chartPicture);
 					serviceContainer.AddService(typeof(ChartPicture), chartPicture);
+					serviceContainer.AddService(typeof(SeriesCollection), Series);
+					serviceContainer.AddService(typeof(KeywordsRegistry), new KeywordsRegistry());
+					serviceContainer.AddService(typeof(ChartTypes.ChartTypeRegistry), chartPicture.Common.GetChartTypeRegistry());
 				}
 				return serviceContainer;
 			}
@@ -197,6 +200,11 @@ namespace Dundas.Charting.WebControl
 		/// <summary>Saves the chart image.</summary>
 		public void Save(Stream stream)
 		{
+			if (ImageType == ChartImageType.Flash)
+			{
+				SaveFlash(stream);
+				return;
+			}
 			using (System.Drawing.Image image = DrawImage())
 				image.Save(stream, ImageFormat.Png);
 		}

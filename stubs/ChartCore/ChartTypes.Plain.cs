@@ -75,7 +75,7 @@ namespace Dundas.Charting.WebControl.ChartTypes
 			for (int i = 0; i < seriesToDraw.Points.Count; i++)
 			{
 				DataPoint point = seriesToDraw.Points[i];
-				double from = useTwoValues ? point.YValues[0] : area.AxisY.Crossing;
+				double from = useTwoValues ? point.YValues[0] : area.AxisY.ViewCrossing;
 				double to = useTwoValues ? point.YValues[1] : point.YValues[0];
 				float x1 = (float)area.AxisY.GetPosition(Math.Min(from, to)), x2 = (float)area.AxisY.GetPosition(Math.Max(from, to));
 				float y = (float)area.AxisX.GetPosition(i + 1), half = (float)Math.Abs(area.AxisX.GetPosition(1.4) - area.AxisX.GetPosition(1));
@@ -117,7 +117,7 @@ namespace Dundas.Charting.WebControl.ChartTypes
 		/// <summary>Closes the area down to the axis crossing.</summary>
 		protected virtual void AddLowerEdge(ChartGraphics graph, ChartArea area, Series series, GraphicsPath path, PointF[] top)
 		{
-			float y = graph.GetAbsolutePoint(new PointF(0, (float)area.AxisY.GetPosition(area.AxisY.Crossing))).Y;
+			float y = graph.GetAbsolutePoint(new PointF(0, (float)area.AxisY.GetPosition(area.AxisY.ViewCrossing))).Y;
 			path.AddLine(top[top.Length - 1].X, top[top.Length - 1].Y, top[top.Length - 1].X, y);
 			path.AddLine(top[top.Length - 1].X, y, top[0].X, y);
 		}
@@ -280,8 +280,8 @@ namespace Dundas.Charting.WebControl
 			return vertical ? plotPosition.Bottom - t * plotPosition.Height : plotPosition.X + t * plotPosition.Width;
 		}
 
-		/// <summary>Where the other axis crosses: zero, kept inside the view.</summary>
-		internal double Crossing { get { return Math.Max(viewMinimum, Math.Min(viewMaximum, 0)); } }
+		/// <summary>Where the other axis crosses: Crossing (zero when not set), kept inside the view.</summary>
+		internal double ViewCrossing { get { return Math.Max(viewMinimum, Math.Min(viewMaximum, double.IsNaN(Crossing) ? 0 : Crossing)); } }
 
 		/// <summary>Sets the view and the place of the axis in the picture.</summary>
 		internal void SetScale(double minimum, double maximum, RectangleF plot, bool isVertical)

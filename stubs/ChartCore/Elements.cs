@@ -3,6 +3,7 @@
 // the commands set, and Chart's plain PNG shows it.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 
 namespace Dundas.Charting.WebControl
@@ -77,7 +78,10 @@ namespace Dundas.Charting.WebControl
 		public readonly AxisScaleView View = new AxisScaleView();
 		public Color LineColor = Color.Black;
 		public ChartDashStyle LineStyle = ChartDashStyle.Solid;
-		public double Minimum = double.NaN, Maximum = double.NaN;
+		[TypeConverter(typeof(Design.AxisMinMaxValueConverter))]
+		public double Minimum { get; set; } = double.NaN;
+		[TypeConverter(typeof(Design.AxisMinMaxValueConverter))]
+		public double Maximum { get; set; } = double.NaN;
 		/// <summary>The axis a grid line or strip line belongs to.</summary>
 		internal Axis iw { get { return this; } }
 		public string Name { get { return name; } }
@@ -216,14 +220,14 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	public class AnnotationCollection : NamedCollection<Annotation>
+	public partial class AnnotationCollection : NamedCollection<Annotation>
 	{
 		internal bool InternalUsage;
 		public new void Add(Annotation annotation) { annotation.owner = this; base.Add(annotation); }
 		public new void Insert(int index, Annotation annotation) { annotation.owner = this; base.Insert(index, annotation); }
 	}
 
-	public class LegendItem
+	public partial class LegendItem
 	{
 		public string Name = "";
 		public Legend Legend;

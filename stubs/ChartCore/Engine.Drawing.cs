@@ -132,19 +132,12 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	/// <summary>The plain PNG is not animated: the animation steps start and stop nothing.</summary>
-	internal class AnimationManager
-	{
-		internal void InitSimpleAnimation2D(DataPoint point, DataPointAnimationElement element, ChartGraphics graph, PointF center) { }
-	}
-
 	internal partial class CommonElements
 	{
 		internal DataManager DataManager { get { return new DataManager(Chart); } }
 		internal DataManager EventsManager { get { return DataManager; } }
 		internal readonly bool ProcessModePaint = true, ProcessModeRegions = false;
 		internal readonly HotRegionsList HotRegionsList = new HotRegionsList();
-		internal readonly AnimationManager AnimationManager = new AnimationManager();
 	}
 
 	internal partial class ChartGraphics

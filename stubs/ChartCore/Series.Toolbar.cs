@@ -3,7 +3,9 @@
 // what the commands set (chart type, chart area, legend text, colours, custom attributes).
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.ComponentModel.Design;
+using System.Drawing.Design;
 using System.Drawing;
 
 namespace Dundas.Charting.WebControl
@@ -16,8 +18,10 @@ namespace Dundas.Charting.WebControl
 
 		public Series() : this("Series") { }
 
-		public string ChartArea = "Default";
-		public string Legend = "Default";
+		[TypeConverter(typeof(ChartCommands.ChartAreaNameConverter))]
+		public string ChartArea { get; set; } = "Default";
+		[TypeConverter(typeof(ChartCommands.LegendNameConverter))]
+		public string Legend { get; set; } = "Default";
 		public string LegendText = "";
 		public bool ShowInLegend = true;
 		public Color Color = Color.Empty;
