@@ -68,6 +68,42 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AppearanceSavedByTheSerializerLoadsIntoANewChartWithTheSameSettings()
+		{
+			var chart = new Chart { ID = "Chart1" };
+			chart.Series.Add("Sales").Points.DataBindXY(new[] { "Q1", "Q2" }, new[] { 12.0, 18 });
+			chart.Palette = ChartColorPalette.Berry;
+			chart.Titles.Add("Quarterly sales").Color = Color.Navy;
+			chart.Legends[0].Docking = LegendDocking.Bottom;
+			chart.BackColor = Color.Beige;
+			chart.ChartAreas[0].AxisY.Title = "Amount";
+			// As the save appearance command sets the chart's serializer.
+			chart.Serializer.Content = SerializationContent.Appearance;
+			var stream = new MemoryStream();
+			chart.Serializer.Save(stream);
+			string xml = System.Text.Encoding.UTF8.GetString(stream.ToArray());
+			// The library's XmlObjectSerializer writes the chart's properties as attributes of their elements; the data stays out.
+			Assert.Matches("<Chart [^>]*Palette=\"Berry\"", xml);
+			Assert.Matches("<AxisY [^>]*Title=\"Amount\"", xml);
+			Assert.DoesNotContain("Sales", xml);
+
+			var loaded = new Chart { ID = "Chart1" };
+			loaded.Series.Add("Costs");
+			loaded.Titles.Add("Old title");
+			// As the load appearance command sets it.
+			loaded.Serializer.Content = SerializationContent.Appearance;
+			loaded.Serializer.IgnoreUnknownXmlAttributes = true;
+			loaded.Serializer.Load(new MemoryStream(stream.ToArray()));
+			Assert.Equal(ChartColorPalette.Berry, loaded.Palette);
+			Assert.Equal(new[] { "Quarterly sales" }, loaded.Titles.ConvertAll(t => t.Text));
+			Assert.Equal(Color.Navy.ToArgb(), loaded.Titles[0].Color.ToArgb());
+			Assert.Equal(LegendDocking.Bottom, loaded.Legends["Default"].Docking);
+			Assert.Equal(Color.Beige.ToArgb(), loaded.BackColor.ToArgb());
+			Assert.Equal("Amount", loaded.ChartAreas["Default"].AxisY.Title);
+			Assert.Equal("Costs", loaded.Series[0].Name);
+		}
+
+		[Fact]
 		public void ChartImageIsServedOnceByItsKeyAndNotAfterItsSlotExpires()
 		{
 			string url = ImageUrl(site.Get("Default.aspx"));

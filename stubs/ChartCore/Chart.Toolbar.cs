@@ -26,19 +26,20 @@ namespace Dundas.Charting.WebControl
 		ChartCallbackManager callbackManager;
 		ChartSerializer serializer;
 
-		public readonly ChartAreaCollection ChartAreas = new ChartAreaCollection { new ChartArea("Default") };
-		public readonly LegendCollection Legends = new LegendCollection { new Legend("Default") };
-		public readonly TitleCollection Titles = new TitleCollection();
+		public ChartAreaCollection ChartAreas { get; } = new ChartAreaCollection { new ChartArea("Default") };
+		public LegendCollection Legends { get; } = new LegendCollection { new Legend("Default") };
+		public TitleCollection Titles { get; } = new TitleCollection();
 		public readonly AnnotationCollection Annotations = new AnnotationCollection();
 		public ChartImageType ImageType = ChartImageType.Png;
 		public float ImageResolution = 96;
 		public string ImageUrl = "~/ChartPic_#SEQ(300,3)";
 		public bool AJAXZoomEnabled;
 		public bool SuppressExceptions;
-		public string ChartAppearance = "Default";
+		public string ChartAppearance { get; set; } = "Default";
 		public string CustomAppearance = string.Empty;
 		public string CustomAppearanceContent = string.Empty;
-		public ChartColorPalette Palette = ChartColorPalette.Default;
+		public ChartColorPalette Palette { get; set; } = ChartColorPalette.Default;
+		public override Color BackColor { get { return base.BackColor; } set { base.BackColor = value; } }
 		public Color BorderLineColor { get; set; } = Color.Empty;
 		public ChartDashStyle BorderLineStyle { get; set; } = ChartDashStyle.NotSet;
 		public int BorderLineWidth { get; set; } = 1;

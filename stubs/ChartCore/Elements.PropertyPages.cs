@@ -38,7 +38,7 @@ namespace Dundas.Charting.WebControl
 
 	public partial class Legend
 	{
-		public LegendDocking Docking = LegendDocking.Right;
+		public LegendDocking Docking { get; set; } = LegendDocking.Right;
 		public StringAlignment Alignment = StringAlignment.Near;
 		public bool DockInsideChartArea;
 		public string DockToChartArea = "NotSet";

@@ -16,6 +16,8 @@ namespace Dundas.Charting.WebControl
 			return FindIndex(e => e.Name == name);
 		}
 
+		// Named apart from the list's own "Item" indexer, so that the library's serializer finds one Item property.
+		[System.Runtime.CompilerServices.IndexerName("ByName")]
 		public T this[string name]
 		{
 			get
@@ -38,7 +40,7 @@ namespace Dundas.Charting.WebControl
 
 	public partial class Grid
 	{
-		public bool Enabled = true;
+		public bool Enabled { get; set; } = true;
 		public Color LineColor = Color.Black;
 		public ChartDashStyle LineStyle = ChartDashStyle.Solid;
 		public int LineWidth = 1;
@@ -85,22 +87,22 @@ namespace Dundas.Charting.WebControl
 		/// <summary>The axis a grid line or strip line belongs to.</summary>
 		internal Axis iw { get { return this; } }
 		public string Name { get { return name; } }
-		public string Title = "";
-		public bool Reverse;
-		public bool Interlaced;
+		public string Title { get; set; } = "";
+		public bool Reverse { get; set; }
+		public bool Interlaced { get; set; }
 		public AxisEnabled Enabled = AxisEnabled.Auto;
-		public readonly Grid MajorGrid = new Grid();
-		public readonly Grid MinorGrid = new Grid { Enabled = false };
+		public Grid MajorGrid { get; set; } = new Grid();
+		public Grid MinorGrid { get; set; } = new Grid { Enabled = false };
 	}
 
 	public partial class ChartArea3DStyle
 	{
-		public bool Enable3D;
-		public bool Clustered;
-		public bool RightAngleAxes = true;
-		public int XAngle = 30;
-		public int YAngle = 30;
-		public int Perspective;
+		public bool Enable3D { get; set; }
+		public bool Clustered { get; set; }
+		public bool RightAngleAxes { get; set; } = true;
+		public int XAngle { get; set; } = 30;
+		public int YAngle { get; set; } = 30;
+		public int Perspective { get; set; }
 		public int PointDepth = 100;
 		public int PointGapDepth = 100;
 		public int WallWidth = 7;
@@ -148,9 +150,13 @@ namespace Dundas.Charting.WebControl
 		internal void Calculate3DPerspective(ChartGraphics graph) { }
 		internal void InitializeControllers() { }
 		internal void RecalculateControllers() { }
-		public readonly Axis AxisX = new Axis("X"), AxisY = new Axis("Y"), AxisX2 = new Axis("X2"), AxisY2 = new Axis("Y2");
+		public Axis AxisX { get; set; } = new Axis("X");
+		public Axis AxisY { get; set; } = new Axis("Y");
+		public Axis AxisX2 { get; set; } = new Axis("X2");
+		public Axis AxisY2 { get; set; } = new Axis("Y2");
+		[Utilities.SerializationVisibility(Utilities.SerializationVisibility.Hidden)]
 		public Axis[] Axes { get { return new[] { AxisX, AxisY, AxisX2, AxisY2 }; } }
-		public readonly ChartArea3DStyle Area3DStyle = new ChartArea3DStyle();
+		public ChartArea3DStyle Area3DStyle { get; set; } = new ChartArea3DStyle();
 		public Color BackColor = Color.Empty;
 	}
 
@@ -170,7 +176,7 @@ namespace Dundas.Charting.WebControl
 		public Legend() : this("Default") { }
 		public Legend(string name) { this.name = name; }
 		public string Name { get { return name; } set { name = value; } }
-		public bool Enabled = true;
+		public bool Enabled { get; set; } = true;
 		public Color BackColor = Color.Empty, BackGradientEndColor = Color.Empty, BorderColor = Color.Empty, FontColor = Color.Black;
 		public Color ShadowColor = Color.FromArgb(128, 0, 0, 0);
 		public GradientType BackGradientType = GradientType.None;
@@ -192,7 +198,7 @@ namespace Dundas.Charting.WebControl
 	{
 		public Title() { }
 		public Title(string text) { Text = text; }
-		public string Text = "";
+		public string Text { get; set; } = "";
 		public bool Visible = true;
 		public override string ToString() { return Text; }
 	}

@@ -32,7 +32,11 @@ namespace Dundas.Charting.WebControl
 		internal static string CommandBodySeperator { get { return StringDecoder.Decode("ᒩ"); } }
 	}
 
-	/// <summary>Saves and loads the chart's settings as XML: all of them, or the appearance only.</summary>
+	/// <summary>
+	/// Saves and loads the chart's settings: as XML through the library's XmlObjectSerializer (the chart's properties, filtered by
+	/// SerializableContent and NonSerializableContent) with the series data beside them unless only the appearance is asked for;
+	/// in the binary format (the callback state; the library holds no binary serializer) in a form of its own.
+	/// </summary>
 	public partial class ChartSerializer
 	{
 		readonly Chart chart;
@@ -47,9 +51,26 @@ namespace Dundas.Charting.WebControl
 
 		bool Appearance { get { return Content == SerializationContent.Appearance; } }
 
+		XmlObjectSerializer XmlSerializer()
+		{
+			return new XmlObjectSerializer { IncludeFilter = SerializableContent, ExcludeFilter = NonSerializableContent, SerializeAsAttribute = IgnoreUnknownXmlAttributes };
+		}
+
 		public void Save(Stream stream)
 		{
 			var doc = new XmlDocument();
+			if (Format == SerializationFormat.Xml)
+			{
+				using (var xml = new MemoryStream())
+				{
+					XmlSerializer().Serialize(chart, xml);
+					doc.Load(xml);
+				}
+				if (!Appearance)
+					SaveSeries(doc.DocumentElement);
+				doc.Save(stream);
+				return;
+			}
 			XmlElement root = doc.CreateElement("Chart");
 			doc.AppendChild(root);
 			root.SetAttribute("Palette", chart.Palette.ToString());
@@ -79,26 +100,32 @@ namespace Dundas.Charting.WebControl
 			{
 				foreach (Title title in chart.Titles)
 					Child(root, "Title", title.Text);
-				foreach (Series series in chart.Series)
-				{
-					XmlElement s = Child(root, "Series", series.Name);
-					s.SetAttribute("ChartType", series.ChartType);
-					s.SetAttribute("ChartArea", series.ChartArea);
-					s.SetAttribute("LegendText", series.LegendText);
-					s.SetAttribute("CustomAttributes", series.CustomAttributes);
-					s.SetAttribute("Color", ColorTranslator.ToHtml(series.Color));
-					foreach (DataPoint point in series.Points)
-					{
-						XmlElement p = doc.CreateElement("Point");
-						p.SetAttribute("X", point.XValue.ToString("R", CultureInfo.InvariantCulture));
-						p.SetAttribute("Label", point.AxisLabel);
-						p.SetAttribute("Y", string.Join(";", Array.ConvertAll(point.YValues, v => v.ToString("R", CultureInfo.InvariantCulture))));
-						s.AppendChild(p);
-					}
-				}
+				SaveSeries(root);
 			}
 			SaveDialogSettings(root);
 			doc.Save(stream);
+		}
+
+		void SaveSeries(XmlElement root)
+		{
+			XmlDocument doc = root.OwnerDocument;
+			foreach (Series series in chart.Series)
+			{
+				XmlElement s = Child(root, "Series", series.Name);
+				s.SetAttribute("ChartType", series.ChartType);
+				s.SetAttribute("ChartArea", series.ChartArea);
+				s.SetAttribute("LegendText", series.LegendText);
+				s.SetAttribute("CustomAttributes", series.CustomAttributes);
+				s.SetAttribute("Color", ColorTranslator.ToHtml(series.Color));
+				foreach (DataPoint point in series.Points)
+				{
+					XmlElement p = doc.CreateElement("Point");
+					p.SetAttribute("X", point.XValue.ToString("R", CultureInfo.InvariantCulture));
+					p.SetAttribute("Label", point.AxisLabel);
+					p.SetAttribute("Y", string.Join(";", Array.ConvertAll(point.YValues, v => v.ToString("R", CultureInfo.InvariantCulture))));
+					s.AppendChild(p);
+				}
+			}
 		}
 
 		static XmlElement Child(XmlElement parent, string name, string key)
@@ -128,6 +155,20 @@ namespace Dundas.Charting.WebControl
 			XmlElement root = doc.DocumentElement;
 			if (root == null || root.Name != "Chart")
 				throw new InvalidOperationException("The stream does not hold a saved chart.");
+			if (Format == SerializationFormat.Xml)
+			{
+				// The series data is this stand-in's part: taken out before the library's serializer reads the chart's properties.
+				var data = new List<XmlElement>();
+				foreach (XmlElement s in root.SelectNodes("Series"))
+					data.Add(s);
+				foreach (XmlElement s in data)
+					root.RemoveChild(s);
+				XmlSerializer().Deserialize(chart, new XmlNodeReader(doc));
+				if (!Appearance && data.Count > 0)
+					LoadSeries(data);
+				chart.BindElements();
+				return;
+			}
 			chart.Palette = (ChartColorPalette)Enum.Parse(typeof(ChartColorPalette), root.GetAttribute("Palette"));
 			chart.ChartAppearance = root.GetAttribute("ChartAppearance");
 			chart.BackColor = ColorTranslator.FromHtml(root.GetAttribute("BackColor"));
@@ -164,8 +205,15 @@ namespace Dundas.Charting.WebControl
 			chart.Titles.Clear();
 			foreach (XmlElement t in root.SelectNodes("Title"))
 				chart.Titles.Add(new Title(t.GetAttribute("Name")));
+			LoadSeries(root.SelectNodes("Series"));
+			LoadDialogSettings(root);
+			chart.BindElements();
+		}
+
+		void LoadSeries(System.Collections.IEnumerable data)
+		{
 			chart.Series.Clear();
-			foreach (XmlElement s in root.SelectNodes("Series"))
+			foreach (XmlElement s in data)
 			{
 				var series = new Series(s.GetAttribute("Name"))
 				{
@@ -180,8 +228,6 @@ namespace Dundas.Charting.WebControl
 					});
 				chart.Series.Add(series);
 			}
-			LoadDialogSettings(root);
-			chart.BindElements();
 		}
 
 		/// <summary>Resets the appearance: default palette, no appearance style.</summary>
