@@ -23,7 +23,7 @@ namespace Tests
 			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 			listener.Stop();
 			Url = "http://127.0.0.1:" + port + "/";
-			var info = new ProcessStartInfo("setsid", "bash scripts/serve.sh " + part + " " + port)
+			var info = new ProcessStartInfo("bash", "scripts/serve.sh " + part + " " + port)
 			{
 				WorkingDirectory = Top, UseShellExecute = false,
 				RedirectStandardOutput = true, RedirectStandardError = true,
@@ -49,10 +49,22 @@ namespace Tests
 
 		public string Get(string path) => Http.GetStringAsync(path).Result;
 
+		/// <summary>Posts a page back as a browser would: its hidden fields (view state …) with the given fields.</summary>
+		public string PostBack(string path, string page, params string[] nameValues)
+		{
+			var form = new System.Collections.Generic.Dictionary<string, string>();
+			foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(page,
+				"<input[^>]*name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\"[^>]*type=\"hidden\"|<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+				form[m.Groups[1].Success ? m.Groups[1].Value : m.Groups[3].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[1].Success ? m.Groups[2].Value : m.Groups[4].Value);
+			for (int i = 0; i < nameValues.Length; i += 2) form[nameValues[i]] = nameValues[i + 1];
+			var response = Http.PostAsync(path, new FormUrlEncodedContent(form)).Result;
+			return response.Content.ReadAsStringAsync().Result;
+		}
+
 		public void Dispose()
 		{
 			Http.Dispose();
-			try { Process.Start("kill", "-TERM -" + _process.Id).WaitForExit(); } catch { }
+			try { Process.Start("kill", "-TERM " + _process.Id).WaitForExit(); } catch { }
 			_process.WaitForExit(10000);
 		}
 
