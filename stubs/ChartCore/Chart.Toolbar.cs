@@ -270,7 +270,7 @@ namespace Dundas.Charting.WebControl
 	public enum ChartImageFormat { Png, Jpeg, Bmp, Tiff, Gif, Svg, Emf, EmfPlus, EmfDual }
 
 	/// <summary>The chart's image map areas (the plain drawing keeps none of its own).</summary>
-	public class MapAreasCollection : List<object>
+	public class MapAreasCollection : List<MapArea>
 	{
 		internal void PreRender() { }
 	}

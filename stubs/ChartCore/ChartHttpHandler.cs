@@ -14,7 +14,7 @@ using Dundas.Charting.WebControl.Commands;
 
 namespace Dundas.Charting.WebControl
 {
-	public class ChartHttpHandler : IHttpHandler
+	public partial class ChartHttpHandler : IHttpHandler
 	{
 		const string HandlerName = "dcwc.axd";
 		static readonly Dictionary<string, KeyValuePair<DateTime, byte[]>> images = new Dictionary<string, KeyValuePair<DateTime, byte[]>>();

@@ -19,7 +19,7 @@ namespace Dundas.Charting.WebControl
 		internal void Resize(ChartGraphics graph, bool is3D) { }
 	}
 
-	public class ChartPicture : ChartImage
+	public partial class ChartPicture : ChartImage
 	{
 		readonly Chart chart;
 		internal ChartPicture(Chart chart) { this.chart = chart; Service = new ChartServiceHolder(chart); common = new CommonElements(chart); }
@@ -42,7 +42,7 @@ namespace Dundas.Charting.WebControl
 		internal AnnotationCollection Annotations { get { return chart.Annotations; } }
 		internal void FireCommand(CommandFiringArgs e) { chart.OnCommandFiring(e); }
 		internal void FireCommand(CommandFiredArgs e) { chart.OnCommandFired(e); }
-		internal Image GetImage(float resolution) { return chart.DrawImage(); }
+		internal Image GetImage(float resolution) { Image image = chart.DrawImage(); chart.AddZoomPanels(); return image; }
 		internal static string GetDefaultFontFamilyName() { return FontFamily.GenericSansSerif.Name; }
 	}
 
@@ -52,7 +52,7 @@ namespace Dundas.Charting.WebControl
 		internal Chart Chart { get; private set; }
 	}
 
-	internal class CommonElements
+	internal partial class CommonElements
 	{
 		readonly ChartTypes.ChartTypeRegistry chartTypes = new ChartTypes.ChartTypeRegistry();
 		internal CommonElements(Chart chart) { Chart = chart; ContentFactory = new BorderSkinFactory(); }
@@ -65,7 +65,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>Converts between pixels and the relative (0-100) coordinates of the chart picture.</summary>
-	internal class ChartGraphics : IDisposable
+	internal partial class ChartGraphics : IDisposable
 	{
 		int width = 1, height = 1;
 		internal Graphics Graphics;

@@ -35,7 +35,7 @@ namespace Dundas.Charting.WebControl
 
 	public interface INamed { string Name { get; } }
 
-	public class Grid
+	public partial class Grid
 	{
 		public bool Enabled = true;
 		public Color LineColor = Color.Black;
@@ -43,38 +43,30 @@ namespace Dundas.Charting.WebControl
 		public int LineWidth = 1;
 	}
 
-	public class TickMark : Grid
+	public partial class TickMark : Grid
 	{
 		public float Size = 1;
 	}
 
-	public class LabelStyle
+	public partial class LabelStyle
 	{
 		public Color FontColor = Color.Black;
 		public string Format = "";
 	}
 
-	/// <summary>The part of an axis in view (the zoom issue brings zooming).</summary>
-	public class AxisScaleView
-	{
-		public double Position = double.NaN;
-		public bool IsZoomed { get { return false; } }
-		internal void CalculateCustomLabelsIndexes() { }
-	}
-
 	public enum AxisName { X, Y, X2, Y2 }
 
-	public class Axis : INamed
+	public partial class Axis : INamed
 	{
 		internal string name;
 		internal ChartArea chartArea;
 		internal Chart chart { get { return null; } }
-		public Axis(string name) { this.name = name; CustomLabels = new CustomLabelsCollection(this); }
+		public Axis(string name) { this.name = name; CustomLabels = new CustomLabelsCollection(this); View = new AxisScaleView(this); ScrollBar.axis = this; }
 		public AxisName Type { get { return (AxisName)Enum.Parse(typeof(AxisName), name); } }
 		public readonly CustomLabelsCollection CustomLabels;
 		public readonly LabelStyle LabelStyle = new LabelStyle();
 		public readonly TickMark MajorTickMark = new TickMark(), MinorTickMark = new TickMark { Enabled = false };
-		public readonly AxisScaleView View = new AxisScaleView();
+		public readonly AxisScaleView View;
 		public Color LineColor = Color.Black;
 		public ChartDashStyle LineStyle = ChartDashStyle.Solid;
 		public double Minimum = double.NaN, Maximum = double.NaN;
@@ -84,7 +76,7 @@ namespace Dundas.Charting.WebControl
 		public string Title = "";
 		public bool Reverse;
 		public bool Interlaced;
-		public bool Enabled = true;
+		public AxisEnabled Enabled = AxisEnabled.Auto;
 		public readonly Grid MajorGrid = new Grid();
 		public readonly Grid MinorGrid = new Grid { Enabled = false };
 	}
@@ -103,7 +95,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>The series bound to a chart area.</summary>
-	public class ChartAreaAxes
+	public partial class ChartAreaAxes
 	{
 		internal Chart chart;
 		internal string areaName;
@@ -118,7 +110,7 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	public class ChartArea : ChartAreaAxes, INamed
+	public partial class ChartArea : ChartAreaAxes, INamed
 	{
 		string name;
 		public ChartArea() : this("Default") { }

@@ -8,10 +8,6 @@ using System.Drawing;
 
 namespace Dundas.Charting.WebControl.Ajax
 {
-	/// <summary>A zoom or scroll request of the client (the zoom issue brings its fields).</summary>
-	internal class ZoomEngineState
-	{
-	}
 }
 
 namespace Dundas.Charting.WebControl.Ajax

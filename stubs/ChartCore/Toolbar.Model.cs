@@ -14,7 +14,7 @@ using System.Web.UI.WebControls;
 namespace Dundas.Charting.WebControl
 {
 	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public class ElementPosition
+	public partial class ElementPosition
 	{
 		float x, y, width, height;
 		bool auto = true;
@@ -112,11 +112,10 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>The chart's clickable regions raised through callbacks (none are kept by this stand-in).</summary>
-	internal class PropertyBag : IDisposable
+	internal partial class PropertyBag : IDisposable
 	{
-		internal PropertyBag(IServiceProvider service) { Container = new RegionContainer(); }
+		internal PropertyBag(IServiceProvider service) { Container = new RegionContainer(); this.service = service; }
 		internal RegionContainer Container { get; private set; }
-		internal bool TryHandleRegionClick() { return false; }
 		internal void StartRegionTracking() { }
 		internal void StopRegionTracking() { }
 		internal void DisableRegionTracking() { }

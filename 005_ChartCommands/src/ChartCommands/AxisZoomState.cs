@@ -52,7 +52,7 @@ namespace ChartCommands
 		private IntervalList viewMajorTickMarkIntervals = new IntervalList();
 		private IntervalList viewMinorTickMarkIntervals = new IntervalList();
 		private float fontSize = 8f;
-		private Font savedFont = new Font(ChartPicture.GetDefaultFontName(), 8.25f);
+		private Font savedFont = new Font(ChartPicture.GetDefaultFontFamilyName(), 8.25f);
 		private Color savedLineColor = Color.Empty;
 
 		internal AxisZoomState(Axis axis, ChartArea2 areaZoom)
@@ -175,23 +175,23 @@ namespace ChartCommands
 				{
 					case AxisName.X:
 					{
-						RectangleF bounds = this.area.AreaRectangle;
-						return (int)Math.Round((double) (bounds.Bottom - this.area.PlotRectangle.Bottom));
+						RectangleF bounds = this.area.GetAreaPosition();
+						return (int)Math.Round((double) (bounds.Bottom - this.area.GetSavedChartBounds().Bottom));
 					}
 					case AxisName.X2:
 					{
-						RectangleF bounds = this.area.PlotRectangle;
-						return (int)Math.Round((double) (bounds.Top - this.area.AreaRectangle.Top));
+						RectangleF bounds = this.area.GetSavedChartBounds();
+						return (int)Math.Round((double) (bounds.Top - this.area.GetAreaPosition().Top));
 					}
 					case AxisName.Y:
 					{
-						RectangleF bounds = this.area.AreaRectangle;
-						return (int)Math.Round((double) (bounds.Left - this.area.PlotRectangle.Left));
+						RectangleF bounds = this.area.GetAreaPosition();
+						return (int)Math.Round((double) (bounds.Left - this.area.GetSavedChartBounds().Left));
 					}
 					case AxisName.Y2:
 					{
-						RectangleF bounds = this.area.PlotRectangle;
-						return (int)Math.Round((double) (bounds.Right - this.area.AreaRectangle.Right));
+						RectangleF bounds = this.area.GetSavedChartBounds();
+						return (int)Math.Round((double) (bounds.Right - this.area.GetAreaPosition().Right));
 					}
 					default:
 					{
@@ -216,11 +216,11 @@ namespace ChartCommands
 		{
 			get
 			{
-				if (this.Area.ChartArea.CursorX.GetAxis() == this.Axis)
+				if (this.Area.GetArea().CursorX.GetAxis() == this.Axis)
 				{
-					return (this.Area.ChartArea.CursorX.UserEnabled || this.Area.ChartArea.CursorX.UserSelection);
+					return (this.Area.GetArea().CursorX.UserEnabled || this.Area.GetArea().CursorX.UserSelection);
 				}
-				return (this.Area.ChartArea.CursorY.GetAxis() == this.Axis && (this.Area.ChartArea.CursorY.UserEnabled || this.Area.ChartArea.CursorY.UserSelection));
+				return (this.Area.GetArea().CursorY.GetAxis() == this.Axis && (this.Area.GetArea().CursorY.UserEnabled || this.Area.GetArea().CursorY.UserSelection));
 			}
 		}
 
@@ -322,7 +322,7 @@ namespace ChartCommands
 		{
 			get
 			{
-				return this.area.Properties;
+				return this.area.GetEngine();
 			}
 		}
 
@@ -424,8 +424,8 @@ namespace ChartCommands
 			if (this.axis.View.GetCurrentViewSize() < (this.axis.Maximum - this.axis.Minimum))
 			{
 				string suffix = this.ParamSuffix;
-				double double1 = ChartRenderingHelper.ParseDouble((string)this.area.Properties[StringDecoder.Decode("ᓜᓎᓕᒖᓜᓝᓊᓛᓝᒖᓙᓡ") + suffix]);
-				double double2 = ChartRenderingHelper.ParseDouble((string)this.area.Properties[StringDecoder.Decode("ᓜᓎᓕᒖᓎᓗᓍᒖᓙᓡ") + suffix]);
+				double double1 = ChartRenderingHelper.ParseDoubleOrNaN((string)this.area.GetEngine()[StringDecoder.Decode("ᓜᓎᓕᒖᓜᓝᓊᓛᓝᒖᓙᓡ") + suffix]);
+				double double2 = ChartRenderingHelper.ParseDoubleOrNaN((string)this.area.GetEngine()[StringDecoder.Decode("ᓜᓎᓕᒖᓎᓗᓍᒖᓙᓡ") + suffix]);
 				// Negative pixel positions are clamped to 0. NaN passes through and later stops
 				// the zoom.
 				if (!double.IsNaN(double1) && double1 < 0)
@@ -469,7 +469,7 @@ namespace ChartCommands
 						// pixels differ. The range is widened by one point, downward when
 						// possible, so the zoom is never empty. Example: 3 and 3 become 2 and 3,
 						// and 1 and 1 become 1 and 2.
-						if (this.axis.axisName == AxisName.X && ((ChartElement)this.Area.ChartArea).IndexedSeries((string[])this.Area.ChartArea.seriesNames.ToArray(typeof(string))) && axisValue1 == axisValue2 && double1 != double2)
+						if (this.axis.axisName == AxisName.X && ((ChartElement)this.Area.GetArea()).IndexedSeries((string[])this.Area.GetArea().seriesNames.ToArray(typeof(string))) && axisValue1 == axisValue2 && double1 != double2)
 						{
 							if (axisValue1 > 1)
 							{
@@ -498,13 +498,13 @@ namespace ChartCommands
 							if (prevSize != this.Axis.View.Size)
 							{
 								this.SavedViewPosition = this.Axis.View.Position;
-								this.area.Owner.ViewChanged = true;
+								this.area.GetEngine().ViewChanged = true;
 							}
 							else
 							{
 								this.SavedViewPosition = this.Axis.View.Position;
-								string scriptToExecute = String.Format(StringDecoder.Decode("ᓠᓒᓗᓍᓘᓠᒗᓤᒙᓦᒸᓋᓓᒗᓌᓊᓗᓌᓎᓕᒼᓎᓕᓎᓌᓝᓒᓘᓗᒑᒒᒤ"), this.area.GetScriptId(this.area.ChartArea));
-								this.Area.Owner.Chart.ExecuteClientScript(scriptToExecute);
+								string scriptToExecute = String.Format(StringDecoder.Decode("ᓠᓒᓗᓍᓘᓠᒗᓤᒙᓦᒸᓋᓓᒗᓌᓊᓗᓌᓎᓕᒼᓎᓕᓎᓌᓝᓒᓘᓗᒑᒒᒤ"), this.area.GetClientIdForArea(this.area.GetArea()));
+								this.Area.GetChart().CallbackManager.ExecuteClientScript(scriptToExecute);
 							}
 						}
 					}
@@ -652,11 +652,11 @@ namespace ChartCommands
 			}
 			double num = this.FullRangePixels / ((double) this.CurrentPositionPixel);
 			string suffix = this.ParamSuffix;
-			this.area.Properties[StringDecoder.Decode("ᓙᓘᓜᓒᓝᓒᓘᓗ") + suffix] = this.Axis.View.Position.ToString(CultureInfo.InvariantCulture);
-			this.area.Properties[StringDecoder.Decode("ᓙᓘᓜᓒᓝᓒᓘᓗᒖᓙᓡ") + suffix] = this.CurrentPositionPixel.ToString(CultureInfo.InvariantCulture);
-			this.area.Properties[StringDecoder.Decode("ᓙᓘᓜᓒᓝᓒᓘᓗᒖᓌᓘᓎᓏ") + suffix] = num.ToString(CultureInfo.InvariantCulture);
-			this.area.Properties[StringDecoder.Decode("ᓜᓎᓕᒖᓜᓝᓊᓛᓝᒖᓙᓡ") + suffix] = StringDecoder.Decode("ᒖᒚ");
-			this.area.Properties[StringDecoder.Decode("ᓜᓎᓕᒖᓎᓗᓍᒖᓙᓡ") + suffix] = StringDecoder.Decode("ᒖᒚ");
+			this.area.GetEngine()[StringDecoder.Decode("ᓙᓘᓜᓒᓝᓒᓘᓗ") + suffix] = this.Axis.View.Position.ToString(CultureInfo.InvariantCulture);
+			this.area.GetEngine()[StringDecoder.Decode("ᓙᓘᓜᓒᓝᓒᓘᓗᒖᓙᓡ") + suffix] = this.CurrentPositionPixel.ToString(CultureInfo.InvariantCulture);
+			this.area.GetEngine()[StringDecoder.Decode("ᓙᓘᓜᓒᓝᓒᓘᓗᒖᓌᓘᓎᓏ") + suffix] = num.ToString(CultureInfo.InvariantCulture);
+			this.area.GetEngine()[StringDecoder.Decode("ᓜᓎᓕᒖᓜᓝᓊᓛᓝᒖᓙᓡ") + suffix] = StringDecoder.Decode("ᒖᒚ");
+			this.area.GetEngine()[StringDecoder.Decode("ᓜᓎᓕᒖᓎᓗᓍᒖᓙᓡ") + suffix] = StringDecoder.Decode("ᒖᒚ");
 		}
 
 		/// <summary>
@@ -668,7 +668,7 @@ namespace ChartCommands
 		{
 			if (this.axis.axisName == AxisName.X || this.axis.axisName == AxisName.X2)
 			{
-				if (((ChartElement)this.Area.ChartArea).IndexedSeries((string[])this.Area.ChartArea.seriesNames.ToArray(typeof(string))))
+				if (((ChartElement)this.Area.GetArea()).IndexedSeries((string[])this.Area.GetArea().seriesNames.ToArray(typeof(string))))
 				{
 					return Math.Round(axisValue);
 				}
@@ -844,7 +844,7 @@ namespace ChartCommands
 			// previous value.
 			if (this.IsZoomed)
 			{
-				this.scrollBarPosition = Rectangle.Round(ChartRenderingHelper.GetAbsoluteRectangle(this.area.GetAbsoluteArea(), this.axis.ScrollBar.GetRelativePosition()));
+				this.scrollBarPosition = Rectangle.Round(ChartRenderingHelper.ScaleRectangleF(this.area.GetChartBounds(), this.axis.ScrollBar.GetRelativePosition()));
 			}
 			this.SavedViewPosition = this.axis.View.Position;
 			this.offsetLabels = (this.axis.autoLabelOffset > 0);

@@ -90,7 +90,7 @@ namespace ChartCommands
         /// <returns>Reference to the Common objects.</returns>
         internal CommonElements GetCommonElements()
         {
-            return GetChart().common;
+            return GetChart().Common;
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace ChartCommands
         /// </summary>
         internal int GetXSections()
         {
-            return GetAxisHandlerForSection(AxisSection.Horizontal).PageCount();
+            return GetAxisHandlerForSection(AxisSection.Horizontal).PageCount;
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace ChartCommands
         /// </summary>
         internal int GetYSections()
         {
-            return GetAxisHandlerForSection(AxisSection.Vertical).PageCount();
+            return GetAxisHandlerForSection(AxisSection.Vertical).PageCount;
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace ChartCommands
             {
                 // Only zoomed axes write their state. An unzoomed axis keeps whatever it stored
                 // before.
-                if (axisState.IsZoomed())
+                if (axisState.IsZoomed)
                 {
                     axisState.SaveZoomState();
                 }
@@ -337,7 +337,7 @@ namespace ChartCommands
             {
                 // While a command is active, every axis captures its state, not only the zoomed
                 // ones.
-                if (axisState.IsZoomed() || !String.IsNullOrEmpty(_Engine.ActiveCommand))
+                if (axisState.IsZoomed || !String.IsNullOrEmpty(_Engine.ActiveCommand))
                 {
                     axisState.CaptureAxisState();
                 }
@@ -502,7 +502,7 @@ namespace ChartCommands
             {
                 // The view position saved before rendering is put back before the zoom is
                 // released.
-                axisState.GetAxis().View.Position = axisState.SavedViewPosition;
+                axisState.Axis.View.Position = axisState.SavedViewPosition;
                 axisState.ReleaseZoom();
                 axisState.RestoreLineColor();
             }
@@ -535,7 +535,7 @@ namespace ChartCommands
         {
             foreach (AxisZoomState axisState in AxisHandlers)
             {
-                if (axisState.GetAxisPosition() == axisPosition)
+                if (axisState.AxisPosition == axisPosition)
                 {
                     return axisState;
                 }
@@ -613,9 +613,9 @@ namespace ChartCommands
                 // Only primary axes are considered, and the first match in Axes order wins.
                 // Callers such as GetXSections and GetPlotRectangle dereference the result, so the
                 // area needs a primary axis in each direction.
-                if (axisState.GetAxisType() == AxisType.Primary)
+                if (axisState.AxisType == AxisType.Primary)
                 {
-                    AxisPosition axisPos = axisState.GetAxisPosition();
+                    AxisPosition axisPos = axisState.AxisPosition;
                     switch (orientation)
                     {
                         case AxisSection.Horizontal:
@@ -642,7 +642,7 @@ namespace ChartCommands
         internal SizeF GetChartSize()
         {
             // The integer picture size converts implicitly to SizeF.
-            return new Size(_Chart.chartPicture.Width, _Chart.chartPicture.Height);
+            return new Size(_Chart.ChartPicture.Width, _Chart.ChartPicture.Height);
         }
 
         /// <summary>
@@ -706,19 +706,19 @@ namespace ChartCommands
             Rectangle result = innerPlot;
             bool horizontalZoomed = false;
             bool verticalZoomed = false;
-            if (GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomed())
+            if (GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomed)
             {
                 // Only the width changes. X stays at the inner plot's left edge, so the zoomed
                 // content extends to the right.
-                result.Width = GetAxisHandlerForSection(AxisSection.Horizontal).MaximumValue();
+                result.Width = GetAxisHandlerForSection(AxisSection.Horizontal).FullRangePixels;
                 horizontalZoomed = true;
             }
-            if (GetAxisHandlerForSection(AxisSection.Vertical).IsZoomed())
+            if (GetAxisHandlerForSection(AxisSection.Vertical).IsZoomed)
             {
                 // The vertical extent grows upward while the bottom edge stays fixed. For example,
                 // with an inner plot of Y=50 and Height=200 (bottom 250) and a zoomed maximum of
                 // 600, Y becomes 50 + (200 - 600) = -350 and Height becomes 250 - (-350) = 600.
-                result.Y = result.Y + (result.Height - GetAxisHandlerForSection(AxisSection.Vertical).MaximumValue());
+                result.Y = result.Y + (result.Height - GetAxisHandlerForSection(AxisSection.Vertical).FullRangePixels);
                 result.Height = innerPlot.Bottom - result.Y;
                 verticalZoomed = true;
             }
@@ -780,7 +780,7 @@ namespace ChartCommands
             RectangleF pos = GetSavedChartBounds();
             AxisZoomState xAxis = GetAxisHandlerForSection(AxisSection.Horizontal);
             AxisZoomState yAxis = GetAxisHandlerForSection(AxisSection.Vertical);
-            if (xAxis.IsZoomed() && yAxis.IsZoomed())
+            if (xAxis.IsZoomed && yAxis.IsZoomed)
             {
                 if (_Area.BorderStyle != ChartDashStyle.NotSet)
                 {
@@ -790,13 +790,13 @@ namespace ChartCommands
                     pos.Inflate(-borderWidth, -borderWidth); 
                 }
             }
-            else if (xAxis.IsZoomed())
+            else if (xAxis.IsZoomed)
             {
-                InflateByAxisLine(xAxis.GetAxis(), ref pos);
+                InflateByAxisLine(xAxis.Axis, ref pos);
             }
-            else if (yAxis.IsZoomed())
+            else if (yAxis.IsZoomed)
             {
-                InflateByAxisLine(yAxis.GetAxis(), ref pos);
+                InflateByAxisLine(yAxis.Axis, ref pos);
             }
 
             return Rectangle.Round(pos);
@@ -820,7 +820,7 @@ namespace ChartCommands
         /// <returns>Scroll bar rectangle.</returns>
         internal Rectangle GetScrollBarRectangle(AxisPosition position)
         {
-            RectangleF scrollBarRelatetive = FindAxisHandler(position).GetAxis().ScrollBar.GetScrollBarPosition();
+            RectangleF scrollBarRelatetive = FindAxisHandler(position).Axis.ScrollBar.GetScrollBarPosition();
             Rectangle absRect = Rectangle.Round(ChartRenderingHelper.ScaleRectangleF(GetChartBounds(), scrollBarRelatetive));
             // The height is increased by one pixel after rounding. The width is left as it is.
             absRect.Height += 1;
@@ -835,7 +835,7 @@ namespace ChartCommands
         /// <returns>Button rectangle.</returns>
         internal Rectangle GetScrollBarButtonRectangle(AxisPosition position, ScrollBarButtonType buttonType)
         {
-            AxisScrollBar scrollBar = FindAxisHandler(position).GetAxis().ScrollBar;
+            AxisScrollBar scrollBar = FindAxisHandler(position).Axis.ScrollBar;
             RectangleF scrollBarRelatetive = scrollBar.GetScrollBarPosition();
             RectangleF buttonPos = scrollBar.GetScrollBarButtonPositionRelativeToScrollBar(scrollBarRelatetive, buttonType);
             Rectangle absRect = Rectangle.Round(ChartRenderingHelper.ScaleRectangleF(GetChartBounds(), buttonPos));
@@ -890,8 +890,8 @@ namespace ChartCommands
             // With PageCount 1, index 0 is both first and last.
             _Engine.EdgeFlags[2] = xIndex == 0;
             _Engine.EdgeFlags[4] = yIndex == 0;
-            _Engine.EdgeFlags[8] = xIndex >= GetAxisHandlerForSection(AxisSection.Horizontal).PageCount() - 1;
-            _Engine.EdgeFlags[16] = yIndex >= GetAxisHandlerForSection(AxisSection.Vertical).PageCount() - 1;
+            _Engine.EdgeFlags[8] = xIndex >= GetAxisHandlerForSection(AxisSection.Horizontal).PageCount - 1;
+            _Engine.EdgeFlags[16] = yIndex >= GetAxisHandlerForSection(AxisSection.Vertical).PageCount - 1;
         }
 
         /// <summary>
@@ -901,12 +901,12 @@ namespace ChartCommands
         {
             // Only zoomed primary axes restore their snapshots.
             AxisZoomState axisState = GetAxisHandlerForSection(AxisSection.Horizontal);
-            if (axisState.IsZoomed())
+            if (axisState.IsZoomed)
             {
                 axisState.RestoreSnapshots(true);
             }
             axisState = GetAxisHandlerForSection(AxisSection.Vertical);
-            if (axisState.IsZoomed())
+            if (axisState.IsZoomed)
             {
                 axisState.RestoreSnapshots(true);
             }
@@ -1074,7 +1074,7 @@ namespace ChartCommands
             resultMaps.Add(plotMap);
 
             // Axis tiles are produced only when both axes are zoomed and the caller asks for them.
-            if (includeAxes && GetAxisHandlerForSection(AxisSection.Vertical).IsZoomed() && GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomed())
+            if (includeAxes && GetAxisHandlerForSection(AxisSection.Vertical).IsZoomed && GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomed)
             {
                 foreach (Axis axis in GetArea().Axes)
                 {
@@ -1278,7 +1278,7 @@ namespace ChartCommands
                 MapArea map = mapAreas[areaIndex].Copy();
 
                 // Transform map area coordinates to crop area rectangle
-                TransformMapArea(map, GetChart().chartPicture.common.graph, cropArea.Location);
+                TransformMapArea(map, GetChart().ChartPicture.common.graph, cropArea.Location);
 
                 if (map.Shape == MapAreaShape.Rectangle)
                 {
@@ -1532,8 +1532,8 @@ namespace ChartCommands
         {
             AxisZoomState xAxis = GetAxisHandlerForSection(AxisSection.Horizontal);
             AxisZoomState yAxis = GetAxisHandlerForSection(AxisSection.Vertical);
-            int xSections = xAxis.PageCount();
-            int ySections = yAxis.PageCount();
+            int xSections = xAxis.PageCount;
+            int ySections = yAxis.PageCount;
 
             StringBuilder scriptBuilder = new StringBuilder();
 
@@ -1547,11 +1547,11 @@ namespace ChartCommands
                 {
                     // An axis with a single section starts at index 0 whatever its current page
                     // is.
-                    startX = xAxis.CurrentPage();
+                    startX = xAxis.CurrentPage;
                 }
                 if (ySections > 1)
                 {
-                    startY = yAxis.CurrentPage();
+                    startY = yAxis.CurrentPage;
                 }
 
                 int sectionsToRender = 3;
@@ -1564,11 +1564,11 @@ namespace ChartCommands
                 int endY = Math.Min(ySections, startY + sectionsToRender);
 
                 // Render loop panes.
-                double xViewPosition = xAxis.GetAxis().View.Position;
-                double yViewPosition = yAxis.GetAxis().View.Position;
+                double xViewPosition = xAxis.Axis.View.Position;
+                double yViewPosition = yAxis.Axis.View.Position;
                 try
                 {
-                    GetChart().chartPicture.isZoomRendering = true;
+                    GetChart().ChartPicture.isZoomRendering = true;
                     for (int currentXIndex = startX; currentXIndex < endX; currentXIndex++)
                     {
                         for (int currentYIndex = startY; currentYIndex < endY; currentYIndex++)
@@ -1603,9 +1603,9 @@ namespace ChartCommands
                 {
                     // The original view positions and the zoom-rendering flag are restored even if
                     // a tile render throws.
-                    xAxis.GetAxis().View.Position = xViewPosition;
-                    yAxis.GetAxis().View.Position = yViewPosition;
-                    GetChart().chartPicture.isZoomRendering = false;
+                    xAxis.Axis.View.Position = xViewPosition;
+                    yAxis.Axis.View.Position = yViewPosition;
+                    GetChart().ChartPicture.isZoomRendering = false;
                 }
 
                 // Get area offset
@@ -1616,8 +1616,8 @@ namespace ChartCommands
                     loopPanePrefix,
                     origin.X,
                     origin.Y,
-                    xAxis.GetTotalSize(),
-                    yAxis.GetTotalSize());
+                    xAxis.FullRangePixels,
+                    yAxis.FullRangePixels);
 
                 if (scriptBuilder.Length > 0)
                 {
@@ -1680,7 +1680,7 @@ namespace ChartCommands
             AxisZoomState xAxis = GetAxisHandlerForSection(AxisSection.Horizontal);
             AxisZoomState yAxis = GetAxisHandlerForSection(AxisSection.Vertical);
 
-            Point retVal = new Point(xAxis.CurrentPositionPixel(), yAxis.CurrentPositionPixel());
+            Point retVal = new Point(xAxis.CurrentPositionPixel, yAxis.CurrentPositionPixel);
             // Negative pixel positions are clamped to zero before any mirroring.
             if (retVal.X < 0)
             {
@@ -1691,18 +1691,18 @@ namespace ChartCommands
                 retVal.Y = 0;
             }
 
-            if (xAxis.GetAxis().Reverse)
+            if (xAxis.Axis.Reverse)
             {
                 // A reversed X axis is mirrored within the total size. With a total of 1000, a
                 // current pixel of 200 and a minimum of 100, the origin X is 1000 - 200 - 100 =
                 // 700. The horizontal scroll bar uses the same formula, so change both together.
-                retVal.X = xAxis.GetTotalSize() - retVal.X - xAxis.MinimumValue();
+                retVal.X = xAxis.FullRangePixels - retVal.X - xAxis.ViewEndPixel;
             }
             // Y is mirrored when the axis is not reversed, because pixel Y grows downward while
             // axis values grow upward. The vertical scroll bar mirrors under the same condition.
-            if (yAxis.GetAxis().Reverse == false)
+            if (yAxis.Axis.Reverse == false)
             {
-                retVal.Y = yAxis.GetTotalSize() - retVal.Y - yAxis.MinimumValue();
+                retVal.Y = yAxis.FullRangePixels - retVal.Y - yAxis.ViewEndPixel;
             }
             return retVal;
         }
@@ -1715,7 +1715,7 @@ namespace ChartCommands
             AxisZoomState xAxis = GetAxisHandlerForSection(AxisSection.Horizontal);
             AxisZoomState yAxis = GetAxisHandlerForSection(AxisSection.Vertical);
 
-            Rectangle paneRectangle = new Rectangle(0, 0, xAxis.GetTotalSize(), yAxis.GetTotalSize());
+            Rectangle paneRectangle = new Rectangle(0, 0, xAxis.FullRangePixels, yAxis.FullRangePixels);
             return paneRectangle;
         }
 
@@ -1835,7 +1835,7 @@ namespace ChartCommands
                 GetChart().IsDesignMode().ToString().ToLower(),
                 GetChart().ChartScrollTimeout,
                 area.AlignWithChartArea == StringDecoder.Decode("ᒷᓘᓝᒼᓎᓝ") ? StringDecoder.Decode("ᓖᓊᓜᓝᓎᓛ") : area.AlignOrientation.ToString().ToLower(),
-                String.Format(StringDecoder.Decode("ᓗᓎᓠᒉᒭᓞᓗᓍᓊᓜᒹᓘᓒᓗᓝᒑᓤᒙᓦᒕᓤᒚᓦᒒ"), GetAxisHandlerForSection(AxisSection.Horizontal).GetTotalSize(), GetAxisHandlerForSection(AxisSection.Vertical).GetTotalSize())
+                String.Format(StringDecoder.Decode("ᓗᓎᓠᒉᒭᓞᓗᓍᓊᓜᒹᓘᓒᓗᓝᒑᓤᒙᓦᒕᓤᒚᓦᒒ"), GetAxisHandlerForSection(AxisSection.Horizontal).FullRangePixels, GetAxisHandlerForSection(AxisSection.Vertical).FullRangePixels)
             };
             string panelScript = String.Format(
                 StringDecoder.Decode("ᓠᓒᓗᓍᓘᓠᒗᓤᒙᓦᒸᓋᓓᒉᒦᒉᓗᓎᓠᒉᒭᓞᓗᓍᓊᓜᒬᓑᓊᓛᓝᒪᓛᓎᓊᒰᓛᓒᓍᒑᒐᓤᒚᓦᒐᒕᒐᓤᒛᓦᒐᒕᒐᓤᒜᓦᒐᒕᒐᓤᒝᓦᒐᒕᒐᓤᒞᓦᒐᒕᓤᒟᓦᒕᓤᒠᓦᒕᓤᒡᓦᒕᓤᒢᓦᒕᓤᒚᒙᓦᒕᓤᒚᒚᓦᒕᓤᒚᒛᓦᒕᒐᓤᒚᒜᓦᒐᒕᓤᒚᒝᓦᒕᓤᒚᒞᓦᒕᓤᒚᒟᓦᒕᒐᓤᒚᒠᓦᒐᒕᓤᒚᒡᓦᒕᓤᒚᒢᓦᒕᒉᓤᒛᒙᓦᒕᒉᒐᓤᒛᒚᓦᒐᒒᒤ"),
@@ -1861,7 +1861,7 @@ namespace ChartCommands
         /// <param name="borderPanel">Panel to use for border.</param>
         internal void AddTilePanels(Panel borderPanel)
         {
-            if (GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomed() && GetAxisHandlerForSection(AxisSection.Vertical).IsZoomed())
+            if (GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomed && GetAxisHandlerForSection(AxisSection.Vertical).IsZoomed)
             {
                 Rectangle tileSize = GetTileSize();
 
@@ -1915,7 +1915,7 @@ namespace ChartCommands
                 return;
             }
 
-            if (GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomed())
+            if (GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomed)
             {
                 // Only horizontal axis is zoomed
                 Rectangle panelBounds = Rectangle.Round(GetAreaPosition());
@@ -1943,7 +1943,7 @@ namespace ChartCommands
                 return;
             }
 
-            if (GetAxisHandlerForSection(AxisSection.Vertical).IsZoomed())
+            if (GetAxisHandlerForSection(AxisSection.Vertical).IsZoomed)
             {
                 // Only vertical axis is zoomed
                 Rectangle panelBounds = Rectangle.Round(GetAreaPosition());
@@ -1970,7 +1970,7 @@ namespace ChartCommands
 
             // With nothing zoomed, a plain plot panel is still added when either axis can be
             // zoomed, so users can start a selection.
-            if (GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomable() || GetAxisHandlerForSection(AxisSection.Vertical).IsZoomable())
+            if (GetAxisHandlerForSection(AxisSection.Horizontal).IsCursorInteractive || GetAxisHandlerForSection(AxisSection.Vertical).IsCursorInteractive)
             {
                 // Regular plot area
                 CreateTilePanel(borderPanel,
@@ -1996,24 +1996,24 @@ namespace ChartCommands
         internal void AddScrollBarControls(Panel borderPanel)
         {
             // Add Horizontal Scroll Bars
-            if (GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomed())
+            if (GetAxisHandlerForSection(AxisSection.Horizontal).IsZoomed)
             {
                 AxisZoomState hAxisState = GetAxisHandlerForSection(AxisSection.Horizontal);
-                if (hAxisState.GetAxis().ScrollBar.Enabled)
+                if (hAxisState.Axis.ScrollBar.Enabled)
                 {
-                    Rectangle rectToUse = hAxisState.GetScrollBarBounds();
+                    Rectangle rectToUse = hAxisState.ScrollBarPosition;
 
                     ScrollBarControl horizontalScrollBar = new ScrollBarControl(
                         GetChart(),
-                        GetChart().GetUniqueAreaName(GetArea()) + StringDecoder.Decode("ᓧᓧ") + hAxisState.GetAxis().Type.ToString(),
-                        hAxisState.GetAxis().ScrollBar);
+                        GetChart().GetUniqueAreaName(GetArea()) + StringDecoder.Decode("ᓧᓧ") + hAxisState.Axis.Type.ToString(),
+                        hAxisState.Axis.ScrollBar);
                     horizontalScrollBar.ID = GetClientIdForArea(GetArea()) + StringDecoder.Decode("ᓈᒼᓌᓛᓘᓕᓕᓎᓛ") + AxisName.X.ToString();
-                    horizontalScrollBar.ScrollState(GetClientIdForArea(GetArea()));
+                    horizontalScrollBar.ScrollState = GetClientIdForArea(GetArea());
 
                     horizontalScrollBar.Width = new Unit(rectToUse.Width);
-                    horizontalScrollBar.Height = new Unit((int)hAxisState.GetAxis().ScrollBar.Size);
-                    horizontalScrollBar.BackColor = ChartRenderingHelper.ColorOrDefault(hAxisState.GetAxis().ScrollBar.BackColor, Color.GhostWhite);
-                    horizontalScrollBar.BorderColor = hAxisState.GetAxis().ScrollBar.LineColor;
+                    horizontalScrollBar.Height = new Unit((int)hAxisState.Axis.ScrollBar.Size);
+                    horizontalScrollBar.BackColor = ChartRenderingHelper.ColorOrDefault(hAxisState.Axis.ScrollBar.BackColor, Color.GhostWhite);
+                    horizontalScrollBar.BorderColor = hAxisState.Axis.ScrollBar.LineColor;
                     // These are scroll bar styles - Always same for all axis.
                     horizontalScrollBar.BorderStyle = System.Web.UI.WebControls.BorderStyle.Solid;
                     horizontalScrollBar.BorderWidth = new Unit(1);
@@ -2025,28 +2025,28 @@ namespace ChartCommands
                     horizontalScrollBar.Style[StringDecoder.Decode("ᓕᓎᓏᓝ")] = rectToUse.X.ToString() + StringDecoder.Decode("ᓙᓡ");
                     horizontalScrollBar.Style[StringDecoder.Decode("ᓝᓘᓙ")] = rectToUse.Y.ToString() + StringDecoder.Decode("ᓙᓡ");
 
-                    horizontalScrollBar.Maximum(hAxisState.GetTotalSize());
+                    horizontalScrollBar.Maximum = hAxisState.FullRangePixels;
 
                     // Position depends on reverse or not
-                    if (hAxisState.GetAxis().Reverse)
+                    if (hAxisState.Axis.Reverse)
                     {
                         // This must stay the same mirror as GetTileOrigin. With a maximum of 1000,
                         // a position of 200 and a minimum of 100, the bar value is 700.
-                        horizontalScrollBar.CurrentValue(horizontalScrollBar.GetMaximum() - hAxisState.CurrentPositionPixel() - hAxisState.MinimumValue());
+                        horizontalScrollBar.CurrentValue = horizontalScrollBar.Maximum - hAxisState.CurrentPositionPixel - hAxisState.ViewEndPixel;
                     }
                     else
                     {
-                        horizontalScrollBar.CurrentValue(hAxisState.CurrentPositionPixel());
+                        horizontalScrollBar.CurrentValue = hAxisState.CurrentPositionPixel;
                     }
-                    if (horizontalScrollBar.GetCurrentValue() < 0)
+                    if (horizontalScrollBar.CurrentValue < 0)
                     {
                         // A negative result, such as a pixel position past the mirrored range, is
                         // clamped to zero.
-                        horizontalScrollBar.CurrentValue(0);
+                        horizontalScrollBar.CurrentValue = 0;
                     }
 
                     // Add the scroll bar only if there is something to scroll
-                    if (horizontalScrollBar.GetMaximum() > horizontalScrollBar.Width.Value)
+                    if (horizontalScrollBar.Maximum > horizontalScrollBar.Width.Value)
                     {
                         // The bar is added only when the total pixel size strictly exceeds the
                         // visible width. For example, a total of 1200 against a width of 300 adds
@@ -2057,24 +2057,24 @@ namespace ChartCommands
             }
 
             // Add Vertical Scroll Bars
-            if (GetAxisHandlerForSection(AxisSection.Vertical).IsZoomed())
+            if (GetAxisHandlerForSection(AxisSection.Vertical).IsZoomed)
             {
                 AxisZoomState vAxisState = GetAxisHandlerForSection(AxisSection.Vertical);
-                if (vAxisState.GetAxis().ScrollBar.Enabled)
+                if (vAxisState.Axis.ScrollBar.Enabled)
                 {
                     ScrollBarControl verticalScrollBar = new ScrollBarControl(
                         GetChart(),
-                        GetChart().GetUniqueAreaName(GetArea()) + StringDecoder.Decode("ᓧᓧ") + vAxisState.GetAxis().Type.ToString(),
-                        vAxisState.GetAxis().ScrollBar);
+                        GetChart().GetUniqueAreaName(GetArea()) + StringDecoder.Decode("ᓧᓧ") + vAxisState.Axis.Type.ToString(),
+                        vAxisState.Axis.ScrollBar);
 
-                    Rectangle rectToUse = vAxisState.GetScrollBarBounds();
+                    Rectangle rectToUse = vAxisState.ScrollBarPosition;
                     verticalScrollBar.ID = GetClientIdForArea(GetArea()) + StringDecoder.Decode("ᓈᒼᓌᓛᓘᓕᓕᓎᓛ") + AxisName.Y.ToString();
-                    verticalScrollBar.ScrollState(GetClientIdForArea(GetArea()));
+                    verticalScrollBar.ScrollState = GetClientIdForArea(GetArea());
 
                     verticalScrollBar.Height = new Unit(rectToUse.Height);
-                    verticalScrollBar.Width = new Unit((int)vAxisState.GetAxis().ScrollBar.Size);
-                    verticalScrollBar.BackColor = ChartRenderingHelper.ColorOrDefault(vAxisState.GetAxis().ScrollBar.BackColor, Color.GhostWhite);
-                    verticalScrollBar.BorderColor = vAxisState.GetAxis().ScrollBar.LineColor;
+                    verticalScrollBar.Width = new Unit((int)vAxisState.Axis.ScrollBar.Size);
+                    verticalScrollBar.BackColor = ChartRenderingHelper.ColorOrDefault(vAxisState.Axis.ScrollBar.BackColor, Color.GhostWhite);
+                    verticalScrollBar.BorderColor = vAxisState.Axis.ScrollBar.LineColor;
                     // These are scroll bar styles - Always same for all axis.
                     verticalScrollBar.BorderStyle = System.Web.UI.WebControls.BorderStyle.Solid;
                     verticalScrollBar.BorderWidth = new Unit(1);
@@ -2084,26 +2084,26 @@ namespace ChartCommands
                     verticalScrollBar.Style[StringDecoder.Decode("ᓕᓎᓏᓝ")] = rectToUse.Left.ToString() + StringDecoder.Decode("ᓙᓡ");
                     verticalScrollBar.Style[StringDecoder.Decode("ᓝᓘᓙ")] = rectToUse.Y.ToString() + StringDecoder.Decode("ᓙᓡ");
 
-                    verticalScrollBar.Maximum(vAxisState.GetTotalSize());
+                    verticalScrollBar.Maximum = vAxisState.FullRangePixels;
 
                     // Position depends on reverse or not
-                    if (vAxisState.GetAxis().Reverse == false)
+                    if (vAxisState.Axis.Reverse == false)
                     {
                         // The condition is the inverse of the horizontal one, matching
                         // GetTileOrigin: a non-reversed vertical axis is mirrored.
-                        verticalScrollBar.CurrentValue(verticalScrollBar.GetMaximum() - vAxisState.CurrentPositionPixel() - vAxisState.MinimumValue());
+                        verticalScrollBar.CurrentValue = verticalScrollBar.Maximum - vAxisState.CurrentPositionPixel - vAxisState.ViewEndPixel;
                     }
                     else
                     {
-                        verticalScrollBar.CurrentValue(vAxisState.CurrentPositionPixel());
+                        verticalScrollBar.CurrentValue = vAxisState.CurrentPositionPixel;
                     }
-                    if (verticalScrollBar.GetCurrentValue() < 0)
+                    if (verticalScrollBar.CurrentValue < 0)
                     {
-                        verticalScrollBar.CurrentValue(0);
+                        verticalScrollBar.CurrentValue = 0;
                     }
 
                     // Add the scroll bar only if there is something to scroll
-                    if (verticalScrollBar.GetMaximum() > verticalScrollBar.Height.Value)
+                    if (verticalScrollBar.Maximum > verticalScrollBar.Height.Value)
                     {
                         borderPanel.Controls.Add(verticalScrollBar);
                     }

@@ -154,7 +154,7 @@ namespace ChartCommands
 			offsetType = grid.IntervalOffsetType;
 			intervalOffset = grid.IntervalOffset;
 		}
-		internal void ReadFromLabel(Label label)
+		internal void ReadFromLabel(LabelStyle label)
 		{
 			interval = label.Interval;
 			intervalType = label.IntervalType;
@@ -173,7 +173,7 @@ namespace ChartCommands
 			grid.IntervalOffsetType = offsetType;
 			grid.IntervalOffset = intervalOffset;
 		}
-		internal void WriteToLabel(Label label)
+		internal void WriteToLabel(LabelStyle label)
 		{
 			label.Interval = interval;
 			
@@ -181,6 +181,11 @@ namespace ChartCommands
 			label.IntervalOffsetType = offsetType;
 			label.IntervalOffset = intervalOffset;
 		}
+
+		internal void Capture(Grid grid) { ReadFromGrid(grid); }
+		internal void Capture(LabelStyle label) { ReadFromLabel(label); }
+		internal void Apply(Grid grid) { WriteToGrid(grid); }
+		internal void Apply(LabelStyle label) { WriteToLabel(label); }
 
 		/// <summary>
 		/// Expects exactly four ';'-separated fields in the order interval, interval type, offset,
@@ -216,7 +221,7 @@ namespace ChartCommands
 		/// through 'as' and makes Parse throw. Every failure is swallowed, so the label keeps
 		/// whatever was already written to it.
 		/// </summary>
-		internal static void ApplyToLabel(Label label, object o)
+		internal static void ApplyToLabel(LabelStyle label, object o)
 		{
 
 				try
@@ -285,7 +290,7 @@ namespace ChartCommands
 		bool margin;
 		bool labelsAutoFit;
 		LabelsAutoFitStyle labelsAutoFitStyle;
-		Font labelFont = new Font(ChartPicture.cjj(), 8.25f);
+		Font labelFont = new Font(ChartPicture.GetDefaultFontFamilyName(), 8.25f);
 		int fontAngle;
 		bool offsetLabels;
 

@@ -482,7 +482,7 @@ namespace ChartCommands
 			string parameter = String.Format( output, args);
 			// During a callback the script goes out with the callback output. Otherwise it is
 			// added inline only when the chart's callback method does not handle it.
-			if (_chart.CallbackManager.IsCallback)
+			if (_chart.Page.IsCallback)
 			{
 				_chart.CallbackManager.AddCallbackOutput("javascript", parameter);
 			}
