@@ -12,7 +12,7 @@ namespace Dundas.Charting.WebControl
 		double position = double.NaN;
 		internal ArrayList dataStates = new ArrayList();
 		internal bool zoomInProgress;
-		public double Size = double.NaN;
+		public double Size = double.NaN, MinSize = double.NaN;
 		public DateTimeIntervalType SizeType = DateTimeIntervalType.Auto;
 
 		internal AxisScaleView(Axis axis) { this.axis = axis; }
@@ -32,7 +32,8 @@ namespace Dundas.Charting.WebControl
 		public bool IsZoomed { get { return !double.IsNaN(Size) && Size > 0 && !double.IsNaN(position); } }
 
 		internal double GetViewSize() { return IsZoomed ? Size : axis.Maximum - axis.Minimum; }
-		internal double GetCurrentViewSize() { return GetViewSize(); }
+		/// <summary>The smallest view the axis zooms to (none when MinSize is not set).</summary>
+		internal double GetCurrentViewSize() { return double.IsNaN(MinSize) ? 0 : MinSize; }
 
 		internal void ZoomInternal(double viewPosition, double viewSize, DateTimeIntervalType sizeType, bool fireEvents, bool saveState)
 		{

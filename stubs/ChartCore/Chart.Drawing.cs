@@ -1,7 +1,7 @@
 // Stand-in for the chart engine's drawing, as plain as it goes: the chart's titles, its series in
 // their order (columns, bars, lines, points or areas after the chart type; slices for pie types) in
 // the colours of the chart's palette or their own, the legend when it is enabled, and a note when an
-// area is set to 3D. It records where each element lies for the hit test and the image map.
+// area is set to 3D. Along a zoomed axis only the range in view is drawn. It records where each element lies for the hit test and the image map.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -76,6 +76,7 @@ namespace Dundas.Charting.WebControl
 		internal Image DrawImage()
 		{
 			BindElements();
+			LoadZoomStates();
 			regions.Clear();
 			int width = PixelWidthOf(), height = PixelHeightOf();
 			var bitmap = new Bitmap(width, height);
@@ -171,6 +172,9 @@ namespace Dundas.Charting.WebControl
 			}
 			if (points == 0 || max == min)
 				return;
+			double viewFrom, viewTo;
+			GetRangeInView(area.AxisX, 0.5, points + 0.5, out viewFrom, out viewTo);
+			GetRangeInView(area.AxisY, min, max, out min, out max);
 			bool bars = firstType == SeriesChartType.Bar || firstType == SeriesChartType.StackedBar || firstType == SeriesChartType.StackedBar100;
 			bool reverseY = area.AxisY.Reverse, reverseX = area.AxisX.Reverse;
 			if (area.AxisX.Interlaced || area.AxisY.Interlaced)
@@ -192,7 +196,8 @@ namespace Dundas.Charting.WebControl
 			g.DrawRectangle(Pens.Black, plot);
 			g.DrawString(max.ToString("G4"), font, Brushes.Black, 2, reverseY ? plot.Bottom - 12 : plot.Top);
 			Func<double, float> valueY = v => (float)(reverseY ? plot.Top + (v - min) / (max - min) * plot.Height : plot.Bottom - (v - min) / (max - min) * plot.Height);
-			float slot = (float)plot.Width / points, barWidth = slot * 0.8f / seriesIndexes.Count;
+			g.SetClip(plot);
+			float slot = (float)(plot.Width / (viewTo - viewFrom)), barWidth = slot * 0.8f / seriesIndexes.Count;
 			for (int s = 0; s < seriesIndexes.Count; s++)
 			{
 				int index = seriesIndexes[s];
@@ -201,7 +206,9 @@ namespace Dundas.Charting.WebControl
 				var line = new List<PointF>();
 				for (int k = 0; k < series.Points.Count; k++)
 				{
-					int column = reverseX ? points - 1 - k : k;
+					if (k + 1 < viewFrom || k + 1 > viewTo)
+						continue;
+					float column = (float)(reverseX ? viewTo - k - 1.5 : k + 0.5 - viewFrom);
 					double value = series.Points[k].YValues.Length > 0 ? series.Points[k].YValues[0] : 0;
 					float y = valueY(value), zero = valueY(Math.Max(min, 0));
 					Rectangle r;
@@ -246,6 +253,7 @@ namespace Dundas.Charting.WebControl
 							g.DrawLines(pen, line.ToArray());
 					}
 			}
+			g.ResetClip();
 		}
 
 		void DrawSlices(Graphics g, int index, Rectangle plot)

@@ -226,7 +226,7 @@ namespace Dundas.Charting.WebControl
 		/// <summary>With a toolbar or other client features the callback manager renders the chart; otherwise it renders as before.</summary>
 		public override void RenderControl(HtmlTextWriter writer)
 		{
-			if (Visible && Page != null && (UI.Toolbar.Enabled || CallbackManager.HasClientFeatures))
+			if (Visible && Page != null && (UI.Toolbar.Enabled || CallbackManager.HasClientFeatures || AJAXZoomEnabled))
 				CallbackManager.RenderChart(writer);
 			else
 				base.RenderControl(writer);
@@ -241,7 +241,7 @@ namespace Dundas.Charting.WebControl
 		protected override void OnPreRender(EventArgs e)
 		{
 			base.OnPreRender(e);
-			if (UI.Toolbar.Enabled || CallbackManager.HasClientFeatures)
+			if (UI.Toolbar.Enabled || CallbackManager.HasClientFeatures || AJAXZoomEnabled)
 				CallbackManager.RegisterClientScripts();
 		}
 

@@ -102,15 +102,25 @@ namespace Dundas.Charting.WebControl
 						zoom.AddScrollBarControls(panel);
 						zoom.SaveZoomState();
 					}
-					panel.Controls.Add(new LiteralControl("<script type=\"text/javascript\">" + GetZoomScript(area, panel) + "</script>"));
-					GetAjaxDefinitionID().AddController(panel);
+					string script = GetZoomScript(area, panel);
+					if (Page.IsCallback)
+					{
+						// A callback sends the panel in place of the page's one, then its script.
+						CallbackManager.UpdateClientControl(panel);
+						CallbackManager.ExecuteClientScript(script);
+					}
+					else
+					{
+						panel.Controls.Add(new LiteralControl("<script type=\"text/javascript\">" + script + "</script>"));
+						GetAjaxDefinitionID().AddController(panel);
+					}
 				}
 		}
 
 		/// <summary>Client functions of an area: zoom a pixel range, reset an axis, scroll a step; the scroll bars' buttons call them.</summary>
 		string GetZoomScript(ChartArea area, Panel panel)
 		{
-			string id = panel.ID;
+			string id = ClientID + "_" + area.Name;
 			string zoom = CallbackManager.GetCallbackMethodReference(ChartCallbackManager.CommandPrefix + "zoom",
 				"area=" + area.Name + "&sel-start-px-h=FROM&sel-end-px-h=TO&sel-start-px-v=-1&sel-end-px-v=-1");
 			string script = "window." + id + "Zoom=function(from,to){" + zoom.Replace("FROM", "'+from+'").Replace("TO", "'+to+'") + "};";
@@ -144,16 +154,13 @@ namespace Dundas.Charting.WebControl
 		internal DataManager DataManager { get { return new DataManager(Chart); } }
 	}
 
-	/// <summary>The chart's series as the engine's data manager hands them out.</summary>
+	/// <summary>The chart's series as the engine's data manager hands them out, by name.</summary>
 	internal class DataManager
 	{
-		internal DataManager(Chart chart) { Series = chart.Series; }
-		internal SeriesCollection Series { get; private set; }
-	}
-
-	public partial class SeriesCollection
-	{
-		internal Series this[object name] { get { return this[(string)name]; } }
+		readonly Chart chart;
+		internal DataManager(Chart chart) { this.chart = chart; }
+		internal DataManager Series { get { return this; } }
+		internal Series this[object name] { get { return chart.Series.Find(s => s.Name == (string)name); } }
 	}
 
 	/// <summary>Where the zoom panels of the chart go: the chart's own panel, rendered with its image.</summary>

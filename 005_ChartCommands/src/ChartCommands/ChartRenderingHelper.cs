@@ -205,7 +205,7 @@ namespace ChartCommands
         internal static Rectangle ParseRectangle(string rect)
         {
             Rectangle result = Rectangle.Empty;
-            string[] val = rect.Split(':');
+            string[] val = rect.Split(',');
             result.X = int.Parse(val[0], CultureInfo.InvariantCulture);
             result.Y = int.Parse(val[1], CultureInfo.InvariantCulture);
             result.Width = int.Parse(val[2], CultureInfo.InvariantCulture);

@@ -232,15 +232,15 @@ namespace ChartCommands
 			{
 				img.Height = Width;
 				img.Width = Width;
-				img.Style[HtmlTextWriterStyle.Top] =  "0px";
-				img.Style[HtmlTextWriterStyle.Left] =  string.Concat(size.ToString(), "px");
+				img.Style[HtmlTextWriterStyle.Left] =  "0px";
+				img.Style[HtmlTextWriterStyle.Top] =  string.Concat(size.ToString(), "px");
 			}
 			else
 			{
 				img.Height = Height;
 				img.Width = Height;
-				img.Style[HtmlTextWriterStyle.Left] =  "0px";
-				img.Style[HtmlTextWriterStyle.Top] =  string.Concat(size.ToString(), "px");
+				img.Style[HtmlTextWriterStyle.Top] =  "0px";
+				img.Style[HtmlTextWriterStyle.Left] =  string.Concat(size.ToString(), "px");
 			}
 			return img;
 		}
@@ -255,8 +255,8 @@ namespace ChartCommands
 				// default place.
 				if(size > 0)
 				{
-					container.Style[HtmlTextWriterStyle.Top] =  "0px";
-					container.Style[HtmlTextWriterStyle.Left] = string.Concat(size.ToString(), "px");
+					container.Style[HtmlTextWriterStyle.Left] =  "0px";
+					container.Style[HtmlTextWriterStyle.Top] = string.Concat(size.ToString(), "px");
 				}
 			}
 			else
@@ -265,8 +265,8 @@ namespace ChartCommands
 				container.Width = Height;
 				if(size > 0)
 				{
-					container.Style[HtmlTextWriterStyle.Left] =  "0px";
-					container.Style[HtmlTextWriterStyle.Top] = string.Concat(size.ToString(), "px");
+					container.Style[HtmlTextWriterStyle.Top] =  "0px";
+					container.Style[HtmlTextWriterStyle.Left] = string.Concat(size.ToString(), "px");
 				}
 			}
 			return container;
