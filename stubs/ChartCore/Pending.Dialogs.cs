@@ -1,6 +1,6 @@
 // Stand-in for the compiled markup of the chart's dialogs (the ASP.PropertyPages, ASP.ColorSelectorDlg
-// and ASP.FontSelectDlg user controls) and the zoom request (ZoomEngineState) until the property
-// dialog and zoom issues bring them in: the toolbar, the callback manager and the localization
+// and ASP.FontSelectDlg user controls) until the property
+// dialog issue brings them in: the toolbar, the callback manager and the localization
 // manager name them. Each is an empty user control that renders nothing.
 using System;
 using System.Collections;
