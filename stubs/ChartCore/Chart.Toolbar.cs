@@ -238,7 +238,7 @@ namespace Dundas.Charting.WebControl
 		/// <summary>With a toolbar or other client features the callback manager renders the chart; otherwise it renders as before.</summary>
 		public override void RenderControl(HtmlTextWriter writer)
 		{
-			if (Visible && Page != null && (UI.Toolbar.Enabled || CallbackManager.HasClientFeatures))
+			if (Visible && Page != null && (UI.Toolbar.Enabled || CallbackManager.HasClientFeatures || AJAXZoomEnabled))
 				CallbackManager.RenderChart(writer);
 			else
 				base.RenderControl(writer);
@@ -253,7 +253,7 @@ namespace Dundas.Charting.WebControl
 		protected override void OnPreRender(EventArgs e)
 		{
 			base.OnPreRender(e);
-			if (UI.Toolbar.Enabled || CallbackManager.HasClientFeatures)
+			if (UI.Toolbar.Enabled || CallbackManager.HasClientFeatures || AJAXZoomEnabled)
 				CallbackManager.RegisterClientScripts();
 		}
 
@@ -291,7 +291,7 @@ namespace Dundas.Charting.WebControl
 	public enum ChartImageFormat { Png, Jpeg, Bmp, Tiff, Gif, Svg, Emf, EmfPlus, EmfDual }
 
 	/// <summary>The chart's image map areas (the plain drawing keeps none of its own).</summary>
-	public class MapAreasCollection : List<object>
+	public class MapAreasCollection : List<MapArea>
 	{
 		internal void PreRender() { }
 	}

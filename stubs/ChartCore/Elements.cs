@@ -46,23 +46,15 @@ namespace Dundas.Charting.WebControl
 		public int LineWidth = 1;
 	}
 
-	public class TickMark : Grid
+	public partial class TickMark : Grid
 	{
 		public float Size = 1;
 	}
 
-	public class LabelStyle
+	public partial class LabelStyle
 	{
 		public Color FontColor = Color.Black;
 		public string Format = "";
-	}
-
-	/// <summary>The part of an axis in view (the zoom issue brings zooming).</summary>
-	public class AxisScaleView
-	{
-		public double Position = double.NaN;
-		public bool IsZoomed { get { return false; } }
-		internal void CalculateCustomLabelsIndexes() { }
 	}
 
 	public enum AxisName { X, Y, X2, Y2 }
@@ -72,12 +64,12 @@ namespace Dundas.Charting.WebControl
 		internal string name;
 		internal ChartArea chartArea;
 		internal Chart chart { get { return null; } }
-		public Axis(string name) { this.name = name; CustomLabels = new CustomLabelsCollection(this); }
+		public Axis(string name) { this.name = name; CustomLabels = new CustomLabelsCollection(this); View = new AxisScaleView(this); ScrollBar.axis = this; }
 		public AxisName Type { get { return (AxisName)Enum.Parse(typeof(AxisName), name); } }
 		public readonly CustomLabelsCollection CustomLabels;
 		public readonly LabelStyle LabelStyle = new LabelStyle();
 		public readonly TickMark MajorTickMark = new TickMark(), MinorTickMark = new TickMark { Enabled = false };
-		public readonly AxisScaleView View = new AxisScaleView();
+		public readonly AxisScaleView View;
 		public Color LineColor = Color.Black;
 		public ChartDashStyle LineStyle = ChartDashStyle.Solid;
 		[TypeConverter(typeof(Design.AxisMinMaxValueConverter))]
@@ -109,7 +101,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>The series bound to a chart area.</summary>
-	public class ChartAreaAxes
+	public partial class ChartAreaAxes
 	{
 		internal Chart chart;
 		internal string areaName;

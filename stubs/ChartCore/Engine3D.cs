@@ -26,15 +26,9 @@ namespace Dundas.Charting.WebControl
 		internal double xPosition, yPosition, width, height;
 	}
 
-	internal interface ChartElement
-	{
-		CommonElements GetCommon();
-	}
-
-	public partial class ChartArea : ChartElement
+	public partial class ChartArea
 	{
 		internal bool ShowMarkers;
-		CommonElements ChartElement.GetCommon() { return chart.Common; }
 	}
 
 	internal static class ChartGraphics3D
