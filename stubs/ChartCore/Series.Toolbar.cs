@@ -102,7 +102,7 @@ namespace Dundas.Charting.WebControl
 		public int GetIndex(string name) { return FindIndex(s => s.Name == name); }
 
 		/// <summary>A series by name or by index, as the engine's data manager is asked.</summary>
-		internal Series this[object key] { get { return key is string ? this[(string)key] : this[(int)key]; } }
+		internal Series this[object key] { get { return key is string ? this[(string)key] : base[(int)key]; } }
 
 		public Series this[string name]
 		{
