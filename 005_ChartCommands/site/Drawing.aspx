@@ -7,7 +7,7 @@
 	void Page_Init(object sender, EventArgs e)
 	{
 		SeriesChartType[] types = { SeriesChartType.Gantt, SeriesChartType.SplineArea, SeriesChartType.SplineRange, SeriesChartType.Rose,
-			SeriesChartType.StackedRose, SeriesChartType.CandleStick, SeriesChartType.StepLine };
+			SeriesChartType.StackedRose, SeriesChartType.CandleStick, SeriesChartType.StepLine, SeriesChartType.StackedColumn, SeriesChartType.PointAndFigure };
 		foreach (SeriesChartType type in types)
 		{
 			Chart chart = NewChart(type.ToString());
@@ -17,6 +17,12 @@
 			double[][] values = { new double[] { 6, 2, 3, 5 }, new double[] { 8, 4, 5, 7 }, new double[] { 7, 3, 6, 4 }, new double[] { 9, 5, 8, 6 } };
 			foreach (double[] y in values)
 				series.Points.Add(new DataPoint { XValue = series.Points.Count + 1, YValues = y });
+			if (type != SeriesChartType.StackedColumn)
+				continue;
+			Series more = chart.Series.Add("More");
+			more.Type = type;
+			foreach (double[] y in values)
+				more.Points.Add(new DataPoint(0, y[1]));
 		}
 
 		Chart framed = NewChart("Framed");

@@ -11,7 +11,7 @@ namespace Dundas.Charting.WebControl
 		public double EndTime { get; set; } = 1;
 	}
 
-	internal class AnimationManager
+	internal partial class AnimationManager
 	{
 		internal int NumberOfFamesPerSecond = 12;
 		internal int NumberOfFames = 1;

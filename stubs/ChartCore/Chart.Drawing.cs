@@ -78,7 +78,7 @@ namespace Dundas.Charting.WebControl
 		/// <summary>Draws the chart image.</summary>
 		internal Image DrawImage()
 		{
-			BindElements();
+			PrepareData();
 			regions.Clear();
 			int width = PixelWidthOf(), height = PixelHeightOf();
 			var bitmap = new Bitmap(width, height);
@@ -143,6 +143,7 @@ namespace Dundas.Charting.WebControl
 					regions.Add(new KeyValuePair<Rectangle, object>(r, annotation));
 				}
 			}
+			UnPrepareData();
 			return bitmap;
 		}
 
@@ -150,7 +151,7 @@ namespace Dundas.Charting.WebControl
 		{
 			var seriesIndexes = new List<int>();
 			for (int i = 0; i < Series.Count; i++)
-				if (Series[i].ChartArea == area.Name || ChartAreas.GetIndex(Series[i].ChartArea) < 0)
+				if (Series[i].Enabled && (Series[i].ChartArea == area.Name || ChartAreas.GetIndex(Series[i].ChartArea) < 0))
 					seriesIndexes.Add(i);
 			if (seriesIndexes.Count == 0)
 				return;
@@ -196,6 +197,7 @@ namespace Dundas.Charting.WebControl
 			g.DrawString(max.ToString("G4"), font, Brushes.Black, 2, reverseY ? plot.Bottom - 12 : plot.Top);
 			Func<double, float> valueY = v => (float)(reverseY ? plot.Top + (v - min) / (max - min) * plot.Height : plot.Bottom - (v - min) / (max - min) * plot.Height);
 			float slot = (float)plot.Width / points, barWidth = slot * 0.8f / seriesIndexes.Count;
+			OnCustomize(g, area, plot);
 			for (int s = 0; s < seriesIndexes.Count; s++)
 			{
 				int index = seriesIndexes[s];
@@ -261,7 +263,7 @@ namespace Dundas.Charting.WebControl
 		/// </summary>
 		void DrawErrorBars(Graphics g, Series series, Color color, int points, float slot, bool reverseX, Func<double, float> valueY)
 		{
-			string source = series["ErrorBarSeries"].Split(':')[0];
+			string source = (series["ErrorBarSeries"] ?? "").Split(':')[0];
 			int index = Series.GetIndex(source);
 			if (index < 0 || Series[index].Points.Count == 0)
 				return;
@@ -273,7 +275,7 @@ namespace Dundas.Charting.WebControl
 			foreach (DataPoint p in linked.Points)
 				sq += (p.YValues[0] - mean) * (p.YValues[0] - mean);
 			double deviation = Math.Sqrt(sq / linked.Points.Count);
-			double error = series["ErrorBarType"].StartsWith("StandardDeviation", StringComparison.OrdinalIgnoreCase)
+			double error = (series["ErrorBarType"] ?? "").StartsWith("StandardDeviation", StringComparison.OrdinalIgnoreCase)
 				? deviation : deviation / Math.Sqrt(linked.Points.Count);
 			using (var pen = new Pen(color, 2))
 				for (int k = 0; k < linked.Points.Count; k++)

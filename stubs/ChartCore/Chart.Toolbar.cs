@@ -21,7 +21,7 @@ namespace Dundas.Charting.WebControl
 	public partial class Chart : ICallbackEventHandler, IPostBackEventHandler
 	{
 		ServiceContainer serviceContainer;
-		ChartPicture chartPicture;
+		internal ChartPicture chartPicture;
 		ChartUI ui;
 		ChartCallbackManager callbackManager;
 		ChartSerializer serializer;

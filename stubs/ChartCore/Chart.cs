@@ -29,7 +29,7 @@ namespace Dundas.Charting.WebControl
 		int PixelHeight { get { return Height.IsEmpty ? 300 : (int)Height.Value; } }
 
 		/// <summary>The text with the point's keywords replaced; #VAL and #PERCENT may carry a {format}.</summary>
-		static string Keywords(string text, Series series, int index)
+		internal static string Keywords(string text, Series series, int index)
 		{
 			DataPoint point = series.Points[index];
 			double total = 0;

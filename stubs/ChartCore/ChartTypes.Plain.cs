@@ -27,7 +27,7 @@ namespace Dundas.Charting.WebControl.ChartTypes
 		{
 			foreach (IChartType type in new IChartType[] {
 				new GanttChart(), new SplineAreaChart(), new SplineRangeChart(), new RoseChart(), new StackedRoseChart(), new ChartCommands.LineChartType(),
-				new ChartCommands.CandleStickChartType() })
+				new ChartCommands.CandleStickChartType(), new ChartCommands.StackedColumnChartType(), new ChartCommands.ShadowColumnChartType() })
 				registered[type.Name] = type;
 		}
 
@@ -306,11 +306,15 @@ namespace Dundas.Charting.WebControl
 			IChartType type = Common.GetChartTypeRegistry().FindRegistered(series.ChartType);
 			if (type == null)
 				return false;
+			if (type.Stacked && Series.Exists(s => s.Enabled && s.ChartArea == area.Name && s.ChartType == series.ChartType && Series.IndexOf(s) < Series.IndexOf(series)))
+				return true; // a stacked type draws all its series of the area at once, with the first
 			var graph = new ChartGraphics(Common) { Graphics = g };
 			ScaleAxes(graph, area, plot, type.SwitchValueAxes);
 			for (int i = 0; i < Series.Count; i++)
 				Series[i].drawColor = Series[i] == series ? color : GetSeriesColor(i);
+			double[] saved = area.AxisY.SetTempValues();
 			type.Paint(graph, Common, area, series);
+			area.AxisY.GetTempValues(saved);
 			return true;
 		}
 
@@ -319,18 +323,27 @@ namespace Dundas.Charting.WebControl
 		{
 			double min = 0, max = 0;
 			int points = 0;
+			var stackSums = new Dictionary<int, double>();
 			foreach (Series s in Series)
-				if (s.ChartArea == area.Name)
+				if (s.ChartArea == area.Name && s.Enabled)
 				{
+					IChartType type = Common.GetChartTypeRegistry().FindRegistered(s.ChartType);
 					points = Math.Max(points, s.Points.Count);
-					foreach (DataPoint p in s.Points)
-						foreach (double v in p.YValues)
+					for (int i = 0; i < s.Points.Count; i++)
+						foreach (double y in s.Points[i].YValues)
 						{
+							double v = y;
+							if (type != null && type.Stacked) // stacked: the sum of the values of that sign at the point
+							{
+								int key = y >= 0 ? i + 1 : -i - 1;
+								stackSums[key] = v = (stackSums.ContainsKey(key) ? stackSums[key] : 0) + y;
+							}
 							min = Math.Min(min, v);
 							max = Math.Max(max, v);
 						}
 				}
 			RectangleF plotPosition = graph.GetRelativeRectangle(plot);
+			area.PlotAreaPosition.SetPosition(plotPosition.X, plotPosition.Y, plotPosition.Width, plotPosition.Height);
 			area.AxisX.SetScale(0.5, points + 0.5, plotPosition, switchValueAxes);
 			area.AxisY.SetScale(min, max, plotPosition, !switchValueAxes);
 		}

@@ -74,7 +74,7 @@ namespace Dundas.Charting.WebControl
 		public LightStyle Light = LightStyle.Simplistic;
 	}
 
-	public class SmartLabelsStyle
+	public partial class SmartLabelsStyle
 	{
 		public bool Enabled = true;
 	}

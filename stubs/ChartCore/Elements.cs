@@ -107,7 +107,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>The series bound to a chart area.</summary>
-	public class ChartAreaAxes
+	public partial class ChartAreaAxes
 	{
 		internal Chart chart;
 		internal string areaName;

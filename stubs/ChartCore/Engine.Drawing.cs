@@ -42,7 +42,7 @@ namespace Dundas.Charting.WebControl
 		public int MarkerSize = 5, MarkerBorderWidth = 1;
 		public string MarkerImage = "";
 		public bool IsAttributeSet(string name) { return GetCustomAttribute(name) != null; }
-		public string this[string name] { get { return GetCustomAttribute(name) ?? ""; } }
+		public string this[string name] { get { return GetCustomAttribute(name) ?? ""; } set { SetCustomAttribute(name, value); } }
 	}
 
 	public partial class Series
@@ -104,7 +104,7 @@ namespace Dundas.Charting.WebControl
 	}
 
 	/// <summary>The series as the chart types reach them, and the chart's paint events.</summary>
-	internal class DataManager
+	internal partial class DataManager
 	{
 		readonly Chart chart;
 		internal DataManager(Chart chart) { this.chart = chart; }

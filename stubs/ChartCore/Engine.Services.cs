@@ -305,6 +305,7 @@ namespace Dundas.Charting.WebControl.ChartTypes
 			readonly SeriesChartType type;
 			internal PlainChartType(SeriesChartType type) { this.type = type; }
 			public bool SwitchValueAxes { get { return type.ToString().Contains("Bar"); } }
+			public bool Stacked { get { return false; } }
 			public Image GetImage(ChartTypeRegistry registry) { return Chart.DrawTypeIcon(type); }
 			public string Name { get { return type.ToString(); } }
 			/// <summary>The chart's plain drawing draws these types itself (Chart.DrawArea).</summary>

@@ -9,7 +9,7 @@ using System.Drawing.Drawing2D;
 namespace Dundas.Charting.WebControl
 {
 	/// <summary>The area's 3D transformation (identity in the flat drawing).</summary>
-	internal class Matrix3D { }
+	internal partial class Matrix3D { }
 
 	[Flags]
 	internal enum DrawingOperationType { DrawElement = 1, CalcElementPath = 2 }
@@ -19,7 +19,7 @@ namespace Dundas.Charting.WebControl
 	internal enum LineSegmentType { Single, First, Middle, Last }
 
 	/// <summary>A data point with its relative position in a 3D point list; seriesPointIndex counts from 1.</summary>
-	internal class DataPoint3D
+	internal partial class DataPoint3D
 	{
 		internal DataPoint dataPoint;
 		internal int seriesIndex, seriesPointIndex;

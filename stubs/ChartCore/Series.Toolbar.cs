@@ -52,7 +52,7 @@ namespace Dundas.Charting.WebControl
 
 		internal static string GetSeriesType(SeriesChartType type) { return type.ToString(); }
 
-		/// <summary>A custom attribute ("Name=value" pairs of CustomAttributes); empty when not set.</summary>
+		/// <summary>A custom attribute ("Name=value" pairs of CustomAttributes); null when not set.</summary>
 		public string this[string name]
 		{
 			get
@@ -60,7 +60,7 @@ namespace Dundas.Charting.WebControl
 				foreach (KeyValuePair<string, string> pair in Attributes())
 					if (string.Equals(pair.Key, name, StringComparison.OrdinalIgnoreCase))
 						return pair.Value;
-				return string.Empty;
+				return null;
 			}
 			set
 			{
