@@ -139,6 +139,168 @@ namespace Tests
 			}
 		}
 
+		/// <summary>A chart of stacked columns: one series a colour, the values of a series at the points in turn.</summary>
+		static Chart StackedChart(params (Color color, double[] values)[] series)
+		{
+			Chart chart = NewChart(NameOf("ChartCommands.StackedColumnChartType"));
+			chart.Series.Clear();
+			foreach (var s in series)
+			{
+				Series added = chart.Series.Add("S" + (chart.Series.Count + 1));
+				added.ChartType = NameOf("ChartCommands.StackedColumnChartType");
+				added.Color = s.color;
+				foreach (double y in s.values)
+					added.Points.Add(new DataPoint(added.Points.Count + 1, y));
+			}
+			return chart;
+		}
+
+		/// <summary>The first and last row of a colour down a pixel column, or (-1, -1).</summary>
+		static (int first, int last) RunOf(Bitmap image, int x, Func<Color, bool> colour)
+		{
+			int first = -1, last = -1;
+			for (int y = 0; y < image.Height; y++)
+				if (colour(image.GetPixel(x, y))) { if (first < 0) first = y; last = y; }
+			return (first, last);
+		}
+
+		static bool IsOrange(Color c) { return c.R > 200 && c.G > 120 && c.G < 200 && c.B < 60; }
+
+		static bool IsRed(Color c) { return c.R > 200 && c.G < 60 && c.B < 60; }
+
+		/// <summary>The middle of the first run of pixel columns (from fromX) that show a colour, or -1.</summary>
+		static int MiddleOf(Bitmap image, Func<Color, bool> colour, int fromX = 0)
+		{
+			int first = -1;
+			for (int x = fromX; x < image.Width; x++)
+				if (RunOf(image, x, colour).first >= 0) { if (first < 0) first = x; }
+				else if (first >= 0) return (first + x - 1) / 2;
+			return first;
+		}
+
+		[Fact]
+		public void StackedColumnDrawsEachSeriesOnThePrevious()
+		{
+			Chart chart = StackedChart((Color.Blue, new double[] { 2, 4 }), (Color.Orange, new double[] { 3, 1 }));
+			using (Bitmap image = Draw(chart))
+			using (Bitmap empty = Draw(StackedChart()))
+			{
+				int first = MiddleOf(image, IsBlue), gap = first;
+				while (RunOf(image, gap, IsBlue).first >= 0) gap++;
+				int second = MiddleOf(image, IsBlue, gap);
+				Assert.True(first > 0 && second > first, "two blue columns");
+				var blue1 = RunOf(image, first, IsBlue);
+				var orange1 = RunOf(image, first, IsOrange);
+				var blue2 = RunOf(image, second, IsBlue);
+				var orange2 = RunOf(image, second, IsOrange);
+				// The orange value sits on top of the blue one, from its top up by its own value.
+				Assert.InRange(orange1.last, blue1.first - 2, blue1.first);
+				Assert.InRange(orange2.last, blue2.first - 2, blue2.first);
+				double unit = (blue1.last - blue1.first + 1) / 2.0;
+				Assert.InRange((orange1.last - orange1.first + 1) / unit, 2.8, 3.2);
+				Assert.InRange((blue2.last - blue2.first + 1) / unit, 3.8, 4.2);
+				Assert.InRange((orange2.last - orange2.first + 1) / unit, 0.8, 1.2);
+				// The empty chart has none of this where the columns are.
+				for (int y = orange1.first; y <= blue1.last; y++)
+					Assert.NotEqual(image.GetPixel(first, y), empty.GetPixel(first, y));
+			}
+		}
+
+		[Fact]
+		public void StackedColumnsStackEachSignApartAndEachGroupBeside()
+		{
+			// 3, then -2 and -1: the negative values hang from the crossing, the second from the first.
+			Chart signs = StackedChart((Color.Blue, new double[] { 3 }), (Color.Orange, new double[] { -2 }), (Color.Red, new double[] { -1 }));
+			signs.ChartAreas[0].AxisY.Minimum = -5;
+			using (Bitmap image = Draw(signs))
+			{
+				int x = MiddleOf(image, IsBlue);
+				var blue = RunOf(image, x, IsBlue);
+				var orange = RunOf(image, x, IsOrange);
+				var red = RunOf(image, x, IsRed);
+				double unit = (blue.last - blue.first + 1) / 3.0;
+				Assert.InRange(orange.first, blue.last, blue.last + 2);
+				Assert.InRange((orange.last - orange.first + 1) / unit, 1.8, 2.2);
+				Assert.InRange(red.first, orange.last, orange.last + 2);
+				Assert.InRange((red.last - red.first + 1) / unit, 0.8, 1.2);
+			}
+			// A series of another stack group stands beside the stack, from the crossing.
+			Chart groups = StackedChart((Color.Blue, new double[] { 2 }), (Color.Orange, new double[] { 3 }), (Color.Red, new double[] { 1 }));
+			groups.Series[2]["StackedGroupName"] = "Other";
+			using (Bitmap image = Draw(groups))
+			{
+				int blueX = MiddleOf(image, IsBlue), redX = MiddleOf(image, IsRed);
+				Assert.True(redX > blueX + 5, "red beside the blue and orange stack");
+				Assert.Equal((-1, -1), RunOf(image, redX, IsOrange));
+				Assert.InRange(RunOf(image, redX, IsRed).last, RunOf(image, blueX, IsBlue).last - 1, RunOf(image, blueX, IsBlue).last + 1);
+			}
+		}
+
+		/// <summary>A point-and-figure chart of high and low values, box size 1, rising columns (X) in red, falling ones (O) in blue.</summary>
+		static Chart PointAndFigureChart(params double[][] highLow)
+		{
+			Chart chart = NewChart(NameOf("ChartCommands.ShadowColumnChartType"), highLow);
+			Series series = chart.Series[0];
+			series.YValuesPerPoint = 2;
+			series["BoxSize"] = "1";
+			series["PriceUpColor"] = "Red";
+			series.BorderWidth = 3;
+			return chart;
+		}
+
+		[Fact]
+		public void PointAndFigureDrawsItsXAndOColumns()
+		{
+			// From 5/4 up to 8 (an X column of boxes 4 to 7), then down to 3 (an O column of boxes 6 to 2).
+			Chart chart = PointAndFigureChart(new double[] { 5, 4 }, new double[] { 8, 6 }, new double[] { 5, 3 });
+			using (Bitmap image = Draw(chart))
+			{
+				int xColumn = MiddleOf(image, IsRed), oColumn = MiddleOf(image, IsBlue);
+				Assert.True(xColumn > 0 && oColumn > xColumn, "the O column right of the X column");
+				int top = image.Height, bottom = -1, oTop = image.Height, oBottom = -1;
+				for (int x = 0; x < image.Width; x++)
+				{
+					var red = RunOf(image, x, IsRed);
+					var blue = RunOf(image, x, IsBlue);
+					if (red.first >= 0) { top = Math.Min(top, red.first); bottom = Math.Max(bottom, red.last); }
+					if (blue.first >= 0) { oTop = Math.Min(oTop, blue.first); oBottom = Math.Max(oBottom, blue.last); }
+				}
+				double unit = (oBottom - oTop + 1) / 4.0;
+				Assert.InRange((bottom - top + 1) / unit, 2.7, 3.3);
+				Assert.InRange((oTop - top) / unit, 0.8, 1.2);
+				// An X box is a cross: its two lines meet in the middle of the box, not at its sides.
+				int middleRow = top + (int)(unit / 2);
+				var across = (first: -1, last: -1);
+				for (int x = 0; x < image.Width; x++)
+					if (IsRed(image.GetPixel(x, middleRow))) { if (across.first < 0) across.first = x; across.last = x; }
+				Assert.True(across.last - across.first < unit, "the cross narrows at the middle of its box");
+			}
+			// The series has its own points back after drawing.
+			Assert.Equal(3, chart.Series[0].Points.Count);
+			Assert.Single(chart.Series);
+		}
+
+		[Fact]
+		public void PointAndFigureReversesByTheReversalAmountShadesItsXAndRejectsABadBoxSize()
+		{
+			// Down from 7 to 3 is four boxes: a reversal at the default amount of three, none at five.
+			Chart chart = PointAndFigureChart(new double[] { 5, 4 }, new double[] { 8, 6 }, new double[] { 5, 3 });
+			chart.Series[0]["ReversalAmount"] = "5";
+			using (Bitmap image = Draw(chart))
+			{
+				Assert.True(MiddleOf(image, IsRed) > 0);
+				Assert.Equal(-1, MiddleOf(image, IsBlue));
+			}
+			// Without a PriceUpColor, the X boxes take the series colour halfway to black.
+			Chart shaded = PointAndFigureChart(new double[] { 5, 4 }, new double[] { 8, 6 });
+			shaded.Series[0].DeleteAttribute("PriceUpColor");
+			using (Bitmap image = Draw(shaded))
+				Assert.True(MiddleOf(image, c => c.B > 100 && c.B < 150 && c.R < 40 && c.G < 40) > 0, "dark blue X boxes");
+			Chart bad = PointAndFigureChart(new double[] { 5, 4 }, new double[] { 8, 6 });
+			bad.Series[0]["BoxSize"] = "big";
+			Assert.Contains("BoxSize", Assert.Throws<InvalidOperationException>(() => Draw(bad)).Message);
+		}
+
 		[Fact]
 		public void StepLineDrawsTheSameStepsFlatIn3D()
 		{
