@@ -330,10 +330,10 @@ namespace Dundas.Charting.WebControl
 					IChartType type = Common.GetChartTypeRegistry().FindRegistered(s.ChartType);
 					points = Math.Max(points, s.Points.Count);
 					for (int i = 0; i < s.Points.Count; i++)
-						foreach (double y in s.Points[i].YValues)
+						for (int j = 0; j < (type != null && type.Stacked ? 1 : s.Points[i].YValues.Length); j++)
 						{
-							double v = y;
-							if (type != null && type.Stacked) // stacked: the sum of the values of that sign at the point
+							double y = s.Points[i].YValues[j], v = y;
+							if (type != null && type.Stacked) // stacked: the sum of the first values of that sign at the point
 							{
 								int key = y >= 0 ? i + 1 : -i - 1;
 								stackSums[key] = v = (stackSums.ContainsKey(key) ? stackSums[key] : 0) + y;

@@ -360,19 +360,33 @@ namespace Dundas.Charting.WebControl
 		/// <summary>Raised before the chart is painted, when its data is prepared and its axes are scaled.</summary>
 		public event CustomizeEventHandler Customize;
 
-		/// <summary>The data preparation pass: a point-and-figure series is turned into its box columns before painting.</summary>
+		readonly System.Collections.Generic.List<Series> paletteColoured = new System.Collections.Generic.List<Series>();
+
+		/// <summary>
+		/// The data preparation pass: a series without a colour of its own takes its palette colour while the chart
+		/// is painted, and a point-and-figure series is turned into its box columns.
+		/// </summary>
 		internal void PrepareData()
 		{
+			paletteColoured.Clear();
+			for (int i = 0; i < Series.Count; i++)
+				if (Series[i].Color.IsEmpty)
+				{
+					Series[i].Color = GetSeriesColor(i);
+					paletteColoured.Add(Series[i]);
+				}
 			foreach (Series series in Series.ToArray())
 				ChartCommands.ShadowColumnChartType.CreateShadowSeries(series, ServiceContainer);
 			BindElements();
 		}
 
-		/// <summary>Puts back the data the preparation pass replaced.</summary>
+		/// <summary>Puts back the data and colours the preparation pass replaced.</summary>
 		internal void UnPrepareData()
 		{
 			foreach (Series series in Series.ToArray())
 				ChartCommands.ShadowColumnChartType.RemoveShadowSeries(series, ServiceContainer);
+			foreach (Series series in paletteColoured)
+				series.Color = Color.Empty;
 		}
 
 		/// <summary>Raises Customize with the chart's graphics set and the area's axes scaled to the plot.</summary>
