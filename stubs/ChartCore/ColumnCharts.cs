@@ -135,7 +135,7 @@ namespace Dundas.Charting.WebControl
 		public string Label = "";
 		internal Series ownerSeries { get { return series; } set { series = value; } }
 		public DataPoint(Series series) { this.series = series; YValues = new double[Math.Max(1, series.YValuesPerPoint)]; }
-		public bool ShowLabelAsValue { get { return showLabelAsValue ?? (series != null && series.ShowLabelAsValue); } set { showLabelAsValue = value; } }
+		internal bool ShowLabelAsValue { get { return showLabelAsValue ?? (series != null && series.ShowLabelAsValue); } set { showLabelAsValue = value; } }
 		internal string LabelFormat { get { return series != null ? series.LabelFormat : ""; } }
 		internal Font Font { get { return series != null ? series.Font : new Font(FontFamily.GenericSansSerif, 8f); } }
 		internal Color FontColor { get { return series != null ? series.FontColor : Color.Black; } }
@@ -207,8 +207,9 @@ namespace Dundas.Charting.WebControl
 		internal double ViewMaximum { get { return viewMaximum; } }
 		internal double m_scaleMinimum { get { return viewMinimum; } }
 		internal Axis m_internalAxis { get { return this; } }
-		internal double Interval { get { return internalInterval; } }
-		internal DateTimeIntervalType IntervalType { get { return internalIntervalType; } }
+		/// <summary>The interval set for the axis (0: Auto) and its type; internalInterval is the one the axis uses.</summary>
+		internal double Interval;
+		internal DateTimeIntervalType IntervalType = DateTimeIntervalType.Auto;
 		internal double GetLinearPosition(double value) { return GetPosition(value); }
 
 		/// <summary>The interval in axis units: days for a date interval type, else the interval itself.</summary>
@@ -327,7 +328,7 @@ namespace Dundas.Charting.WebControl
 		}
 	}
 
-	public static partial class ElementPositionExtensions
+	internal static class ElementPositionExtensions
 	{
 		internal static float Right(this ElementPosition position) { return position.X + position.Width; }
 		internal static float Bottom(this ElementPosition position) { return position.Y + position.Height; }
