@@ -80,6 +80,7 @@ namespace Dundas.Charting.WebControl
 		{
 			BindElements();
 			LoadZoomStates();
+			PrepareData();
 			regions.Clear();
 			int width = PixelWidthOf(), height = PixelHeightOf();
 			var bitmap = new Bitmap(width, height);
@@ -144,6 +145,7 @@ namespace Dundas.Charting.WebControl
 					regions.Add(new KeyValuePair<Rectangle, object>(r, annotation));
 				}
 			}
+			UnPrepareData();
 			return bitmap;
 		}
 
@@ -151,7 +153,7 @@ namespace Dundas.Charting.WebControl
 		{
 			var seriesIndexes = new List<int>();
 			for (int i = 0; i < Series.Count; i++)
-				if (Series[i].ChartArea == area.Name || ChartAreas.GetIndex(Series[i].ChartArea) < 0)
+				if (Series[i].Enabled && (Series[i].ChartArea == area.Name || ChartAreas.GetIndex(Series[i].ChartArea) < 0))
 					seriesIndexes.Add(i);
 			if (seriesIndexes.Count == 0)
 				return;
@@ -201,6 +203,7 @@ namespace Dundas.Charting.WebControl
 			Func<double, float> valueY = v => (float)(reverseY ? plot.Top + (v - min) / (max - min) * plot.Height : plot.Bottom - (v - min) / (max - min) * plot.Height);
 			g.SetClip(plot);
 			float slot = (float)(plot.Width / (viewTo - viewFrom)), barWidth = slot * 0.8f / seriesIndexes.Count;
+			OnCustomize(g, area, plot);
 			for (int s = 0; s < seriesIndexes.Count; s++)
 			{
 				int index = seriesIndexes[s];
@@ -269,7 +272,7 @@ namespace Dundas.Charting.WebControl
 		/// </summary>
 		void DrawErrorBars(Graphics g, Series series, Color color, int points, float slot, bool reverseX, Func<double, float> valueY)
 		{
-			string source = series["ErrorBarSeries"].Split(':')[0];
+			string source = (series["ErrorBarSeries"] ?? "").Split(':')[0];
 			int index = Series.GetIndex(source);
 			if (index < 0 || Series[index].Points.Count == 0)
 				return;
@@ -281,7 +284,7 @@ namespace Dundas.Charting.WebControl
 			foreach (DataPoint p in linked.Points)
 				sq += (p.YValues[0] - mean) * (p.YValues[0] - mean);
 			double deviation = Math.Sqrt(sq / linked.Points.Count);
-			double error = series["ErrorBarType"].StartsWith("StandardDeviation", StringComparison.OrdinalIgnoreCase)
+			double error = (series["ErrorBarType"] ?? "").StartsWith("StandardDeviation", StringComparison.OrdinalIgnoreCase)
 				? deviation : deviation / Math.Sqrt(linked.Points.Count);
 			using (var pen = new Pen(color, 2))
 				for (int k = 0; k < linked.Points.Count; k++)
