@@ -82,8 +82,8 @@ namespace Dundas.Charting.WebControl
 		public double Minimum { get; set; } = double.NaN;
 		[TypeConverter(typeof(Design.AxisMinMaxValueConverter))]
 		public double Maximum { get; set; } = double.NaN;
-		/// <summary>The axis a grid line or strip line belongs to.</summary>
-		internal Axis iw { get { return this; } }
+		/// <summary>The chart area the axis (and its grid lines and strip lines) belongs to.</summary>
+		internal ChartArea iw { get { return chartArea; } }
 		public string Name { get { return name; } }
 		public string Title = "";
 		public bool Reverse;

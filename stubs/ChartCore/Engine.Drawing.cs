@@ -4,6 +4,7 @@
 // animation nor an image map from these regions, so the types run in paint mode.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
@@ -16,10 +17,10 @@ namespace Dundas.Charting.WebControl
 	public enum DataPointAnimationElement { Point, Marker, Label }
 
 	/// <summary>A data point's drawing attributes, taken from its series where the point sets none.</summary>
-	public abstract class DataPointAttributes
+	public partial class DataPointAttributes
 	{
-		internal abstract Series AttributesSeries { get; }
-		public abstract Color Color { get; set; }
+		internal virtual Series AttributesSeries { get { return null; } }
+		public virtual Color Color { get; set; }
 		public virtual Color BorderColor { get { return AttributesSeries != null ? AttributesSeries.BorderColor : Color.Empty; } }
 		public virtual int BorderWidth { get { return AttributesSeries != null ? AttributesSeries.BorderWidth : 1; } }
 		public virtual ChartDashStyle BorderStyle { get { return AttributesSeries != null ? AttributesSeries.BorderStyle : ChartDashStyle.Solid; } }
@@ -37,9 +38,7 @@ namespace Dundas.Charting.WebControl
 		internal override Series AttributesSeries { get { return series; } }
 		internal PointF positionRel;
 		public bool Empty { get { return emptyPoint; } set { emptyPoint = value; } }
-		public Color MarkerColor = Color.Empty, MarkerBorderColor = Color.Empty, MarkerImageTranspColor = Color.Empty;
-		public MarkerStyle MarkerStyle = MarkerStyle.None;
-		public int MarkerSize = 5, MarkerBorderWidth = 1;
+		public Color MarkerImageTranspColor = Color.Empty;
 		public string MarkerImage = "";
 		public bool IsAttributeSet(string name) { return GetCustomAttribute(name) != null; }
 		public string this[string name] { get { return GetCustomAttribute(name) ?? ""; } }
@@ -48,7 +47,10 @@ namespace Dundas.Charting.WebControl
 	public partial class Series
 	{
 		public AxisType XAxisType = AxisType.Primary, YAxisType = AxisType.Primary;
-		public string XSubAxisName = "", YSubAxisName = "";
+		[TypeConverter(typeof(ChartCommands.AxisSubAxisNameConverter))]
+		public string XSubAxisName { get; set; } = "";
+		[TypeConverter(typeof(ChartCommands.AxisSubAxisNameConverter))]
+		public string YSubAxisName { get; set; } = "";
 		public int MarkerStep = 1;
 		internal bool IsVisible() { return Enabled; }
 		internal string GetAttribute(string name) { return this[name]; }

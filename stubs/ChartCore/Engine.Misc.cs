@@ -57,8 +57,8 @@ namespace ChartCommands
 namespace Dundas.Charting.WebControl.Design
 {
 	/// <summary>The chart's Visual Studio designer; it is not here, so no designer action runs.</summary>
-	internal class DundasChartDesigner
+	internal partial class DundasChartDesigner
 	{
-		static object controlDesigner = null;
+		internal static DundasChartDesigner controlDesigner = null;
 	}
 }

@@ -53,6 +53,7 @@ namespace Dundas.Charting.WebControl
 	public partial class Annotation
 	{
 		public Chart Chart { get { return owner != null ? owner.chart : null; } }
+		[System.ComponentModel.TypeConverter(typeof(Design.AnchorPointValueConverter)), System.ComponentModel.Editor(typeof(Design.AnchorPointUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		public DataPoint AnchorDataPoint { get; set; }
 	}
 }

@@ -43,7 +43,9 @@ namespace Dundas.Charting.WebControl
 			From = fromPosition; To = toPosition; Text = text; RowIndex = labelRow; LabelMark = markStyle; GridTick = gridTick;
 		}
 
+		[System.ComponentModel.TypeConverter(typeof(Design.AxisLabelDateValueConverter))]
 		public double From { get; set; }
+		[System.ComponentModel.TypeConverter(typeof(Design.AxisLabelDateValueConverter))]
 		public double To { get; set; }
 		public string Name { get; set; } = "Custom Label";
 		public string Text { get; set; } = "";
@@ -60,6 +62,6 @@ namespace Dundas.Charting.WebControl
 		public string ImageHref { get; set; } = "";
 		public Color ImageTranspColor { get; set; } = Color.Empty;
 		public string ImageMapAreaAttributes { get; set; } = "";
-		internal Axis GetAxis() { return _axis; }
+		public Axis GetAxis() { return _axis; }
 	}
 }

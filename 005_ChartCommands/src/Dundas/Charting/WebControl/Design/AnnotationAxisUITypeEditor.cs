@@ -41,13 +41,13 @@ namespace Dundas.Charting.WebControl.Design
 						}
 
 						// Create tree view UI control
-						AnnotationAxisNameTreeView axisTree = new AnnotationAxisNameTreeView(edSvc, (Annotation)context.Instance, value as Axis, isXAxis);
+						ChartCommands.AxisTreeView axisTree = new ChartCommands.AxisTreeView(edSvc, (Annotation)context.Instance, value as Axis, isXAxis);
 						// Blocks until the drop-down closes, so GetNewValue reads the final
 						// choice.
 						edSvc.DropDownControl(axisTree);
 
 						// Restore old value if operation was cancelled
-						value = axisTree.GetNewValue();
+						value = axisTree.GetSelectedAxis();
 
 						// Dispose UI control
 						axisTree.Dispose();
