@@ -15,7 +15,8 @@ namespace Dundas.Charting.WebControl
 
 	public partial class Chart
 	{
-		public readonly AnimationCollection Animations = new AnimationCollection();
+		[System.ComponentModel.Editor(typeof(AnimationCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public AnimationCollection Animations { get; } = new AnimationCollection();
 
 		internal void SaveFlash(Stream stream)
 		{

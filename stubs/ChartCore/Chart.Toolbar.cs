@@ -29,7 +29,8 @@ namespace Dundas.Charting.WebControl
 		public readonly ChartAreaCollection ChartAreas = new ChartAreaCollection { new ChartArea("Default") };
 		public readonly LegendCollection Legends = new LegendCollection { new Legend("Default") };
 		public readonly TitleCollection Titles = new TitleCollection();
-		public readonly AnnotationCollection Annotations = new AnnotationCollection();
+		[Editor(typeof(Design.AnnotationCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public AnnotationCollection Annotations { get; } = new AnnotationCollection();
 		public ChartImageType ImageType = ChartImageType.Png;
 		public float ImageResolution = 96;
 		public string ImageUrl = "~/ChartPic_#SEQ(300,3)";

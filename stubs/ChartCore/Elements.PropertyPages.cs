@@ -85,7 +85,8 @@ namespace Dundas.Charting.WebControl
 		public bool Enabled = true;
 		public Font Font = new Font("Microsoft Sans Serif", 8);
 		public Color FontColor = Color.Black;
-		public string LabelFormat = "";
+		[System.ComponentModel.Editor(typeof(Design.LabelFormatEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public string LabelFormat { get; set; } = "";
 		public readonly SmartLabelsStyle SmartLabels = new SmartLabelsStyle();
 
 		/// <summary>The angle of the point labels, from -90 to 90 degrees.</summary>

@@ -52,7 +52,8 @@ namespace Dundas.Charting.WebControl
 	public class LabelStyle
 	{
 		public Color FontColor = Color.Black;
-		public string Format = "";
+		[Editor(typeof(Design.LabelFormatEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public string Format { get; set; } = "";
 	}
 
 	/// <summary>The part of an axis in view (the zoom issue brings zooming).</summary>
