@@ -248,6 +248,221 @@ namespace Tests
 			Assert.Equal("#VALX: #VAL{N0}", value);
 		}
 
+		[Fact]
+		public void AnnotationAnchorAndAxisShowAsTextAndTheirEditorsReturnThePickedElement()
+		{
+			Chart chart = BuildChart();
+			chart.Series[0].Points.DataBindXY(new[] { "Q1", "Q2", "Q3" }, new[] { 12.0, 18, 15 });
+			var annotation = new RectangleAnnotation();
+			chart.Annotations.Add(annotation);
+			chart.Save(new MemoryStream());
+			PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(annotation);
+			DataPoint second = chart.Series[0].Points[1];
+
+			// The anchor point shows as its series and its place (counted from 1); the editor's tree offers the points.
+			PropertyDescriptor anchor = properties["AnchorDataPoint"];
+			string text = anchor.Converter.ConvertToString(new Context { Instance = annotation, PropertyDescriptor = anchor }, second);
+			Assert.StartsWith("Sales", text);
+			Assert.EndsWith("2", text);
+			var editor = (UITypeEditor)anchor.GetEditor(typeof(UITypeEditor));
+			string none = null;
+			var context = new Context
+			{
+				Instance = annotation, PropertyDescriptor = anchor,
+				Drop = control =>
+				{
+					var tree = (TreeView)control;
+					none = tree.SelectedNode.Text;
+					tree.SelectedNode = tree.Nodes[1].Nodes[1];
+				},
+			};
+			Assert.Equal(UITypeEditorEditStyle.DropDown, editor.GetEditStyle(context));
+			Assert.Same(second, editor.EditValue(context, context, null));
+			Assert.Equal(none, anchor.Converter.ConvertToString(context, null));
+
+			// The Y axis property lists only the Y axes of each chart area, and shows as area and axis.
+			PropertyDescriptor axisY = properties["AxisY"];
+			Axis y2 = chart.ChartAreas["Second"].AxisY2;
+			var names = new List<string>();
+			context = new Context
+			{
+				Instance = annotation, PropertyDescriptor = axisY,
+				Drop = control =>
+				{
+					var tree = (TreeView)control;
+					foreach (TreeNode area in tree.Nodes)
+						foreach (TreeNode axis in area.Nodes)
+							names.Add(area.Text + "/" + axis.Text);
+					tree.SelectedNode = tree.Nodes[2].Nodes[1];
+				},
+			};
+			Assert.Same(y2, ((UITypeEditor)axisY.GetEditor(typeof(UITypeEditor))).EditValue(context, context, null));
+			Assert.Equal(new[] { "Default/Y", "Default/Y2", "Second/Y", "Second/Y2" }, names);
+			text = axisY.Converter.ConvertToString(context, y2);
+			Assert.StartsWith("Second", text);
+			Assert.EndsWith("Y2", text);
+		}
+
+		[Fact]
+		public void AxisLabelDateConverterShowsLabelsOnADateAxisAsDatesAndTakesThemBack()
+		{
+			Chart chart = BuildChart();
+			chart.Series[0].XValueType = ChartValueTypes.DateTime;
+			Axis x = chart.ChartAreas[0].AxisX;
+			x.CustomLabels.Add(0, 1, "Start");
+			CustomLabel label = x.CustomLabels[0];
+			var culture = System.Globalization.CultureInfo.CurrentCulture;
+			PropertyDescriptor from = TypeDescriptor.GetProperties(label)["From"];
+			var context = new Context { Instance = label, PropertyDescriptor = from };
+			DateTime when = new DateTime(2026, 5, 4, 9, 15, 0);
+			string text = from.Converter.ConvertToString(context, culture, when.ToOADate());
+			Assert.Equal(when.ToString("g", culture), text);
+			Assert.Equal(when.ToOADate(), from.Converter.ConvertFromString(context, culture, text));
+
+			// A strip line repeating at an interval shows its offset as a plain number.
+			var strip = new StripLine { Interval = 2 };
+			x.StripLines.Add(strip);
+			PropertyDescriptor offset = TypeDescriptor.GetProperties(strip)["IntervalOffset"];
+			context = new Context { Instance = strip, PropertyDescriptor = offset };
+			Assert.Equal(1.5.ToString(culture), offset.Converter.ConvertToString(context, culture, 1.5));
+			strip.Interval = 0;
+			Assert.Equal(when.ToString("g", culture), offset.Converter.ConvertToString(context, culture, when.ToOADate()));
+		}
+
+		[Fact]
+		public void LabelFormatEditorReturnsTheFormatItsFormSetsAndKeepsItOnCancel()
+		{
+			Chart chart = BuildChart();
+			Series series = chart.Series[0];
+			PropertyDescriptor descriptor = TypeDescriptor.GetProperties(series)["LabelFormat"];
+			var editor = (UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor));
+			string shown = null, button = "OK";
+			var context = new Context
+			{
+				Instance = series, PropertyDescriptor = descriptor,
+				Dialog = form =>
+				{
+					form.Show();
+					var text = Find<TextBox>(form);
+					shown = text.Text;
+					text.Text = "N2";
+					Find<Button>(form, button).PerformClick();
+					form.Close();
+				},
+			};
+			Assert.Equal(UITypeEditorEditStyle.Modal, editor.GetEditStyle(context));
+			Assert.Equal("N2", editor.EditValue(context, context, "C0"));
+			Assert.Equal("C0", shown);
+			button = "Cancel";
+			Assert.Equal("P1", editor.EditValue(context, context, "P1"));
+		}
+
+		[Fact]
+		public void MarkerStyleEditorPaintsTheMarkerInTheElementsColour()
+		{
+			Chart chart = BuildChart();
+			chart.Series[0].Points.DataBindXY(new[] { "Q1" }, new[] { 12.0 });
+			DataPoint point = chart.Series[0].Points[0];
+			point.MarkerColor = Color.Red;
+			point.MarkerSize = 12;
+			var item = new LegendItem { MarkerColor = Color.Blue, MarkerSize = 12 };
+			var editor = (UITypeEditor)TypeDescriptor.GetProperties(point)["MarkerStyle"].GetEditor(typeof(UITypeEditor));
+			Assert.Same(editor.GetType(), TypeDescriptor.GetProperties(item)["MarkerStyle"].GetEditor(typeof(UITypeEditor)).GetType());
+			Assert.True(editor.GetPaintValueSupported());
+			Func<object, MarkerStyle, Color> paint = (instance, style) =>
+			{
+				using (var bitmap = new Bitmap(20, 16))
+				{
+					using (Graphics g = Graphics.FromImage(bitmap))
+					{
+						g.Clear(Color.White);
+						editor.PaintValue(new PaintValueEventArgs(new Context { Instance = instance }, style, g, new Rectangle(0, 0, 20, 16)));
+					}
+					return bitmap.GetPixel(10, 8);
+				}
+			};
+			Assert.Equal(Color.Red.ToArgb(), paint(point, MarkerStyle.Circle).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), paint(new object[] { item, point }, MarkerStyle.Square).ToArgb());
+			Assert.Equal(Color.White.ToArgb(), paint(point, MarkerStyle.None).ToArgb());
+		}
+
+		/// <summary>Sets the chart designer that Visual Studio would host, with the data source it offers.</summary>
+		static void SetDesigner(object dataSource)
+		{
+			Type designer = typeof(Chart).Assembly.GetType("Dundas.Charting.WebControl.Design.DundasChartDesigner");
+			object instance = dataSource == null ? null : Activator.CreateInstance(designer, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { dataSource }, null);
+			designer.GetField("controlDesigner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, instance);
+		}
+
+		[Fact]
+		public void DataFieldConvertersAndEditorOfferTheDesignersDataSourceAndSubAxes()
+		{
+			Chart chart = BuildChart();
+			Series series = chart.Series[0];
+			var data = new System.Data.DataSet();
+			System.Data.DataTable sales = data.Tables.Add("Sales");
+			sales.Columns.Add("Month", typeof(string));
+			sales.Columns.Add("High", typeof(double));
+			sales.Columns.Add("Low", typeof(double));
+			data.Tables.Add("Costs");
+			SetDesigner(data);
+			try
+			{
+				// The chart's data member offers the data source's tables, and one more entry for none.
+				PropertyDescriptor member = TypeDescriptor.GetProperties(chart)["DataMember"];
+				var context = new Context { Instance = chart, PropertyDescriptor = member };
+				var values = new List<object>();
+				foreach (object value in member.Converter.GetStandardValues(context))
+					values.Add(value);
+				Assert.Equal(3, values.Count);
+				Assert.Equal(new object[] { "Sales", "Costs" }, values.GetRange(0, 2));
+				Assert.Equal("Costs", member.Converter.ConvertFromString(context, member.Converter.ConvertToString(context, "Costs")));
+
+				// The X value member takes a field name of the series' chart as text.
+				PropertyDescriptor x = TypeDescriptor.GetProperties(series)["ValueMemberX"];
+				context = new Context { Instance = series, PropertyDescriptor = x };
+				Assert.True(x.Converter.GetStandardValuesSupported(context));
+				Assert.Equal("Month", x.Converter.ConvertFromString(context, x.Converter.ConvertToString(context, "Month")));
+
+				// The Y value members drop down for a series of several Y values, with the non-text columns to check.
+				PropertyDescriptor y = TypeDescriptor.GetProperties(series)["ValueMembersY"];
+				var editor = (UITypeEditor)y.GetEditor(typeof(UITypeEditor));
+				Assert.Equal(UITypeEditorEditStyle.None, editor.GetEditStyle(new Context { Instance = series }));
+				series.YValuesPerPoint = 2;
+				Assert.Equal(UITypeEditorEditStyle.DropDown, editor.GetEditStyle(new Context { Instance = series }));
+				var offered = new List<string>();
+				context = new Context
+				{
+					Instance = series, PropertyDescriptor = y,
+					Drop = control =>
+					{
+						var list = (CheckedListBox)control;
+						list.CreateControl();
+						foreach (object item in list.Items)
+							offered.Add((string)item);
+						Assert.True(list.GetItemChecked(1));
+						list.SetItemChecked(0, true);
+					},
+				};
+				string picked = (string)editor.EditValue(context, context, "Low");
+				Assert.Equal(new[] { "High", "Low" }, offered);
+				Assert.Equal(new[] { "High", "Low" }, Array.ConvertAll(picked.Split(','), s => s.Trim()));
+			}
+			finally
+			{
+				SetDesigner(null);
+			}
+
+			// The sub-axis names are those of the axis the series uses: its secondary Y axis here.
+			chart.ChartAreas[0].AxisY.SubAxes.Add(new SubAxis("Main"));
+			chart.ChartAreas[0].AxisY2.SubAxes.Add(new SubAxis("Detail"));
+			series.YAxisType = AxisType.Secondary;
+			PropertyDescriptor sub = TypeDescriptor.GetProperties(series)["YSubAxisName"];
+			var onSeries = new Context { Instance = series, PropertyDescriptor = sub };
+			Assert.Equal(new object[] { "Detail" }, new List<object>(System.Linq.Enumerable.Cast<object>(sub.Converter.GetStandardValues(onSeries))));
+			Assert.Equal("Detail", sub.Converter.ConvertFromString(onSeries, sub.Converter.ConvertToString(onSeries, "Detail")));
+		}
+
 		/// <summary>The SWF's header frame count and the number of ShowFrame tags in it.</summary>
 		static int[] Frames(byte[] swf)
 		{
