@@ -463,6 +463,55 @@ namespace Tests
 			Assert.Equal("Detail", sub.Converter.ConvertFromString(onSeries, sub.Converter.ConvertToString(onSeries, "Detail")));
 		}
 
+		[Fact]
+		public void AnimatedElementsEditorReturnsTheElementsItsFormMovesToAnimated()
+		{
+			Chart chart = BuildChart();
+			chart.Series[0].Points.DataBindXY(new[] { "Q1", "Q2", "Q3" }, new[] { 12.0, 18, 15 });
+			chart.Series[1].Points.DataBindXY(new[] { "Q1", "Q2", "Q3" }, new[] { 8.0, 9, 11 });
+			var growing = new GrowingAnimation { AnimatedElements = "Series(Sales):Point" };
+			chart.Animations.Add(growing);
+
+			// The chart's animations open in the collection editor, which keeps the chart's context for the animations' editors.
+			PropertyDescriptor animations = TypeDescriptor.GetProperties(chart)["Animations"];
+			var collectionEditor = (UITypeEditor)animations.GetEditor(typeof(UITypeEditor));
+			Form collectionForm = null;
+			var onChart = new Context { Instance = chart, PropertyDescriptor = animations, Dialog = form => collectionForm = form };
+			Assert.Same(chart.Animations, collectionEditor.EditValue(onChart, onChart, chart.Animations));
+			Assert.NotNull(collectionForm);
+
+			PropertyDescriptor elements = TypeDescriptor.GetProperties(growing)["AnimatedElements"];
+			var editor = (UITypeEditor)elements.GetEditor(typeof(UITypeEditor));
+			var animatedBefore = new List<string>();
+			string click = ">>";
+			var context = new Context
+			{
+				Instance = growing, PropertyDescriptor = elements,
+				Dialog = form =>
+				{
+					form.Show();
+					foreach (TreeNode node in Find<TreeView>(form).Nodes)
+						animatedBefore.Add(node.Text);
+					Find<Button>(form, click).PerformClick();
+					Find<Button>(form, click == ">>" ? "Ok" : "Cancel").PerformClick();
+					form.Close();
+				},
+			};
+			string all = (string)editor.EditValue(context, context, growing.AnimatedElements);
+			Assert.Equal(new[] { "Series(Sales)" }, animatedBefore);
+			Assert.Contains("Series(Costs).Point(2):Marker", all.Split(';'));
+			Assert.Contains("ChartArea(Second).Axis(Y2).MajorGrid", all.Split(';'));
+			// A growing animation offers no legends, titles or axis labels.
+			Assert.DoesNotContain("Legend", all);
+			Assert.DoesNotContain("LabelStyle", all);
+
+			// What the form wrote it reads back (both series animated); moving all back and cancelling keeps the value.
+			animatedBefore.Clear();
+			click = "<<";
+			Assert.Equal(all, editor.EditValue(context, context, all));
+			Assert.Contains("Series(Costs)", animatedBefore);
+		}
+
 		/// <summary>The SWF's header frame count and the number of ShowFrame tags in it.</summary>
 		static int[] Frames(byte[] swf)
 		{

@@ -4,14 +4,14 @@
 // rendering and animation engine interfaces that FlashGraphics implements.
 namespace Dundas.Charting.WebControl
 {
-	public class AnimationBase
+	public partial class AnimationBase
 	{
 		/// <summary>Start and end of the animation, in seconds.</summary>
 		public double StartTime { get; set; }
 		public double EndTime { get; set; } = 1;
 	}
 
-	internal class AnimationManager
+	internal partial class AnimationManager
 	{
 		internal int NumberOfFamesPerSecond = 12;
 		internal int NumberOfFames = 1;
@@ -25,7 +25,8 @@ namespace Dundas.Charting.WebControl
 
 	internal partial class CommonElements
 	{
-		internal AnimationManager AnimationManager = new AnimationManager();
+		AnimationManager animationManager;
+		internal AnimationManager AnimationManager { get { return animationManager ?? (animationManager = new AnimationManager { common = this }); } }
 	}
 
 	internal interface IChartRenderingEngine { }

@@ -14,7 +14,7 @@ namespace Dundas.Charting.WebControl
 {
 	public enum MarkerStyle { None, Square, Circle, Diamond, Triangle, Cross }
 
-	public enum DataPointAnimationElement { Point, Marker, Label }
+	public enum DataPointAnimationElement { Point, Marker, Label, All }
 
 	/// <summary>A data point's drawing attributes, taken from its series where the point sets none.</summary>
 	public partial class DataPointAttributes
