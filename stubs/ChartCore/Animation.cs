@@ -4,7 +4,7 @@
 // rendering and animation engine interfaces that FlashGraphics implements.
 namespace Dundas.Charting.WebControl
 {
-	public class AnimationBase
+	public partial class AnimationBase
 	{
 		/// <summary>Start and end of the animation, in seconds.</summary>
 		public double StartTime { get; set; }
@@ -25,7 +25,8 @@ namespace Dundas.Charting.WebControl
 
 	internal partial class CommonElements
 	{
-		internal AnimationManager AnimationManager = new AnimationManager();
+		AnimationManager animationManager;
+		internal AnimationManager AnimationManager { get { return animationManager ?? (animationManager = new AnimationManager { common = this }); } }
 	}
 
 	internal interface IChartRenderingEngine { }

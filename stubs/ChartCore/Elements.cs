@@ -54,7 +54,8 @@ namespace Dundas.Charting.WebControl
 	public partial class LabelStyle
 	{
 		public Color FontColor = Color.Black;
-		public string Format = "";
+		[Editor(typeof(Design.LabelFormatEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public string Format { get; set; } = "";
 	}
 
 	public enum AxisName { X, Y, X2, Y2 }
@@ -76,8 +77,8 @@ namespace Dundas.Charting.WebControl
 		public double Minimum { get; set; } = double.NaN;
 		[TypeConverter(typeof(Design.AxisMinMaxValueConverter))]
 		public double Maximum { get; set; } = double.NaN;
-		/// <summary>The axis a grid line or strip line belongs to.</summary>
-		internal Axis iw { get { return this; } }
+		/// <summary>The chart area the axis (and its grid lines and strip lines) belongs to.</summary>
+		internal ChartArea iw { get { return chartArea; } }
 		public string Name { get { return name; } }
 		public string Title { get; set; } = "";
 		public bool Reverse { get; set; }
