@@ -9,9 +9,8 @@ namespace SyvonixUsers
 		private DbObjectComposite m_Row;
 
 		/// <summary>The user of a row of AV_Users.</summary>
-		public User(DbObjectComposite Row) : this(Row.Id)
+		public User(DbObjectComposite Row) : this(Row.Id, Row)
 		{
-			m_Row = Row;
 		}
 
 		private DbObjectComposite UserRow

@@ -1,5 +1,5 @@
+using System.Collections.Generic;
 using SyvonixDAL;
-using System.Data;
 
 namespace SyvonixUsers
 {
@@ -11,33 +11,24 @@ namespace SyvonixUsers
 		public string Email { get; private set; }
 
 		/// <summary>Loads the user of this id from AV_Users.</summary>
-		public User(int UserId)
+		public User(int UserId) : this(UserId, DbObjectComposite.LoadById("AV_Users", "UserId", "UserName", UserId))
 		{
-			Id = UserId;
-			DbObjectComposite row = DbObjectComposite.LoadById("AV_Users", "UserId", "UserName", UserId);
-			if (row == null) return;
-			Name = row.Name;
-			Email = row.GetString("UserEmail");
 		}
 
-		private User(int Id, string Name, string Email)
+		private User(int UserId, DbObjectComposite Row)
 		{
-			this.Id = Id;
-			this.Name = Name;
-			this.Email = Email;
+			Id = UserId;
+			m_Row = Row;
+			if (Row == null) return;
+			Name = Row.Name;
+			Email = Row.GetString("UserEmail");
 		}
 
 		/// <summary>The user of this id, null when there is none (or it is deleted).</summary>
 		public static User GetUser(int UserId)
 		{
-			using (Query q = QueryFactory.GetQuery())
-			{
-				DataTable t = q.LastException == null ? q.GetSchemaTable("SELECT UserId, UserName, UserEmail FROM AV_Users WHERE UserId=? AND isDeleted=0", UserId) : null;
-				if (t == null || t.Rows.Count == 0)
-					return null;
-				DataRow r = t.Rows[0];
-				return new User(System.Convert.ToInt32(r["UserId"]), r["UserName"] as string ?? "", r["UserEmail"] as string ?? "");
-			}
+			List<DbObjectComposite> rows = DbObjectComposite.Load("AV_Users", "UserId", "UserName", "UserId=? AND isDeleted=0", UserId);
+			return rows.Count > 0 ? new User(rows[0]) : null;
 		}
 	}
 }
