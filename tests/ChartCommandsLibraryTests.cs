@@ -17,19 +17,13 @@ using Xunit;
 
 namespace Tests
 {
-	public class ChartLibrarySite : IDisposable
-	{
-		public readonly Site Site = new Site("005_ChartCommands");
-		public void Dispose() { Site.Dispose(); }
-	}
-
 	/// <summary>The chart library beyond the toolbar: themes, image storage, design-time converters and editors.</summary>
 	[Collection("005_ChartCommands")]
-	public class ChartCommandsLibraryTests : IClassFixture<ChartLibrarySite>
+	public class ChartCommandsLibraryTests : IClassFixture<ChartCommandsSite>
 	{
 		readonly Site site;
 
-		public ChartCommandsLibraryTests(ChartLibrarySite fixture) { site = fixture.Site; }
+		public ChartCommandsLibraryTests(ChartCommandsSite fixture) { site = fixture.Site; }
 
 		/// <summary>Posts a client callback of the chart, as the toolbar's script does.</summary>
 		string Callback(string page, string argument)

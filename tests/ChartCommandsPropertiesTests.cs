@@ -8,35 +8,17 @@ using Xunit;
 
 namespace Tests
 {
-	public class ChartCommandsPropertiesSite : IDisposable
-	{
-		public readonly Site Site = new Site("005_ChartCommands");
-
-		/// <summary>Waits until the site answers behind nginx (the first pages compile).</summary>
-		public ChartCommandsPropertiesSite()
-		{
-			for (int i = 0; i < 120; i++)
-			{
-				if (Site.Http.GetAsync("Default.aspx").Result.StatusCode == HttpStatusCode.OK)
-					return;
-				System.Threading.Thread.Sleep(500);
-			}
-		}
-
-		public void Dispose() { Site.Dispose(); }
-	}
-
 	/// <summary>
 	/// 005_ChartCommands over HTTP: the Properties command of the example page's toolbar opens the
 	/// property dialog through a chart callback; its tabs apply their values to the chart.
 	/// </summary>
 	[Collection("005_ChartCommands")]
-	public class ChartCommandsPropertiesTests : IClassFixture<ChartCommandsPropertiesSite>
+	public class ChartCommandsPropertiesTests : IClassFixture<ChartCommandsSite>
 	{
 		const string Form = "Chart1PPForm$";
 		readonly Site _site;
 
-		public ChartCommandsPropertiesTests(ChartCommandsPropertiesSite fixture) { _site = fixture.Site; }
+		public ChartCommandsPropertiesTests(ChartCommandsSite fixture) { _site = fixture.Site; }
 
 		/// <summary>A browser on a page of the example site: its own session, the page's hidden fields.</summary>
 		class Browser

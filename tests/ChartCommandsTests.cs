@@ -10,9 +10,22 @@ using Xunit;
 
 namespace Tests
 {
+	/// <summary>005_ChartCommands' example site, served for one test class.</summary>
 	public class ChartCommandsSite : IDisposable
 	{
 		public readonly Site Site = new Site("005_ChartCommands");
+
+		/// <summary>Waits until the example page answers (its first request compiles it).</summary>
+		public ChartCommandsSite()
+		{
+			for (int i = 0; i < 120; i++)
+			{
+				if (Site.Http.GetAsync("Default.aspx").Result.StatusCode == HttpStatusCode.OK)
+					return;
+				System.Threading.Thread.Sleep(500);
+			}
+		}
+
 		public void Dispose() { Site.Dispose(); }
 	}
 

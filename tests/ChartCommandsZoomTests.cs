@@ -8,25 +8,19 @@ using Xunit;
 
 namespace Tests
 {
-	public class ChartZoomSite : IDisposable
-	{
-		public readonly Site Site = new Site("005_ChartCommands");
-		public void Dispose() { Site.Dispose(); }
-	}
-
 	/// <summary>
 	/// 005_ChartCommands zoom and scroll over HTTP, through the example page Zoom.aspx (a chart of twelve
 	/// months with AJAX zoom on) and its callbacks: the zoom, scroll and zoom reset functions the page's
 	/// chart renders for its area are replayed as the browser would call them.
 	/// </summary>
 	[Collection("005_ChartCommands")]
-	public class ChartCommandsZoomTests : IClassFixture<ChartZoomSite>
+	public class ChartCommandsZoomTests : IClassFixture<ChartCommandsSite>
 	{
 		readonly Site _site;
 		readonly HttpClient _http;
 		readonly string _page;
 
-		public ChartCommandsZoomTests(ChartZoomSite fixture)
+		public ChartCommandsZoomTests(ChartCommandsSite fixture)
 		{
 			_site = fixture.Site;
 			// Each test has its own session: the zoom state is kept in it.
