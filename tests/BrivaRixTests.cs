@@ -162,11 +162,13 @@ namespace Tests
 		public void ListsFollowTheirRules()
 		{
 			string token = Token();
-			// A deleted survey is neither listed nor opened; a survey without waves has none.
+			// A deleted survey is neither listed nor opened, by id or by name; a survey without waves has none.
 			var surveys = Ask("authenticityToken=" + token + "&action=getSurveys");
 			Assert.DoesNotContain("Old poll", (string)surveys["data"]);
-			var deleted = Ask("authenticityToken=" + surveys["token"] + "&action=getProfiles&survey=3");
-			Assert.Equal("error.cannotFoundSurvey", deleted["data"]);
+			var byName = Ask("authenticityToken=" + surveys["token"] + "&action=getProfiles&survey=Old%20poll");
+			Assert.Equal("error.surveyDeleted", byName["data"]);
+			var deleted = Ask("authenticityToken=" + byName["token"] + "&action=getProfiles&survey=3");
+			Assert.Equal("error.surveyDeleted", deleted["data"]);
 			var noWaves = Ask("authenticityToken=" + deleted["token"] + "&action=getWaves&survey=Transport");
 			Assert.Equal("error.expectedSurfFile", noWaves["data"]);
 			// Stored settings give their own calculations; an open question has no responses.
@@ -175,6 +177,9 @@ namespace Tests
 			Assert.DoesNotContain("\"code\":2", (string)calcs["data"]);
 			var open = Ask("authenticityToken=" + calcs["token"] + "&action=getResponses&survey=1&question=comment");
 			Assert.Equal("error.expectedClosedQuestion", open["data"]);
+			// A calculated question has no sub-questions (the question of the same number has).
+			var calculated = Ask("authenticityToken=" + open["token"] + "&action=getCalculatedQuestions&survey=1");
+			Assert.DoesNotContain("children", (string)calculated["data"]);
 		}
 
 		// Cross-tabs, search and interviews (on the seeded survey "Brands": 10 interviews).

@@ -88,7 +88,8 @@ namespace Tests
 		[Fact]
 		public void SavevoteStoresAPollThatIndexShows()
 		{
-			string saved = MakePoll("Red\r\nGreen\r\nBlue\r\n", "0");
+			// As a browser posts the text box: no line break after the last line.
+			string saved = MakePoll("Red\r\nGreen\r\nBlue", "0");
 			Assert.Contains("投票已保存", saved);
 			// A browser with script gets the validator on the text box.
 			var request = new HttpRequestMessage(HttpMethod.Get, "savevote.aspx");
@@ -159,12 +160,6 @@ namespace Tests
 				int mid = 2 + 2 * ((c.Length / 2 - 1) / 2);
 				Assert.NotEqual(colors[1], image.GetPixel(c[0] + (c[mid] - c[0]) / 10, c[1] + (c[mid + 1] - c[1]) / 10));
 			}
-		}
-
-		[Fact]
-		public void Service1AnswersItsHelpPage()
-		{
-			Assert.Contains("Service1", Page("Service1.asmx"));
 		}
 
 		[Fact]

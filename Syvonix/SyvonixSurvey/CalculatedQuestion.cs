@@ -32,7 +32,8 @@ namespace SyvonixSurvey
 				Shortcut = Name,
 				ShortCaption = Row.GetString("Caption"),
 				LongCaption = Row.GetString("Caption"),
-				Type = (eQuestionType)Row.GetInt("QuestionType")
+				Type = (eQuestionType)Row.GetInt("QuestionType"),
+				m_SubQuestions = new QuestionCollection()
 			};
 		}
 	}

@@ -60,7 +60,7 @@ namespace SyvonixSurvey
 	/// <summary>A question of a survey (AV_Survey_Questions) with its responses (AV_Survey_Responses).</summary>
 	public class Question : IQuestion
 	{
-		private IQuestionCollection m_SubQuestions;
+		internal IQuestionCollection m_SubQuestions;
 		private IResponseCollection m_Responses;
 
 		public Question() { }

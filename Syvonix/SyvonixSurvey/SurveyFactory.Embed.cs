@@ -10,18 +10,18 @@ namespace SyvonixSurvey
 			return GetCollection();
 		}
 
-		/// <summary>The survey of this id, null when there is none.</summary>
+		/// <summary>The survey of this id, deleted or not; null when there is none.</summary>
 		public static ISurvey GetSurvey(int SurveyId)
 		{
-			foreach (Survey s in GetCollection())
+			foreach (Survey s in GetCollection(true))
 				if (s.Id == SurveyId) return s;
 			return null;
 		}
 
-		/// <summary>The survey of this name, null when there is none.</summary>
+		/// <summary>The survey of this name, deleted or not; null when there is none.</summary>
 		public static ISurvey GetSurveyByName(string SurveyName)
 		{
-			foreach (Survey s in GetCollection())
+			foreach (Survey s in GetCollection(true))
 				if (s.Name == SurveyName) return s;
 			return null;
 		}

@@ -34,11 +34,9 @@ namespace vote {
 			String vote = Request.Form["vote"];
 			// Apostrophes are stripped from the choices even though the insert uses parameters.
 			vote=vote.Replace("'","");
-		    // The final split element is always skipped by the loop bound, so the last line counts
-		    // only if the text ends with a line break.
 		    String[] length = Regex.Split(vote,"\r\n");
 			int i = 0;
-			for(int j = 0;j<length.Length-1;j++){
+			for(int j = 0;j<length.Length;j++){
 				if (length[j]!=""&&length[j]!=" ")
 					{ this.vote_1 = ""+this.vote_1+""+length[j]+"|";i++;	}
 				// The check runs after the line is added, so lines 0 to 10 may be kept when
