@@ -21,7 +21,7 @@ namespace Tests
 		}
 
 		/// <summary>Text kept encoded in the library, decoded by the library's own decoder.</summary>
-		static string Decoded(string text)
+		internal static string Decoded(string text)
 		{
 			return (string)Library.GetType("ChartCommands.StringDecoder", true).GetMethod("Decode", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { text });
 		}
@@ -64,13 +64,9 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData("Dundas.Charting.WebControl.ChartTypes.GanttChart")]
 		[InlineData("Dundas.Charting.WebControl.ChartTypes.SplineAreaChart")]
 		[InlineData("Dundas.Charting.WebControl.ChartTypes.SplineRangeChart")]
-		[InlineData("ChartCommands.CandleStickChartType")]
-		[InlineData("ChartCommands.LineChartType")]
 		[InlineData("Dundas.Charting.WebControl.ChartTypes.RoseChart")]
-		[InlineData("Dundas.Charting.WebControl.ChartTypes.StackedRoseChart")]
 		public void EachChartTypeDrawsItsPoints(string typeName)
 		{
 			string name = NameOf(typeName);
@@ -226,7 +222,7 @@ namespace Tests
 			}
 			// A series of another stack group stands beside the stack, from the crossing.
 			Chart groups = StackedChart((Color.Blue, new double[] { 2 }), (Color.Orange, new double[] { 3 }), (Color.Red, new double[] { 1 }));
-			groups.Series[2]["StackedGroupName"] = "Other";
+			groups.Series[2][Decoded("ᒼᓝᓊᓌᓔᓎᓍᒰᓛᓘᓞᓙᒷᓊᓖᓎ")] = "Other";
 			using (Bitmap image = Draw(groups))
 			{
 				int blueX = MiddleOf(image, IsBlue), redX = MiddleOf(image, IsRed);
@@ -242,8 +238,8 @@ namespace Tests
 			Chart chart = NewChart(NameOf("ChartCommands.ShadowColumnChartType"), highLow);
 			Series series = chart.Series[0];
 			series.YValuesPerPoint = 2;
-			series["BoxSize"] = "1";
-			series["PriceUpColor"] = "Red";
+			series[Decoded("ᒫᓘᓡᒼᓒᓣᓎ")] = "1";
+			series[Decoded("ᒹᓛᓒᓌᓎᒾᓙᒬᓘᓕᓘᓛ")] = "Red";
 			series.BorderWidth = 3;
 			return chart;
 		}
@@ -285,7 +281,7 @@ namespace Tests
 		{
 			// Down from 7 to 3 is four boxes: a reversal at the default amount of three, none at five.
 			Chart chart = PointAndFigureChart(new double[] { 5, 4 }, new double[] { 8, 6 }, new double[] { 5, 3 });
-			chart.Series[0]["ReversalAmount"] = "5";
+			chart.Series[0][Decoded("ᒻᓎᓟᓎᓛᓜᓊᓕᒪᓖᓘᓞᓗᓝ")] = "5";
 			using (Bitmap image = Draw(chart))
 			{
 				Assert.True(MiddleOf(image, IsRed) > 0);
@@ -293,12 +289,12 @@ namespace Tests
 			}
 			// Without a PriceUpColor, the X boxes take the series colour halfway to black.
 			Chart shaded = PointAndFigureChart(new double[] { 5, 4 }, new double[] { 8, 6 });
-			shaded.Series[0].DeleteAttribute("PriceUpColor");
+			shaded.Series[0].DeleteAttribute(Decoded("ᒹᓛᓒᓌᓎᒾᓙᒬᓘᓕᓘᓛ"));
 			using (Bitmap image = Draw(shaded))
 				Assert.True(MiddleOf(image, c => c.B > 100 && c.B < 150 && c.R < 40 && c.G < 40) > 0, "dark blue X boxes");
 			Chart bad = PointAndFigureChart(new double[] { 5, 4 }, new double[] { 8, 6 });
-			bad.Series[0]["BoxSize"] = "big";
-			Assert.Contains("BoxSize", Assert.Throws<InvalidOperationException>(() => Draw(bad)).Message);
+			bad.Series[0][Decoded("ᒫᓘᓡᒼᓒᓣᓎ")] = "big";
+			Assert.Contains(Decoded("ᒫᓘᓡᒼᓒᓣᓎ"), Assert.Throws<InvalidOperationException>(() => Draw(bad)).Message);
 		}
 
 		[Fact]

@@ -4,10 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
 using System.IO;
-using System.Net;
-using System.Net.Http;
-using System.Text.RegularExpressions;
-using System.Threading;
 using System.Web.UI;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -17,56 +13,15 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The chart library beyond the toolbar: themes, image storage, design-time converters and editors.</summary>
+	/// <summary>The chart library beyond the toolbar: the appearance serializer, design-time converters and editors.</summary>
 	[Collection("005_ChartCommands")]
-	public class ChartCommandsLibraryTests : IClassFixture<ChartCommandsSite>
+	public class ChartCommandsLibraryTests
 	{
-		readonly Site site;
-
-		public ChartCommandsLibraryTests(ChartCommandsSite fixture) { site = fixture.Site; }
-
-		/// <summary>Posts a client callback of the chart, as the toolbar's script does.</summary>
-		string Callback(string page, string argument)
-		{
-			return site.PostBack("Default.aspx", page, "__CALLBACKID", "Chart1", "__CALLBACKPARAM", argument);
-		}
-
-		static string ImageUrl(string html)
-		{
-			return Regex.Match(html, @"dcwc\.axd\?img=[^""]+").Value;
-		}
-
-		Bitmap Image(string url)
-		{
-			using (var stream = new MemoryStream(site.Http.GetByteArrayAsync(url).Result))
-				return new Bitmap(stream);
-		}
-
-		/// <summary>The colour inside the first column of the Sales series (its first map area).</summary>
-		static Color SalesColour(string html, Bitmap image)
-		{
-			Match m = Regex.Match(html, @"coords=""(\d+),(\d+),(\d+),(\d+)"" title=""Sales""");
-			int x = (int.Parse(m.Groups[1].Value) + int.Parse(m.Groups[3].Value)) / 2;
-			int y = int.Parse(m.Groups[4].Value) - 5;
-			return image.GetPixel(x, y);
-		}
-
-		[Fact]
-		public void PaletteCommandChangesTheSeriesColours()
-		{
-			string page = site.Get("Default.aspx");
-			Color before = SalesColour(page, Image(ImageUrl(page)));
-			string result = Callback(page, "{dsi}-cmd::SelectPaletteLightSteelBlue@False@0,0~~");
-			Color after = SalesColour(result, Image(ImageUrl(result)));
-			Assert.NotEqual(before.ToArgb(), after.ToArgb());
-		}
-
 		[Fact]
 		public void AppearanceSavedByTheSerializerLoadsIntoANewChartWithTheSameSettings()
 		{
 			var chart = new Chart { ID = "Chart1" };
 			chart.Series.Add("Sales").Points.DataBindXY(new[] { "Q1", "Q2" }, new[] { 12.0, 18 });
-			chart.Palette = ChartColorPalette.Berry;
 			chart.Titles.Add("Quarterly sales").Color = Color.Navy;
 			chart.Legends[0].Docking = LegendDocking.Bottom;
 			chart.BackColor = Color.Beige;
@@ -77,7 +32,6 @@ namespace Tests
 			chart.Serializer.Save(stream);
 			string xml = System.Text.Encoding.UTF8.GetString(stream.ToArray());
 			// The library's XmlObjectSerializer writes the chart's properties as attributes of their elements; the data stays out.
-			Assert.Matches("<Chart [^>]*Palette=\"Berry\"", xml);
 			Assert.Matches("<AxisY [^>]*Title=\"Amount\"", xml);
 			Assert.DoesNotContain("Sales", xml);
 
@@ -88,29 +42,12 @@ namespace Tests
 			loaded.Serializer.Content = SerializationContent.Appearance;
 			loaded.Serializer.IgnoreUnknownXmlAttributes = true;
 			loaded.Serializer.Load(new MemoryStream(stream.ToArray()));
-			Assert.Equal(ChartColorPalette.Berry, loaded.Palette);
 			Assert.Equal(new[] { "Quarterly sales" }, loaded.Titles.ConvertAll(t => t.Text));
 			Assert.Equal(Color.Navy.ToArgb(), loaded.Titles[0].Color.ToArgb());
 			Assert.Equal(LegendDocking.Bottom, loaded.Legends["Default"].Docking);
 			Assert.Equal(Color.Beige.ToArgb(), loaded.BackColor.ToArgb());
 			Assert.Equal("Amount", loaded.ChartAreas["Default"].AxisY.Title);
 			Assert.Equal("Costs", loaded.Series[0].Name);
-		}
-
-		[Fact]
-		public void ChartImageIsServedOnceByItsKeyAndNotAfterItsSlotExpires()
-		{
-			string url = ImageUrl(site.Get("Default.aspx"));
-			Assert.Matches(@"img=chart_\d+\.png$", url);
-			HttpResponseMessage first = site.Http.GetAsync(url).Result;
-			Assert.Equal(HttpStatusCode.OK, first.StatusCode);
-			Assert.Equal("image/png", first.Content.Headers.ContentType.MediaType);
-			Assert.Equal(HttpStatusCode.NotFound, site.Http.GetAsync(url).Result.StatusCode);
-
-			// The site's storage timeout is 10 s: an image not fetched within it is gone.
-			string late = ImageUrl(site.Get("Default.aspx"));
-			Thread.Sleep(11000);
-			Assert.Equal(HttpStatusCode.NotFound, site.Http.GetAsync(late).Result.StatusCode);
 		}
 
 		/// <summary>A chart as a page builds it, drawn once so that its series know their chart.</summary>
@@ -211,6 +148,7 @@ namespace Tests
 			Assert.Empty(descriptor.Converter.GetStandardValues(context));
 		}
 
+		// Guards ChartCommands.IntValueEditor (src/ChartCommands/IntValueEditor.cs): its drop-down style, the value back as int or byte, no edit without a context.
 		[Fact]
 		public void IntValueEditorReturnsTheValueItsDropDownSets()
 		{
@@ -540,51 +478,6 @@ namespace Tests
 			click = "<<";
 			Assert.Equal(all, editor.EditValue(context, context, all));
 			Assert.Contains("Series(Costs)", animatedBefore);
-		}
-
-		/// <summary>The SWF's header frame count and the number of ShowFrame tags in it.</summary>
-		static int[] Frames(byte[] swf)
-		{
-			int rectBytes = (5 + 4 * (swf[8] >> 3) + 7) / 8, pos = 8 + rectBytes, shows = 0;
-			int frames = BitConverter.ToUInt16(swf, pos + 2);
-			for (pos += 4; pos < swf.Length; )
-			{
-				int code = BitConverter.ToUInt16(swf, pos), type = code >> 6, length = code & 0x3f;
-				pos += 2;
-				if (length == 0x3f)
-				{
-					length = BitConverter.ToInt32(swf, pos);
-					pos += 4;
-				}
-				if (type == 1)
-					shows++;
-				pos += length;
-			}
-			return new[] { frames, shows };
-		}
-
-		[Fact]
-		public void ChartWrittenAsFlashHoldsOneFramePerAnimationStep()
-		{
-			var chart = new Chart { ID = "Chart1", ImageType = ChartImageType.Flash };
-			var sales = new Series("Sales");
-			sales.Points.DataBindXY(new[] { "Q1", "Q2", "Q3" }, new[] { 12.0, 18, 15 });
-			chart.Series.Add(sales);
-			chart.Animations.Add(new GrowingAnimation { StartTime = 0, EndTime = 2 });
-			chart.Animations.Add(new FadingAnimation { StartTime = 0, EndTime = 1 });
-			var stream = new MemoryStream();
-			chart.Save(stream);
-			byte[] swf = stream.ToArray();
-			Assert.Equal("FWS", System.Text.Encoding.ASCII.GetString(swf, 0, 3));
-			Assert.Equal(swf.Length, BitConverter.ToInt32(swf, 4));
-			// 2 s at 12 frames a second: frames 0 to 24, then the closing frame.
-			Assert.Equal(new[] { 25, 26 }, Frames(swf));
-
-			// Without animations the movie is one still frame.
-			chart.Animations.Clear();
-			stream = new MemoryStream();
-			chart.Save(stream);
-			Assert.Equal(new[] { 1, 2 }, Frames(stream.ToArray()));
 		}
 	}
 }

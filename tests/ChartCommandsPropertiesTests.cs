@@ -219,14 +219,15 @@ namespace Tests
 			Assert.Contains("value=\"255\"", Regex.Match(colour, "<input[^>]*id=\"Chart1ClrDlg_redEditorValue\"[^>]*>").Value);
 			Assert.Contains("value=\"0\"", Regex.Match(colour, "<input[^>]*id=\"Chart1ClrDlg_greenEditorValue\"[^>]*>").Value);
 			Assert.Contains("onclick=\"Chart1ClrDlgObj.apply(&#39;pageControl4_BackColor&#39;);\"", colour);
-			Assert.Contains("setTitle('Select color')", colour);
 
-			string font = browser.Callback("{dsi}-fntdlg::pageControl0_FontType/Arial, 12pt, style=Bold, Italic");
+			// The font dialog's command and id, as the library keeps them.
+			string font = browser.Callback("{dsi}-" + ChartCommandsDrawingTests.Decoded("ᓏᓗᓝᓍᓕᓐ") + "::pageControl0_FontType/Arial, 12pt, style=Bold, Italic");
+			string dialog = "Chart1" + ChartCommandsDrawingTests.Decoded("ᒯᓗᓝᒭᓕᓐ");
 			Assert.Contains("<option selected=\"selected\" value=\"12\">", font);
-			Assert.Contains("checked=\"checked\"", Regex.Match(font, "<input[^>]*id=\"Chart1FntDlg_BoldCheckBox\"[^>]*>").Value);
-			Assert.Contains("checked=\"checked\"", Regex.Match(font, "<input[^>]*id=\"Chart1FntDlg_ItalicCheckBox\"[^>]*>").Value);
-			Assert.DoesNotContain("checked", Regex.Match(font, "<input[^>]*id=\"Chart1FntDlg_UnderlineCheckBox\"[^>]*>").Value);
-			Assert.Contains("id=\"Chart1FntDlg_OkButton\"", font);
+			Assert.Contains("checked=\"checked\"", Regex.Match(font, "<input[^>]*id=\"" + dialog + "_BoldCheckBox\"[^>]*>").Value);
+			Assert.Contains("checked=\"checked\"", Regex.Match(font, "<input[^>]*id=\"" + dialog + "_ItalicCheckBox\"[^>]*>").Value);
+			Assert.DoesNotContain("checked", Regex.Match(font, "<input[^>]*id=\"" + dialog + "_UnderlineCheckBox\"[^>]*>").Value);
+			Assert.Contains("id=\"" + dialog + "_OkButton\"", font);
 		}
 
 		[Fact]

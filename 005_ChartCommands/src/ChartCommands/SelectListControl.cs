@@ -297,8 +297,7 @@ namespace ChartCommands
                 // longer ones get a fixed height.
                 itemPanel.Style[StringDecoder.Decode("ᓑᓎᓒᓐᓑᓝ")] = StringDecoder.Decode("ᒚᒙᒙᓙᓡ");
             }
-            // Registration happens on every build so the client script is present whenever the
-            // control renders.
+            // Every build gives the control and its children the default CSS classes.
             ChartRenderingHelper.ApplyDefaultCssClass(this);
         }
 
