@@ -352,6 +352,20 @@ namespace Tests
 
 			var error = Assert.ThrowsAny<ArgumentException>(() => chart.DataManipulator.FormulaFinancial(FinancialFormula.MovingAverage, "5", "S1:Y", "Average:Y"));
 			Assert.Contains("5", error.Message);
+
+			// Each formula its own numbers: weighted (1, 2), exponential (from the first average, then 2/3 of each step), triangular (average of averages).
+			Func<FinancialFormula, string, double[]> run = (formula, input) =>
+			{
+				chart.DataManipulator.FormulaFinancial(formula, "2", input, "Average:Y");
+				return chart.Series["Average"].Points.ConvertAll(p => Math.Round(p.YValues[0], 3)).ToArray();
+			};
+			Assert.Equal(new[] { 2.667, 4.333, 8.333 }, run(FinancialFormula.WeightedMovingAverage, "S1:Y"));
+			Assert.Equal(new[] { 2.5, 4.167, 8.056 }, run(FinancialFormula.ExponentialMovingAverage, "S1:Y"));
+			Assert.Equal(new[] { 3.25, 5.75 }, run(FinancialFormula.TriangularMovingAverage, "S1:Y"));
+			chart.Series.Add("Stock").Points.Add(new DataPoint { XValue = 1, YValues = new double[] { 10, 4, 9 } });
+			Assert.Equal(new[] { 7.0 }, run(FinancialFormula.MedianPrice, "Stock:Y,Stock:Y2"));
+			Assert.Equal(new[] { 7.667 }, run(FinancialFormula.TypicalPrice, "Stock:Y,Stock:Y2,Stock:Y3"));
+			Assert.Throws<NotSupportedException>(() => run(FinancialFormula.Forecasting, "S1:Y"));
 		}
 
 		[Fact]

@@ -542,8 +542,8 @@ namespace Tests
 			Assert.Contains("Series(Costs)", animatedBefore);
 		}
 
-		/// <summary>The SWF's header frame count and the number of ShowFrame tags in it.</summary>
-		static int[] Frames(byte[] swf)
+		/// <summary>The SWF's header frame count, the number of ShowFrame tags in it and the depths its PlaceObject2 tags place.</summary>
+		static int[] Frames(byte[] swf, List<int> placed = null)
 		{
 			int rectBytes = (5 + 4 * (swf[8] >> 3) + 7) / 8, pos = 8 + rectBytes, shows = 0;
 			int frames = BitConverter.ToUInt16(swf, pos + 2);
@@ -558,6 +558,8 @@ namespace Tests
 				}
 				if (type == 1)
 					shows++;
+				if (type == 26 && placed != null)
+					placed.Add(BitConverter.ToUInt16(swf, pos + 1));
 				pos += length;
 			}
 			return new[] { frames, shows };
@@ -570,21 +572,29 @@ namespace Tests
 			var sales = new Series("Sales");
 			sales.Points.DataBindXY(new[] { "Q1", "Q2", "Q3" }, new[] { 12.0, 18, 15 });
 			chart.Series.Add(sales);
-			chart.Animations.Add(new GrowingAnimation { StartTime = 0, EndTime = 2 });
-			chart.Animations.Add(new FadingAnimation { StartTime = 0, EndTime = 1 });
+			var costs = new Series("Costs");
+			costs.Points.DataBindXY(new[] { "Q1", "Q2", "Q3" }, new[] { 8.0, 9, 11 });
+			chart.Series.Add(costs);
+			chart.Animations.Add(new GrowingAnimation { StartTime = 0, EndTime = 2, AnimatedElements = "Series(Sales)" });
+			chart.Animations.Add(new FadingAnimation { StartTime = 0, EndTime = 1, AnimatedElements = "Series(Sales)" });
 			var stream = new MemoryStream();
 			chart.Save(stream);
 			byte[] swf = stream.ToArray();
 			Assert.Equal("FWS", System.Text.Encoding.ASCII.GetString(swf, 0, 3));
 			Assert.Equal(swf.Length, BitConverter.ToInt32(swf, 4));
-			// 2 s at 12 frames a second: frames 0 to 24, then the closing frame.
-			Assert.Equal(new[] { 25, 26 }, Frames(swf));
+			// 2 s at 12 frames a second: frames 0 to 24, then the closing frame; only the Sales columns move after the first.
+			var placed = new List<int>();
+			Assert.Equal(new[] { 25, 26 }, Frames(swf, placed));
+			Assert.Equal(6, new HashSet<int>(placed).Count);
+			Assert.Equal(3, new HashSet<int>(placed.GetRange(6, placed.Count - 6)).Count);
 
-			// Without animations the movie is one still frame.
+			// Without animations the movie is one still frame with each column placed.
 			chart.Animations.Clear();
 			stream = new MemoryStream();
 			chart.Save(stream);
-			Assert.Equal(new[] { 1, 2 }, Frames(stream.ToArray()));
+			placed.Clear();
+			Assert.Equal(new[] { 1, 2 }, Frames(stream.ToArray(), placed));
+			Assert.Equal(6, placed.Count);
 		}
 	}
 }

@@ -228,11 +228,15 @@ namespace Tests
 		{
 			var first = new Session(_site);
 			first.Click("ToggleLegend");
-			first.Callback(Session.ArgumentOf(first.Click("SelectPaletteGroup"), "SelectPaletteBerry"));
+			first.Callback(Session.ArgumentOf(first.Click("SelectPaletteGroup"), "SelectPaletteTanzanite"));
 			HttpResponseMessage saved = first.PostBack("SaveAppearance");
 			Assert.Equal("text/xml", saved.Content.Headers.ContentType.MediaType);
 			byte[] xml = saved.Content.ReadAsByteArrayAsync().Result;
-			Assert.Contains("Palette=\"Berry\"", System.Text.Encoding.UTF8.GetString(xml));
+			// The file holds the chart alone: the theme's name, palette and border skin.
+			string text = System.Text.Encoding.UTF8.GetString(xml);
+			Assert.Matches("^<Chart ChartAppearance=\"Tanzanite\" Palette=\"Tanzanite\"", text);
+			Assert.Matches("<BorderSkin [^>]*SkinStyle=\"Emboss\"", text);
+			Assert.EndsWith("</Chart>", text);
 
 			var second = new Session(_site);
 			var upload = new MultipartFormDataContent();
@@ -241,6 +245,7 @@ namespace Tests
 			string loaded = second.Click("LoadAppearance");
 			int right = Areas(loaded).Where(a => a.Key == "Costs").Max(a => a.Value.Right);
 			Assert.True(right > Areas(second.Page).Where(a => a.Key == "Costs").Max(a => a.Value.Right), "legend off as saved");
+			Assert.Matches("<BorderSkin [^>]*SkinStyle=\"Emboss\"", second.PostBack("SaveAppearance").Content.ReadAsStringAsync().Result);
 		}
 
 		[Fact]

@@ -1,9 +1,11 @@
 // Stand-in for the chart engine's Flash output: with ImageType Flash the chart is written through the
 // library's FlashGraphics as an SWF movie of its series' columns, animated by the chart's animations
-// (GrowingAnimation grows a column from the axis, MovingAnimation moves it from its start position,
-// FadingAnimation fades it in from its start colour) over their time frame, at the AnimationManager's
-// frame rate.
+// whose AnimatedElements name the column's series or point (GrowingAnimation grows a column from the
+// axis, MovingAnimation moves it from its start position, FadingAnimation fades it in from its start
+// colour) over their time frame, at the AnimationManager's frame rate; a column no animation names is
+// placed still.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -49,23 +51,39 @@ namespace Dundas.Charting.WebControl
 						float h = max <= 0 ? 0 : (float)(Series[s].Points[p].YValues[0] / max * (height - 20));
 						var rect = new RectangleF(10 + p * slot + slot * 0.1f + s * bar, bottom - h, bar, h);
 						Color color = GetSeriesColor(s);
+						List<AnimationBase> animations = Animations.FindAll(a => Animates(a, Series[s], Series[s].Points[p]));
 						using (var brush = new SolidBrush(color))
-							flash.FillRectangleA(brush, Animate(color), new ColorA { StartColor = Color.Empty, EndColor = Color.Empty }, Animate(rect, bottom));
+							if (animations.Count == 0)
+								flash.FillRectangle(brush, rect);
+							else
+								flash.FillRectangleA(brush, Animate(color, animations), new ColorA { StartColor = Color.Empty, EndColor = Color.Empty }, Animate(rect, bottom, animations));
 					}
 				flash.Close();
 			}
 			movie.WriteTo(stream);
 		}
 
+		/// <summary>Whether the animation's AnimatedElements name the point or its series, as a whole or its points.</summary>
+		bool Animates(AnimationBase animation, Series series, DataPoint point)
+		{
+			ArrayList parts;
+			ArrayList elements = Common.AnimationManager.ConvertElementStringToObjects(animation.AnimatedElements, out parts);
+			for (int i = 0; i < elements.Count; i++)
+				if ((elements[i] == series || elements[i] == point)
+					&& ((DataPointAnimationElement)parts[i] == DataPointAnimationElement.Point || (DataPointAnimationElement)parts[i] == DataPointAnimationElement.All))
+					return true;
+			return false;
+		}
+
 		/// <summary>The column's position and size from the start of its animations to the end.</summary>
-		RectangleA Animate(RectangleF rect, float bottom)
+		RectangleA Animate(RectangleF rect, float bottom, List<AnimationBase> animations)
 		{
 			var a = new RectangleA();
 			ValueA[] values = { a.X, a.Y, a.Width, a.Height };
 			float[] ends = { rect.X, rect.Y, rect.Width, rect.Height };
 			for (int i = 0; i < 4; i++)
 				values[i].StartValue = values[i].EndValue = ends[i];
-			foreach (AnimationBase animation in Animations)
+			foreach (AnimationBase animation in animations)
 			{
 				var moving = animation as MovingAnimation;
 				if (animation is GrowingAnimation)
@@ -90,10 +108,10 @@ namespace Dundas.Charting.WebControl
 		}
 
 		/// <summary>The column's colour, faded in from a FadingAnimation's start colour.</summary>
-		ColorA Animate(Color color)
+		ColorA Animate(Color color, List<AnimationBase> animations)
 		{
 			var a = new ColorA { StartColor = color, EndColor = color };
-			foreach (AnimationBase animation in Animations)
+			foreach (AnimationBase animation in animations)
 			{
 				var fading = animation as FadingAnimation;
 				if (fading != null)

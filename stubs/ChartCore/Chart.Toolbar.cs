@@ -48,7 +48,7 @@ namespace Dundas.Charting.WebControl
 		public GradientType BackGradientType { get; set; } = GradientType.None;
 		public ChartHatchStyle BackHatchStyle { get; set; } = ChartHatchStyle.None;
 		public AntiAliasing AntiAliasing = AntiAliasing.All;
-		public readonly BorderSkinAttributes BorderSkin = new BorderSkinAttributes();
+		public BorderSkinAttributes BorderSkin { get; set; } = new BorderSkinAttributes();
 		public readonly DataManipulator DataManipulator;
 		public readonly MapAreasCollection MapAreas = new MapAreasCollection();
 		public SerializationContent ViewStateContent = SerializationContent.Default;

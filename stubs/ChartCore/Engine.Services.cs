@@ -76,6 +76,13 @@ namespace Dundas.Charting.WebControl
 			root.SetAttribute("Palette", chart.Palette.ToString());
 			root.SetAttribute("ChartAppearance", chart.ChartAppearance);
 			root.SetAttribute("BackColor", ColorTranslator.ToHtml(chart.BackColor));
+			using (var skin = new MemoryStream())
+			{
+				new XmlObjectSerializer().Serialize(chart.BorderSkin, skin);
+				var skinDoc = new XmlDocument();
+				skinDoc.Load(skin);
+				root.AppendChild(doc.ImportNode(skinDoc.DocumentElement, true));
+			}
 			foreach (ChartArea area in chart.ChartAreas)
 			{
 				XmlElement a = Child(root, "ChartArea", area.Name);
@@ -172,6 +179,9 @@ namespace Dundas.Charting.WebControl
 			chart.Palette = (ChartColorPalette)Enum.Parse(typeof(ChartColorPalette), root.GetAttribute("Palette"));
 			chart.ChartAppearance = root.GetAttribute("ChartAppearance");
 			chart.BackColor = ColorTranslator.FromHtml(root.GetAttribute("BackColor"));
+			XmlNode borderSkin = root.SelectSingleNode("BorderSkinAttributes");
+			if (borderSkin != null)
+				new XmlObjectSerializer().Deserialize(chart.BorderSkin, new XmlNodeReader(borderSkin));
 			foreach (XmlElement a in root.SelectNodes("ChartArea"))
 			{
 				ChartArea area = chart.ChartAreas.FindByName(a.GetAttribute("Name"));
@@ -230,11 +240,10 @@ namespace Dundas.Charting.WebControl
 			}
 		}
 
-		/// <summary>Resets the appearance: default palette, no appearance style.</summary>
+		/// <summary>Resets the appearance: default palette and series colours; the appearance style's name set before stays.</summary>
 		public void Reset()
 		{
 			chart.Palette = ChartColorPalette.Default;
-			chart.ChartAppearance = "Default";
 			foreach (Series series in chart.Series)
 				series.Color = Color.Empty;
 		}
@@ -254,48 +263,80 @@ namespace Dundas.Charting.WebControl
 		public bool StartFromFirst { get; set; }
 
 		/// <summary>
-		/// Runs a formula. inputSeries is "Series:Y" or "Series:Y,Series:Y2,..."; outputSeries "Name:Y[,Name:Y]".
-		/// parameters is the period (and for envelopes and bands the shift or deviation).
+		/// Runs a formula. inputSeries is "Series:Y" or "Series:Y,Series:Y2,..." (high, low and close for the price formulas);
+		/// outputSeries "Name:Y[,Name:Y]". parameters is the period (and for envelopes and bands the shift or deviation).
+		/// Forecasting is not computed here: it is refused.
 		/// </summary>
 		public void FormulaFinancial(FinancialFormula formula, string parameters, string inputSeries, string outputSeries)
 		{
+			if (formula == FinancialFormula.Forecasting)
+				throw new NotSupportedException("The formula Forecasting is not computed.");
 			string[] inputs = inputSeries.Split(',');
 			Series input = chart.Series[inputs[0].Split(':')[0].Trim()];
-			int yIndex = 0;
-			if (inputs[0].Contains(":Y") && inputs[0].Trim().Length > inputs[0].IndexOf(":Y") + 2)
-				int.TryParse(inputs[0].Substring(inputs[0].IndexOf(":Y") + 2), out yIndex);
+			bool price = formula == FinancialFormula.MedianPrice || formula == FinancialFormula.TypicalPrice || formula == FinancialFormula.WeightedClose;
+			if (price && inputs.Length < (formula == FinancialFormula.MedianPrice ? 2 : 3))
+				throw new ArgumentException("The formula " + formula + " takes the high, low" + (formula == FinancialFormula.MedianPrice ? "" : " and close") + " values.");
 			string[] ps = (parameters ?? "").Split(',');
-			int period = 2;
-			if (ps.Length > 0 && ps[0].Trim() != "")
+			int period = price ? 1 : 2;
+			if (!price && ps[0].Trim() != "")
 				period = int.Parse(ps[0].Trim(), CultureInfo.InvariantCulture);
 			double extra = ps.Length > 1 && ps[1].Trim() != "" ? double.Parse(ps[1].Trim(), CultureInfo.InvariantCulture) : 2;
 			if (period < 1 || input.Points.Count < period)
 				throw new ArgumentException("The formula " + formula + " needs at least " + period + " points.");
 			string[] outputs = outputSeries.Split(',');
 			var values = new List<double>();
-			foreach (DataPoint p in input.Points)
-				values.Add(p.YValues[Math.Min(yIndex, p.YValues.Length - 1)]);
+			for (int i = 0; i < input.Points.Count; i++)
+			{
+				double first = Value(inputs[0], i);
+				values.Add(formula == FinancialFormula.MedianPrice ? (first + Value(inputs[1], i)) / 2
+					: formula == FinancialFormula.TypicalPrice ? (first + Value(inputs[1], i) + Value(inputs[2], i)) / 3
+					: formula == FinancialFormula.WeightedClose ? (first + Value(inputs[1], i) + 2 * Value(inputs[2], i)) / 4 : first);
+			}
+			// The simple moving average at each point, over as many points as the period holds up to it (the triangular one averages these).
+			var means = new List<double>();
+			for (int i = 0; i < values.Count; i++)
+			{
+				double sum = 0;
+				for (int k = Math.Max(0, i - period + 1); k <= i; k++)
+					sum += values[k];
+				means.Add(sum / (i - Math.Max(0, i - period + 1) + 1));
+			}
 			for (int o = 0; o < outputs.Length; o++)
 			{
 				Series output = chart.Series[outputs[o].Split(':')[0].Trim()];
 				output.Points.Clear();
-				for (int i = StartFromFirst ? 0 : period - 1; i < values.Count; i++)
+				double ema = 0;
+				for (int i = StartFromFirst ? 0 : (formula == FinancialFormula.TriangularMovingAverage ? 2 : 1) * (period - 1); i < values.Count; i++)
 				{
-					int from = Math.Max(0, i - period + 1);
-					double sum = 0, sq = 0;
+					int from = Math.Max(0, i - period + 1), n = i - from + 1;
+					double mean = means[i], sq = 0, weighted = 0, ofMeans = 0;
 					for (int k = from; k <= i; k++)
-						sum += values[k];
-					double mean = sum / (i - from + 1);
-					for (int k = from; k <= i; k++)
+					{
 						sq += (values[k] - mean) * (values[k] - mean);
-					double value = mean;
+						weighted += (k - from + 1) * values[k];
+						ofMeans += means[k];
+					}
+					// The exponential average starts from the simple one of the first period, then weighs each value by 2 / (period + 1).
+					ema = i < period ? mean : ema + 2.0 / (period + 1) * (values[i] - ema);
+					double value = formula == FinancialFormula.WeightedMovingAverage ? weighted / (n * (n + 1) / 2.0)
+						: formula == FinancialFormula.ExponentialMovingAverage ? ema
+						: formula == FinancialFormula.TriangularMovingAverage ? ofMeans / n : mean;
 					if (formula == FinancialFormula.BollingerBands)
-						value = mean + (o == 0 ? 1 : -1) * extra * Math.Sqrt(sq / (i - from + 1));
+						value = mean + (o == 0 ? 1 : -1) * extra * Math.Sqrt(sq / n);
 					else if (formula == FinancialFormula.Envelopes)
 						value = mean * (1 + (o == 0 ? 1 : -1) * extra / 100);
 					output.Points.Add(new DataPoint(input.Points[i].XValue, value) { AxisLabel = input.Points[i].AxisLabel });
 				}
 			}
+		}
+
+		/// <summary>The Y value that "Series:Yn" names (Y, the first, when none is named) of the point at index i.</summary>
+		double Value(string input, int i)
+		{
+			string[] nameAndY = input.Split(':');
+			double[] y = chart.Series[nameAndY[0].Trim()].Points[i].YValues;
+			string n = nameAndY.Length > 1 && nameAndY[1].Trim().Length > 1 ? nameAndY[1].Trim().Substring(1) : "";
+			return y[Math.Min(n == "" ? 0 : int.Parse(n, CultureInfo.InvariantCulture) - 1, y.Length - 1)];
 		}
 	}
 

@@ -458,15 +458,18 @@ namespace ChartCommands
 				this.saveChart(chart, extension, ms);
 
 				
-				// The response is cleared and ended, so the file alone is sent; End stops the rest
-				// of the page from running, and the CommandResult below may never be returned.
+				// The response is cleared and the file alone is sent: flushed, then the rest of the
+				// page's output is suppressed and the request completed (no Response.End, whose
+				// thread abort may write its own text after the file).
 				httpContext.Response.Clear();
 				// Content-Disposition as an attachment makes the browser offer a download under
 				// the given name instead of showing it.
 				httpContext.Response.AppendHeader(StringDecoder.Decode("ᓌᓘᓗᓝᓎᓗᓝᒖᓍᓒᓜᓙᓘᓜᓒᓝᓒᓘᓗ"), StringDecoder.Decode("ᓊᓝᓝᓊᓌᓑᓖᓎᓗᓝᒤᒉᓏᓒᓕᓎᓗᓊᓖᓎᒦ") + saveFilename);
 				httpContext.Response.ContentType = ChartHttpHandler.GetContentType(saveFilename);
 				httpContext.Response.BinaryWrite(ms.ToArray());
-				httpContext.Response.End();
+				httpContext.Response.Flush();
+				httpContext.Response.SuppressContent = true;
+				httpContext.ApplicationInstance.CompleteRequest();
 			}
 			return new CommandResult();
 		}
