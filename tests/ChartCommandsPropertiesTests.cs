@@ -55,13 +55,14 @@ namespace Tests
 				return Callback("{dsi}-cmd::Properties@False@" + point + "~~" + parameters);
 			}
 
-			/// <summary>Opens the dialog, changes fields as a user would and sends them with Apply (or OK: commit).</summary>
+			/// <summary>Opens the dialog, changes fields as a user would and sends them with Apply (or OK: commit), as its button does.</summary>
 			public string Apply(string point, string mode, params string[] changes)
 			{
-				Dictionary<string, string> fields = Fields(Properties(point));
+				string dialog = Properties(point);
+				Dictionary<string, string> fields = Fields(dialog);
 				for (int i = 0; i < changes.Length; i += 2)
 					fields[Form + changes[i]] = changes[i + 1];
-				return Callback("{dsi}-cmd::Properties@False@" + point + "~~__" + mode + "__@", fields);
+				return Callback(WebUtility.HtmlDecode(Regex.Match(dialog, "ChartCB.call\\(null,&#39;Chart1&#39;,&#39;([^&]*__" + mode + "__@[^&]*)&#39;\\)").Groups[1].Value), fields);
 			}
 		}
 
@@ -220,8 +221,12 @@ namespace Tests
 			Assert.Contains("value=\"0\"", Regex.Match(colour, "<input[^>]*id=\"Chart1ClrDlg_greenEditorValue\"[^>]*>").Value);
 			Assert.Contains("onclick=\"Chart1ClrDlgObj.apply(&#39;pageControl4_BackColor&#39;);\"", colour);
 			Assert.Contains("setTitle('Select color')", colour);
+			Assert.Contains("launchDundasColorPicker(&#39;Chart1&#39;,&#39;{dsi}-extractclientid&#39;,&#39;Chart1PPForm_pageControl4_BackColor&#39;)", browser.Properties());
 
-			string font = browser.Callback("{dsi}-fntdlg::pageControl0_FontType/Arial, 12pt, style=Bold, Italic");
+			// The font editor's button calls the chart's font dialog for its editor, whose OK gives the font back to it.
+			string button = Regex.Match(Input(browser.Properties(), "pageControl0$FontType_fe_button"), "ChartCB.call\\(event,&#39;Chart1&#39;,&#39;(.*?)&#39; \\+ document.getElementById\\(&#39;Chart1PPForm_pageControl0_FontTypeValue&#39;\\).value\\)").Groups[1].Value;
+			string font = browser.Callback(WebUtility.HtmlDecode(button) + "Arial, 12pt, style=Bold, Italic");
+			Assert.Contains("onclick=\"Chart1FntDlgObj.apply(&#39;Chart1PPForm_pageControl0_FontType&#39;);\"", font);
 			Assert.Contains("<option selected=\"selected\" value=\"12\">", font);
 			Assert.Contains("checked=\"checked\"", Regex.Match(font, "<input[^>]*id=\"Chart1FntDlg_BoldCheckBox\"[^>]*>").Value);
 			Assert.Contains("checked=\"checked\"", Regex.Match(font, "<input[^>]*id=\"Chart1FntDlg_ItalicCheckBox\"[^>]*>").Value);

@@ -148,6 +148,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheClientScriptsThePageIncludesAreServed()
+		{
+			var session = new Session(_site);
+			MatchCollection includes = Regex.Matches(session.Page, "<script type=\"text/javascript\" src=\"/(dcwc\\.axd\\?res=[^\"]+)\"");
+			Assert.Equal(8, includes.Count);
+			foreach (Match include in includes)
+				Assert.Equal(HttpStatusCode.OK, session.Http.GetAsync(include.Groups[1].Value).Result.StatusCode);
+			Assert.Contains("var ChartCB = {", session.Http.GetStringAsync("dcwc.axd?res=SourceCode.Ajax.Callbacks.js").Result);
+		}
+
+		[Fact]
 		public void ChartTypeSwitchFromTheDropDownMakesLines()
 		{
 			var session = new Session(_site);
@@ -176,8 +187,12 @@ namespace Tests
 		{
 			var session = new Session(_site);
 			int withLegend = Areas(session.Page).Where(a => a.Key == "Costs").Max(a => a.Value.Right);
-			int without = Areas(session.Click("ToggleLegend")).Where(a => a.Key == "Costs").Max(a => a.Value.Right);
+			string off = session.Click("ToggleLegend");
+			int without = Areas(off).Where(a => a.Key == "Costs").Max(a => a.Value.Right);
 			Assert.True(without > withLegend, "the plot takes the legend's place");
+			// The script that sets the button's state finds the toolbar's button and gives it its click again.
+			Assert.Contains("var button = $get('Toolbar1_ToggleLegend');if(button != null){button.className = 'ChartButtonInternalDisabled ChartButtonInternal';"
+				+ "button.setAttribute('onclick', 'ChartCB.call(event,\\'Chart1\\',\\'{dsi}-cmd::ToggleLegend@False@0,0~~\\');');}", off);
 			Assert.Equal(withLegend, Areas(session.Click("ToggleLegend")).Where(a => a.Key == "Costs").Max(a => a.Value.Right));
 		}
 

@@ -94,6 +94,10 @@ namespace Tests
 
 			string zoomed = Zoom(100, 220);
 			Assert.Contains("_Tumb", zoomed);
+			// The thumb's drag code comes as script, its parentheses closed.
+			string drag = Regex.Match(zoomed, @"\[javascript:\[!(\s*var ig = [\s\S]*?)!\]\]").Groups[1].Value;
+			Assert.Contains("false ? index = 1 : index = 0;", drag);
+			Assert.Equal(drag.Count(c => c == '('), drag.Count(c => c == ')'));
 			Assert.Contains("_Bottom", zoomed);
 			int[] view = Columns(zoomed);
 			int start = StartAmong(all, view);

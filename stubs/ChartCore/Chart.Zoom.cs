@@ -117,7 +117,7 @@ namespace Dundas.Charting.WebControl
 				}
 		}
 
-		/// <summary>Client functions of an area: zoom a pixel range, reset an axis, scroll a step; the scroll bars' buttons call them.</summary>
+		/// <summary>Client functions of an area: zoom a pixel range, reset an axis, scroll a step; the scroll bars' buttons and thumbs call them.</summary>
 		string GetZoomScript(ChartArea area, Panel panel)
 		{
 			string id = ClientID + "_" + area.Name;
@@ -135,7 +135,10 @@ namespace Dundas.Charting.WebControl
 					if (control is ScrollBarControl && control.ID.EndsWith(axis.Type.ToString()))
 						script += "(function(b){var e=document.getElementById(b+'_Top');if(e)e.onclick=function(){window." + id + "Scroll" + axis.Type + "(-1);};"
 							+ "e=document.getElementById(b+'_Bottom');if(e)e.onclick=function(){window." + id + "Scroll" + axis.Type + "(1);};"
-							+ "e=document.getElementById(b+'_Reset');if(e)e.onclick=function(){window." + id + "Reset" + axis.Type + "();};})('" + control.ClientID + "');";
+							+ "e=document.getElementById(b+'_Reset');if(e)e.onclick=function(){window." + id + "Reset" + axis.Type + "();};"
+							// The thumb starts the scroll bar's drag code (one thumb: no positions to pick from); dropped, it scrolls by the pages it was moved.
+							+ "e=document.getElementById(b+'_Tumb');if(e){e.onmousedown=function(v){_AxisScrollBarOptions.moveTo(v,[]);return false;};"
+							+ "e.addEventListener('scrollbar',function(v){window." + id + "Scroll" + axis.Type + "(v.detail);});}})('" + control.ClientID + "');";
 			}
 			return script;
 		}

@@ -1,8 +1,8 @@
 // Stand-in for the chart engine's HTTP handler (ChartHttpHandler, dcwc.axd in web.config): it keeps
 // the chart images that the callbacks render in its image storage (ChartHttpHandler.Storage.cs) and serves them by key, serves the toolbar's images (a
 // command's own image when its executor supplies one, else a plain 16x16 icon drawn from the command's
-// image name), the library's embedded resources, and keeps uploaded chart files in its storage for the
-// load commands.
+// image name), the library's embedded resources (the client script among them), and keeps uploaded chart files in
+// its storage for the load commands.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -17,6 +17,12 @@ namespace Dundas.Charting.WebControl
 	public partial class ChartHttpHandler : IHttpHandler
 	{
 		const string HandlerName = "dcwc.axd";
+
+		/// <summary>
+		/// Includes of the toolbar and the style sheets (the pages include these by script tags) that answer empty: the client
+		/// script is in the SourceCode.Ajax scripts (005_ChartCommands/Resources/*.js), which every chart page includes.
+		/// </summary>
+		static readonly string[] EmptyIncludes = { "toolbar.js", "jsolap.js", "chartimage.css", "SourceCode.Ajax.Toolbar.css" };
 
 		public bool IsReusable { get { return true; } }
 
@@ -191,6 +197,11 @@ namespace Dundas.Charting.WebControl
 					return;
 				}
 				string extension = Path.GetExtension(resource).ToLowerInvariant();
+				if (Array.IndexOf(EmptyIncludes, resource) >= 0)
+				{
+					response.ContentType = GetContentType(resource);
+					return;
+				}
 				if (extension == ".png" || extension == ".gif")
 				{
 					response.ContentType = "image/png";

@@ -214,7 +214,7 @@ namespace ChartCommands
 						// Without a chart the button gets no click script.
 						if (Chart != null)
 						{
-							string script = String.Format("return launchDundasColorPicker('{0}',{1},'{2}');",
+							string script = String.Format("return launchDundasColorPicker('{0}','{1}','{2}');",
 								Chart.UniqueID,
 								ChartCallbackManager.CommandPrefix + "extractclientid",
 								ClientID);

@@ -433,9 +433,7 @@ namespace ChartCommands
 			
 			// Doubled braces are literal braces for String.Format. Single ones are its
 			// placeholders.
-			String output = @"<img id=""{0}"" src=""resetzoom.ashx{1}"" />
-	<script type=""text/javascript"">
-	
+			String output = @"
 		var ig = document.getElementById('{0}_Tumb');
 		var _AxisScrollBarOptions = {{moveTo : null, zoomIn : null, zoomOut : null, currentPosition : 0, id : null}};
 		_AxisScrollBarOptions.moveTo = function(e, t)
@@ -449,7 +447,7 @@ namespace ChartCommands
 			{2} ? index = 1 : index = 0;
 			for(var i = 0; i < t.length; ++i)
 			{{	
-				if(({2} && (gy - {3} > t[i] - _AxisScrollBarOptions.currentPosition && gy - {3} < t[i] - _AxisScrollBarOptions.currentPosition + ig.style.pixelHeight) || (!{2} && (gx - {3} > t[i] - _AxisScrollBarOptions.currentPosition && gx - {3} < t[i] - _AxisScrollBarOptions.currentPosition + ig.style.pixelWidth)))
+				if(({2} && (gy - {3} > t[i] - _AxisScrollBarOptions.currentPosition && gy - {3} < t[i] - _AxisScrollBarOptions.currentPosition + ig.style.pixelHeight)) || (!{2} && (gx - {3} > t[i] - _AxisScrollBarOptions.currentPosition && gx - {3} < t[i] - _AxisScrollBarOptions.currentPosition + ig.style.pixelWidth)))
 					index = i;
 			}}
 			
@@ -471,11 +469,11 @@ namespace ChartCommands
 			ig.style.top = ig.style.pixelTop;
 		}},
 		_AxisScrollBarOptions.id = '{0}_Tumb_';
-	</script>";
+	";
 			object[] args = new object[6];
 			args[0] = this.ClientID;
 			args[1] = _chart.UniqueID;
-			args[2] = this.IsHorizontal;
+			args[2] = this.IsHorizontal ? "true" : "false";
 			args[3] = this.ScrollState;
 			args[4] = string.Concat(Dundas.Charting.WebControl.ChartCallbackManager.CommandPrefix, "resetzoom", _resetParams.Replace("&", "&"));
 			args[5] = this.CurrentValue;

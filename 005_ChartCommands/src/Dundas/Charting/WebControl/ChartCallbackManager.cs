@@ -653,7 +653,7 @@ namespace Dundas.Charting.WebControl {
                 string[] arrParams = ((string)args.CommandArgument).Split('/');
                 if (arrParams.Length == 2)
                 {
-                    FontDialog.SampleText = arrParams[0];
+                    FontDialog.SelectedFamilyName = arrParams[0];
                     FontDialog.SelectedFont = DundasFontEditor.String2Font(arrParams[1]);
                 }
 

@@ -1158,12 +1158,13 @@ namespace Dundas.Charting.WebControl
 					commandPostBack = commandPostBack.Replace("\'", "\\\'");
 					if (inforItem.HasChanged())
 					{
-						// Button elements are found by the chart client id, two underscores and
-						// the command name. The first class reflects the toggled state and the
-						// second the enabled state.
+						// Button elements are found by the chart client id, an underscore and
+						// the command name, as the toolbar renders them, and get the click script
+						// of their current state. The first class reflects the toggled state and
+						// the second the enabled state.
 						sb.AppendFormat(CultureInfo.InvariantCulture,
-							"var button = $get('{0}');if(button != null){{button.className = '{1} {2}';{3}.call({4});}}",
-							chart.ClientID + "__" + inforItem.command.Name,
+							"var button = $get('{0}');if(button != null){{button.className = '{1} {2}';button.setAttribute('onclick', '{3}');}}",
+							chart.ClientID + "_" + inforItem.command.Name,
 							inforItem.isToggled ? DCU.Cursors.Enabled : DCU.Cursors.Disabled,
 							inforItem.isEnabled ? DCU.Cursors.Enabled : DCU.Cursors.Disabled,
 							commandPostBack, toolbar.ClientID);
@@ -1172,8 +1173,8 @@ namespace Dundas.Charting.WebControl
 						foreach (string styleID in stylesIDS)
 						{
 							sb.AppendFormat(CultureInfo.InvariantCulture,
-							"var button = $get('{0}');if(button != null){{button.className = '{1} {2}';{3}.call({4});}}",
-							styleID + "__" + inforItem.command.Name,
+							"var button = $get('{0}');if(button != null){{button.className = '{1} {2}';button.setAttribute('onclick', '{3}');}}",
+							styleID + "_" + inforItem.command.Name,
 							inforItem.isToggled ? DCU.Cursors.Enabled : DCU.Cursors.Disabled,
 							inforItem.isEnabled ? DCU.Cursors.Enabled : DCU.Cursors.Disabled,
 							commandPostBack, styleID);

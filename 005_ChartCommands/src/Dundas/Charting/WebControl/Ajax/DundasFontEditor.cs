@@ -204,7 +204,7 @@ namespace Dundas.Charting.WebControl.Ajax
             browseButton.Attributes["class"] = "ChartFontEditorTextPanel";
             if (_chart != null)
             {
-                string jsString = string.Format("showModalDialog('{0}_' + arrImgPath[0] + '&' + arrImgPathType[0] + '{1}',arrValues['{2}'])", _chart.UniqueID, ChartCallbackManager.CommandPrefix + "WebEditController", this.ClientID);
+                string jsString = string.Format("ChartCB.call(event,'{0}','{1}::{2}/' + document.getElementById('{2}Value').value)", _chart.UniqueID, ChartCallbackManager.CommandPrefix + "fntdlg", this.ClientID);
                 browseButton.Attributes["onClick"] = jsString;
             }
             // Append button to the table cell

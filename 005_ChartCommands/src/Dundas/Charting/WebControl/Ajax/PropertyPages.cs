@@ -487,15 +487,17 @@ namespace Dundas.Charting.WebControl.Ajax
 		/// </summary>
 		private void PreInitialize()
 		{
-			// Setup buttons click handlers
-			string apply_callback_string = "javascript:" + this.chart.CallbackManager.GetCallbackMethodReference( ChartCallbackManager.CommandPrefix + StringDecoder.Decode("ᓌᓖᓍ") , "Properties" + StringDecoder.Decode("ᓧᓧ") + "__apply__@" + this.parameters );
+			// Setup buttons click handlers; their calls carry the point the dialog was opened at, as the toolbar's do.
+			ChartToolbar toolbar = ChartToolbar.Create(this.chart);
+			System.Drawing.Point point = this.chart.CallbackManager.HitTestQuery.GetPointParam();
+			string apply_callback_string = "javascript:" + this.chart.CallbackManager.GetCallbackMethodReference( ChartCallbackManager.CommandPrefix + StringDecoder.Decode("ᓌᓖᓍ") , toolbar.CreateCommandStub("Properties", "__apply__@" + this.parameters, false, point) );
 			this.parameters.Contains( "RefreshStyle" );
 			this.Button_Apply.OnClientClick = apply_callback_string;
 
 			// Apply sends the Properties callback to apply the values, OK to commit them. OK and
 			// Cancel also close the dialog.
 			string ok_callback_string = "javascript:" + 
-				this.chart.CallbackManager.GetCallbackMethodReference( ChartCallbackManager.CommandPrefix + StringDecoder.Decode("ᓌᓖᓍ") , "Properties" + StringDecoder.Decode("ᓧᓧ") + "__commit__@" + this.parameters ) + "ChartPropDialog.Close();";
+				this.chart.CallbackManager.GetCallbackMethodReference( ChartCallbackManager.CommandPrefix + StringDecoder.Decode("ᓌᓖᓍ") , toolbar.CreateCommandStub("Properties", "__commit__@" + this.parameters, false, point) ) + "ChartPropDialog.Close();";
 			this.Button_Ok.OnClientClick = ok_callback_string;
 
 			string cancel_string = "javascript:" + 
