@@ -99,10 +99,12 @@ var Dundas_PP = {
  // a number out of the range is refused and the nearest end of the range put in its place.
  nEditKey: function (e, v) { return e.key.length > 1 || /[0-9-]/.test(e.key) || e.key == v.delimiter; },
  range: function (v) { return [isNaN(v.min) ? -Infinity : v.min, isNaN(v.max) ? Infinity : v.max]; },
+ // The value, or the nearest end of the range when it lies outside.
+ clamp: function (range, value) { return Math.min(range[1], Math.max(range[0], value)); },
  nEditInc: function (v, up) {
   var el = document.getElementById(v.elementName), range = Dundas_PP.range(v);
   if (el.disabled) return false;
-  el.value = Math.min(range[1], Math.max(range[0], (parseFloat(el.value) || 0) + (up ? v.increment : -v.increment)));
+  el.value = Dundas_PP.clamp(range, (parseFloat(el.value) || 0) + (up ? v.increment : -v.increment));
   if (el.onchange) el.onchange();
   return false;
  },
@@ -110,7 +112,7 @@ var Dundas_PP = {
   var el = document.getElementById(v.elementName), range = Dundas_PP.range(v), value = parseFloat(el.value.replace(v.delimiter, '.'));
   if (value >= range[0] && value <= range[1]) return true;
   alert('The value must be from ' + v.min + ' to ' + v.max + '.');
-  el.value = isNaN(value) ? Math.max(range[0], Math.min(range[1], 0)) : Math.min(range[1], Math.max(range[0], value));
+  el.value = Dundas_PP.clamp(range, isNaN(value) ? 0 : value);
   return false;
  },
  // A formula chosen (or None): the other choices cleared, its parameters open (or greyed), the automatic legend text set.
