@@ -13,6 +13,9 @@ namespace Dundas.Charting.WebControl
 	{
 		readonly List<KeyValuePair<Rectangle, object>> regions = new List<KeyValuePair<Rectangle, object>>();
 
+		/// <summary>Debian's libgdiplus does not draw text safely from several threads at once: the stand-in draws its chart images and icons one at a time.</summary>
+		internal static readonly object DrawingLock = new object();
+
 		static readonly Color[] DefaultPalette = {
 			Color.RoyalBlue, Color.Orange, Color.ForestGreen, Color.Firebrick, Color.MediumPurple, Color.Gold };
 
@@ -66,6 +69,7 @@ namespace Dundas.Charting.WebControl
 		internal static Image DrawTypeIcon(SeriesChartType type)
 		{
 			var bitmap = new Bitmap(16, 16);
+			lock (DrawingLock)
 			using (Graphics g = Graphics.FromImage(bitmap))
 			{
 				g.Clear(Color.White);
@@ -84,6 +88,7 @@ namespace Dundas.Charting.WebControl
 			regions.Clear();
 			int width = PixelWidthOf(), height = PixelHeightOf();
 			var bitmap = new Bitmap(width, height);
+			lock (DrawingLock)
 			using (Graphics g = Graphics.FromImage(bitmap))
 			using (var font = new Font(FontFamily.GenericSansSerif, 9f))
 			using (var bold = new Font(FontFamily.GenericSansSerif, 11f, FontStyle.Bold))

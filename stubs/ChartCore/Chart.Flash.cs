@@ -33,6 +33,7 @@ namespace Dundas.Charting.WebControl
 			var movie = new MemoryStream();
 			var flash = new FlashGraphics(Common);
 			using (var canvas = new Bitmap(width, height))
+			lock (DrawingLock)
 			using (flash.Graphics = Graphics.FromImage(canvas))
 			{
 				flash.Open(movie, new Size(width, height));

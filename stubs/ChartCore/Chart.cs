@@ -55,6 +55,7 @@ namespace Dundas.Charting.WebControl
 			byte[] png;
 			using (var bitmap = new Bitmap(width, height))
 			{
+				lock (DrawingLock)
 				using (Graphics g = Graphics.FromImage(bitmap))
 				{
 					g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;

@@ -124,6 +124,7 @@ namespace Dundas.Charting.WebControl
 				initials = initials.Substring(0, 2);
 			using (var bitmap = new Bitmap(16, 16))
 			{
+				lock (Chart.DrawingLock)
 				using (Graphics g = Graphics.FromImage(bitmap))
 				using (var font = new Font(FontFamily.GenericSansSerif, initials.Length > 1 ? 6f : 8f, FontStyle.Bold, GraphicsUnit.Pixel))
 				{

@@ -46,6 +46,7 @@ namespace Dundas.Charting.WebControl.ChartTypes
 			public override object GetObject(string name)
 			{
 				var bitmap = new Bitmap(16, 16);
+				lock (Chart.DrawingLock)
 				using (Graphics g = Graphics.FromImage(bitmap))
 				using (var font = new Font(FontFamily.GenericSansSerif, 7f, GraphicsUnit.Pixel))
 				{
