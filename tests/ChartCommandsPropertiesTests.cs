@@ -199,6 +199,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void WhatOkCommitsOnALegendsAppearanceAndTheLabelsIsThereWhenTheDialogOpensAgain()
+		{
+			var browser = new Browser(_site);
+			browser.Apply("480,40", "commit", "pageControl4$BackColorValue", "255,10,120,200", "pageControl4$BorderStyle", "Dash",
+				"pageControl4$BorderWidthValue", "3", "pageControl4$FontAutoSize", "on");
+			browser.Apply("0,0", "commit", "pageControl3$ShowLabels", "on", "pageControl3$ColorValue", "255,200,0,0",
+				"pageControl3$FontValue", "DejaVu Sans, 13pt, style=Bold");
+			browser.Callback("{dsi}-cmd::ToggleLegend@False@0,0~~");
+			browser.Callback("{dsi}-cmd::ToggleLegend@False@0,0~~");
+
+			string legend = browser.Properties("480,40");
+			Assert.Contains("[ds_popup@Chart - Legend@@0:", legend);
+			Assert.Contains("value=\"255,10,120,200\"", Input(legend, "pageControl4$BackColorValue"));
+			Assert.Equal("Dash", Selected(legend, "pageControl4$BorderStyle"));
+			Assert.Contains("value=\"3\"", Input(legend, "pageControl4$BorderWidthValue"));
+			Assert.Contains("checked=\"checked\"", Input(legend, "pageControl4$FontAutoSize"));
+			string chart = browser.Properties();
+			Assert.Contains("value=\"255,200,0,0\"", Input(chart, "pageControl3$ColorValue"));
+			Assert.Contains("value=\"DejaVu Sans, 13pt, style=Bold\"", Input(chart, "pageControl3$FontValue"));
+		}
+
+		[Fact]
 		public void ANumberOutOfItsRangeIsRefusedWithItsMessage()
 		{
 			var browser = new Browser(_site);

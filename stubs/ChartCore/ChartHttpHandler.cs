@@ -1,7 +1,7 @@
 // Stand-in for the chart engine's HTTP handler (ChartHttpHandler, dcwc.axd in web.config): it keeps
 // the chart images that the callbacks render in its image storage (ChartHttpHandler.Storage.cs) and serves them by key, serves the toolbar's images (a
 // command's own image when its executor supplies one, else a plain 16x16 icon drawn from the command's
-// image name), the library's embedded resources (the client script among them), and keeps uploaded chart files in
+// image name; the scroll bar's images likewise), the library's embedded resources (the client script among them), and keeps uploaded chart files in
 // its storage for the load commands.
 using System;
 using System.Collections.Generic;
@@ -203,7 +203,7 @@ namespace Dundas.Charting.WebControl
 					response.ContentType = GetContentType(resource);
 					return;
 				}
-				if (extension == ".png" || extension == ".gif")
+				if (extension == ".png" || extension == ".gif" || resource.StartsWith("_scrollbarimage", StringComparison.Ordinal))
 				{
 					response.ContentType = "image/png";
 					response.BinaryWrite(DrawIcon(Path.GetFileNameWithoutExtension(resource)));

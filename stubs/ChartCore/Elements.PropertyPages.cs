@@ -2,6 +2,7 @@
 // tabs) reads and sets: the settings of titles, legends, axes, 3D areas and series labels, kept as the
 // dialog sets them (and saved with the chart's state); the ranges the engine checks are checked here too.
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -21,6 +22,9 @@ namespace Dundas.Charting.WebControl
 	{
 		public Color Color { get; set; } = Color.Black;
 		public Font Font { get; set; } = new Font("Microsoft Sans Serif", 8);
+		public Color BorderColor { get; set; } = Color.Empty;
+		public ChartDashStyle BorderStyle { get; set; } = ChartDashStyle.NotSet;
+		public int BorderWidth { get; set; } = 1;
 		public Docking Docking = Docking.Top;
 		public ContentAlignment Alignment = ContentAlignment.MiddleCenter;
 		public readonly ElementPosition Position = new ElementPosition();
@@ -41,7 +45,8 @@ namespace Dundas.Charting.WebControl
 		public LegendDocking Docking { get; set; } = LegendDocking.Right;
 		public StringAlignment Alignment = StringAlignment.Near;
 		public bool DockInsideChartArea;
-		public string DockToChartArea = "NotSet";
+		public string DockToChartArea { get; set; } = "NotSet";
+		public bool AutoFitText { get; set; }
 		public LegendStyle LegendStyle = LegendStyle.Table;
 		public readonly ElementPosition Position = new ElementPosition();
 	}
@@ -49,8 +54,8 @@ namespace Dundas.Charting.WebControl
 	public partial class Axis
 	{
 		public bool Margin = true;
-		public Font TitleFont = new Font("Microsoft Sans Serif", 8);
-		public Color TitleColor = Color.Black;
+		public Font TitleFont { get; set; } = new Font("Microsoft Sans Serif", 8);
+		public Color TitleColor { get; set; } = Color.Black;
 		internal AxisName axisType { get { return Type; } }
 
 		/// <summary>The value type of the axis: the X or Y value type of the first series in its area.</summary>
@@ -83,8 +88,8 @@ namespace Dundas.Charting.WebControl
 	{
 		int fontAngle;
 		public bool Enabled = true;
-		public Font Font = new Font("Microsoft Sans Serif", 8);
-		public Color FontColor = Color.Black;
+		public Font Font { get; set; } = new Font("Microsoft Sans Serif", 8);
+		public Color FontColor { get; set; } = Color.Black;
 		[System.ComponentModel.Editor(typeof(Design.LabelFormatEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		public string LabelFormat { get; set; } = "";
 		public readonly SmartLabelsStyle SmartLabels = new SmartLabelsStyle();
@@ -110,28 +115,54 @@ namespace Dundas.Charting.WebControl
 		void SaveDialogSettings(XmlElement root)
 		{
 			XmlElement dialog = Child(root, "Dialog", "");
+			Set(dialog, chart);
 			foreach (Legend legend in chart.Legends)
-				Set(Child(dialog, "Legend", legend.Name), "Docking", legend.Docking, "Alignment", legend.Alignment, "DockInsideChartArea", legend.DockInsideChartArea, "LegendStyle", legend.LegendStyle);
+				Set(Child(dialog, "Legend", legend.Name), legend, "Docking", legend.Docking, "Alignment", legend.Alignment, "DockInsideChartArea", legend.DockInsideChartArea, "LegendStyle", legend.LegendStyle);
 			foreach (ChartArea area in chart.ChartAreas)
 			{
-				Set(Child(dialog, "Area", area.Name), "PointDepth", area.Area3DStyle.PointDepth, "PointGapDepth", area.Area3DStyle.PointGapDepth);
+				Set(Child(dialog, "Area", area.Name), area, "PointDepth", area.Area3DStyle.PointDepth, "PointGapDepth", area.Area3DStyle.PointGapDepth);
 				foreach (Axis axis in area.Axes)
-					Set(Child(dialog, "Axis", area.Name + "/" + axis.Name), "Title", axis.Title, "Format", axis.LabelStyle.Format, "Margin", axis.Margin, "Enabled", axis.Enabled);
+					Set(Child(dialog, "Axis", area.Name + "/" + axis.Name), axis, "Title", axis.Title, "Format", axis.LabelStyle.Format, "Margin", axis.Margin, "Enabled", axis.Enabled);
 			}
 			for (int i = 0; i < chart.Titles.Count; i++)
-				Set(Child(dialog, "Title", i.ToString(CultureInfo.InvariantCulture)), "Docking", chart.Titles[i].Docking, "Alignment", chart.Titles[i].Alignment, "Color", ColorTranslator.ToHtml(chart.Titles[i].Color));
+				Set(Child(dialog, "Title", i.ToString(CultureInfo.InvariantCulture)), chart.Titles[i], "Docking", chart.Titles[i].Docking, "Alignment", chart.Titles[i].Alignment, "Color", ColorTranslator.ToHtml(chart.Titles[i].Color));
 			foreach (Series series in chart.Series)
-				Set(Child(dialog, "Series", series.Name), "LabelFormat", series.LabelFormat, "ShowLabelAsValue", series.ShowLabelAsValue, "FontAngle", series.FontAngle);
+				Set(Child(dialog, "Series", series.Name), series, "LabelFormat", series.LabelFormat, "ShowLabelAsValue", series.ShowLabelAsValue, "FontAngle", series.FontAngle,
+					"SmartLabels", series.SmartLabels.Enabled);
 		}
 
-		static void Set(XmlElement element, params object[] nameValues)
+		/// <summary>The members that the dialog's tabs set by name (Appearance) or that have no place above; each element keeps those it has.</summary>
+		static readonly string[] DialogMembers = {
+			"BackGradientEndColor", "BackGradientType", "BackHatchStyle", "BorderLineColor", "BorderLineStyle", "BorderLineWidth", "BorderColor", "BorderStyle",
+			"BorderWidth", "BackColor", "FontColor", "Font", "AutoFitText", "DockToChartArea", "TitleColor", "TitleFont" };
+
+		static void Set(XmlElement element, object owner, params object[] nameValues)
 		{
 			for (int i = 0; i < nameValues.Length; i += 2)
 				element.SetAttribute((string)nameValues[i], Convert.ToString(nameValues[i + 1], CultureInfo.InvariantCulture));
+			foreach (PropertyDescriptor property in DialogMembersOf(owner))
+				element.SetAttribute(property.Name, property.Converter.ConvertToInvariantString(property.GetValue(owner)));
+		}
+
+		static void Restore(XmlElement element, object owner)
+		{
+			foreach (PropertyDescriptor property in DialogMembersOf(owner))
+				if (element.HasAttribute(property.Name))
+					property.SetValue(owner, property.Converter.ConvertFromInvariantString(element.GetAttribute(property.Name)));
+		}
+
+		static System.Collections.Generic.IEnumerable<PropertyDescriptor> DialogMembersOf(object owner)
+		{
+			PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(owner);
+			foreach (string name in DialogMembers)
+				if (properties[name] != null && !properties[name].IsReadOnly)
+					yield return properties[name];
 		}
 
 		void LoadDialogSettings(XmlElement root)
 		{
+			if (root["Dialog"] != null)
+				Restore(root["Dialog"], chart);
 			foreach (XmlElement e in root.SelectNodes("Dialog/*"))
 			{
 				string name = e.GetAttribute("Name");
@@ -141,6 +172,7 @@ namespace Dundas.Charting.WebControl
 					case "Legend":
 						Legend legend = chart.Legends.FindByName(name);
 						if (legend == null) break;
+						Restore(e, legend);
 						legend.Docking = (LegendDocking)Enum.Parse(typeof(LegendDocking), a("Docking"));
 						legend.Alignment = (StringAlignment)Enum.Parse(typeof(StringAlignment), a("Alignment"));
 						legend.DockInsideChartArea = bool.Parse(a("DockInsideChartArea"));
@@ -149,6 +181,7 @@ namespace Dundas.Charting.WebControl
 					case "Area":
 						ChartArea area = chart.ChartAreas.FindByName(name);
 						if (area == null) break;
+						Restore(e, area);
 						area.Area3DStyle.PointDepth = int.Parse(a("PointDepth"), CultureInfo.InvariantCulture);
 						area.Area3DStyle.PointGapDepth = int.Parse(a("PointGapDepth"), CultureInfo.InvariantCulture);
 						break;
@@ -159,6 +192,7 @@ namespace Dundas.Charting.WebControl
 						foreach (Axis axis in owner.Axes)
 							if (axis.Name == names[1])
 							{
+								Restore(e, axis);
 								axis.Title = a("Title");
 								axis.LabelStyle.Format = a("Format");
 								axis.Margin = bool.Parse(a("Margin"));
@@ -168,6 +202,7 @@ namespace Dundas.Charting.WebControl
 					case "Title":
 						int index = int.Parse(name, CultureInfo.InvariantCulture);
 						if (index >= chart.Titles.Count) break;
+						Restore(e, chart.Titles[index]);
 						chart.Titles[index].Docking = (Docking)Enum.Parse(typeof(Docking), a("Docking"));
 						chart.Titles[index].Alignment = (ContentAlignment)Enum.Parse(typeof(ContentAlignment), a("Alignment"));
 						chart.Titles[index].Color = ColorTranslator.FromHtml(a("Color"));
@@ -178,6 +213,8 @@ namespace Dundas.Charting.WebControl
 						series.LabelFormat = a("LabelFormat");
 						series.ShowLabelAsValue = bool.Parse(a("ShowLabelAsValue"));
 						series.FontAngle = int.Parse(a("FontAngle"), CultureInfo.InvariantCulture);
+						series.SmartLabels.Enabled = bool.Parse(a("SmartLabels"));
+						Restore(e, series);
 						break;
 				}
 			}

@@ -129,10 +129,12 @@ namespace Dundas.Charting.WebControl
 		}
 		public string Name { get { return name; } set { name = value; areaName = value; } }
 		public bool Visible = true;
-		public Color BackGradientEndColor = Color.Empty, BorderColor = Color.Empty;
-		public GradientType BackGradientType = GradientType.None;
-		public ChartDashStyle BorderStyle = ChartDashStyle.NotSet;
-		public int BorderWidth = 1, ShadowOffset;
+		public Color BackGradientEndColor { get; set; } = Color.Empty;
+		public Color BorderColor { get; set; } = Color.Empty;
+		public GradientType BackGradientType { get; set; } = GradientType.None;
+		public ChartDashStyle BorderStyle { get; set; } = ChartDashStyle.NotSet;
+		public int BorderWidth { get; set; } = 1;
+		public int ShadowOffset;
 		internal Axis atn { get { return AxisX; } }
 		internal Axis atm { get { return AxisY; } }
 		internal bool isCircularArea;
@@ -150,7 +152,7 @@ namespace Dundas.Charting.WebControl
 		[Utilities.SerializationVisibility(Utilities.SerializationVisibility.Hidden)]
 		public Axis[] Axes { get { return new[] { AxisX, AxisY, AxisX2, AxisY2 }; } }
 		public ChartArea3DStyle Area3DStyle { get; set; } = new ChartArea3DStyle();
-		public Color BackColor = Color.Empty;
+		public Color BackColor { get; set; } = Color.Empty;
 	}
 
 	public class ChartAreaCollection : NamedCollection<ChartArea>
@@ -170,11 +172,15 @@ namespace Dundas.Charting.WebControl
 		public Legend(string name) { this.name = name; }
 		public string Name { get { return name; } set { name = value; } }
 		public bool Enabled { get; set; } = true;
-		public Color BackColor = Color.Empty, BackGradientEndColor = Color.Empty, BorderColor = Color.Empty, FontColor = Color.Black;
+		public Color BackColor { get; set; } = Color.Empty;
+		public Color BackGradientEndColor { get; set; } = Color.Empty;
+		public Color BorderColor { get; set; } = Color.Empty;
+		public Color FontColor { get; set; } = Color.Black;
 		public Color ShadowColor = Color.FromArgb(128, 0, 0, 0);
-		public GradientType BackGradientType = GradientType.None;
-		public ChartDashStyle BorderStyle = ChartDashStyle.Solid;
-		public int BorderWidth = 1, ShadowOffset;
+		public GradientType BackGradientType { get; set; } = GradientType.None;
+		public ChartDashStyle BorderStyle { get; set; } = ChartDashStyle.Solid;
+		public int BorderWidth { get; set; } = 1;
+		public int ShadowOffset;
 	}
 
 	public class LegendCollection : NamedCollection<Legend>

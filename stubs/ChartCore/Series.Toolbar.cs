@@ -24,13 +24,13 @@ namespace Dundas.Charting.WebControl
 		public string Legend { get; set; } = "Default";
 		public string LegendText = "";
 		public bool ShowInLegend = true;
-		public Color Color = Color.Empty;
-		public int BorderWidth = 1;
-		public ChartDashStyle BorderStyle = ChartDashStyle.Solid;
+		public Color Color { get; set; } = Color.Empty;
+		public int BorderWidth { get; set; } = 1;
+		public ChartDashStyle BorderStyle { get; set; } = ChartDashStyle.Solid;
 		public Color ShadowColor = Color.FromArgb(128, 0, 0, 0);
-		public Color BackGradientEndColor = Color.Empty;
-		public GradientType BackGradientType = GradientType.None;
-		public ChartHatchStyle BackHatchStyle = ChartHatchStyle.None;
+		public Color BackGradientEndColor { get; set; } = Color.Empty;
+		public GradientType BackGradientType { get; set; } = GradientType.None;
+		public ChartHatchStyle BackHatchStyle { get; set; } = ChartHatchStyle.None;
 		public int YValuesPerPoint = 1;
 		public bool ShowLabelAsValue;
 		internal string GetLegendName() { return GetCaption(); }

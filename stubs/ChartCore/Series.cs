@@ -14,7 +14,7 @@ namespace Dundas.Charting.WebControl
 		public string ChartType { get; set; } = "Column";
 		[Editor(typeof(ChartCommands.IntValueEditor), typeof(UITypeEditor))]
 		public int ShadowOffset { get; set; }
-		public Color BorderColor = Color.Empty;
+		public Color BorderColor { get; set; } = Color.Empty;
 		public string CustomAttributes = "";
 		[Editor(typeof(ChartCommands.KeywordValueEditor), typeof(UITypeEditor))]
 		public string ToolTip { get; set; } = "";
