@@ -75,7 +75,6 @@ namespace Dundas.Charting.WebControl
 			doc.AppendChild(root);
 			root.SetAttribute("Palette", chart.Palette.ToString());
 			root.SetAttribute("ChartAppearance", chart.ChartAppearance);
-			root.SetAttribute("BackColor", ColorTranslator.ToHtml(chart.BackColor));
 			using (var skin = new MemoryStream())
 			{
 				new XmlObjectSerializer().Serialize(chart.BorderSkin, skin);
@@ -178,7 +177,6 @@ namespace Dundas.Charting.WebControl
 			}
 			chart.Palette = (ChartColorPalette)Enum.Parse(typeof(ChartColorPalette), root.GetAttribute("Palette"));
 			chart.ChartAppearance = root.GetAttribute("ChartAppearance");
-			chart.BackColor = ColorTranslator.FromHtml(root.GetAttribute("BackColor"));
 			XmlNode borderSkin = root.SelectSingleNode("BorderSkinAttributes");
 			if (borderSkin != null)
 				new XmlObjectSerializer().Deserialize(chart.BorderSkin, new XmlNodeReader(borderSkin));
