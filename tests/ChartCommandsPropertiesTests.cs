@@ -199,13 +199,14 @@ namespace Tests
 		}
 
 		[Fact]
-		public void WhatOkCommitsOnALegendsAppearanceAndTheLabelsIsThereWhenTheDialogOpensAgain()
+		public void WhatOkCommitsOnALegendsAndASeriesAppearanceAndTheLabelsIsThereWhenTheDialogOpensAgain()
 		{
 			var browser = new Browser(_site);
 			browser.Apply("480,40", "commit", "pageControl4$BackColorValue", "255,10,120,200", "pageControl4$BorderStyle", "Dash",
-				"pageControl4$BorderWidthValue", "3", "pageControl4$FontAutoSize", "on");
+				"pageControl4$BorderWidthValue", "3", "pageControl4$FontAutoSize", "on", "pageControl4$FontTypeValue", "DejaVu Serif, 14pt, style=Bold");
+			browser.Apply("80,250", "commit", "pageControl4$BackHatchValue", "Shingle");
 			browser.Apply("0,0", "commit", "pageControl3$ShowLabels", "on", "pageControl3$ColorValue", "255,200,0,0",
-				"pageControl3$FontValue", "DejaVu Sans, 13pt, style=Bold");
+				"pageControl3$FontValue", "DejaVu Sans, 13pt, style=Bold", "pageControl4$BackColorValue", "128,255,0,0");
 			browser.Callback("{dsi}-cmd::ToggleLegend@False@0,0~~");
 			browser.Callback("{dsi}-cmd::ToggleLegend@False@0,0~~");
 
@@ -215,9 +216,13 @@ namespace Tests
 			Assert.Equal("Dash", Selected(legend, "pageControl4$BorderStyle"));
 			Assert.Contains("value=\"3\"", Input(legend, "pageControl4$BorderWidthValue"));
 			Assert.Contains("checked=\"checked\"", Input(legend, "pageControl4$FontAutoSize"));
+			Assert.Contains("value=\"DejaVu Serif, 14pt, style=Bold\"", Input(legend, "pageControl4$FontTypeValue"));
+			// The hatching list selects what it lists: a hatch style only when it lists hatch styles.
+			Assert.Contains("value=\"Shingle\"", Input(browser.Properties("80,250"), "pageControl4$BackHatchValue"));
 			string chart = browser.Properties();
 			Assert.Contains("value=\"255,200,0,0\"", Input(chart, "pageControl3$ColorValue"));
 			Assert.Contains("value=\"DejaVu Sans, 13pt, style=Bold\"", Input(chart, "pageControl3$FontValue"));
+			Assert.Contains("value=\"128,255,0,0\"", Input(chart, "pageControl4$BackColorValue"));
 		}
 
 		[Fact]

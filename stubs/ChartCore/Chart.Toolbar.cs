@@ -40,6 +40,7 @@ namespace Dundas.Charting.WebControl
 		public string CustomAppearance = string.Empty;
 		public string CustomAppearanceContent = string.Empty;
 		public ChartColorPalette Palette { get; set; } = ChartColorPalette.Default;
+		[TypeConverter(typeof(ColorConverter))]
 		public override Color BackColor { get { return base.BackColor; } set { base.BackColor = value; } }
 		public Color BorderLineColor { get; set; } = Color.Empty;
 		public ChartDashStyle BorderLineStyle { get; set; } = ChartDashStyle.NotSet;

@@ -25,6 +25,10 @@ namespace Dundas.Charting.WebControl
 		public Color BorderColor { get; set; } = Color.Empty;
 		public ChartDashStyle BorderStyle { get; set; } = ChartDashStyle.NotSet;
 		public int BorderWidth { get; set; } = 1;
+		public Color BackColor { get; set; } = Color.Empty;
+		public Color BackGradientEndColor { get; set; } = Color.Empty;
+		public GradientType BackGradientType { get; set; } = GradientType.None;
+		public ChartHatchStyle BackHatchStyle { get; set; } = ChartHatchStyle.None;
 		public Docking Docking = Docking.Top;
 		public ContentAlignment Alignment = ContentAlignment.MiddleCenter;
 		public readonly ElementPosition Position = new ElementPosition();
@@ -47,6 +51,8 @@ namespace Dundas.Charting.WebControl
 		public bool DockInsideChartArea;
 		public string DockToChartArea { get; set; } = "NotSet";
 		public bool AutoFitText { get; set; }
+		public Font Font { get; set; } = new Font("Microsoft Sans Serif", 8);
+		public ChartHatchStyle BackHatchStyle { get; set; } = ChartHatchStyle.None;
 		public LegendStyle LegendStyle = LegendStyle.Table;
 		public readonly ElementPosition Position = new ElementPosition();
 	}

@@ -132,6 +132,7 @@ namespace Dundas.Charting.WebControl
 		public Color BackGradientEndColor { get; set; } = Color.Empty;
 		public Color BorderColor { get; set; } = Color.Empty;
 		public GradientType BackGradientType { get; set; } = GradientType.None;
+		public ChartHatchStyle BackHatchStyle { get; set; } = ChartHatchStyle.None;
 		public ChartDashStyle BorderStyle { get; set; } = ChartDashStyle.NotSet;
 		public int BorderWidth { get; set; } = 1;
 		public int ShadowOffset;

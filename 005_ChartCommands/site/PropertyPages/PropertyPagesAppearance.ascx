@@ -6,7 +6,7 @@
 <tr runat="server"><td runat="server"><asp:Label ID="BackColorLabel" runat="server" Text="Color:" /></td><td runat="server"><chart:DundasColorEditor ID="BackColor" runat="server" /></td></tr>
 <tr runat="server"><td runat="server"><asp:Label ID="BackColor2Label" runat="server" Text="Secondary color:" /></td><td runat="server"><chart:DundasColorEditor ID="BackColor2" runat="server" /></td></tr>
 <tr runat="server"><td runat="server"><asp:Label ID="BackGradientLabel" runat="server" Text="Gradient:" /></td><td runat="server"><chart:ChartElementEditor ID="BackGradient" runat="server" Width="130px" Is3D="true" /></td></tr>
-<tr runat="server"><td runat="server"><asp:Label ID="BackHatchLabel" runat="server" Text="Hatching:" /></td><td runat="server"><chart:ChartElementEditor ID="BackHatch" runat="server" Width="130px" /></td></tr>
+<tr runat="server"><td runat="server"><asp:Label ID="BackHatchLabel" runat="server" Text="Hatching:" /></td><td runat="server"><chart:ChartElementEditor ID="BackHatch" runat="server" Width="130px" Is3D="false" /></td></tr>
 </table>
 </td><td>
 <asp:Label ID="BorderLabel" runat="server" Text="Border" />

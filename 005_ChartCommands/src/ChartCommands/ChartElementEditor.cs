@@ -16,9 +16,9 @@ namespace ChartCommands
     internal class ChartElementEditor : SelectListControl
     {
         /// <summary>
-        /// Whether the edited element is drawn in 3D.
+        /// Whether this is the gradient list (true) or the hatch list (false): ShowGradient under its callers' name.
         /// </summary>
-        internal bool Is3D { get; set; }
+        internal bool Is3D { get { return this.ShowGradient; } set { this.ShowGradient = value; } }
 
         #region Properties
 
