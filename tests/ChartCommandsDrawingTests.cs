@@ -8,7 +8,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>The chart library's chart types, border skins, formulas and axis labels, through the Chart class as a page builds it.</summary>
-	[Collection("ChartDrawing")]
+	// One at a time with the other tests that draw in this process: libgdiplus lays text out through pango, which is not thread-safe.
+	[Collection("WinForms")]
 	public class ChartCommandsDrawingTests
 	{
 		static readonly Assembly Library = typeof(Chart).Assembly;

@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>The chart library beyond the toolbar: the appearance serializer, design-time converters and editors.</summary>
-	[Collection("005_ChartCommands")]
+	[Collection("WinForms")]
 	public class ChartCommandsLibraryTests
 	{
 		[Fact]
@@ -212,6 +212,9 @@ namespace Tests
 			};
 			Assert.Equal(UITypeEditorEditStyle.Modal, editor.GetEditStyle(context));
 			object value = editor.EditValue(context, context, series.ToolTip);
+			// Under Mono the form's text box raises SelectionChanged before Load, and what the error leaves in this
+			// thread's queue would end the thread's next message box at once.
+			Application.DoEvents();
 			Assert.Equal("#VALX", shown.TrimEnd('\n'));
 			Assert.Equal("#VALX: #VAL{N0}", value);
 		}
