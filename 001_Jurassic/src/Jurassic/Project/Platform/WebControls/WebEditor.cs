@@ -14,6 +14,8 @@ namespace Jurassic.Project.Platform.WebControls
 	{
 		//利用此参数建立二层的WebEdit编辑表
 		UserTable _Table;
+		//本编辑器在Session中保存编辑表所用的键
+		string _SessionKey;
 		System.Xml.XmlDocument _XmlDoc = new XmlDocument();
 		//已保存过的回传数据, 同一份只保存一次
 		XmlDocument _SavedDoc;
@@ -34,6 +36,7 @@ namespace Jurassic.Project.Platform.WebControls
 			writer.AddStyleAttribute("visibility" , "hidden");
 
 			Page.RegisterHiddenField(UniqueID + "_Data" , "");
+			Page.RegisterHiddenField(UniqueID + "_Key" , _SessionKey);
 			
 		}
 
@@ -41,8 +44,15 @@ namespace Jurassic.Project.Platform.WebControls
 		{
 			base.CreateChildControls ();
 			if (Page.IsPostBack)
-				_Table = (UserTable)Page.Session["UserTable"] ;
-			else Page.Session["UserTable"] = _Table  ;
+			{
+				_SessionKey = Page.Request.Form[UniqueID + "_Key"];
+				_Table = (UserTable)Page.Session["UserTable" + _SessionKey] ;
+			}
+			else
+			{
+				_SessionKey = Guid.NewGuid().ToString();
+				Page.Session["UserTable" + _SessionKey] = _Table  ;
+			}
 
 			Save();
 
