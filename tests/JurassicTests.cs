@@ -44,10 +44,17 @@ namespace Tests
 		{
 			using (var site = new Site("001_Jurassic"))
 			{
+				// Two editor pages open in one session: each posts back to its own table.
+				string customer = site.Get("Default.aspx?Type=Child&Params=0");
 				string page = site.Get("Default.aspx?Type=Child&Params=1");
 				string xml = "<root><data>" + Row("Add", -1, "Shipped") + Row("Modify", 0, "OrderId") + Row("Delete", 1, "") + "</data></root>";
 				string result = site.PostBack("Default.aspx?Type=Child&Params=1", page, "Editor_Editor_Data", WebUtility.UrlEncode(xml));
 				Assert.Contains("<span id=\"Fields\">Orders:OrderId,Total,Shipped</span>", result);
+
+				// A field added by its name alone shows in the grid, its other cells empty.
+				xml = "<root><data><row state=\"Add\" oldkey=\"-1\"><col fieldname=\"FieldName\">Email</col></row></data></root>";
+				result = site.PostBack("Default.aspx?Type=Child&Params=0", customer, "Editor_Editor_Data", WebUtility.UrlEncode(xml));
+				Assert.Contains("<span id=\"Fields\">Customer:Id,Name,Email</span>", result);
 			}
 		}
 

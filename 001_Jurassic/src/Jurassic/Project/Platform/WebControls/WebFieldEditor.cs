@@ -67,10 +67,9 @@ namespace Jurassic.Project.Platform.WebControls
 					{
 						string txt = (attributes[0] as EditTagAttribute).ShowTag;
 						tCell = new TableCell();
-						// A property holding null throws here, since ToString is called on the
-						// result unguarded; every property tagged with EditTagAttribute must
-						// return a non-null value.
-						tCell.Text=pInfos[ij].GetValue(field,null).ToString();
+						// A property holding null is shown as an empty cell.
+						object cellValue = pInfos[ij].GetValue(field,null);
+						tCell.Text= cellValue==null ? "" : cellValue.ToString();
 						// A stored -1 is shown as an empty cell rather than as the number.
 						if(tCell.Text=="-1")
 							tCell.Text=null;
