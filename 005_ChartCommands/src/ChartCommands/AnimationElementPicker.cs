@@ -409,7 +409,8 @@ namespace ChartCommands {
 				// The saved state is decoded into two parallel lists, objects and element types,
 				// and each pair is mapped back to a position in elementObjects. FindElementIndex
 				// gives -1 when no entry matches.
-				selectedIndices.Add(FindElementIndex(al2[i], (DataPointAnimationElement)al[i]));
+				int index = FindElementIndex(al2[i], (DataPointAnimationElement)al[i]);
+				if(index >= 0) selectedIndices.Add(index);
 			}
 
 			// The available set is every index not selected, so each element appears in exactly
