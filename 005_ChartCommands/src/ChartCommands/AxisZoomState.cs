@@ -954,7 +954,10 @@ namespace ChartCommands
 		{
 			if (this.savedFont != null)
 			{
-				this.savedFont.Dispose();
+				if (this.savedFont != this.axis.LabelStyle.Font)
+				{
+					this.savedFont.Dispose();
+				}
 				this.savedFont = null;
 			}
 		}
