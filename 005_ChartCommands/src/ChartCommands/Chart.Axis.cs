@@ -469,7 +469,10 @@ namespace ChartCommands
 				{
 					// The numeric list gets an extra first item, so its first entry is at index 0
 					// and the former first item moves to index 1.
-					axFormat.Items.Insert(0,new System.Web.UI.WebControls.ListItem(StringDecoder.Decode("ᒬᓞᓛᓛᓎᓗᓝ"),StringDecoder.Decode("ᒓ")));
+					if(axFormat.Items.Count == 0 || axFormat.Items[0].Value != StringDecoder.Decode("ᒓ"))
+					{
+						axFormat.Items.Insert(0,new System.Web.UI.WebControls.ListItem(StringDecoder.Decode("ᒬᓞᓛᓛᓎᓗᓝ"),StringDecoder.Decode("ᒓ")));
+					}
 				}
 
 				//Setup axis format
