@@ -1282,7 +1282,7 @@ namespace ChartCommands
 
                 if (map.Shape == MapAreaShape.Rectangle)
                 {
-                    RectangleF rect = new RectangleF(map.Coordinates[0], map.Coordinates[1], map.Coordinates[2], map.Coordinates[3]);
+                    RectangleF rect = RectangleF.FromLTRB(map.Coordinates[0], map.Coordinates[1], map.Coordinates[2], map.Coordinates[3]);
                     if (rect.IntersectsWith(areaRect))
                     {
                         croppedAreas.Add(map);
@@ -1669,7 +1669,7 @@ namespace ChartCommands
             {
                 return StringDecoder.Decode("ᒷᓞᓖᓋᓎᓛᒗᒷᓊᒷ");
             }
-            return value.ToString();
+            return value.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
