@@ -314,9 +314,8 @@ namespace ChartCommands
             else if (obj2 is Series)
             {
                 Series series = (Series) obj2;
-                // Unlike line 77, this list omits ThreeLineBreak, so such a series keeps its
-                // background group enabled here.
-                if ((((series.Type == SeriesChartType.FastLine) || (series.Type == SeriesChartType.Line)) || ((series.Type == SeriesChartType.PointAndFigure) || (series.Type == SeriesChartType.Polar))) || ((series.Type == SeriesChartType.Spline) || (series.Type == SeriesChartType.StepLine)) || (series.Type == SeriesChartType.Stock))
+                // This list matches the series types that ApplyStyleToElement gives the border colour.
+                if ((((series.Type == SeriesChartType.FastLine) || (series.Type == SeriesChartType.Line)) || ((series.Type == SeriesChartType.PointAndFigure) || (series.Type == SeriesChartType.Polar))) || ((series.Type == SeriesChartType.Spline) || (series.Type == SeriesChartType.StepLine)) || ((series.Type == SeriesChartType.Stock) || (series.Type == SeriesChartType.ThreeLineBreak)))
                 {
                     // The flag is cleared only when the series' area name resolves to an existing
                     // area (GetIndex >= 0) and that area is not 3D. An unknown area name leaves
