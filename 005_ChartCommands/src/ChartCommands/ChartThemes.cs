@@ -651,8 +651,11 @@ namespace ChartCommands
 					// The chart area is looked up by the series' area name, which must exist in
 					// ChartAreas. Only the areas holding series of the last type group get a
 					// visible white border.
-					chart.ChartAreas[series.ChartArea].BorderWidth = 1;
-					chart.ChartAreas[series.ChartArea].BorderColor = Color.White;
+					if (series.ChartArea != "")
+					{
+						chart.ChartAreas[series.ChartArea].BorderWidth = 1;
+						chart.ChartAreas[series.ChartArea].BorderColor = Color.White;
+					}
 				}
 			}
 		}
