@@ -29,7 +29,7 @@ namespace Dundas.Charting.WebControl
 		public float Height { get { return height; } set { height = value; auto = false; } }
 		public void SetPosition(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 		public RectangleF ToRectangleF() { return new RectangleF(x, y, width, height); }
-		public override string ToString() { return auto ? "Auto" : string.Format("{0}, {1}, {2}, {3}", x, y, width, height); }
+		public override string ToString() { return auto ? "Auto" : string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", x, y, width, height); }
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]

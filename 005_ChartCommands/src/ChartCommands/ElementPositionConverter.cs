@@ -97,13 +97,13 @@ namespace ChartCommands
 					if(coords.Length == 4)
 					{
 						// The four comma-separated parts become X, Y, width and height, parsed
-						// with the current culture. In cultures that use a comma as the decimal
-						// separator, this split can break a decimal value apart.
+						// with the invariant culture so the decimal separator never clashes with
+						// the comma used between parts.
 						return new ElementPosition(
-							float.Parse(coords[0], CultureInfo.CurrentCulture),
-							float.Parse(coords[1], CultureInfo.CurrentCulture),
-							float.Parse(coords[2], CultureInfo.CurrentCulture),
-							float.Parse(coords[3], CultureInfo.CurrentCulture));
+							float.Parse(coords[0], CultureInfo.InvariantCulture),
+							float.Parse(coords[1], CultureInfo.InvariantCulture),
+							float.Parse(coords[2], CultureInfo.InvariantCulture),
+							float.Parse(coords[3], CultureInfo.InvariantCulture));
 					}
 					else
 					{
