@@ -86,9 +86,8 @@ namespace ChartCommands
                                 // Default attributes, used when no parameters are given: the error
                                 // bar is bound to this source series, with standard-deviation
                                 // bars.
-                                errorSeries[StringDecoder.Decode("ᒮᓛᓛᓘᓛᒫᓊᓛᒼᓎᓛᓒᓎᓜ")] = series.Name + "  ";
+                                errorSeries[StringDecoder.Decode("ᒮᓛᓛᓘᓛᒫᓊᓛᒼᓎᓛᓒᓎᓜ")] = series.Name;
                                 errorSeries["ErrorBarType"] = "StandardDeviation";
-                                errorSeries["ErrorBarSeries"] = "HighLow";
                             }
 
                             errorSeries.LegendText = String.Format("{0} of {1}", "ErrorBar", series.GetLegendName());
