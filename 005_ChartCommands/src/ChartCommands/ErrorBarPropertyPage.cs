@@ -218,9 +218,13 @@ namespace ChartCommands
                     Series parentSeries = this._chart.UI.McService.GetParentSeries((Series)obj);
                     if (parentSeries != null)
                     {
-                        // A derived series was selected, so it is taken as the indicator and its
-                        // parent as the series being edited.
-                        _errorSeries = (Series)obj;
+                        // A derived series was selected, so its parent is the series being edited.
+                        // It is taken as the indicator only when it is the parent's error bar series.
+                        ChartSeriesState.CommandMatch derivedMatch = this._chart.UI.McService.GetCommandExtension(parentSeries, ChartCommandType.ErrorBar);
+                        if (derivedMatch != null && derivedMatch.Series == (Series)obj)
+                        {
+                            _errorSeries = (Series)obj;
+                        }
                         _selectedSeries = parentSeries;
                     }
                     else
