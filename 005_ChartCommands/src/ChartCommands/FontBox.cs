@@ -227,6 +227,10 @@ namespace ChartCommands
             ListItem sizeItem = this.SizeSelect.Items.FindByText(((int)font.Size).ToString());
             if (sizeItem != null)
             {
+                foreach (ListItem existingSizeItem in this.SizeSelect.Items)
+                {
+                    existingSizeItem.Selected = false;
+                }
                 sizeItem.Selected = true;
             }
 
