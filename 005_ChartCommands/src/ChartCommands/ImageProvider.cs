@@ -207,7 +207,19 @@ namespace ChartCommands
 					try
 					{
 						WebRequest req = System.Net.WebRequest.Create( uri );
-						img = Image.FromStream(req.GetResponse().GetResponseStream());
+						using( WebResponse resp = req.GetResponse() )
+						using( System.IO.Stream rs = resp.GetResponseStream() )
+						{
+							System.IO.MemoryStream ms = new System.IO.MemoryStream();
+							byte[] buf = new byte[ 4096 ];
+							int n;
+							while( ( n = rs.Read( buf, 0, buf.Length ) ) > 0 )
+							{
+								ms.Write( buf, 0, n );
+							}
+							ms.Position = 0;
+							img = Image.FromStream( ms );
+						}
 					}
 					catch( System.Exception )
 					{
