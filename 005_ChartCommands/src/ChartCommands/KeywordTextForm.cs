@@ -230,11 +230,11 @@ namespace ChartCommands
 				this.keywords,string.Empty, this.maxYValueIndex);
 			if( selector.ShowDialog() == DialogResult.OK)
 			{
-				// With the caret inside a keyword, the new one goes after the selection, separated
+				// With the caret inside a keyword, the new one goes after that keyword, separated
 				// by a space, so the two are not matched as one span.
 				if(this.keywordLength > 0)
 				{
-					this.richTextBox.SelectionStart = this.richTextBox.SelectionStart + this.richTextBox.SelectionLength;  
+					this.richTextBox.SelectionStart = this.keywordStart + this.keywordLength;  
 					this.richTextBox.SelectionLength = 0;
 					this.richTextBox.SelectedText = " " + selector.aliasName;
 				}
