@@ -66,7 +66,7 @@ namespace ChartCommands
             if (this.series != null)
             {
                 // remove existing indicator series
-                if (this.indicatorSeries != null)
+                if (this.indicatorSeries != null && this.commandMatch != null)
                 {
                     // Removal is by name through GetIndex, so a series already gone gives -1 and
                     // is skipped.
@@ -218,7 +218,7 @@ namespace ChartCommands
 
             // Editors stay disabled unless the stored parameters supply a value for them.
             this.PeriodEditor.Enabled = this.FactorEditor.Enabled = this.MultiplierEditor.Enabled = this.DeviationEditor.Enabled = false;
-            if (this.indicatorSeries != null)
+            if (this.indicatorSeries != null && this.commandMatch != null)
             {
                 // Get command parameters of the series
                 string		parameterText = this.chart.UI.cer.cov(this.indicatorSeries);
@@ -234,6 +234,12 @@ namespace ChartCommands
                         {
                             string		values = parameters[StringDecoder.Decode("ᓙᓊᓛᓊᓖᓜ")];
                             string[]	valueParts = values.Split(',');
+                            // Forecasting stores the degree before the period, so its first two
+                            // values are swapped to match the editors.
+                            if (valueParts.Length > 1 && this.commandMatch.bbc == StringDecoder.Decode("ᒯᓘᓛᓎᓌᓊᓜᓝᓒᓗᓐ"))
+                            {
+                                Array.Reverse(valueParts, 0, 2);
+                            }
                             if (valueParts.Length > 0)
                             {
                                 this.PeriodEditor.Value = double.Parse(valueParts[0]);
