@@ -86,7 +86,7 @@ namespace ChartCommands
             if (objectToReset == null)
                 return;
             // A list that passes the filters is emptied as a whole rather than reset item by item.
-            if (objectToReset is IList && this.PassesFilters(elementName, parent))
+            if (objectToReset is IList && this.PassesFilters(elementName, parent != null ? parent : objectToReset))
             {
                 ((IList)objectToReset).Clear();
                 return;
