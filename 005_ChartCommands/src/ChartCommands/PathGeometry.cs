@@ -568,7 +568,7 @@ namespace ChartCommands
                     Color.Empty, 
                     bitmap,
                     true,
-                    g.Transform );
+                    graph.Transform );
                 g.Dispose();
                 bitmap.Dispose();
             }
@@ -1033,7 +1033,7 @@ namespace ChartCommands
                     Color.Empty,
                     bitmap,
                     true,
-                    g.Transform);
+                    graph.Transform);
                 g.Dispose();
                 bitmap.Dispose();
             }
