@@ -340,7 +340,7 @@ namespace ChartCommands
             // Value never returns null, so Equals here is always callable; newValue may be null
             // when the key is absent from the post.
             string oldValue = this.Value;
-            string newValue = postCollection[postDataKey];
+            string newValue = postCollection[postDataKey + StringDecoder.Decode("ᒿᓊᓕᓞᓎ")];
 
             if (!oldValue.Equals(newValue, StringComparison.Ordinal))
             {
