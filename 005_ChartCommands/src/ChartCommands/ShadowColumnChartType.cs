@@ -10,8 +10,6 @@ namespace ChartCommands
 {
     internal class ShadowColumnChartType : ChartTypeBase2
     {
-        static bool customizeHandlerAttached;
-
         /// <summary>
         /// Replaces the series data with box columns. The source points move to a hidden, disabled
         /// series whose name is a fixed prefix plus this series' name, so the data can be restored
@@ -36,13 +34,10 @@ namespace ChartCommands
                     throw (new System.InvalidOperationException(StringDecoder.Decode("ᒹᓘᓒᓗᓝᒪᓗᓍᒯᓒᓐᓞᓛᓎᒉᓌᓑᓊᓛᓝᒉᓝᓢᓙᓎᒉᒖᒉᒬᓊᓗᒉᓗᓘᓝᒉᓌᓘᓖᓋᓒᓗᓎᒉᓝᓑᓒᓜᒉᓌᓑᓊᓛᓝᒉᓝᓢᓙᓎᒉᓠᓒᓝᓑᒉᓊᓗᓢᒉᓘᓝᓑᓎᓛᒉᓌᓑᓊᓛᓝᓜᒗ")));
                 }
             }
-            // The static flag keeps the Customize handler from being attached more than once per
-            // process, no matter how many series are converted.
-            if (!customizeHandlerAttached)
-            {
-                customizeHandlerAttached = true;
-                chart.Customize += new WC.CustomizeEventHandler(OnChartCustomize);
-            }
+            // Detaching first keeps the Customize handler from being attached more than once per
+            // chart, no matter how many series are converted.
+            chart.Customize -= new WC.CustomizeEventHandler(OnChartCustomize);
+            chart.Customize += new WC.CustomizeEventHandler(OnChartCustomize);
 
             string on;
             on = StringDecoder.Decode("ᒹᒸᒲᒷᒽᒪᒷᒭᒯᒲᒰᒾᒻᒮᓈᒸᒻᒲᒰᒲᒷᒪᒵᓈᒭᒪᒽᒪᓈ") + series.Name;
@@ -130,11 +125,7 @@ namespace ChartCommands
                 {
                     throw (new System.InvalidOperationException(StringDecoder.Decode("ᒹᓘᓒᓗᓝᒪᓗᓍᒯᓒᓐᓞᓛᓎᒉᓌᓑᓊᓛᓝᒉᓝᓢᓙᓎᒉᒖᒉᒬᓊᓗᒐᓝᒉᓐᓎᓝᒉᓛᓎᓏᓎᓛᓎᓗᓌᓎᒉᓝᓘᒉᓝᓑᓎᒉᓌᓑᓊᓛᓝᒉᓘᓋᓓᓎᓌᓝᒗ")));
                 }
-                if (customizeHandlerAttached)
-                {
-                    customizeHandlerAttached = false;
-                    chart.Customize -= new WC.CustomizeEventHandler(OnChartCustomize);
-                }
+                chart.Customize -= new WC.CustomizeEventHandler(OnChartCustomize);
                 // The fixed-length substring strips the name prefix, so 29 has to stay equal to
                 // that prefix's length.
                 Series originalSeries = chart.Series[series.Name.Substring(29)];
@@ -474,7 +465,7 @@ namespace ChartCommands
                                 else if (point.YValues[lowIndex] >= columnTop + boxSize)
                                 {
                                     columnExtended = true;
-                                    boxCount = (int)System.Math.Floor((columnTop - point.YValues[lowIndex]) / boxSize);
+                                    boxCount = (int)System.Math.Floor((point.YValues[lowIndex] - columnTop) / boxSize);
                                     if (series.Points.Count > 0)
                                     {
                                         DataPoint lastPoint2 = series.Points[series.Points.Count - 1];
