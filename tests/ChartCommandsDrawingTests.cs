@@ -231,6 +231,14 @@ namespace Tests
 				Assert.Equal((-1, -1), RunOf(image, redX, IsOrange));
 				Assert.InRange(RunOf(image, redX, IsRed).last, RunOf(image, blueX, IsBlue).last - 1, RunOf(image, blueX, IsBlue).last + 1);
 			}
+			// Drawn with a series on the other Y axis, flat or in 3D, each series keeps its stack group.
+			groups.Series[2].YAxisType = AxisType.Secondary;
+			foreach (bool enable3D in new[] { false, true })
+			{
+				groups.ChartAreas[0].Area3DStyle.Enable3D = enable3D;
+				Draw(groups).Dispose();
+				Assert.Equal("Other", groups.Series[2][Decoded("ᒼᓝᓊᓌᓔᓎᓍᒰᓛᓘᓞᓙᒷᓊᓖᓎ")]);
+			}
 		}
 
 		/// <summary>A point-and-figure chart of high and low values, box size 1, rising columns (X) in red, falling ones (O) in blue.</summary>

@@ -255,10 +255,9 @@ namespace ChartCommands
 					if ( string.Compare( ser.ChartType, this.Name, true, System.Globalization.CultureInfo.InvariantCulture ) == 0 && ser.ChartArea == area.Name && ser.IsVisible() )
 					{
 						string location = GetStackGroup( ser );
-						// The prefix overwrites the group value read on the line above and keeps
-						// only the axis pair, followed by the separator that the restore step
-						// searches for.
-						location = StringDecoder.Decode("ᓈᓁᓈ") + ser.XAxisType.ToString() + ser.XSubAxisName + StringDecoder.Decode("ᓈᓂᓈ") + ser.YAxisType.ToString() + ser.YSubAxisName + StringDecoder.Decode("ᓈᓈ");
+						// The prefix holds the axis pair, followed by the separator that the
+						// restore step searches for, and then the group value read above.
+						location = StringDecoder.Decode("ᓈᓁᓈ") + ser.XAxisType.ToString() + ser.XSubAxisName + StringDecoder.Decode("ᓈᓂᓈ") + ser.YAxisType.ToString() + ser.YSubAxisName + StringDecoder.Decode("ᓈᓈ") + location;
 						ser[StringDecoder.Decode("ᒼᓝᓊᓌᓔᓎᓍᒰᓛᓘᓞᓙᒷᓊᓖᓎ")] = location;
 					}
 				}
@@ -281,8 +280,7 @@ namespace ChartCommands
 			}
 
 			// In 3D the stacking is done inside Draw3D, and the shadow pass draws nothing.
-			// Returning here still leaves any axis-prefixed group attributes in place, because the
-			// restore step at the end is skipped.
+			// The axis-prefixed group attributes are put back before returning.
 			if ( area.Area3DStyle.Enable3D )
 			{
 				if ( ! shadow )
@@ -290,6 +288,10 @@ namespace ChartCommands
 					Draw3D( direct, graph, common, area, textShadow, seriesToDraw );
 				}
 
+				if ( diffAxes )
+				{
+					RestoreStackGroups( common, area );
+				}
 				return;
 			}
 
@@ -631,25 +633,34 @@ namespace ChartCommands
 			// Clear attributes with unique data on multi chart types with the same chart area
 			if ( diffAxes )
 			{
-				for ( i = 0 ; i < common.DataManager.Series.Count ; i ++ )
+				RestoreStackGroups( common, area );
+			}
+		}
+
+		/// <summary>
+		/// Takes the axis pair off each series' stack-group attribute again, giving back the user's
+		/// value, or deleting the attribute where it had none.
+		/// </summary>
+		private void RestoreStackGroups( CommonElements common, ChartArea area )
+		{
+			for ( int i = 0 ; i < common.DataManager.Series.Count ; i ++ )
+			{
+				Series ser = common.DataManager.Series[ i ];
+				if ( string.Compare( ser.ChartType, this.Name, true, System.Globalization.CultureInfo.InvariantCulture ) == 0 && ser.ChartArea == area.Name && ser.IsVisible() )
 				{
-					Series ser = common.DataManager.Series[ i ];
-					if ( string.Compare( ser.ChartType, this.Name, true, System.Globalization.CultureInfo.InvariantCulture ) == 0 && ser.ChartArea == area.Name && ser.IsVisible() )
+					string location = GetStackGroup( ser );
+					int firstSeparatorIndex = location.IndexOf( StringDecoder.Decode("ᓈᓈ") );
+					if ( firstSeparatorIndex >= 0 )
 					{
-						string location = GetStackGroup( ser );
-						int firstSeparatorIndex = location.IndexOf( StringDecoder.Decode("ᓈᓈ") );
-						if ( firstSeparatorIndex >= 0 )
-						{
-							location = location.Substring( firstSeparatorIndex + 2 );
-						}
-						if ( location.Length > 0 )
-						{
-							ser[StringDecoder.Decode("ᒼᓝᓊᓌᓔᓎᓍᒰᓛᓘᓞᓙᒷᓊᓖᓎ")] = location;
-						}
-						else
-						{
-							ser.DeleteAttribute(StringDecoder.Decode("ᒼᓝᓊᓌᓔᓎᓍᒰᓛᓘᓞᓙᒷᓊᓖᓎ"));
-						}
+						location = location.Substring( firstSeparatorIndex + 2 );
+					}
+					if ( location.Length > 0 )
+					{
+						ser[StringDecoder.Decode("ᒼᓝᓊᓌᓔᓎᓍᒰᓛᓘᓞᓙᒷᓊᓖᓎ")] = location;
+					}
+					else
+					{
+						ser.DeleteAttribute(StringDecoder.Decode("ᒼᓝᓊᓌᓔᓎᓍᒰᓛᓘᓞᓙᒷᓊᓖᓎ"));
 					}
 				}
 			}
