@@ -14,9 +14,11 @@ namespace ChartCommands
                 // Saving as GIF reduces the picture to an indexed palette, which the palette edit
                 // below needs.
                 source.Save(stream, ImageFormat.Gif);
+                stream.Position = 0;
                 using (Bitmap gifBitmap = new Bitmap(stream))
                 {
-                    return ReplacePaletteColorTransparent(gifBitmap, transparentColor);
+                    Bitmap result = ReplacePaletteColorTransparent(gifBitmap, transparentColor);
+                    return result == gifBitmap ? new Bitmap(gifBitmap) : result;
                 }
             }
         }
@@ -73,6 +75,7 @@ namespace ChartCommands
             using (MemoryStream stream = new MemoryStream())
             {
                 source.Save(stream, ImageFormat.Gif);
+                stream.Position = 0;
                 return MakeTransparentGifStream(stream, transparentColor);
             }
         }
