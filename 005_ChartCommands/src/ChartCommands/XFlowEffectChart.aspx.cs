@@ -298,7 +298,7 @@ namespace ChartCommands {
                 
                 // The selected text is localized whichever branch set it.
                 this.chartGroupList.SelectedText = ((PropertyPageBase2)this).ChartContextItems().UI.LocalizationManager.GetString(this.chartGroupList, this.chartGroupList.SelectedText);
-                this.chartGroupList.SelectedValue = applyPalCmd.Name;
+                this.chartGroupList.SelectedValue = applyPalCmd != null ? applyPalCmd.Name : String.Empty;
                 // The group list reuses the type list's image.
                 this.chartGroupList.ImageUrl = this.chartTypeList.ImageUrl;
                 this.chartGroupList.Width = new Unit(130.0, UnitType.Pixel);
