@@ -665,21 +665,13 @@ namespace ChartCommands
 							}
 							else // found a list of "N" collection elements
 							{
-								// calculate the equivalent index of the collectionItem in the xml.
-								int tempIndex = collectionElementIndex;
-								// This wraps the item index into the range of child nodes. With 5
-								// list items and 3 nodes, item 4 gives 4 - 3 = 1 and is matched to
-								// the node marked "1".
-								while (tempIndex > xmlParentNode.ChildNodes.Count - 1)
-								{
-									tempIndex -= xmlParentNode.ChildNodes.Count;
-								}
-
+								// The item index is matched to the node marker as it is. With 5
+								// list items and 3 nodes, item 4 only matches a node marked "4".
 								// The marker must be numeric text here, or int.Parse throws
 								// FormatException. A list item with no matching index is left
 								// unchanged.
 								int xmlElementIndex = int.Parse(collectionName);
-								if (xmlElementIndex == tempIndex)
+								if (xmlElementIndex == collectionElementIndex)
 								{
 									correspondingNode = currentXmlNode;
 									break;
