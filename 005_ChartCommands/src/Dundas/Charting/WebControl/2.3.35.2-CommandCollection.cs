@@ -397,8 +397,8 @@ namespace Dundas.Charting.WebControl
 				// An Index past the end is clamped to the last position.
 				if( command.Index > this.Count - 1 )
 					command.bav = this.Count-1;
+				this.InnerList.RemoveAt( oldindex );
 				this.InnerList.Insert( command.bav, command );
-				this.InnerList.RemoveAt( oldindex+1  );
 			}
 		}
 		/// <summary>
