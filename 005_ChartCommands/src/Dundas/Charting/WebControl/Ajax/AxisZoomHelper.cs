@@ -60,6 +60,7 @@ namespace Dundas.Charting.WebControl.Ajax
         bool offsetLabelsFlag = false;
         float fontSize = 8.0F;
         Font saveFont = new Font(ChartPicture.GetDefaultFontFamilyName(), 8.25f);
+        bool saveFontOwned = true;
         int saveFontAngle = 0;
         bool saveOffsetLabelsFlag = false;
 
@@ -193,12 +194,12 @@ namespace Dundas.Charting.WebControl.Ajax
                     case AxisName.X:
                         {
                             RectangleF innerPos = this.areaZoom.AreaInnerPosition;
-                            return (int)Math.Round(innerPos.Bottom - this.areaZoom.AreaPosition.Bottom);
+                            return (int)Math.Round(this.areaZoom.AreaPosition.Bottom - innerPos.Bottom);
                         }
                     case AxisName.X2:
                         {
                             RectangleF innerPos = this.areaZoom.AreaPosition;
-                            return (int)Math.Round(innerPos.Top - this.areaZoom.AreaInnerPosition.Top);
+                            return (int)Math.Round(this.areaZoom.AreaInnerPosition.Top - innerPos.Top);
                         }
                     case AxisName.Y:
                         {
@@ -629,7 +630,7 @@ namespace Dundas.Charting.WebControl.Ajax
             if (position < 1 && position > -1)
             {
                 digits = -Math.Log10(c);
-                return Math.Round(position, (int)digits);
+                return Math.Round(position, Math.Max(0, Math.Min(15, (int)digits)));
             }
 
             double s = Math.Round(c);
@@ -680,6 +681,7 @@ namespace Dundas.Charting.WebControl.Ajax
             this.saveLabelsAutoFitFlag = this.axis.LabelsAutoFit;
             this.saveLabelsAutoFitStyle = this.axis.LabelsAutoFitStyle;
             this.saveFont = this.axis.LabelStyle.Font;
+            this.saveFontOwned = false;
             this.saveOffsetLabelsFlag = this.axis.LabelStyle.OffsetLabels;
             this.saveFontAngle = this.axis.LabelStyle.FontAngle;
 
@@ -862,7 +864,8 @@ namespace Dundas.Charting.WebControl.Ajax
         {
             if (this.saveFont != null)
             {
-                this.saveFont.Dispose();
+                if (this.saveFontOwned)
+                    this.saveFont.Dispose();
                 this.saveFont = null;
             }
         }
