@@ -304,9 +304,9 @@ namespace Dundas.Charting.WebControl.Ajax {
 
 			HtmlInputText TextBox = new HtmlInputText();
 			TextBox.ID = ID + "Value";
-			// The shown text uses the current culture, the same format LoadPostData compares
+			// The shown text uses the invariant culture, the same format LoadPostData compares
 			// against.
-			TextBox.Value = this.Value.ToString();
+			TextBox.Value = this.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			TextBox.MaxLength = this.MaxLength;
 			TextBox.Size = this.Columns;
 			TextBox.Attributes["onkeypress"] = StringDecoder.Decode("ᓛᓎᓝᓞᓛᓗᒉᒭᓞᓗᓍᓊᓜᓈᒹᒹᒗᓗᒮᓍᓒᓝᒴᓎᓢᒑᓎᓟᓎᓗᓝᒕᒉ") + editorId + StringDecoder.Decode("ᒒᒤ");
@@ -389,10 +389,10 @@ namespace Dundas.Charting.WebControl.Ajax {
 				string.Format(s, 
 					this.ClientID + "Value" ,
 					sep,
-					(!double.IsNaN(this.MaxValue) ? this.MaxValue.ToString() : StringDecoder.Decode("ᒷᓞᓖᓋᓎᓛᒗᒷᓊᒷ")),
-					(!double.IsNaN(this.MinValue) ? this.MinValue.ToString() : StringDecoder.Decode("ᒷᓞᓖᓋᓎᓛᒗᒷᓊᒷ")),
+					(!double.IsNaN(this.MaxValue) ? this.MaxValue.ToString(System.Globalization.CultureInfo.InvariantCulture) : StringDecoder.Decode("ᒷᓞᓖᓋᓎᓛᒗᒷᓊᒷ")),
+					(!double.IsNaN(this.MinValue) ? this.MinValue.ToString(System.Globalization.CultureInfo.InvariantCulture) : StringDecoder.Decode("ᒷᓞᓖᓋᓎᓛᒗᒷᓊᒷ")),
 					this.Decimals,
-					this.IncrementBy
+					this.IncrementBy.ToString(System.Globalization.CultureInfo.InvariantCulture)
 					);
 			
 			// The script object is named from ClientID plus the same suffix as editorId, so the
@@ -419,18 +419,21 @@ namespace Dundas.Charting.WebControl.Ajax {
 
 		bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection postCollection)
 		{
-			string pres = this.Value.ToString();
+			string pres = this.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			string post = postCollection[postDataKey];
 
-            // The posted text is compared ordinally with Value.ToString(), which uses the current
-            // culture, but any difference is parsed with the invariant culture. Returning true
+            // The posted text is compared ordinally with Value.ToString(), which uses the invariant
+            // culture, and any difference is parsed with the invariant culture. Returning true
             // makes ASP.NET call RaisePostDataChangedEvent, so TextChanged fires only when the
             // text differs.
             if (!pres.Equals(post, System.StringComparison.Ordinal)) 
 			{
-				// Value changes only here and through the setter. Text that double.Parse cannot
-				// read throws rather than keeping the old value.
-				this.Value = double.Parse(post, System.Globalization.CultureInfo.InvariantCulture);
+				// Value changes only here and through the setter. Text that cannot be read as a
+				// number keeps the old value.
+				double parsed;
+				if (!double.TryParse(post, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out parsed))
+					return false;
+				this.Value = parsed;
 				return true;
 			}
 			return false;
