@@ -139,6 +139,12 @@ namespace Tests
 			Assert.Equal(new[] { "Chart", "3D", "Labels", "Appearance", "Error Bars", "Formulas" }, Tabs(series));
 			Assert.Contains("checked=\"checked\"", Input(series, "pageControl7$ErrorNone"));
 			Assert.Contains("lbFormulaMovingAverage", series);
+
+			// Clicked on an error bar: a chart type that no command selects leaves the Chart tab's type empty.
+			Match bar = Regex.Match(browser.Callback("{dsi}-cmd::ErrorBar@False@0,0~~"), "<area shape=\"rect\" coords=\"(\\d+),(\\d+),\\d+,\\d+\" title=\"Sales_ErrorBar\"");
+			string errorBar = browser.Properties((int.Parse(bar.Groups[1].Value) + 1) + "," + (int.Parse(bar.Groups[2].Value) + 1));
+			Assert.Contains("[ds_popup@Chart - Series \"Sales_ErrorBar\"@@0:", errorBar);
+			Assert.Contains("value=\"\"", Input(errorBar, "pageControl0$ChartTypeValue"));
 		}
 
 		[Fact]

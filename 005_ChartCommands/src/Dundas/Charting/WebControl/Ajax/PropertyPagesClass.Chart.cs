@@ -373,7 +373,7 @@ namespace Dundas.Charting.WebControl.Ajax
 				ChartType.Text = command.Text;
 			}
 			ChartType.Text = this.Chart.UI.LocalizationManager.GetControlText( ChartType, ChartType.Text );
-			ChartType.Value = command.Name;
+			ChartType.Value = command != null ? command.Name : String.Empty;
 			ChartType.DropDownImageUrl = Palette.DropDownImageUrl;
 			ChartType.Width = new Unit( 130, UnitType.Pixel );
 
