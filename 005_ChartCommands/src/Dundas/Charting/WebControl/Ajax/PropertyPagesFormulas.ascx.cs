@@ -249,6 +249,12 @@ namespace Dundas.Charting.WebControl.Ajax
                             // The first parameter goes to the period editor; a second one goes to
                             // the editor the formula uses.
                             string[] prms = dict["params"].Split(',');
+                            // Forecasting stores the degree before the period, so its first two
+                            // values are swapped to match the editors.
+                            if (prms.Length > 1 && formulaInfo.FormulaName == ChartCommandType.Forecasting.ToString().ToLower())
+                            {
+                                Array.Reverse(prms, 0, 2);
+                            }
                             if (prms.Length > 0)
                             {
                                 Period.Value = double.Parse(prms[0]);
@@ -257,17 +263,17 @@ namespace Dundas.Charting.WebControl.Ajax
                             if (prms.Length > 1)
                             {
                                 double val = double.Parse(prms[1]);
-                                if (formulaInfo.FormulaName == ChartCommandType.Forecasting.ToString())
+                                if (formulaInfo.FormulaName == ChartCommandType.Forecasting.ToString().ToLower())
                                 {
                                     Polynom.Value = val;
                                     Polynom.Enabled = true;
                                 }
-                                else if (formulaInfo.FormulaName == ChartCommandType.Envelopes.ToString())
+                                else if (formulaInfo.FormulaName == ChartCommandType.Envelopes.ToString().ToLower())
                                 {
                                     PercentMA.Value = val;
                                     PercentMA.Enabled = true;
                                 }
-                                else if (formulaInfo.FormulaName == ChartCommandType.BollingerBands.ToString())
+                                else if (formulaInfo.FormulaName == ChartCommandType.BollingerBands.ToString().ToLower())
                                 {
                                     NumberDS.Value = val;
                                     NumberDS.Enabled = true;
