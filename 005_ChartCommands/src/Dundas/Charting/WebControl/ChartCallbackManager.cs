@@ -1323,8 +1323,8 @@ namespace Dundas.Charting.WebControl {
                     Chart.OnSaveState(e);
 
                     //Save ...
-                    if (!e.CancelSaveData || !e.CancelSaveState)
-                        this.Page.Session[SessionKey] = e.ToByteArray();
+                    if ((!e.CancelSaveData || !e.CancelSaveState) && HttpContext.Current != null && HttpContext.Current.Session != null)
+                        HttpContext.Current.Session[SessionKey] = e.ToByteArray();
 
                     _forceSaveStateSet = true;
                 }
