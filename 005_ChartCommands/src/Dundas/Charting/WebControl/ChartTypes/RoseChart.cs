@@ -416,12 +416,6 @@ namespace Dundas.Charting.WebControl.ChartTypes
 					continue;
 				}
 
-
-				// Invoke Paint event of Chart
-				if (!selection)
-					common.EventsManager.OnBackPaint(ser, new ChartPaintEventArgs(graph, common, area.PlotAreaPosition));
-
-			
 				// Axis used to get the Y values
 				var YAxis = area.GetAxis( AxisName.Y, AxisType.Primary, ser.YSubAxisName );
 
@@ -925,9 +919,9 @@ namespace Dundas.Charting.WebControl.ChartTypes
 					if(markerStepCounter == 0)
 					{
 						
-						// The positions come from the dataPointPos array filled by the most recent
-						// GetPointsPosition call.
-						PointF p1 = common.graph.GetRelativePoint(this.dataPointPos[count]);
+						// The positions are the relative positions saved for each point of this
+						// series when it was drawn.
+						PointF p1 = point.positionRel;
 						markerSize = common.graph.GetRelativeSize(markerSize);
 						RectangleF rect = new RectangleF(p1.X-markerSize.Width/2,
 							p1.Y-markerSize.Height/2,
