@@ -1,14 +1,4 @@
 // The chart library's own resources that its code reads by name, in their plainest working form.
-namespace Dundas.Charting.WebControl.Resources
-{
-	/// <summary>Common texts.</summary>
-	internal static class Common
-	{
-		/// <summary>Parameters given to a toolbar item added for a new user command.</summary>
-		internal const string CommandSeparatorText = "";
-	}
-}
-
 namespace Dundas.Charting.WebControl.SourceCode.Ajax
 {
 	/// <summary>The client script blocks of the chart's dialogs.</summary>

@@ -230,7 +230,7 @@ namespace Dundas.Charting.WebControl
 						// another command.
 						if(bShouldAddUI && bIsStandardCommand == false && (!(((IChartElement)command.Collection).Parent is Command)))
 						{
-							CommandUIItem cui = new CommandUIItem(command.Name, Resources.Common.CommandSeparatorText);
+							CommandUIItem cui = new CommandUIItem(command.Name, string.Empty);
 							this.Add(cui);
 						}
 					}
