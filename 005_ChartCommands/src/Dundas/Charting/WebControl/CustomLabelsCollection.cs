@@ -183,9 +183,9 @@ namespace Dundas.Charting.WebControl
 			double finish = Math.Max(min, max);
 			double pos1 = start;
 			double pos2 = 0;
-			// Each pass moves pos1 to pos2, so the step must move forward for the loop to end. On
-			// an empty range the loop body never runs, and even an unsupported interval type adds
-			// nothing without throwing.
+			// Each pass moves pos1 to pos2; a step that does not move forward (zero, negative, or
+			// under one month or year) ends the loop. On an empty range the loop body never runs,
+			// and even an unsupported interval type adds nothing without throwing.
 			while(pos1 < finish)
 			{
 				if(intervalType == DateTimeIntervalType.Number)
@@ -251,6 +251,10 @@ namespace Dundas.Charting.WebControl
 					// Any other interval type throws ArgumentException, with the type name added
 					// in invariant culture.
 					throw new ArgumentException(StringDecoder.Decode("ᒾᓗᓜᓞᓙᓙᓘᓛᓝᓎᓍᒉᒲᓗᓝᓎᓛᓟᓊᓕᒉᒽᓢᓙᓎᒣᒉ") + intervalType.ToString(CultureInfo.InvariantCulture));
+				}
+				if(pos2 <= pos1)
+				{
+					break;
 				}
 				// The last label is clipped to the end of the range. For example, range 0 to 10
 				// with step 3 gives 0-3, 3-6, 6-9 and 9-10.
