@@ -477,8 +477,11 @@ namespace Dundas.Charting.WebControl.Design
 			for(int count = 0; count < animatedElements.Count; count++)
 			{
 				// GetIndexFromElement returns -1 when no offered entry matches a saved element.
-				this.animatedElements.Add(
-					GetIndexFromElement(animatedElements[count],	(DataPointAnimationElement)pointIndexes[count]));
+				int elementIndex = GetIndexFromElement(animatedElements[count],	(DataPointAnimationElement)pointIndexes[count]);
+				if(elementIndex >= 0)
+				{
+					this.animatedElements.Add(elementIndex);
+				}
 			}
 
 			// Set non animated elements
