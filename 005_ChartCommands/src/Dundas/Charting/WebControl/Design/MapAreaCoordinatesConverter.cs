@@ -34,14 +34,14 @@ namespace Dundas.Charting.WebControl.Design
 			if(value is string)
 			{
 				string floatStrings = ((string)value);
-				// The text is split on commas only, and each piece is parsed with the current
+				// The text is split on commas only, and each piece is parsed with the invariant
 				// culture. For example, "10,20,30" gives {10, 20, 30}. An empty or non-numeric
 				// piece makes float.Parse throw FormatException.
 				string[] floatStr = floatStrings.Split(new Char[]{','});
 				float[] floats = new float[floatStr.Length];
 				for(int i=0; i<floatStr.Length; i++)
 				{
-					floats[i] = float.Parse(floatStr[i], CultureInfo.CurrentCulture);
+					floats[i] = float.Parse(floatStr[i], CultureInfo.InvariantCulture);
 				}
 				return floats;
 			}
@@ -65,10 +65,10 @@ namespace Dundas.Charting.WebControl.Design
 				string floatStrings = "";
 				foreach(float fl in floats)
 				{
-					// Each number is written with the current culture, so ConvertFrom can read it
+					// Each number is written with the invariant culture, so ConvertFrom can read it
 					// back. A comma goes after every item, and the trailing one is trimmed below.
 					// For example, {1.5, 2} gives "1.5,2", and an empty array gives "".
-					floatStrings += ((float)fl).ToString(CultureInfo.CurrentCulture) + ",";
+					floatStrings += ((float)fl).ToString(CultureInfo.InvariantCulture) + ",";
 				}
 				return floatStrings.TrimEnd(new char[]{','});
 			}
