@@ -290,6 +290,8 @@ namespace Tests
 			var fifth = (Hashtable)interviews[1];
 			Assert.Equal(5.0, fifth["id"]);
 			Assert.Equal("1;2;3", ((Hashtable)fifth["answers"])["aware"]);
+			// Questions given as a bare shortcut, not as a JSON list, are answered as none given.
+			Assert.Equal("error.cannotFoundQuestion", Act("action", "getInterviews", "survey", "1", "questions", "gender")["data"]);
 		}
 
 		// Faults in the cross-tab's rules.

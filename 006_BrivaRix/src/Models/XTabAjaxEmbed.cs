@@ -194,7 +194,7 @@ namespace BrivaRix.Models
 
             object JSONQuestions = JSON.JsonDecode(_Request.Params[ParamQuestions]);
 
-            if (!IsArray(JSONQuestions)) return questions;
+            if (JSONQuestions == null || !IsArray(JSONQuestions)) return questions;
 
             ArrayList arrQuestions = (ArrayList)JSONQuestions;
 
@@ -2916,6 +2916,7 @@ namespace BrivaRix.Models
                 sb.Append("[");
                 for (int i = 0; i < Value.Count; i++)
                 {
+                    if (i > 0) sb.Append(",");
                     sb.Append(Value[i]);
                 }
                 sb.Append("]");
@@ -2930,6 +2931,7 @@ namespace BrivaRix.Models
                 sb.Append("[");
                 for (int i = 0; i < Value.Count; i++)
                 {
+                    if (i > 0) sb.Append(",");
                     sb.Append(Value[i]);
                 }
                 sb.Append("]");
