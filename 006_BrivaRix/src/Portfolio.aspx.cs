@@ -113,7 +113,7 @@ namespace BrivaRix
 			}
 			else
 			{
-				oHash.Add("##SubPopulation##", oSubPop.Name);
+				oHash.Add("##SubPopulation##", Server.HtmlEncode(oSubPop.Name));
 			}
 			
 			// Read the template.htm
@@ -178,7 +178,7 @@ namespace BrivaRix
 			{
 				return false;
 			}
-			this.PortfolioName = this.oPortfolio.Name;
+			this.PortfolioName = Server.HtmlEncode(this.oPortfolio.Name);
 			return true;
 		}
 
@@ -313,7 +313,7 @@ namespace BrivaRix
 						strParam,
 						PARAM_PORTFOLIO_ITEM_ID,
 						oEnum.Current.Id,
-						oEnum.Current.Name,
+						Server.HtmlEncode(oEnum.Current.Name),
 						LI_PORTFOLIO_ITEM_CLASSNAME,
 						LINK_PORTFOLIO_ITEM_CLASSNAME);
 
@@ -367,7 +367,7 @@ namespace BrivaRix
 					oHtml.AppendFormat(
 						@"<li><img onclick=""display('{0}');"" src=""Themes/{2}/{3}"" border=""0""/><a href=""#self"" onclick=""display('{0}');"">{1}</a></li>" + "\r\n",
 						this.GetUrl(oResultPage.OutputHtmlPath),
-						oResultPage.Context.Title,
+						Server.HtmlEncode(oResultPage.Context.Title),
 						this.Themes,
 						oResultPage.Type == eXTabResultType.Table ? @"Table.png" : @"Chart.png");
 				}
