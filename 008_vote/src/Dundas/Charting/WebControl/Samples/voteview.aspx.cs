@@ -23,9 +23,13 @@ namespace Dundas.Charting.WebControl.Samples {
             conn.Open();
             System.Data.OleDb.OleDbDataReader dr = null;
             dr = cmd.ExecuteReader();
-            dr.Read();
+            if (!dr.Read()) {
+                dr.Close();
+                conn.Close();
+                return;
+            }
             // The fixed size of 50 limits the chart to 50 choices; more would overflow the array.
-            // Unused entries remain and are bound as well.
+            // Unused entries are trimmed before binding.
             double[] dataY = new double[50];
             string[] XValues = new string[50];
             String vote = "";
@@ -59,6 +63,8 @@ namespace Dundas.Charting.WebControl.Samples {
 
 			this.Chart1.Title = "自由投票调查系统1.0";
 
+			Array.Resize(ref XValues, vote2.Length);
+			Array.Resize(ref dataY, vote2.Length);
 			series1.Points.DataBindXY(XValues,dataY);
 
 			// Explode data point if requested
