@@ -15,8 +15,7 @@ namespace vote {
 		protected System.Web.UI.WebControls.Label label1;
 
 		/// <summary>
-		/// Shows only the newest poll (highest voteid); Read's result is ignored, so an empty table
-		/// fails here.
+		/// Shows only the newest poll (highest voteid); an empty table shows no choices.
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e) {
             string connstr = "provider=Microsoft.jet.OLEDB.4.0;data Source=" + Server.MapPath("vote.Mdb") + ";";
@@ -26,7 +25,11 @@ namespace vote {
             System.Data.OleDb.OleDbDataReader dr = null;
             conn.Open();
             dr = cmd.ExecuteReader();
-            dr.Read();
+            if (!dr.Read()) {
+                dr.Close();
+                conn.Close();
+                return;
+            }
             String vote = "";
             vote = vote + dr["vote"];
             String votenum = "";
@@ -83,7 +86,12 @@ namespace vote {
             System.Data.OleDb.OleDbDataReader dr = null;
             conn.Open();
             dr = cmd.ExecuteReader();
-            dr.Read();
+            if (!dr.Read()) {
+                dr.Close();
+                cmd.Dispose();
+                conn.Close();
+                return;
+            }
             int id = Convert.ToInt32(dr["voteid"]);
              String votenum = "";
             votenum = votenum + dr["votenum"];
