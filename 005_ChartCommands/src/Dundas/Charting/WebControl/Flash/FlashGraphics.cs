@@ -567,11 +567,11 @@ namespace Dundas.Charting.WebControl.Flash
             else if (brush is HatchBrush)
             {
                 // Hatch brushes are drawn into an 8 x 8 bitmap, and that bitmap is tiled as a
-                // texture. The bitmap's own identity transform is passed, not the chart transform.
+                // texture. The shape is placed with the chart transform, as the other fills are.
                 Bitmap hatch = new Bitmap(8, 8);
                 Graphics newGraph = Graphics.FromImage(hatch);
                 newGraph.FillRectangle(brush, 0f, 0f, hatch.Width, hatch.Height);
-                flash.FillPath(Color.White, path, GradientType.None, Color.Empty, hatch, true, newGraph.Transform);
+                flash.FillPath(Color.White, path, GradientType.None, Color.Empty, hatch, true, graphics.Transform);
                 newGraph.Dispose();
                 hatch.Dispose();
             }
@@ -999,7 +999,7 @@ namespace Dundas.Charting.WebControl.Flash
                 newGraph.FillRectangle(brush, 0f, 0f, hatch.Width, hatch.Height);
 
                 // ignore alpha
-                flash.WriteMorphShape(startPath, endPath, Color.White, Color.White, GradientType.None, Color.Empty, Color.Empty, hatch, true, newGraph.Transform);
+                flash.WriteMorphShape(startPath, endPath, Color.White, Color.White, GradientType.None, Color.Empty, Color.Empty, hatch, true, graphics.Transform);
                 
                 newGraph.Dispose();
                 hatch.Dispose();
