@@ -556,7 +556,7 @@ namespace Dundas.Charting.WebControl.Ajax
 				if(s.Type == SeriesChartType.FastLine || s.Type == SeriesChartType.Line || 
 					s.Type == SeriesChartType.PointAndFigure || s.Type == SeriesChartType.Polar ||
 					s.Type == SeriesChartType.Spline || s.Type == SeriesChartType.StepLine ||
-					s.Type == SeriesChartType.Stock)
+					s.Type == SeriesChartType.Stock || s.Type == SeriesChartType.ThreeLineBreak)
 				{
 					// The index check guards the lookup by name. A series in a 3D area, or in an
 					// area that is not found, keeps its background enabled.
