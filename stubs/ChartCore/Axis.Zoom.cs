@@ -1,5 +1,5 @@
 // Stand-in for the chart engine's axis members that the axis zoom state (AxisZoomState) and the area
-// zoom helper (ChartArea2) read and set: the axis's side, range and margin, its scroll bar, the
+// zoom helper (AreaZoomHelper) read and set: the axis's side, range and margin, its scroll bar, the
 // label and interval settings kept while zoomed, and the conversion between axis values and pixels
 // of the plain drawing (the range in view spread over the plot of its area).
 using System;

@@ -1,6 +1,6 @@
 // Stand-in for the chart engine's AJAX zoom and scroll of the chart control: with AJAXZoomEnabled on,
 // each chart area gets its zoom back from the zoom engine's saved state before it is drawn (through
-// the area zoom helper ChartArea2 and its axis zoom states), the plain drawing shows the range in view,
+// the area zoom helper AreaZoomHelper and its axis zoom states), the plain drawing shows the range in view,
 // and a zoomed axis gets its scroll bar (ScrollBarControl) below or beside the plot, with the client
 // glue that sends the scroll, zoom and zoom reset callbacks of the chart.
 using System;
@@ -73,7 +73,7 @@ namespace Dundas.Charting.WebControl
 			foreach (ChartArea area in ChartAreas)
 			{
 				CalculateAxes(area);
-				using (var zoom = new ChartArea2(area, CallbackManager.Regions))
+				using (var zoom = new AreaZoomHelper(area, CallbackManager.Regions))
 					zoom.RestoreZoomState();
 			}
 		}
@@ -91,7 +91,7 @@ namespace Dundas.Charting.WebControl
 			if (!AJAXZoomEnabled || Page == null)
 				return;
 			foreach (ChartArea area in ChartAreas)
-				using (var zoom = new ChartArea2(area, CallbackManager.Regions))
+				using (var zoom = new AreaZoomHelper(area, CallbackManager.Regions))
 				{
 					zoom.RestoreZoomState();
 					var panel = new Panel();

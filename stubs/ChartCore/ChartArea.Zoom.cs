@@ -1,4 +1,4 @@
-// Stand-in for the chart engine's chart area members that the area zoom helper (ChartArea2) reads
+// Stand-in for the chart engine's chart area members that the area zoom helper (AreaZoomHelper) reads
 // and sets: the area's cursors, its positions, its alignment, its series, and its layout, which the
 // plain drawing makes (the plot rectangle in pixels of the chart picture).
 using System;

@@ -2,7 +2,7 @@
 // state of each chart area and axis between requests (in the session, under the callback manager's
 // session key), holds the request's zoom parameters, and runs the zoom callbacks of the chart's
 // client: "zoom" (a pixel range selected along an axis, applied by the axis zoom states of the area
-// zoom helper ChartArea2), "resetzoom" (an axis back to its whole range) and the scroll callback,
+// zoom helper AreaZoomHelper), "resetzoom" (an axis back to its whole range) and the scroll callback,
 // which moves the view one page forwards or backwards, never past the first or last page, before the
 // callback manager raises the chart's Scroll event.
 using System;
@@ -23,7 +23,7 @@ namespace Dundas.Charting.WebControl
 		readonly Hashtable parameters = new Hashtable();
 		Hashtable memoryStates;
 		internal string ActiveCommand = string.Empty;
-		internal ChartArea2 AreaBeingZoomed;
+		internal AreaZoomHelper AreaBeingZoomed;
 		internal bool MakeTransparent, ViewChanged;
 		internal readonly Dictionary<int, bool> EdgeFlags = new Dictionary<int, bool>();
 		ZoomEngineState state;
@@ -82,7 +82,7 @@ namespace Dundas.Charting.WebControl
 			if (area == null)
 				return !scroll;
 			chart.LoadZoomStates();
-			using (var areaZoom = new ChartArea2(area, this))
+			using (var areaZoom = new AreaZoomHelper(area, this))
 			{
 				areaZoom.RestoreZoomState();
 				Axis axis = "Y".Equals(parameters["axis"]) ? area.AxisY : area.AxisX;

@@ -1,4 +1,4 @@
-// Stand-in for the chart engine's area cursor and axis scroll bar, as the area zoom helper (ChartArea2)
+// Stand-in for the chart engine's area cursor and axis scroll bar, as the area zoom helper (AreaZoomHelper)
 // and the scroll bar control read them: the cursor's user selection settings, and the scroll bar's
 // look, buttons and place below (or beside) the plot of its axis.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the chart engine's zoom and scroll types that the area zoom helper (ChartArea2), the
+// Stand-in for the chart engine's zoom and scroll types that the area zoom helper (AreaZoomHelper), the
 // axis zoom state (AxisZoomState) and the scroll bar (ScrollBarControl) name: axis positions and
 // sections, the zoom state fields kept between requests, the engine's zoom states, the scroll bar's
 // buttons, and the image map areas cut with the zoom tiles.

@@ -15,7 +15,7 @@ namespace ChartCommands
 	internal class AxisZoomState : IDisposable
 	{
 		private Axis axis;
-		private ChartArea2 area;
+		private AreaZoomHelper area;
 		internal double SavedViewPosition;
 		private double marginValue;
 		private bool savedMargin;
@@ -55,7 +55,7 @@ namespace ChartCommands
 		private Font savedFont = new Font(ChartPicture.GetDefaultFontFamilyName(), 8.25f);
 		private Color savedLineColor = Color.Empty;
 
-		internal AxisZoomState(Axis axis, ChartArea2 areaZoom)
+		internal AxisZoomState(Axis axis, AreaZoomHelper areaZoom)
 		{
 			this.axis = axis;
 			this.area = areaZoom;
@@ -310,7 +310,7 @@ namespace ChartCommands
 			}
 		}
 
-		internal ChartArea2 Area
+		internal AreaZoomHelper Area
 		{
 			get
 			{

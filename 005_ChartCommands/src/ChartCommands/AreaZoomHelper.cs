@@ -24,7 +24,7 @@ namespace ChartCommands
 	///<summary>
 	///Manages zooming and scrolling of a single chart area.
 	///</summary>
-    internal class ChartArea2 : IDisposable
+    internal class AreaZoomHelper : IDisposable
     {
         #region Private fields
 
@@ -53,14 +53,14 @@ namespace ChartCommands
         #endregion // Private fields
 
 
-        #region ChartArea2 constructor and public properties.
+        #region AreaZoomHelper constructor and public properties.
         
         /// <summary>
         /// Constructor.
         /// </summary>
         /// <param name="area">Chart Area object.</param>
         /// <param name="engine">Zoom engine object.</param>
-        internal ChartArea2(ChartArea area, PropertyBag engine)
+        internal AreaZoomHelper(ChartArea area, PropertyBag engine)
         {
             // Initialize area objects fields
             _Area = area;
