@@ -1,5 +1,5 @@
-// Stand-in for the chart engine's members that the library's design-time converters and editors reach
-// (issue 15): the annotation's anchor point and axes and the annotation kinds the annotation collection
+// Stand-in for the chart engine's members that the library's design-time converters and editors reach:
+// the annotation's anchor point and axes and the annotation kinds the annotation collection
 // editor offers, strip lines and the axis' interval type (AxisLabelDateValueConverter), the data points'
 // and legend items' marker settings (MarkerStyleEditor), the services a series or chart gives its
 // data-field converters, the data source's table and member names, and the engine's two design-time

@@ -1,4 +1,4 @@
-// Stand-in for the chart engine's members that the property dialog (005 issue 12: PropertyPages and its
+// Stand-in for the chart engine's members that the property dialog (PropertyPages and its
 // tabs) reads and sets: the settings of titles, legends, axes, 3D areas and series labels, kept as the
 // dialog sets them (and saved with the chart's state); the ranges the engine checks are checked here too.
 using System;
