@@ -13,7 +13,7 @@ namespace Dundas.Charting.WebControl
 		string name;
 		string text, description, parameters = string.Empty;
 		bool visible = true, enabled = true;
-		internal int bav = -1;
+		int index = -1;
 		int commandID;
 		CommandCollection subCommands;
 
@@ -45,7 +45,7 @@ namespace Dundas.Charting.WebControl
 		public string Parameters { get { return parameters; } set { parameters = value ?? string.Empty; } }
 		public bool Visible { get { return visible; } set { visible = value; } }
 		public bool Enabled { get { return enabled; } set { enabled = value; } }
-		public int Index { get { return bav; } set { bav = value; } }
+		public int Index { get { return index; } set { index = value; } }
 		public string Image { get { return Tool.ImageName; } }
 		public CommandPopupStyle PopupStyle { get { return Tool.PopUpStyle; } }
 		public CommandCollection SubCommands
@@ -64,23 +64,23 @@ namespace Dundas.Charting.WebControl
 		internal ContextElementType GetMask() { return Tool.SupportedElements; }
 
 		/// <summary>Standard (registered, not user-defined) command: it is reset rather than removed.</summary>
-		internal bool c() { return commandType != ChartCommandType.UserDefined; }
-		internal int coj() { return commandID != 0 ? commandID : (int)commandType; }
-		internal bool CanRemove() { return !c(); }
+		internal bool IsStandard() { return commandType != ChartCommandType.UserDefined; }
+		internal int GetEffectiveId() { return commandID != 0 ? commandID : (int)commandType; }
+		internal bool CanRemove() { return !IsStandard(); }
 		internal bool d() { return false; }
-		internal bool f() { return text != null || description != null || !visible || !enabled; }
+		internal bool IsModified() { return text != null || description != null || !visible || !enabled; }
 		/// <summary>Takes the settings of another command of the same type.</summary>
-		internal void b(Command other)
+		internal void CopySettingsFrom(Command other)
 		{
 			text = other.text; description = other.description; parameters = other.parameters;
 			visible = other.visible; enabled = other.enabled;
 		}
 		/// <summary>Resets the command to its standard settings.</summary>
-		internal void coi() { text = null; description = null; visible = true; enabled = true; parameters = string.Empty; }
-		internal void com() { }
+		internal void ResetSettings() { text = null; description = null; visible = true; enabled = true; parameters = string.Empty; }
+		internal void UpdateUI() { }
 		internal void RunUpdates() { }
 		internal Command a() { return null; }
-		internal void a(UpdateUIPart part) { }
+		internal void UpdateUI(UpdateUIPart part) { }
 
 		/// <summary>True if the command can run in the context (a hit test result or element) with these parameters.</summary>
 		public bool IsEnabled(object context, string parameters)

@@ -67,7 +67,7 @@ namespace Dundas.Charting.WebControl
 		IChartElement parent;
 		ChartPicture chart;
 		internal bool IsDirty;
-		internal bool ni;
+		internal bool IgnoreIndex;
 		/// <summary>Whether the collection is written when the chart is serialized (not for default items).</summary>
 		internal bool AllowSerialization = true;
 
@@ -103,11 +103,8 @@ namespace Dundas.Charting.WebControl
 
 		internal bool IsParentChartUI() { return parent is ChartUI; }
 
-		/// <summary>Sets whether the collection has been changed.</summary>
-		internal void a(bool dirty) { IsDirty = dirty; }
-
 		/// <summary>The position of an element in the collection.</summary>
-		internal int a(object element) { return InnerList.IndexOf(element); }
+		internal int IndexOf(object element) { return InnerList.IndexOf(element); }
 
 		internal virtual void EndEdit() { }
 

@@ -133,7 +133,7 @@ namespace ChartCommands
 	/// <summary>The commands a new chart starts with: those the command registry lists as default.</summary>
 	internal class DefaultCommands
 	{
-		internal static Dundas.Charting.WebControl.ChartCommandType[] zk
+		internal static Dundas.Charting.WebControl.ChartCommandType[] CommandTypes
 		{
 			get { return Dundas.Charting.WebControl.Commands.CommandRegistry.DefaultCommands; }
 		}

@@ -24,8 +24,8 @@ namespace Dundas.Charting.WebControl
 			set
 			{
 				Command oldCommand=(Command) this.List[index];
-				// Commands for which c() is true cannot be replaced through the indexer.
-				if(oldCommand.c())
+				// Commands for which IsStandard() is true cannot be replaced through the indexer.
+				if(oldCommand.IsStandard())
 					throw(new System.ApplicationException(ChartUI.GetFormattedString(StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒬᓊᓗᓗᓘᓝᒾᓙᓍᓊᓝᓎᓍ"), new object[]{oldCommand.CommandType.ToString()})));
 				
 				this.List[index]=value;
@@ -71,7 +71,7 @@ namespace Dundas.Charting.WebControl
 			// Compare top-level commands with the specified ID
 			foreach( Command command in this )
 			{
-				if( command.coj() == id )
+				if( command.GetEffectiveId() == id )
 					return command;
 			}
 						
@@ -178,27 +178,27 @@ namespace Dundas.Charting.WebControl
 
 			OnValidate( value );
 
-			// A command with CommandID 0 and c() false is merged into an existing command of the
+			// A command with CommandID 0 and IsStandard() false is merged into an existing command of the
 			// same type rather than added. The merge happens only if that command sits in this
 			// collection. A match found elsewhere in the tree still leads to an append here.
-			if( !((Command)value).c() && ((Command)value).CommandID == 0 )
+			if( !((Command)value).IsStandard() && ((Command)value).CommandID == 0 )
 			{
 				Command oldCommand = FindCommand( ((Command)value).CommandType );
 				if( oldCommand != null )
 				{
 					if( this.IndexOf( oldCommand )!= -1 )
 					{
-						this[this.IndexOf( oldCommand )].b( (Command)value );
+						this[this.IndexOf( oldCommand )].CopySettingsFrom( (Command)value );
 						index = this.IndexOf( oldCommand );
 					}
 				}
 			}
 			else
 			{
-				// Commands with a preset Index go to that position only while ni is false and
+				// Commands with a preset Index go to that position only while IgnoreIndex is false and
 				// Index is below Count. An Index of -1, or one at or past Count, falls through to
 				// an append.
-				if( !this.ni )
+				if( !this.IgnoreIndex )
 				{
 					if( ((Command)value).Index != -1 )
 					{
@@ -216,7 +216,7 @@ namespace Dundas.Charting.WebControl
                         
 			if( ((Command)value).a()!=null && ! ((Command)value).d() )
 			{
-				((Command)value).a().a( UpdateUIPart.State );
+				((Command)value).a().UpdateUI( UpdateUIPart.State );
 				
 			}
 
@@ -247,14 +247,14 @@ namespace Dundas.Charting.WebControl
 
 			// If ID of the new command = 0 then search in the list for the command
 			// of the same type, if found update it with data from the new cmd.
-			if( !command.c() && command.CommandID == 0 )
+			if( !command.IsStandard() && command.CommandID == 0 )
 			{
 				Command oldCommand = FindCommand( command.CommandType );
 				if( oldCommand != null )
 				{
 					if( IndexOf( oldCommand )!=-1 )
 					{
-						this[IndexOf( oldCommand )].b( command );
+						this[IndexOf( oldCommand )].CopySettingsFrom( command );
 						return;
 					}
 				}
@@ -266,7 +266,7 @@ namespace Dundas.Charting.WebControl
 			//And they may be wrong if this is new command 
 			for( int i = index+1; i < Count; i++ )
 			{
-				this[i].bav = i;
+				this[i].Index = i;
 			}
 		}
 		/// <summary>
@@ -315,7 +315,7 @@ namespace Dundas.Charting.WebControl
 		public void UpdateUI()
 		{
 			foreach( Command cmd in this )
-				cmd.com();
+				cmd.UpdateUI();
 		}
 		/// <summary>
 		///	Refills the locked commands and removes all others from the collection.
@@ -327,8 +327,8 @@ namespace Dundas.Charting.WebControl
 			// Prepare command lists
 			foreach( Command command in cmdArray )
 			{
-				if( command.c() )
-					command.coi();
+				if( command.IsStandard() )
+					command.ResetSettings();
                 else 
 					Remove( command );
 			}
@@ -340,7 +340,7 @@ namespace Dundas.Charting.WebControl
 		{
 			Command foundCommand;
 
-			foreach(ChartCommandType cmdType in DefaultCommands.zk)
+			foreach(ChartCommandType cmdType in DefaultCommands.CommandTypes)
 			{
 				foundCommand = new Command(cmdType);
 				// Each default goes through Add, so a type already present is merged rather than
@@ -348,7 +348,7 @@ namespace Dundas.Charting.WebControl
 				Add(foundCommand);
 			}
 			foundCommand = FindCommand( ChartCommandType.SaveImage );
-			base.a( false );
+			base.IsDirty = false;
 		}
 		/// <summary>
 		/// Checks whether the collection contains a modified command.
@@ -358,7 +358,7 @@ namespace Dundas.Charting.WebControl
 		{
 			foreach( Command cmd in this )
 			{
-				if( cmd.f() )
+				if( cmd.IsModified() )
 					return true;
 			}
 			return false;
@@ -396,9 +396,9 @@ namespace Dundas.Charting.WebControl
 			{
 				// An Index past the end is clamped to the last position.
 				if( command.Index > this.Count - 1 )
-					command.bav = this.Count-1;
+					command.Index = this.Count-1;
 				this.InnerList.RemoveAt( oldindex );
-				this.InnerList.Insert( command.bav, command );
+				this.InnerList.Insert( command.Index, command );
 			}
 		}
 		/// <summary>
@@ -410,10 +410,10 @@ namespace Dundas.Charting.WebControl
 			// The stored index is brought in line with the actual position once editing ends.
 			foreach( Command command in this )
 			{
-				int realIndex = base.a( (object)command );
-				if( command.bav!=realIndex )
+				int realIndex = base.IndexOf( (object)command );
+				if( command.Index!=realIndex )
 				{
-					command.bav = realIndex;
+					command.Index = realIndex;
 				}
 			}
 		}
