@@ -109,12 +109,6 @@ namespace Dundas.Charting.WebControl
 		public MarkerStyle MarkerStyle { get; set; } = MarkerStyle.None;
 	}
 
-	public partial class DataPoint
-	{
-		/// <summary>The series the point belongs to.</summary>
-		internal Series kc { get { return series; } }
-	}
-
 	public partial class LegendItem
 	{
 		public Color MarkerColor { get; set; } = Color.Empty;

@@ -77,8 +77,6 @@ namespace Dundas.Charting.WebControl
 		public double Minimum { get; set; } = double.NaN;
 		[TypeConverter(typeof(Design.AxisMinMaxValueConverter))]
 		public double Maximum { get; set; } = double.NaN;
-		/// <summary>The chart area the axis (and its grid lines and strip lines) belongs to.</summary>
-		internal ChartArea iw { get { return chartArea; } }
 		public string Name { get { return name; } }
 		public string Title { get; set; } = "";
 		public bool Reverse { get; set; }
@@ -136,8 +134,6 @@ namespace Dundas.Charting.WebControl
 		public ChartDashStyle BorderStyle { get; set; } = ChartDashStyle.NotSet;
 		public int BorderWidth { get; set; } = 1;
 		public int ShadowOffset;
-		internal Axis atn { get { return AxisX; } }
-		internal Axis atm { get { return AxisY; } }
 		internal bool isCircularArea;
 		internal ElementPosition GetPosition() { return new ElementPosition(); }
 		internal void ResetAxes() { }

@@ -12,7 +12,6 @@ namespace Dundas.Charting.WebControl
 	public class Label
 	{
 		internal Axis axis;
-		internal Axis a() { return axis; }
 	}
 
 	public partial class DataPointCollection

@@ -120,7 +120,7 @@ namespace ChartCommands
 					}
 					if (obj is Dundas.Charting.WebControl.Label)
 					{
-						context.LabelAxis = ((Dundas.Charting.WebControl.Label)obj).a();
+						context.LabelAxis = ((Dundas.Charting.WebControl.Label)obj).axis;
 					}
 					context.AxisLabelObject = obj;
 					context.ElementType = Dundas.Charting.WebControl.ContextElementType.AxisLabel;
@@ -299,7 +299,7 @@ namespace ChartCommands
 							break;
 						case Dundas.Charting.WebControl.ChartElementType.StripLines:
 						case Dundas.Charting.WebControl.ChartElementType.GridLines:
-							ctx = CreateFromObject(result.Axis.iw, chart, result);
+							ctx = CreateFromObject(result.Axis.chartArea, chart, result);
 							break;
 						case Dundas.Charting.WebControl.ChartElementType.AxisTitle:
 						case Dundas.Charting.WebControl.ChartElementType.TickMarks:

@@ -185,11 +185,11 @@ namespace ChartCommands
 				{
 					// Each point becomes one line with the X text followed directly by the Y
 					// texts. For example, X "1" and Y values "2","3" give "12;3".
-					pointValue = LabelFormatter.a(point.kc.aqk, point, point.XValue, String.Empty, point.kc.XValueType, Dundas.Charting.WebControl.ChartElementType.DataPoint);
+					pointValue = LabelFormatter.a(point.Series.aqk, point, point.XValue, String.Empty, point.Series.XValueType, Dundas.Charting.WebControl.ChartElementType.DataPoint);
 					data.AppendFormat("{0}", pointValue);
 					for(int valueIndex = 0; valueIndex < point.YValues.Length; valueIndex++)
 					{
-						pointValue = LabelFormatter.a(point.kc.aqk, point, point.YValues[valueIndex], String.Empty, point.kc.YValueType, Dundas.Charting.WebControl.ChartElementType.DataPoint);
+						pointValue = LabelFormatter.a(point.Series.aqk, point, point.YValues[valueIndex], String.Empty, point.Series.YValueType, Dundas.Charting.WebControl.ChartElementType.DataPoint);
 						data.AppendFormat("{0}", pointValue);						
 						// The semicolon goes only between Y values, never after the last one.
 						if(valueIndex < point.YValues.Length - 1)

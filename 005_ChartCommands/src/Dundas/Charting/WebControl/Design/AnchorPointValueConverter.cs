@@ -38,13 +38,13 @@ namespace Dundas.Charting.WebControl.Design
 				else if(value is DataPoint )
 				{
 					DataPoint	point = (DataPoint)value;
-					// A point not held by kc falls through to the base conversion.
-					if(point.kc != null)
+					// A point with no Series falls through to the base conversion.
+					if(point.Series != null)
 					{
 						// IndexOf is zero-based, so the first point shows as 1; a point missing
 						// from the collection gives -1 + 1 = 0.
-						int		pointIndex = point.kc.Points.IndexOf(point) + 1;
-						return point.kc.Name + StringDecoder.Decode("ᒉᒖᒉᒹᓘᓒᓗᓝ") + pointIndex.ToString();
+						int		pointIndex = point.Series.Points.IndexOf(point) + 1;
+						return point.Series.Name + StringDecoder.Decode("ᒉᒖᒉᒹᓘᓒᓗᓝ") + pointIndex.ToString();
 					}
 				}
 			}
@@ -89,11 +89,11 @@ namespace Dundas.Charting.WebControl.Design
 				else if(value is Axis )
 				{
 					Axis		axis = (Axis)value;
-					// An axis with no iw falls through to the base conversion instead of showing
+					// An axis with no chartArea falls through to the base conversion instead of showing
 					// only its own name.
-					if(axis.iw != null)
+					if(axis.chartArea != null)
 					{
-						return axis.iw.Name + StringDecoder.Decode("ᒉᒖᒉ") + axis.Name;
+						return axis.chartArea.Name + StringDecoder.Decode("ᒉᒖᒉ") + axis.Name;
 					}
 				}
 			}
