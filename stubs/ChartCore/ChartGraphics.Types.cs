@@ -31,13 +31,13 @@ namespace Dundas.Charting.WebControl
 		}
 
 		/// <summary>The rectangle rounded to whole pixels.</summary>
-		internal RectangleF a(RectangleF rect)
+		internal RectangleF Round(RectangleF rect)
 		{
 			return RectangleF.FromLTRB((float)Math.Round(rect.Left), (float)Math.Round(rect.Top), (float)Math.Round(rect.Right), (float)Math.Round(rect.Bottom));
 		}
 
 		/// <summary>A rectangle path with rounded corners; radii holds two values a corner, clockwise from the top left.</summary>
-		internal GraphicsPath a(RectangleF rect, float[] radii)
+		internal GraphicsPath CreateRoundedRectPath(RectangleF rect, float[] radii)
 		{
 			var path = new GraphicsPath();
 			float[] r = new float[8];
@@ -52,11 +52,11 @@ namespace Dundas.Charting.WebControl
 		}
 
 		/// <summary>A soft rounded shadow: centerColor inside, fading to surroundColor over the last radius pixels (times shadowScale).</summary>
-		internal void a(RectangleF rect, float[] radii, float radius, Color centerColor, Color surroundColor, float shadowScale)
+		internal void DrawRoundedRectShadowAbs(RectangleF rect, float[] radii, float radius, Color centerColor, Color surroundColor, float shadowScale)
 		{
 			if (rect.Width <= 0 || rect.Height <= 0)
 				return;
-			using (GraphicsPath path = a(rect, radii))
+			using (GraphicsPath path = CreateRoundedRectPath(rect, radii))
 			using (var brush = new PathGradientBrush(path))
 			{
 				brush.CenterColor = centerColor;
@@ -68,7 +68,7 @@ namespace Dundas.Charting.WebControl
 		}
 
 		/// <summary>Fills a pixel path with the back colour (or its gradient) and draws its border.</summary>
-		internal void a(GraphicsPath path, Color backColor, ChartHatchStyle backHatchStyle, string backImage, ChartImageWrapMode backImageMode,
+		internal void DrawPathAbs(GraphicsPath path, Color backColor, ChartHatchStyle backHatchStyle, string backImage, ChartImageWrapMode backImageMode,
 			Color backImageTranspColor, ChartImageAlign backImageAlign, GradientType backGradientType, Color backGradientEndColor,
 			Color borderColor, int borderWidth, ChartDashStyle borderStyle, PenAlignment penAlignment)
 		{

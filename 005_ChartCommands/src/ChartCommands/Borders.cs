@@ -94,7 +94,7 @@ namespace ChartCommands
 
 		public virtual void DrawBorder(ChartGraphics graph, BorderSkinAttributes borderSkin, RectangleF rect, Color backColor, ChartHatchStyle backHatchStyle, string backImage, ChartImageWrapMode backImageMode, Color backImageTranspColor, ChartImageAlign backImageAlign, GradientType backGradientType, Color backGradientEndColor, Color borderColor, int borderWidth, ChartDashStyle borderStyle)
 		{
-			RectangleF absRect = graph.a(rect);
+			RectangleF absRect = graph.Round(rect);
 			RectangleF drawRect = absRect;
 			
 			// Scales from 0.3 on a black page to 0.7 on a white one, because (R+G+B)/765 runs from
@@ -135,7 +135,7 @@ namespace ChartCommands
 				{
 					drawRect = absRect;
 				}
-				graph.a(drawRect, this.CornerRadii, borderSize, Color.FromArgb(128, Color.Black), borderSkin.PageColor, this.ShadowOpacity);
+				graph.DrawRoundedRectShadowAbs(drawRect, this.CornerRadii, borderSize, Color.FromArgb(128, Color.Black), borderSkin.PageColor, this.ShadowOpacity);
 			}
 			drawRect = absRect;
 			// The drop shadow is shifted down-right by 0.3 of the border size. The background
@@ -148,7 +148,7 @@ namespace ChartCommands
 			{
 				drawRect = absRect;
 			}
-			graph.a(drawRect, this.CornerRadii, borderSize, pageShadowColor, borderSkin.PageColor, this.ShadowOpacity);
+			graph.DrawRoundedRectShadowAbs(drawRect, this.CornerRadii, borderSize, pageShadowColor, borderSkin.PageColor, this.ShadowOpacity);
 			drawRect = absRect;
 			drawRect.Width -= borderSize * 0.3f;
 			drawRect.Height -= borderSize * 0.3f;
@@ -156,8 +156,8 @@ namespace ChartCommands
 			{
 				drawRect = absRect;
 			}
-			GraphicsPath backPath = graph.a(drawRect, this.CornerRadii);
-			graph.a(backPath, backColor, backHatchStyle, backImage, backImageMode, backImageTranspColor, backImageAlign, backGradientType, backGradientEndColor, borderColor, borderWidth, borderStyle, PenAlignment.Inset);
+			GraphicsPath backPath = graph.CreateRoundedRectPath(drawRect, this.CornerRadii);
+			graph.DrawPathAbs(backPath, backColor, backHatchStyle, backImage, backImageMode, backImageTranspColor, backImageAlign, backGradientType, backGradientEndColor, borderColor, borderWidth, borderStyle, PenAlignment.Inset);
 			if (backPath != null)
 			{
 				backPath.Dispose();
@@ -191,11 +191,11 @@ namespace ChartCommands
 					// The clip is this outer rect minus the background shape, so the edge
 					// highlight only lands outside the background.
 					RectangleF outerRect = new RectangleF(drawRect.X - borderSize, drawRect.Y - borderSize, drawRect.Width + 0.5f * borderSize, drawRect.Height + 0.5f * borderSize);
-					GraphicsPath outerPath = graph.a(outerRect, this.CornerRadii);
+					GraphicsPath outerPath = graph.CreateRoundedRectPath(outerRect, this.CornerRadii);
 					try
 					{
 						clip = new Region(outerPath);
-						GraphicsPath innerPath = graph.a(drawRect, this.CornerRadii);
+						GraphicsPath innerPath = graph.CreateRoundedRectPath(drawRect, this.CornerRadii);
 						try
 						{
 							clip.Complement(innerPath);
@@ -217,7 +217,7 @@ namespace ChartCommands
 						}
 					}
 					drawRect = absRect;
-					graph.a(drawRect, this.CornerRadii, borderSize, Color.Transparent, Color.FromArgb(175, this.HighlightWhite ? Color.White : darkBackColor), 1f);
+					graph.DrawRoundedRectShadowAbs(drawRect, this.CornerRadii, borderSize, Color.Transparent, Color.FromArgb(175, this.HighlightWhite ? Color.White : darkBackColor), 1f);
 					// A new Region is unbounded, which resets the clip. Later drawing would be cut
 					// to the band without this.
 					graph.Clip = new Region();
@@ -227,14 +227,14 @@ namespace ChartCommands
 					drawRect = absRect;
 					drawRect.Width -= borderSize * 0.3f;
 					drawRect.Height -= borderSize * 0.3f;
-					clip = new Region(graph.a(new RectangleF(drawRect.X - borderSize, drawRect.Y - borderSize, drawRect.Width + 0.5f * borderSize, drawRect.Height + 0.5f * borderSize), this.CornerRadii));
-					clip.Complement(graph.a(drawRect, this.CornerRadii));
+					clip = new Region(graph.CreateRoundedRectPath(new RectangleF(drawRect.X - borderSize, drawRect.Y - borderSize, drawRect.Width + 0.5f * borderSize, drawRect.Height + 0.5f * borderSize), this.CornerRadii));
+					clip.Complement(graph.CreateRoundedRectPath(drawRect, this.CornerRadii));
 					graph.Clip = clip;
 					drawRect.X -= 0.5f * borderSize;
 					drawRect.Width += 0.5f * borderSize;
 					drawRect.Y -= 0.5f * borderSize;
 					drawRect.Height += 0.5f * borderSize;
-					graph.a(drawRect, this.CornerRadii, borderSize, Color.Transparent, Color.FromArgb(175, this.HighlightWhite ? Color.White : darkBackColor), 1f);
+					graph.DrawRoundedRectShadowAbs(drawRect, this.CornerRadii, borderSize, Color.Transparent, Color.FromArgb(175, this.HighlightWhite ? Color.White : darkBackColor), 1f);
 					graph.Clip = new Region();
 				}
 			}
@@ -247,16 +247,16 @@ namespace ChartCommands
 			}
 			// Complement then Intersect leaves only a band just inside the background's edge, with
 			// the top and left inset half a border size. The highlight is drawn within it.
-			clip = new Region(graph.a(new RectangleF(drawRect.X + borderSize * 0.5f, drawRect.Y + borderSize * 0.5f, drawRect.Width - 0.2f * borderSize, drawRect.Height - 0.2f * borderSize), this.CornerRadii));
+			clip = new Region(graph.CreateRoundedRectPath(new RectangleF(drawRect.X + borderSize * 0.5f, drawRect.Y + borderSize * 0.5f, drawRect.Width - 0.2f * borderSize, drawRect.Height - 0.2f * borderSize), this.CornerRadii));
 			RectangleF highlightRect = drawRect;
 			highlightRect.Width += borderSize;
 			highlightRect.Height += borderSize;
-			clip.Complement(graph.a(highlightRect, this.CornerRadii));
-			clip.Intersect(graph.a(drawRect, this.CornerRadii));
+			clip.Complement(graph.CreateRoundedRectPath(highlightRect, this.CornerRadii));
+			clip.Intersect(graph.CreateRoundedRectPath(drawRect, this.CornerRadii));
 			graph.Clip = clip;
 			// The colors are swapped from the inset edge, so HighlightWhite decides which side
 			// gets white and which gets the darkened back color.
-			graph.a(highlightRect, this.CornerRadii, borderSize, Color.Transparent, Color.FromArgb(175, this.HighlightWhite ? darkBackColor : Color.White), 1f);
+			graph.DrawRoundedRectShadowAbs(highlightRect, this.CornerRadii, borderSize, Color.Transparent, Color.FromArgb(175, this.HighlightWhite ? darkBackColor : Color.White), 1f);
 			graph.Clip = new Region();
 		}
 
