@@ -45,11 +45,11 @@ namespace Dundas.Charting.WebControl.Utilities
 
 namespace ChartCommands
 {
-	/// <summary>The binary serializer's compact id table: compact ids (a) and the ids they stand for (b).</summary>
-	internal static class bP
+	/// <summary>The binary serializer's compact id table: the compact ids and the full ids they stand for.</summary>
+	internal static class CompactIdTable
 	{
-		internal static readonly short[] a = new short[0];
-		internal static readonly short[] b = new short[0];
+		internal static readonly short[] CompactIds = new short[0];
+		internal static readonly short[] FullIds = new short[0];
 	}
 }
 

@@ -254,10 +254,10 @@ namespace ChartCommands
             // treated as corrupt data and throws.
             if (paramShort == (short)0)
                 return (short)0;
-            int index = Array.IndexOf(bP.a, paramShort);
+            int index = Array.IndexOf(CompactIdTable.CompactIds, paramShort);
             if (index < 0)
                 throw new InvalidOperationException(StringDecoder.Decode("ᒾᓗᓔᓗᓘᓠᓗᒉᓙᓛᓘᓙᓎᓛᓝᓢᒉᒲᒭᒉᓍᓎᓝᓎᓌᓝᓎᓍᒗ"));
-            return bP.b[index];
+            return CompactIdTable.FullIds[index];
         }
 
         protected bool IsInheritedFrameworkProperty(object objectToReset, object parent, PropertyInfo property)
