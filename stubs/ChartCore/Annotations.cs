@@ -19,11 +19,11 @@ namespace Dundas.Charting.WebControl
 	public class RectangleAnnotation : Annotation
 	{
 		/// <summary>Set when the annotation is drawn as an ellipse.</summary>
-		internal bool b;
+		internal bool isEllipse;
 
 		internal override void Paint(Graphics g, Rectangle r, Font font)
 		{
-			if (!b)
+			if (!isEllipse)
 			{
 				base.Paint(g, r, font);
 				return;

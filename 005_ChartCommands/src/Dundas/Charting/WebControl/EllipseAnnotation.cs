@@ -11,7 +11,7 @@ namespace Dundas.Charting.WebControl
 	{
 		public EllipseAnnotation() : base()
 		{
-			base.b = true;
+			base.isEllipse = true;
 		}
 
 		/// <summary>
