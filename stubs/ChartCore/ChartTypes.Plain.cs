@@ -207,7 +207,7 @@ namespace Dundas.Charting.WebControl
 	{
 		protected StockOpenCloseMarkStyle openCloseStyle;
 		/// <summary>When set, the type's own open/close style is used whatever the series' OpenCloseStyle attribute says.</summary>
-		protected bool vo;
+		protected bool forceOpenCloseStyle;
 
 		public CustomChartTypeBase(StockOpenCloseMarkStyle style) { openCloseStyle = style; }
 
@@ -217,7 +217,7 @@ namespace Dundas.Charting.WebControl
 		public override void Paint(ChartGraphics graph, CommonElements common, ChartArea area, Series seriesToDraw)
 		{
 			StockOpenCloseMarkStyle style = openCloseStyle;
-			if (!vo && seriesToDraw.IsAttributeSet("OpenCloseStyle"))
+			if (!forceOpenCloseStyle && seriesToDraw.IsAttributeSet("OpenCloseStyle"))
 				style = (StockOpenCloseMarkStyle)Enum.Parse(typeof(StockOpenCloseMarkStyle), seriesToDraw["OpenCloseStyle"], true);
 			for (int i = 0; i < seriesToDraw.Points.Count; i++)
 			{

@@ -17,7 +17,7 @@ namespace ChartCommands
 			:
 			base(ChartTypes.StockOpenCloseMarkStyle.CandleStick)
 		{
-			vo = true;
+			forceOpenCloseStyle = true;
 		}
 
 		/// <summary>
