@@ -19,7 +19,7 @@ namespace Dundas.Charting.WebControl.ChartTypes
 	}
 
 	/// <summary>The range column chart: each point a column from its first to its second Y value, drawn by DrawColumn2D.</summary>
-	internal class ChartTypeBase2 : ChartTypeBase
+	internal class RangeColumnChart : ChartTypeBase
 	{
 		public override string Name { get { return "RangeColumn"; } }
 		public override int YValuesPerPoint { get { return 2; } }

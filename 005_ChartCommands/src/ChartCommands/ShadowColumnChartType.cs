@@ -8,7 +8,7 @@ using Dundas.Charting.WebControl.ChartTypes;
 
 namespace ChartCommands
 {
-    internal class ShadowColumnChartType : ChartTypeBase2
+    internal class ShadowColumnChartType : RangeColumnChart
     {
         /// <summary>
         /// Replaces the series data with box columns. The source points move to a hidden, disabled
