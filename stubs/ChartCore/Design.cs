@@ -52,7 +52,7 @@ namespace Dundas.Charting.WebControl
 	public partial class Chart
 	{
 		/// <summary>A design-time context that replaces the property grid's one in the URL editors.</summary>
-		internal static ITypeDescriptorContext DesignTimeContext, qn, controlCurrentContext;
+		internal static ITypeDescriptorContext DesignTimeContext, ImageUrlEditorContext, controlCurrentContext;
 		public readonly List<NamedImage> Images = new List<NamedImage>();
 		public string PageUrl { get { return Page != null ? Page.Request.Url.ToString() : ""; } }
 	}

@@ -15,7 +15,7 @@ namespace ChartCommands
 	using System.ComponentModel.Design;
 
 	/// <summary>
-	/// Image URL editor whose context comes from Chart.qn whenever that is set, and otherwise from
+	/// Image URL editor whose context comes from Chart.ImageUrlEditorContext whenever that is set, and otherwise from
 	/// the designer.
 	/// </summary>
 	internal class ChartImageUrlEditor : ImageUrlEditor
@@ -23,10 +23,10 @@ namespace ChartCommands
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
 			object result;
-			// A non-null Chart.qn replaces the context passed in.
-			if (Chart.qn != null)
+			// A non-null Chart.ImageUrlEditorContext replaces the context passed in.
+			if (Chart.ImageUrlEditorContext != null)
 			{
-				result = base.EditValue(Chart.qn, provider, value);
+				result = base.EditValue(Chart.ImageUrlEditorContext, provider, value);
 			}
 			else
 			{
