@@ -790,7 +790,6 @@ namespace ChartCommands
                 chartArea.AxisX.MajorTickMark.LineColor = System.Drawing.Color.FromArgb(150, 0, 0, 0);
                 chartArea.AxisX.MajorTickMark.LineWidth = 2;
                 chartArea.AxisX.MinorTickMark.LineColor = System.Drawing.Color.FromArgb(75, 0, 0, 0);
-                // The label color here is set through the AxisX member as written.
                 chartArea.AxisX.LabelStyle.FontColor = System.Drawing.Color.FromArgb(180, 0, 0, 0);
 
                 chartArea.AxisY.MajorGrid.LineColor = System.Drawing.Color.FromArgb(30, 0, 0, 0);
@@ -997,7 +996,6 @@ namespace ChartCommands
                 chartArea.AxisY.MinorGrid.LineColor = System.Drawing.Color.FromArgb(50, 0, 0, 0);
                 chartArea.AxisY.MajorTickMark.LineColor = System.Drawing.Color.FromArgb(50, 0, 0, 0);
                 chartArea.AxisY.MinorTickMark.LineColor = System.Drawing.Color.FromArgb(100, 0, 0, 0);
-                // The Y label color is set through the AxisY member as written.
                 chartArea.AxisY.LabelStyle.FontColor = System.Drawing.Color.FromArgb(200, 0, 0, 0);
 
                 chartArea.AxisX.LineColor = System.Drawing.Color.FromArgb(200, 0, 0, 0);
@@ -1714,7 +1712,6 @@ namespace ChartCommands
                 chartArea.AxisY.MajorTickMark.LineWidth = 2;
 
                 chartArea.AxisY.MinorTickMark.LineColor = System.Drawing.Color.FromArgb(75, 0, 0, 0);
-                // The Y label color is set through the AxisY member as written.
                 chartArea.AxisY.LabelStyle.FontColor = System.Drawing.Color.FromArgb(180, 0, 0, 0);
 
                 chartArea.AxisX.MajorGrid.LineColor = System.Drawing.Color.FromArgb(50, 0, 0, 0);
