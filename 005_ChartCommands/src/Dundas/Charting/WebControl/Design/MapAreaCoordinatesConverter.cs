@@ -68,7 +68,7 @@ namespace Dundas.Charting.WebControl.Design
 					// Each number is written with the invariant culture, so ConvertFrom can read it
 					// back. A comma goes after every item, and the trailing one is trimmed below.
 					// For example, {1.5, 2} gives "1.5,2", and an empty array gives "".
-					floatStrings += ((float)fl).ToString(CultureInfo.InvariantCulture) + ",";
+					floatStrings += fl.ToString(CultureInfo.InvariantCulture) + ",";
 				}
 				return floatStrings.TrimEnd(new char[]{','});
 			}
