@@ -103,9 +103,6 @@ namespace Dundas.Charting.WebControl
 
 		internal bool IsParentChartUI() { return parent is ChartUI; }
 
-		/// <summary>The position of an element in the collection.</summary>
-		internal int IndexOf(object element) { return InnerList.IndexOf(element); }
-
 		internal virtual void EndEdit() { }
 
 		internal virtual void OnCommandMessage(CommandMessage msg, object sender, object parameters)

@@ -130,12 +130,8 @@ namespace Dundas.Charting.WebControl
 
 namespace ChartCommands
 {
-	/// <summary>The commands a new chart starts with: those the command registry lists as default.</summary>
+	/// <summary>The default commands' object that ChartUI holds; the commands themselves are those CommandRegistry.DefaultCommands lists.</summary>
 	internal class DefaultCommands
 	{
-		internal static Dundas.Charting.WebControl.ChartCommandType[] CommandTypes
-		{
-			get { return Dundas.Charting.WebControl.Commands.CommandRegistry.DefaultCommands; }
-		}
 	}
 }

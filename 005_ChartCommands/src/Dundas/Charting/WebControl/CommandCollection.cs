@@ -340,7 +340,7 @@ namespace Dundas.Charting.WebControl
 		{
 			Command foundCommand;
 
-			foreach(ChartCommandType cmdType in DefaultCommands.CommandTypes)
+			foreach(ChartCommandType cmdType in Commands.CommandRegistry.DefaultCommands)
 			{
 				foundCommand = new Command(cmdType);
 				// Each default goes through Add, so a type already present is merged rather than
@@ -410,7 +410,7 @@ namespace Dundas.Charting.WebControl
 			// The stored index is brought in line with the actual position once editing ends.
 			foreach( Command command in this )
 			{
-				int realIndex = base.IndexOf( (object)command );
+				int realIndex = IndexOf( command );
 				if( command.Index!=realIndex )
 				{
 					command.Index = realIndex;
