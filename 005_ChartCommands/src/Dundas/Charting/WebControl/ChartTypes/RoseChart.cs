@@ -895,7 +895,6 @@ namespace Dundas.Charting.WebControl.ChartTypes
 		public override void AddSmartLabelMarkerPositions(CommonElements common, ChartArea area, Series series, ArrayList list ) 
 		{
 			int markerStepCounter = 0;
-			int count = 0;
 
 			foreach(DataPoint point in series.Points)
 			{
@@ -939,8 +938,6 @@ namespace Dundas.Charting.WebControl.ChartTypes
 						markerStepCounter = 0;
 					}
 				}
-
-				count++;
 			}
 		}
 		#endregion
