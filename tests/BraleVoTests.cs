@@ -121,7 +121,8 @@ namespace Tests
 		{
 			Serve(site =>
 			{
-				Assert.Equal(-100006, Secure(site, "PortalTrustKey-7f3a91", ""));
+				// Its own code, not the undefined trust keys file's (-100006).
+				Assert.Equal(-100010, Secure(site, "PortalTrustKey-7f3a91", ""));
 				Assert.Equal(-100004, Implicit(site, "alice"));
 			}, "1");
 		}

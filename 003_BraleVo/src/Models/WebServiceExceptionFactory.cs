@@ -54,7 +54,7 @@ namespace BraleVo.Models
         private const int CANNOT_DECRYPT_TRUST_KEY = -100009;
         private const string CANNOT_DECRYPT_TRUST_KEY_MESSAGE = "Cannot decrypt the trust key.";
         //Authentication
-        private const int LOGIN_UNDEFINED = -100006;
+        private const int LOGIN_UNDEFINED = -100010;
         private const string LOGIN_UNDEFINED_MESSAGE = "The login of user is undefined";
         //Ask for a SyvonixVista session key
         private const int UNKNOWN_CALLER_SERVICE = -200001;
