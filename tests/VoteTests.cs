@@ -108,6 +108,12 @@ namespace Tests
 			Assert.Matches(">Tea<[\\s\\S]*>Coffee<[\\s\\S]*>Milk<", index);
 			Assert.Equal("0", Total(index));
 
+			// Text with no choice in it is refused with the validator's message; the last poll stays.
+			string blank = MakePoll("\r\n", "0");
+			Assert.Contains(">请输入投票选项</span>", blank);
+			Assert.DoesNotContain("投票已保存", blank);
+			Assert.Matches(">Tea<[\\s\\S]*>Coffee<[\\s\\S]*>Milk<", Page("index.aspx"));
+
 			// Button2 leads to the voting page.
 			HttpResponseMessage next = PostBack("savevote.aspx", "Button2", "去投票");
 			Assert.Equal(HttpStatusCode.Found, next.StatusCode);

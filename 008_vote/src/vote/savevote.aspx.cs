@@ -46,11 +46,12 @@ namespace vote {
 			// One zero per kept choice keeps the counts aligned index for index with the choices,
 			// e.g. three choices give "0|0|0".
 			for(int k = 0;k<i;k++) this.votenum = ""+this.votenum+"0|";
+			// Text with no choice to keep is refused with the text box's validator message.
+			if (i == 0) { IsnullTextbox.IsValid = false; return; }
 
 			int vote_1len = this.vote_1.Length;
 			int votenumlen = this.votenum.Length;
-			// This drops the trailing separator; it throws if no choice was kept, because both
-			// strings are then empty or null.
+			// This drops the trailing separator.
 			this.votenum = this.votenum.Substring(0,votenumlen-1);
 			vote = this.vote_1.Substring(0,vote_1len-1);
             String connstr = "provider=Microsoft.jet.OLEDB.4.0;data Source=" + Server.MapPath("vote.Mdb") + ";";
