@@ -185,6 +185,12 @@ namespace Tests
 			Assert.Contains("checked=\"checked\"", Input(errorBars, "pageControl7$ErrorBoth"));
 			Assert.Contains("checked=\"checked\"", Input(errorBars, "pageControl7$PercentageError"));
 			Assert.Contains("value=\"10\"", Input(errorBars, "pageControl7$PercentageCalcValue"));
+
+			// With a palette chosen, Apply keeps what differs from it as the chart's custom appearance.
+			browser.Callback("{dsi}-cmd::SelectPaletteTanzanite@False@0,0~~");
+			string custom = browser.Apply("0,0", "apply", "pageControl4$BackColorValue", "255,10,120,200");
+			string appearance = Attribute(Input(custom, "pageControl0$Appearnce"), "value");
+			Assert.Contains("<Chart.BackColor />", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(appearance)));
 		}
 
 		[Fact]

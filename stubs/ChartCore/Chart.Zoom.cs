@@ -26,6 +26,7 @@ namespace Dundas.Charting.WebControl
 		internal void AddCallbackOutput(string param, string content) { CallbackManager.AddCallbackOutput(param, content); }
 		internal string SessionKey { get { return CallbackManager.SessionKey; } }
 		internal void ExtendHeight(Unit height) { CallbackManager.ChartControl.Height = new Unit(CallbackManager.ChartControl.Height.Value + height.Value); }
+		internal void ExtendWidth(Unit width) { CallbackManager.ChartControl.Width = new Unit(CallbackManager.ChartControl.Width.Value + width.Value); }
 
 		/// <summary>The plot of an area in pixels, as the last drawing laid it out (drawn once for it if needed).</summary>
 		internal Rectangle GetPlotRectangle(ChartArea area)

@@ -2079,7 +2079,7 @@ namespace ChartCommands
                     verticalScrollBar.BorderStyle = System.Web.UI.WebControls.BorderStyle.Solid;
                     verticalScrollBar.BorderWidth = new Unit(1);
 
-                    _Engine.GetChart().ExtendHeight(verticalScrollBar.Height);
+                    _Engine.GetChart().ExtendWidth(verticalScrollBar.Width);
                     verticalScrollBar.Style[StringDecoder.Decode("ᓙᓘᓜᓒᓝᓒᓘᓗ")] = StringDecoder.Decode("ᓊᓋᓜᓘᓕᓞᓝᓎ");
                     verticalScrollBar.Style[StringDecoder.Decode("ᓕᓎᓏᓝ")] = rectToUse.Left.ToString() + StringDecoder.Decode("ᓙᓡ");
                     verticalScrollBar.Style[StringDecoder.Decode("ᓝᓘᓙ")] = rectToUse.Y.ToString() + StringDecoder.Decode("ᓙᓡ");

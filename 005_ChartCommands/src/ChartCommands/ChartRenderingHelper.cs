@@ -118,7 +118,7 @@ namespace ChartCommands
             result.Width = child.Width * 100f / (parent.Width - 1);
             result.Height = child.Height * 100f / (parent.Height - 1);
 
-            result.Offset(parent.Location);
+            result.Offset(-parent.X * 100f / (parent.Width - 1), -parent.Y * 100f / (parent.Height - 1));
 
             return result;
         }
@@ -1092,7 +1092,7 @@ namespace ChartCommands
             return string.Format("{0}_OnChartMouseEvent('{1}',{2}, {3} , {4});",
                     controlId,
                     toolName,
-                    isMapTool,
+                    isMapTool ? "true" : "false",
                     position.X,
                     position.Y);
         }
@@ -1113,7 +1113,7 @@ function DoCallback(data){{
 ",
                 chart.UniqueID,
                 ChartCallbackManager.CommandPrefix
-                + command.Replace(",", "\\'")
+                + command.Replace("'", "\\'")
                     );
         }
 

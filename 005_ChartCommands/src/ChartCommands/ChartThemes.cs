@@ -37,11 +37,11 @@ namespace ChartCommands
                 // Set custom appearance attributes
                 if (String.Empty != chart.CustomAppearance)
                 {
-                    // Convert base 64 encoded form-field to the string using the ASCII encoding
+                    // Convert base 64 encoded form-field to the string using the UTF-8 encoding
                     StringBuilder content = new StringBuilder();
-                    // The saved custom settings are base64 text that decodes to ASCII bytes. Bytes
-                    // above 127 come back as '?', and invalid base64 throws a FormatException.
-                    content.Append(System.Text.Encoding.ASCII.GetChars(Convert.FromBase64String(chart.CustomAppearance)));
+                    // The saved custom settings are base64 text that decodes to UTF-8 bytes;
+                    // invalid base64 throws a FormatException.
+                    content.Append(System.Text.Encoding.UTF8.GetChars(Convert.FromBase64String(chart.CustomAppearance)));
 
                     // Initialize new string reader
                     StringReader sr = new StringReader(content.ToString());

@@ -384,7 +384,7 @@ namespace ChartCommands
                     Dundas.Charting.WebControl.Series runSeries = chart.Series[strRunSeriesName];
 
                     runSeries.Type = (SeriesChartType)Enum.Parse(typeof(SeriesChartType), strSeriesType, true);
-                    runSeries.XValueIndexed = runSeries.XValueIndexed;
+                    runSeries.XValueIndexed = _series.XValueIndexed;
                     if (StringDecoder.Decode("ᓊᓛᓎᓊᒕᓛᓊᓗᓐᓎ").IndexOf(strSeriesType.ToLower()) != -1)
                     {
                         chart.Series.Remove(runSeries);

@@ -1053,8 +1053,9 @@ namespace ChartCommands
 			}
 			if (!colorTransform.IsEmpty)
 			{
-				// Colour transform with multiply terms only, 9 bits each. The channel values act
-				// as multipliers out of 256. This fits the 6 bytes reserved above.
+				// Colour transform with add terms only (the flags: add terms, no multiply terms),
+				// 9 bits each: the channel values are added to the colour. This fits the 6 bytes
+				// reserved above.
 				writer.a(true);
 				writer.a(false);
 				writer.a(9, 4, false);

@@ -264,9 +264,9 @@ namespace Dundas.Charting.WebControl
 				}
 
                 // The text is formatted from the label's midpoint; for 0 to 3 that value is 1.5.
-                // Number steps format as Int32 and all other types as DateTime. OwnerAxis is
+                // Number steps format as Double and all other types as DateTime. OwnerAxis is
                 // dereferenced here, so range generation needs an owner axis.
-                string labelText = ValueConverter.FormatValue(OwnerAxis.chart, OwnerAxis, pos1 + (pos2 - pos1) / 2.0, format, intervalType == DateTimeIntervalType.Number ? (ChartValueTypes.Int32) : (ChartValueTypes.DateTime), ChartElementType.AxisLabels);
+                string labelText = ValueConverter.FormatValue(OwnerAxis.chart, OwnerAxis, pos1 + (pos2 - pos1) / 2.0, format, intervalType == DateTimeIntervalType.Number ? (ChartValueTypes.Double) : (ChartValueTypes.DateTime), ChartElementType.AxisLabels);
 				CustomLabel label = new CustomLabel(pos1, pos2, labelText, rowIndex, mark);
                 label._axis = this.OwnerAxis;
 				// Labels are added straight to the list rather than through Add, so each one is

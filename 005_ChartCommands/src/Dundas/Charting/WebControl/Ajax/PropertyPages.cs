@@ -673,9 +673,9 @@ namespace Dundas.Charting.WebControl.Ajax
 							this.Chart.Serializer.SerializableContent = xmlString;
 							this.Chart.Serializer.Save(writer);
 
-							// The full serialized difference is stored as Base64 of its ASCII
+							// The full serialized difference is stored as Base64 of its UTF-8
 							// bytes, and the raw difference string is kept beside it.
-							this.Chart.CustomAppearance = System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(sb.ToString()));
+							this.Chart.CustomAppearance = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(sb.ToString()));
 							this.Chart.CustomAppearanceContent = xmlString;
 							this.Chart.Serializer.SerializableContent = string.Empty;
 						}
@@ -686,6 +686,10 @@ namespace Dundas.Charting.WebControl.Ajax
 						// Do nothing
 					}
 					
+				}
+				else
+				{
+					this.Chart.Serializer.SetEditorMode(false);
 				}
 			}
 
@@ -711,7 +715,7 @@ namespace Dundas.Charting.WebControl.Ajax
 				// The path is the element path plus the attribute name. For example, BackColor on
 				// <Legend> under the root <Chart> gives "Chart.Legend.BackColor", and BackColor on
 				// the root itself gives "Chart.BackColor".
-				if(!this.CompareChartValues(string.Format("{1}.{0}", attr.Name, nodePath), attr.Value, tmp.Value))
+				if(tmp == null || !this.CompareChartValues(string.Format("{1}.{0}", attr.Name, nodePath), attr.Value, tmp.Value))
 				{
 					string propertyPath = nodePath;
 					int dotIndex = nodePath.LastIndexOf(".");
@@ -823,7 +827,7 @@ namespace Dundas.Charting.WebControl.Ajax
 				else
 				{
 					subProperty = objectType.GetProperty(propertyName);
-					objectInstance = subProperty.GetValue(objectInstance, null);
+					objectInstance = subProperty != null ? subProperty.GetValue(objectInstance, null) : null;
 				}
 
 				if(subProperty != null)
